@@ -57,7 +57,7 @@ public class TextManager : MonoBehaviour
         return true;
     }
     
-    public static string GetText(string key, bool whiteSpace)
+    public static string GetText(string key, bool whiteSpace = false)
     {
         key = key.ToUpper();
         if (key != null && textTable != null && textTable.ContainsKey(key))

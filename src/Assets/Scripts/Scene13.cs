@@ -109,7 +109,7 @@ public class Scene13 : SceneBase {
 	}
 
 	public override void SetDelegate () {
-		if (GlobalDefines.Instance.GAME_STATUS != GAME_STATUS.COMMENT) {
+		if (GlobalDefines.Instance.GAME_STATUS != GameStatus.COMMENT) {
 			base.SetDelegate();
 		}
 		else {
@@ -118,7 +118,7 @@ public class Scene13 : SceneBase {
 			}
 		}
 
-		if ( (_GameSaveLoad.GameData().itemState.pocketWatchClean2.itemState != ItemState.StateType.NONE) && 
+		if ( (_GameSaveLoad.GameData().itemState.pocketWatchClean2.itemState != ItemState.None) && 
 				(_GameSaveLoad.GameData().annieAppearScene13 == false) ) {
 			_GameSaveLoad.GameData().annieAppearScene13 = true;
 			_GameSaveLoad.Save();
@@ -131,7 +131,7 @@ public class Scene13 : SceneBase {
 	}
 
 	public override void RemoveDelegate () {
-		if (GlobalDefines.Instance.GAME_STATUS != GAME_STATUS.COMMENT) {
+		if (GlobalDefines.Instance.GAME_STATUS != GameStatus.COMMENT) {
 			base.RemoveDelegate();
 		}
 		else {

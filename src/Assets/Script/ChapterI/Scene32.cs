@@ -88,7 +88,7 @@ public class Scene32 : SceneBase
         }
         else if (obj.name == "HOG Cupboard")
         {
-            if ((this._GameSaveLoad.GameData().itemState.seasoning.itemState == ItemState.NotAvailable) && (this.interfaceController.objToDrag == null))
+            if ((_GameSaveLoad.GameData().itemState.seasoning.itemState == ItemState.NotAvailable) && (this.interfaceController.objToDrag == null))
             {
                 this.LoadLevel(obj);
             }
@@ -121,19 +121,19 @@ public class Scene32 : SceneBase
         {
             if (this.interfaceController.objToDrag == null)
             {
-                if ((_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable))
+                if ((_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable))
                 {
                     this.showComment.ShowComment("tomatoes_without_knife");
                 }
-                else if ((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable))
+                else if ((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable))
                 {
                     this.showComment.ShowComment("carrots_without_knife");
                 }
-                else if ((((this._GameSaveLoad.GameData().itemState.tomatoes.itemState != ItemState.Used1) && (_GameSaveLoad.GameData().itemState.tomatoes.itemState != ItemState.Used1)) && (this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
+                else if ((((_GameSaveLoad.GameData().itemState.tomatoes.itemState != ItemState.Used1) && (_GameSaveLoad.GameData().itemState.tomatoes.itemState != ItemState.Used1)) && (_GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
                 {
                     this.showComment.ShowComment("cuttingboard_without_tomatoes");
                 }
-                else if ((((this._GameSaveLoad.GameData().itemState.carrots.itemState != ItemState.Used1) && (_GameSaveLoad.GameData().itemState.carrots.itemState != ItemState.Used1)) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
+                else if ((((_GameSaveLoad.GameData().itemState.carrots.itemState != ItemState.Used1) && (_GameSaveLoad.GameData().itemState.carrots.itemState != ItemState.Used1)) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
                 {
                     this.showComment.ShowComment("cuttingboard_without_carrots");
                 }
@@ -162,7 +162,7 @@ public class Scene32 : SceneBase
             int index = 0;
             while (index < (int)popUpButton.Length)
             {
-                if (((popUpButton[index].name == "candlelight") && (this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (this._GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
+                if (((popUpButton[index].name == "candlelight") && (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
                 {
                     this.candlePar[0].gameObject.SetActive(false);
                 }
@@ -201,11 +201,11 @@ public class Scene32 : SceneBase
                 GameObject.Find("candlelight").GetComponent<UIButton>().Hide(false);
                 FadeSprite.Do(GameObject.Find("candlelight").GetComponent<UIButton>(), EZAnimation.ANIM_MODE.By, new Color(1f, 1f, 1f, 0f), new Color(1f, 1f, 1f, 1f), EZAnimation.linear, 2f, 0f, null, null);
                 base.StartCoroutine(this.WaitFadingInMatches());
-                this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_matches5");
-                this._GameSaveLoad.GameData().itemState.matches5.itemState = ItemState.Obtained;
-                this._GameSaveLoad.GameData().itemState.matches5.useFor = "NeedMatches";
-                this._GameSaveLoad.GameData().itemState.matches4.itemState = ItemState.Used1;
-                this._GameSaveLoad.Save();
+                _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_matches5");
+                _GameSaveLoad.GameData().itemState.matches5.itemState = ItemState.Obtained;
+                _GameSaveLoad.GameData().itemState.matches5.useFor = "NeedMatches";
+                _GameSaveLoad.GameData().itemState.matches4.itemState = ItemState.Used1;
+                _GameSaveLoad.Save();
                 this.interfaceController.UsedItem(objToDrag);
                 CustomCursor.HideCursor(true);
                 this.RefreshPopUpBlink(obj.transform.parent.parent.name);
@@ -218,8 +218,8 @@ public class Scene32 : SceneBase
                 this.needEmptyPot.GetComponent<BoxCollider>().enabled = false;
                 this.needEmptyPot.RemoveInputDelegate(new EZInputDelegate(this.CheckOverDropItem));
                 this.needEmptyPot.RemoveValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
-                this._GameSaveLoad.GameData().itemState.emptypot.itemState = ItemState.Used1;
-                this._GameSaveLoad.Save();
+                _GameSaveLoad.GameData().itemState.emptypot.itemState = ItemState.Used1;
+                _GameSaveLoad.Save();
                 this.interfaceController.UsedItem(objToDrag);
                 CustomCursor.HideCursor(true);
                 this.emptyPot.Hide(false);
@@ -235,8 +235,8 @@ public class Scene32 : SceneBase
                 }
                 this.tomatoScene.Hide(false);
                 UIManager.instance.LockInput();
-                this._GameSaveLoad.GameData().itemState.tomatoes.itemState = ItemState.Used1;
-                this._GameSaveLoad.Save();
+                _GameSaveLoad.GameData().itemState.tomatoes.itemState = ItemState.Used1;
+                _GameSaveLoad.Save();
                 this.interfaceController.UsedItem(objToDrag);
                 CustomCursor.HideCursor(true);
                 this.animTomatoes.Hide(false);
@@ -251,8 +251,8 @@ public class Scene32 : SceneBase
                 }
                 this.carrotScene.Hide(false);
                 UIManager.instance.LockInput();
-                this._GameSaveLoad.GameData().itemState.carrots.itemState = ItemState.Used1;
-                this._GameSaveLoad.Save();
+                _GameSaveLoad.GameData().itemState.carrots.itemState = ItemState.Used1;
+                _GameSaveLoad.Save();
                 this.interfaceController.UsedItem(objToDrag);
                 CustomCursor.HideCursor(true);
                 this.animCarrots.Hide(false);
@@ -260,31 +260,31 @@ public class Scene32 : SceneBase
             }
             else if (objToDrag.name.ToLower() == "item_kitchenknife2")
             {
-                if ((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) ||
-                    (this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1))
+                if ((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) ||
+                    (_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1))
                 {
                     this.tomatoScene.Hide(true);
                     this.carrotScene.Hide(true);
-                    this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_kitchenknife3");
-                    this._GameSaveLoad.GameData().itemState.knife3.itemState = ItemState.Obtained;
-                    this._GameSaveLoad.GameData().itemState.knife3.useFor = "NeedCuttingBoard";
+                    _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_kitchenknife3");
+                    _GameSaveLoad.GameData().itemState.knife3.itemState = ItemState.Obtained;
+                    _GameSaveLoad.GameData().itemState.knife3.useFor = "NeedCuttingBoard";
                     UIManager.instance.LockInput();
-                    this._GameSaveLoad.GameData().itemState.knife2.itemState = ItemState.Used1;
-                    if (((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
+                    _GameSaveLoad.GameData().itemState.knife2.itemState = ItemState.Used1;
+                    if (((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
                     {
-                        this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_sliced_carrot");
-                        this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState = ItemState.Obtained;
-                        this._GameSaveLoad.GameData().itemState.slicedcarrot.useFor = "NeedSlicedCarrot";
+                        _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_sliced_carrot");
+                        _GameSaveLoad.GameData().itemState.slicedcarrot.itemState = ItemState.Obtained;
+                        _GameSaveLoad.GameData().itemState.slicedcarrot.useFor = "NeedSlicedCarrot";
                         this.cuttingObject = "carrot";
                     }
-                    else if (((this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
+                    else if (((_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
                     {
-                        this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_sliced_tomato");
-                        this._GameSaveLoad.GameData().itemState.slicedtomato.itemState = ItemState.Obtained;
-                        this._GameSaveLoad.GameData().itemState.slicedtomato.useFor = "NeedSlicedTomato";
+                        _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_sliced_tomato");
+                        _GameSaveLoad.GameData().itemState.slicedtomato.itemState = ItemState.Obtained;
+                        _GameSaveLoad.GameData().itemState.slicedtomato.useFor = "NeedSlicedTomato";
                         this.cuttingObject = "tomato";
                     }
-                    this._GameSaveLoad.Save();
+                    _GameSaveLoad.Save();
                     this.interfaceController.UsedItem(objToDrag);
                     CustomCursor.HideCursor(true);
                     this.animKnife.Hide(false);
@@ -298,28 +298,28 @@ public class Scene32 : SceneBase
             }
             else if (objToDrag.name.ToLower() == "item_kitchenknife3")
             {
-                if ((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1))
+                if ((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1))
                 {
                     this.tomatoScene.Hide(true);
                     this.carrotScene.Hide(true);
                     HintSystem.RemoveThisHint("Scene 32,NeedCuttingBoard,PopUp CuttingBoard");
                     UIManager.instance.LockInput();
-                    this._GameSaveLoad.GameData().itemState.knife3.itemState = ItemState.Used1;
-                    if (((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
+                    _GameSaveLoad.GameData().itemState.knife3.itemState = ItemState.Used1;
+                    if (((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)))
                     {
                         this.cuttingObject = "carrot";
-                        this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_sliced_carrot");
-                        this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState = ItemState.Obtained;
-                        this._GameSaveLoad.GameData().itemState.slicedcarrot.useFor = "NeedSlicedCarrot";
+                        _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_sliced_carrot");
+                        _GameSaveLoad.GameData().itemState.slicedcarrot.itemState = ItemState.Obtained;
+                        _GameSaveLoad.GameData().itemState.slicedcarrot.useFor = "NeedSlicedCarrot";
                     }
-                    else if (((this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
+                    else if (((_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)))
                     {
                         this.cuttingObject = "tomato";
-                        this._GameSaveLoad.GameData().itemCollected = Module.AddItem(this._GameSaveLoad.GameData().itemCollected, "item_sliced_tomato");
-                        this._GameSaveLoad.GameData().itemState.slicedtomato.itemState = ItemState.Obtained;
-                        this._GameSaveLoad.GameData().itemState.slicedtomato.useFor = "NeedSlicedTomato";
+                        _GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected, "item_sliced_tomato");
+                        _GameSaveLoad.GameData().itemState.slicedtomato.itemState = ItemState.Obtained;
+                        _GameSaveLoad.GameData().itemState.slicedtomato.useFor = "NeedSlicedTomato";
                     }
-                    this._GameSaveLoad.Save();
+                    _GameSaveLoad.Save();
                     this.interfaceController.UsedItem(objToDrag);
                     CustomCursor.HideCursor(true);
                     this.animKnife.Hide(false);
@@ -405,8 +405,8 @@ public class Scene32 : SceneBase
         {
             useFor = "NeedBasket";
             HintSystem.RemoveThisHint("Scene 32,basket,");
-            this._GameSaveLoad.GameData().itemState.basket.itemState = ItemState.Obtained;
-            this._GameSaveLoad.GameData().itemState.basket.useFor = useFor;
+            _GameSaveLoad.GameData().itemState.basket.itemState = ItemState.Obtained;
+            _GameSaveLoad.GameData().itemState.basket.useFor = useFor;
             this.RefreshBlink();
         }
         else if (obj.name == "bowl")
@@ -414,8 +414,8 @@ public class Scene32 : SceneBase
             GameObject.Find("item_bowl").GetComponent<UIButton>().Hide(true);
             useFor = "NeedBowl";
             HintSystem.RemoveThisHint("Scene 32,bowl,PopUp DiningTable");
-            this._GameSaveLoad.GameData().itemState.bowl.itemState = ItemState.Obtained;
-            this._GameSaveLoad.GameData().itemState.bowl.useFor = useFor;
+            _GameSaveLoad.GameData().itemState.bowl.itemState = ItemState.Obtained;
+            _GameSaveLoad.GameData().itemState.bowl.useFor = useFor;
             this.RefreshPopUpBlink(obj.transform.parent.parent.name);
             if (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState != ItemState.NotAvailable)
             {
@@ -429,8 +429,8 @@ public class Scene32 : SceneBase
             HintSystem.RemoveThisHint("Scene 32,candlelight,PopUp DiningTable");
             this.candlePar[0].gameObject.SetActive(false);
             this.candlePar[2].gameObject.SetActive(false);
-            this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState = ItemState.Obtained;
-            this._GameSaveLoad.GameData().itemState.candleWithHolder.useFor = useFor;
+            _GameSaveLoad.GameData().itemState.candleWithHolder.itemState = ItemState.Obtained;
+            _GameSaveLoad.GameData().itemState.candleWithHolder.useFor = useFor;
             this.RefreshPopUpBlink(obj.transform.parent.parent.name);
             GameObject.Find("candlelight").GetComponent<BoxCollider>().enabled = false;
             this.item_light.Hide(true);
@@ -444,23 +444,23 @@ public class Scene32 : SceneBase
         {
             useFor = "NeedEmptyPot";
             HintSystem.RemoveThisHint("Scene 32,emptypot,");
-            this._GameSaveLoad.GameData().itemState.emptypot.itemState = ItemState.Obtained;
-            this._GameSaveLoad.GameData().itemState.emptypot.useFor = useFor;
+            _GameSaveLoad.GameData().itemState.emptypot.itemState = ItemState.Obtained;
+            _GameSaveLoad.GameData().itemState.emptypot.useFor = useFor;
             this.RefreshBlink();
         }
         else if (obj.name == "potwithwater")
         {
             useFor = "NeedPotWithWater";
             HintSystem.RemoveThisHint("Scene 32,potwithwater,PopUp Sink");
-            this._GameSaveLoad.GameData().itemState.potwithwater.itemState = ItemState.Obtained;
-            this._GameSaveLoad.GameData().itemState.potwithwater.useFor = useFor;
+            _GameSaveLoad.GameData().itemState.potwithwater.itemState = ItemState.Obtained;
+            _GameSaveLoad.GameData().itemState.potwithwater.useFor = useFor;
             this.ClosePopUp();
             GameObject.Find("PopUp Sink").GetComponent<UIButton>().Hide(true);
             this.RefreshPopUpBlink(obj.transform.parent.parent.name);
         }
         this.interfaceController.GetItem(itemInScene, useFor);
         itemInScene.Hide(true);
-        this._GameSaveLoad.Save();
+        _GameSaveLoad.Save();
     }
 
     public override IEnumerator LoadAllSound()
@@ -492,16 +492,16 @@ public class Scene32 : SceneBase
     public override void SetDelegate()
     {
         base.SetDelegate();
-        if (this._GameSaveLoad.GameData().itemState.tomatoSoup.itemState != ItemState.NotAvailable && !this._GameSaveLoad.GameData().isTask27Triggered)
+        if (_GameSaveLoad.GameData().itemState.tomatoSoup.itemState != ItemState.NotAvailable && !_GameSaveLoad.GameData().isTask27Triggered)
         {
             UIManager.instance.LockInput();
             base.StartCoroutine(this.WaitForOneSecond());
         }
-        if (this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1 && this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1 && _GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable)
         {
             this.carrotScene.Hide(false);
         }
-        if (this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1 && this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1 && _GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable)
         {
             this.tomatoScene.Hide(false);
         }
@@ -588,10 +588,10 @@ public class Scene32 : SceneBase
     {
         yield return new WaitForSeconds(1f);
         UIManager.instance.UnlockInput();
-        if (!this._GameSaveLoad.GameData().isTask27Triggered)
+        if (!_GameSaveLoad.GameData().isTask27Triggered)
         {
-            this._GameSaveLoad.GameData().isTask27Triggered = true;
-            this._GameSaveLoad.Save();
+            _GameSaveLoad.GameData().isTask27Triggered = true;
+            _GameSaveLoad.Save();
             this.interfaceController.MarkObjectiveFinished("Task26");
             this.interfaceController.MarkAllObjectiveFinished();
             this.interfaceController.SetObjective("Task27");
@@ -601,11 +601,11 @@ public class Scene32 : SceneBase
     private IEnumerator WaitWaterFallAWhile()
     {
         yield return new WaitForSeconds(1.2f);
-        if (this._GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.Used1)
+        if (_GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.Used1)
         {
             HintSystem.RemoveThisHint("Scene 32,Tap,PopUp Sink");
-            this._GameSaveLoad.GameData().fillEmptyPotScene32 = true;
-            this._GameSaveLoad.Save();
+            _GameSaveLoad.GameData().fillEmptyPotScene32 = true;
+            _GameSaveLoad.Save();
             this.RefreshPopUpBlink(GameObject.Find("Tap").transform.parent.parent.name);
             this.potWithWater.Hide(false);
             GameObject.Find("Tap").GetComponent<BoxCollider>().enabled = false;
@@ -628,7 +628,7 @@ public class Scene32 : SceneBase
             int index = 0;
             while (index < (int)popUpButton.Length)
             {
-                if (((popUpButton[index].name == "candlelight") && (this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (this._GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
+                if (((popUpButton[index].name == "candlelight") && (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
                 {
                     this.candlePar[0].gameObject.SetActive(true);
                 }
@@ -650,7 +650,7 @@ public class Scene32 : SceneBase
             int index = 0;
             while (index < (int)popUpButton.Length)
             {
-                if ((popUpButton[index].name == "NeedMatches") && (this._GameSaveLoad.GameData().itemState.matches4.itemState != ItemState.Used1))
+                if ((popUpButton[index].name == "NeedMatches") && (_GameSaveLoad.GameData().itemState.matches4.itemState != ItemState.Used1))
                 {
                     popUpButton[index].RemoveInputDelegate(new EZInputDelegate(this.CheckOverDropItem));
                     popUpButton[index].RemoveValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
@@ -665,7 +665,7 @@ public class Scene32 : SceneBase
             {
                 if (popUpButton[index2].name == "NeedEmptyPot")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1)
+                    if (_GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1)
                     {
                         popUpButton[index2].GetComponent<BoxCollider>().enabled = false;
                         popUpButton[index2].RemoveInputDelegate(new EZInputDelegate(this.CheckOverDropItem));
@@ -742,7 +742,7 @@ public class Scene32 : SceneBase
             {
                 if (popUpButton[index].name == "bowl")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.bowl.itemState != ItemState.NotAvailable)
+                    if (_GameSaveLoad.GameData().itemState.bowl.itemState != ItemState.NotAvailable)
                     {
                         popUpButton[index].Hide(true);
                     }
@@ -753,18 +753,18 @@ public class Scene32 : SceneBase
                 }
                 else if (popUpButton[index].name == "candlelight")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState != ItemState.NotAvailable)
+                    if (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState != ItemState.NotAvailable)
                     {
                         popUpButton[index].Hide(true);
                     }
-                    else if (this._GameSaveLoad.GameData().itemState.matches4.itemState != ItemState.Used1)
+                    else if (_GameSaveLoad.GameData().itemState.matches4.itemState != ItemState.Used1)
                     {
                         popUpButton[index].Hide(true);
                     }
                 }
                 else if (popUpButton[index].name == "NeedMatches")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1)
+                    if (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1)
                     {
                         popUpButton[index].Hide(true);
                     }
@@ -784,15 +784,15 @@ public class Scene32 : SceneBase
             {
                 if (popUpButton[index2].name == "EmptyPot")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1)
+                    if (_GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1)
                     {
                         popUpButton[index2].Hide(true);
                     }
                 }
                 else if (popUpButton[index2].name == "potwithwater")
                 {
-                    if ((this._GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1) ||
-                        !this._GameSaveLoad.GameData().fillEmptyPotScene32)
+                    if ((_GameSaveLoad.GameData().itemState.emptypot.itemState != ItemState.Used1) ||
+                        !_GameSaveLoad.GameData().fillEmptyPotScene32)
                     {
                         popUpButton[index2].Hide(true);
                     }
@@ -803,7 +803,7 @@ public class Scene32 : SceneBase
                 }
                 else if (popUpButton[index2].name == "NeedEmptyPot")
                 {
-                    if (this._GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.Used1)
+                    if (_GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.Used1)
                     {
                         popUpButton[index2].Hide(true);
                     }
@@ -815,7 +815,7 @@ public class Scene32 : SceneBase
                         popUpButton[index2].AddValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
                     }
                 }
-                else if (popUpButton[index2].name == "Tap" && !this._GameSaveLoad.GameData().fillEmptyPotScene32)
+                else if (popUpButton[index2].name == "Tap" && !_GameSaveLoad.GameData().fillEmptyPotScene32)
                 {
                     popUpButton[index2].GetComponent<BoxCollider>().enabled = true;
                     popUpButton[index2].GetComponent<BoxCollider>().size = new Vector3(100f, 150f, 0f);
@@ -832,7 +832,7 @@ public class Scene32 : SceneBase
             {
                 if (popUpButton[index3].name == "Anim_Carrots")
                 {
-                    if ((this._GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable))
+                    if ((_GameSaveLoad.GameData().itemState.carrots.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState == ItemState.NotAvailable))
                     {
                         popUpButton[index3].Hide(false);
                     }
@@ -843,7 +843,7 @@ public class Scene32 : SceneBase
                 }
                 else if (popUpButton[index3].name == "Anim_Tomatoes")
                 {
-                    if ((this._GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable))
+                    if ((_GameSaveLoad.GameData().itemState.tomatoes.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.slicedtomato.itemState == ItemState.NotAvailable))
                     {
                         popUpButton[index3].Hide(false);
                     }
@@ -887,39 +887,39 @@ public class Scene32 : SceneBase
         {
             GameObject.Find("basket").GetComponent<UIButton>().Hide(false);
         }
-        if (this._GameSaveLoad.GameData().itemState.bowl.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.bowl.itemState == ItemState.NotAvailable)
         {
             GameObject.Find("item_bowl").GetComponent<UIButton>().Hide(false);
         }
-        if (this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)
         {
             this.item_light.Hide(false);
-            if (this._GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1)
+            if (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1)
             {
                 this.candlePar[2].gameObject.SetActive(true);
             }
         }
-        if ((((this._GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used1) || (this._GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used2)) || ((this._GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used3) || (this._GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used4))) || (this._GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used5))
+        if ((((_GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used1) || (_GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used2)) || ((_GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used3) || (_GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used4))) || (_GameSaveLoad.GameData().itemState.potwithwater.itemState == ItemState.Used5))
         {
             this.item_PotOnStove.Hide(false);
         }
-        if (this._GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.emptypot.itemState == ItemState.NotAvailable)
         {
             GameObject.Find("emptypot").GetComponent<UIButton>().Hide(false);
         }
-        if ((this._GameSaveLoad.GameData().itemState.bowl.itemState != ItemState.NotAvailable) && (this._GameSaveLoad.GameData().itemState.candleWithHolder.itemState != ItemState.NotAvailable))
+        if ((_GameSaveLoad.GameData().itemState.bowl.itemState != ItemState.NotAvailable) && (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState != ItemState.NotAvailable))
         {
             GameObject.Find("PopUp DiningTable").GetComponent<UIButton>().Hide(true);
         }
-        if ((this._GameSaveLoad.GameData().itemState.slicedtomato.itemState != ItemState.NotAvailable) && (this._GameSaveLoad.GameData().itemState.slicedcarrot.itemState != ItemState.NotAvailable))
+        if ((_GameSaveLoad.GameData().itemState.slicedtomato.itemState != ItemState.NotAvailable) && (_GameSaveLoad.GameData().itemState.slicedcarrot.itemState != ItemState.NotAvailable))
         {
             GameObject.Find("PopUp CuttingBoard").GetComponent<UIButton>().Hide(true);
         }
-        if ((this._GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.NotAvailable))
+        if ((_GameSaveLoad.GameData().itemState.potwithwater.itemState != ItemState.NotAvailable))
         {
             GameObject.Find("PopUp Sink").GetComponent<UIButton>().Hide(true);
         }
-        if ((this._GameSaveLoad.GameData().itemState.axe.itemState == ItemState.Used1) && (this._GameSaveLoad.GameData().itemState.seasoning.itemState == ItemState.NotAvailable))
+        if ((_GameSaveLoad.GameData().itemState.axe.itemState == ItemState.Used1) && (_GameSaveLoad.GameData().itemState.seasoning.itemState == ItemState.NotAvailable))
         {
             this.hogDiningRoom.Hide(false);
             this.hogDiningRoom.GetComponent<BoxCollider>().enabled = true;
@@ -928,7 +928,7 @@ public class Scene32 : SceneBase
             this.hogDiningRoom.SetValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
             ShowParticleHOGSparkle(true);
         }
-        if (this._GameSaveLoad.GameData().itemState.tomatoSoup.itemState == ItemState.NotAvailable)
+        if (_GameSaveLoad.GameData().itemState.tomatoSoup.itemState == ItemState.NotAvailable)
         {
             this.minigameSoup.Hide(false);
             this.minigameSoup.GetComponent<BoxCollider>().enabled = true;

@@ -34,6 +34,40 @@ public partial class RubberTires: SceneBase
         }
     }
     
+    // moves the dragged item so that its first cell lies on target, if all the cells it would cover
+    // are inside the grid and free (or its own); checkRect occupancy follows. Returns whether it moved.
+    private bool CheckDropItemReturn(UIButton target)
+    {
+        int targetIdx = System.Array.IndexOf(checkRect, target);
+        string cells = objToDrag.Data.ToString();
+        int first = int.Parse(Module.GetItemPos(cells, 1));
+        int shift = targetIdx - first;
+        int colShift = targetIdx % diff - first % diff;
+        string newCells = string.Empty;
+
+        for(int i = 1; i <= Module.GetItemCount(cells); i++){
+            int cell = int.Parse(Module.GetItemPos(cells, i));
+            int newCell = cell + shift;
+            int col = cell % diff + colShift;
+            if(targetIdx < 0 || newCell < 0 || newCell > maxidx || col < 0 || col >= diff)
+                return false;
+            if((bool)checkRect[newCell].Data && Module.CheckItem(newCell.ToString(), cells) == -1)
+                return false;
+            newCells = Module.AddItem(newCells, newCell.ToString());
+        }
+
+        for(int i = 1; i <= Module.GetItemCount(cells); i++)
+            checkRect[int.Parse(Module.GetItemPos(cells, i))].Data = false;
+        for(int i = 1; i <= Module.GetItemCount(newCells); i++)
+            checkRect[int.Parse(Module.GetItemPos(newCells, i))].Data = true;
+        objToDrag.Data = newCells;
+
+        Vector3 to = checkRect[targetIdx].transform.localPosition, from = checkRect[first].transform.localPosition;
+        Vector3 pos = objToDrag.transform.localPosition;
+        SnapObject(new Vector3(pos.x + to.x - from.x, pos.y + to.y - from.y, pos.z));
+        return true;
+    }
+
     // places the dragged item at pos and releases it
     private void SnapObject(Vector3 pos)
     {
