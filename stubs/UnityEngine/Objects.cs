@@ -251,12 +251,12 @@ namespace UnityEngine
             if (depth > 8) return;
             foreach (FieldInfo f in Fields(target.GetType()))
             {
-                if (!f.IsPublic || f.IsInitOnly || f.IsNotSerialized || f.GetValue(target) != null) continue;
+                if (!f.IsPublic || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || f.GetValue(target) != null) continue;
                 Type ft = f.FieldType;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
-                else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft)
+                else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(ft)
                          && ft.GetConstructor(Type.EmptyTypes) != null && !ft.IsAbstract)
                 {
                     object value = Activator.CreateInstance(ft);

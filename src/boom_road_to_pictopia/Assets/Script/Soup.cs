@@ -10,7 +10,7 @@ public class Soup : SceneBase
     public UIButton animSeasoning;
     
     protected GameObject ParentItem;
-	protected new string pathScene = "MiniGames/Soup/";
+	protected string pathScene = "MiniGames/Soup/";
 	[HideInInspector] public int countPisah = 0;
 	
 	protected UIButtonMelvato goStove;
