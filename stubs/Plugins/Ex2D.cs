@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class exPlane : MonoBehaviour { }
 
 public class exSpriteBase : exPlane

@@ -94,6 +94,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type componentType)
         {
+            foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+                if (components.All(x => !r.required.IsInstanceOfType(x))) AddComponent(r.required);
             var c = (Component)Activator.CreateInstance(componentType, true);
             c.owner = this;
             Serializer.Fill(c);
@@ -118,14 +120,15 @@ namespace UnityEngine
         public T GetComponentInChildren<T>()
         {
             foreach (GameObject g in transform.SelfAndDescendants())
-                if (g.activeInHierarchy || g == this || isAsset)
+                if (g.activeInHierarchy || isAsset)
                     foreach (Component c in g.components) if (c is T t) return t;
             return default(T);
         }
 
+        // As in Unity, objects that are not active are left out.
         public T[] GetComponentsInChildren<T>()
         {
-            return transform.SelfAndDescendants().SelectMany(g => g.components.OfType<T>()).ToArray();
+            return transform.SelfAndDescendants().Where(g => g.activeInHierarchy || isAsset).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
         public static GameObject Find(string name)

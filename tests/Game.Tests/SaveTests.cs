@@ -32,6 +32,13 @@ namespace Game.Tests
             GlobalDefines.Instance.LAST_USER_INDEX = -1;
             _GameSaveLoad._GameData.Clear();
             _GameSaveLoad.CreateGameData();
+            Assert.Equal(0, GlobalDefines.Instance.LAST_USER_INDEX);
+
+            GlobalDefines.Instance.LAST_USER_INDEX = 1;
+            _GameSaveLoad.CreateGameData();
+            Assert.Equal("Bob", _GameSaveLoad.GameData().userName);
+            GlobalDefines.Instance.LAST_USER_INDEX = -1;
+            _GameSaveLoad.CreateGameData();
 
             Assert.Equal(2, _GameSaveLoad._GameData.Count);
             Assert.Equal(0, GlobalDefines.Instance.LAST_USER_INDEX);

@@ -37,11 +37,11 @@ public class _GameSaveLoad
 	}
 	
 	// Loads the records and the players' names, or starts with none; a file that can't be read is corrupted.
+	// The current player stays; with none yet, the one saved last is taken.
 	public static void CreateGameData()
 	{
 		_GameData = new List<SaveStructure.GameItems>();
 		GlobalDefines.Instance.USER_NAME = new UserNameList();
-		GlobalDefines.Instance.LAST_USER_INDEX = -1;
 		if (!File.Exists(FileName()))
 			return;
 		
@@ -61,12 +61,12 @@ public class _GameSaveLoad
 		_GameData = file.players;
 		for (int i = 0; i < _GameData.Count; i++)
 			GlobalDefines.Instance.USER_NAME.AddEntry(_GameData[i].userName);
-		if (file.lastUserIndex < _GameData.Count)
+		if (GlobalDefines.Instance.LAST_USER_INDEX == -1 && file.lastUserIndex < _GameData.Count)
 		{
 			GlobalDefines.Instance.LAST_USER_INDEX = file.lastUserIndex;
-			GlobalDefines.Instance.USER_NAME._selected = file.lastUserIndex;
 			if (file.lastUserIndex > -1)
 				GlobalDefines.Instance.GAME_LEVEL = (GameLevel)GameData().gameLevel;
 		}
+		GlobalDefines.Instance.USER_NAME._selected = GlobalDefines.Instance.LAST_USER_INDEX;
 	}
 }

@@ -1,0 +1,172 @@
+// Builds what Unity's levels and prefabs hold for the tests: the "User Interface" every game level shares, the sound
+// objects, a player's save record and a level root "Scene NN/Background Manager/Controller" for a scene's controller.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Game.Tests
+{
+    public static class Rig
+    {
+        /// <summary>
+        /// Gives every empty public object field of a component what the editor would have wired: a child object named
+        /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
+        /// Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
+        /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
+        /// </summary>
+        public static T Wire<T>(T component, int depth = 2) where T : Component
+        {
+            foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
+                if (f.FieldType == typeof(UserInterface) || f.FieldType == typeof(UIController) || typeof(SceneBase).IsAssignableFrom(f.FieldType)) continue;
+                if ((UnityEngine.Object)f.GetValue(component) != null) continue;
+                f.SetValue(component, Make(f.FieldType, f.Name, component.gameObject, depth));
+            }
+            return component;
+        }
+
+        static object Make(Type type, string name, GameObject parent, int depth)
+        {
+            GameObject go = Host.Object(name, parent);
+            if (type == typeof(GameObject)) return go;
+            if (type == typeof(Transform)) return go.transform;
+            if (typeof(AutoSpriteControlBase).IsAssignableFrom(type) || type == typeof(exSprite)) go.Add<BoxCollider>();
+            Component c = go.AddComponent(type);
+            if (depth > 0 && !(c is AutoSpriteBase) && !(c is SpriteText)) Wire(c, depth - 1);
+            return c;
+        }
+
+        /// <summary>Fills an array field with wired elements named name1, name2... (or the names given).</summary>
+        public static TElem[] Array<TElem>(Component owner, string field, int count, Func<int, string> name = null) where TElem : Component
+        {
+            var items = new TElem[count];
+            for (int i = 0; i < count; i++) items[i] = (TElem)Make(typeof(TElem), name != null ? name(i) : field + (i + 1), owner.gameObject, 0);
+            FieldInfo f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            f.SetValue(owner, f.FieldType.IsArray ? (object)items : items.ToList());
+            return items;
+        }
+
+        /// <summary>A player with a fresh save record, selected and saved, as after EnterName.</summary>
+        public static SaveStructure.GameItems Player(string name = "Jessica")
+        {
+            var record = new SaveStructure.GameItems();
+            record.userName = name;
+            _GameSaveLoad._GameData.Add(record);
+            GlobalDefines.Instance.USER_NAME.AddEntry(name);
+            GlobalDefines.Instance.LAST_USER_INDEX = _GameSaveLoad._GameData.Count - 1;
+            GlobalDefines.Instance.USER_NAME._selected = GlobalDefines.Instance.LAST_USER_INDEX;
+            _GameSaveLoad.Save();
+            return record;
+        }
+
+        /// <summary>Registers the inventory-item prefabs "Inventory Item/name": a blank button with its collider.</summary>
+        public static void Items(params string[] names)
+        {
+            foreach (string name in names)
+            {
+                GameObject prefab = Host.Object(name);
+                prefab.Add<UIButton>();
+                prefab.Add<BoxCollider>();
+                Resources.Register("Inventory Item/" + name, prefab);
+            }
+        }
+
+        /// <summary>The music, ambience and sound objects the main menu leaves for the game.</summary>
+        public static void Sound()
+        {
+            GameObject bgm = Host.Object("Prefab_BGM");
+            bgm.Add<BGM>().audioSource = bgm.Add<AudioSource>();
+            GameObject ambience = Host.Object("Prefab_Ambience");
+            ambience.Add<Ambience>().audioSource = new[] { Host.Add<AudioSource>("Ambience A", ambience), Host.Add<AudioSource>("Ambience B", ambience) };
+            GameObject sound = Host.Object("Prefab_Sound");
+            sound.Add<Sound>().audioSource = new List<AudioSource> { Host.Add<AudioSource>("buttonSFX", sound) };
+        }
+
+        public class Interface
+        {
+            public GameObject root;
+            public UIController controller;
+            public UserInterface ui;
+        }
+
+        /// <summary>
+        /// The "User Interface" object: UIController with its cameras and backgrounds, and under it "InterfaceController"
+        /// with UserInterface, TextBox, Comment, StaticComment, LabelItem, the merge panel, the dialog and the pause.
+        /// </summary>
+        public static Interface UserInterface()
+        {
+            var it = new Interface { root = Host.Object("User Interface") };
+            it.controller = it.root.Add<UIController>();
+            GameObject mainCam = Host.Object("Main Camera", it.root);
+            it.controller.mainCam = mainCam.Add<Camera>();
+            mainCam.Add<Animation>();
+            mainCam.Add<CC_DoubleVision>();
+            mainCam.Add<BlurEffect>();
+            mainCam.Add<DepthOfFieldScatter>();
+            mainCam.Add<Vignetting>();
+            GameObject uiCam = Host.Object("UI Camera", it.root);
+            it.controller.uiCam = uiCam.Add<Camera>();
+            uiCam.Add<exPixelPerfectCamera>();
+            GameObject inner = Host.Object("InterfaceController", it.root);
+            it.ui = inner.Add<UserInterface>();
+            it.controller.interfaceController = it.ui;
+            Wire(it.controller, 0);
+            it.controller.bgHelpMG = (UIButton)Make(typeof(UIButton), "bgHelpMG", it.root, 0);
+            foreach (UIButton b in new[] { it.controller.bgBlack, it.controller.bgBlackMG, it.controller.bgHelpMG }) Host.Add<exSprite>("sprite", b.gameObject);
+
+            it.ui.mainCam = it.controller.mainCam;
+            it.ui.secondCam = Host.Add<Camera>("Second Camera", it.root);
+            it.ui.screenGrabCam = Host.Add<Camera>("Screen Grab Camera", it.root);
+            it.ui.screenGrabCam.targetTexture = new RenderTexture();
+            it.ui.showText = Wire(Host.Add<TextBox>("TextBox", inner), 0);
+            it.ui.showComment = Wire(Host.Add<Comment>("Comment", inner), 0);
+            it.ui.showStaticComment = Wire(Host.Add<StaticComment>("StaticComment", inner), 0);
+            it.ui.showLabelItem = Wire(Host.Add<LabelItem>("LabelItem", inner), 0);
+            it.ui.showText.textHolder.gameObject.Add<SpriteText>();
+            it.ui.showComment.textHolder.gameObject.Add<SpriteText>();
+            Wire(it.ui, 1);
+            Array<UIButton>(it.ui, "slot", 8);
+            Array<SpriteText>(it.ui, "task", 3);
+            Array<SpriteText>(it.ui, "hogTextSlot", 10);
+            Array<ParticleEmitter>(it.ui, "parSkip", 1);
+            Array<ParticleEmitter>(it.ui, "parHintFull", 1);
+            Array<ParticleEmitter>(it.ui, "parHintMove", 1);
+            foreach (SpriteText t in it.ui.task)
+            {
+                LocalizationString loc = t.gameObject.Add<LocalizationString>();
+                loc.font = new TextAsset[2];
+                loc.materials = new Material[2];
+            }
+            Host.Add<UIButton>("PreventPopUpClick", it.root).gameObject.Add<BoxCollider>();
+            return it;
+        }
+
+        /// <summary>A level root "Scene NN/Background Manager/Controller" holding the scene's controller, wired.</summary>
+        public static T Level<T>(string level) where T : SceneBase
+        {
+            GameObject root = Host.Object(level);
+            GameObject manager = Host.Object("Background Manager", root);
+            GameObject controller = Host.Object("Controller", manager);
+            T scene = controller.Add<T>();
+            Wire(scene, 0);
+            return scene;
+        }
+
+        /// <summary>A started game level: a player, the sound objects, the interface and the scene, run past their Start.</summary>
+        public static T Scene<T>(string level, Action<T> build = null) where T : SceneBase
+        {
+            if (GlobalDefines.Instance.LAST_USER_INDEX < 0) Player();
+            Sound();
+            GlobalDefines.Instance.CREATE_INTERFACE = true;
+            Interface it = UserInterface();
+            T scene = Level<T>(level);
+            if (build != null) build(scene);
+            Host.Frames(2);
+            return scene;
+        }
+    }
+}
