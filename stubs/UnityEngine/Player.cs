@@ -74,7 +74,7 @@ namespace UnityEngine
     public static class Player
     {
         /// <summary>Seconds of game time one frame lasts (at timeScale 1).</summary>
-        public const float FrameTime = 0.05f;
+        internal const float FrameTime = 0.05f;
 
         /// <summary>The host's part of Application.LoadLevel: builds the objects of the level whose name it is handed.</summary>
         public static Action<string> LevelLoader;
@@ -118,14 +118,14 @@ namespace UnityEngine
         }
 
         /// <summary>Runs frames for the given seconds of game time.</summary>
-        public static void Run(float seconds)
+        internal static void Run(float seconds)
         {
             int frames = (int)Math.Ceiling(seconds / FrameTime - 0.001);
             for (int i = 0; i < frames; i++) Frame();
         }
 
         /// <summary>Empties the scene and Unity's state, as a fresh start of the player.</summary>
-        public static void Reset()
+        internal static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
             objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
