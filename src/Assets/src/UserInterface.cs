@@ -23,7 +23,7 @@ public class UIController : MonoBehaviour
 		get {
 			if (instance == null)
 			{
-				new UIController();
+				instance = GameObject.Find("User Interface").GetComponent<UIController>();
 			}
 			return instance;
 		}
