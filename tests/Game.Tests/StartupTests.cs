@@ -132,6 +132,129 @@ namespace Game.Tests
             Assert.Equal("Bob", enter.welcomeText.Text);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void A5_ChangePlayer_DeleteAndSwitchPlayersCreateOnlyUnderSix()
+        {
+            Host.Start();
+            for (int i = 1; i <= 6; i++) Rig.Player("P" + i);
+            MainMenu menu = Menu.Build();
+            ChangePlayer players = Menu.Players(menu);
+            UIButton yes = Menu.Bind(Host.Add<UIButton>("Yes Delete", menu.gameObject), players, "DeletePlayer");
+            UIButton ok = Menu.Bind(Host.Add<UIButton>("OK Player", menu.gameObject), players, "SwitchUser");
+            Host.Run(2f);
+            Assert.Equal(6, players.list.items.Count);
+            Assert.False(players.btnCreate.controlIsEnabled);
+
+            Host.Click(players.deleteButton[5]);
+            Host.Click(yes);
+            Host.Frames(1);
+            Assert.Equal(new[] { "P1", "P2", "P3", "P4", "P5" }, GlobalDefines.Instance.USER_NAME.list().Select(e => e.name));
+            Assert.Equal(4, GlobalDefines.Instance.LAST_USER_INDEX);
+            Assert.Equal("P5", players.welcomeText.Text);
+            Assert.True(players.deleteButton[5].IsHidden());
+            Assert.True(players.btnCreate.controlIsEnabled);
+            _GameSaveLoad.CreateGameData();
+            Assert.Equal(5, _GameSaveLoad._GameData.Count);
+
+            players.list.SetSelectedItem(0);
+            Host.Click(ok);
+            Host.Frames(1);
+            Assert.Equal(0, GlobalDefines.Instance.LAST_USER_INDEX);
+            Assert.Equal("P1", players.welcomeText.Text);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A6_Options_SlidersAndKeepAspectReachTheSoundAndAreReadBackAfterARestart()
+        {
+            string dir = Host.Start();
+            Rig.Player();
+            MainMenu menu = Menu.Build();
+            Options options = Menu.Options(menu);
+            options.voiceOverProp.audioSource.Add(Host.Add<AudioSource>("button_voice"));
+            UIButton close = Menu.Bind(Host.Add<UIButton>("Close Options", menu.gameObject), options, "CloseOptions");
+            Host.Run(0.5f);
+
+            float[] values = { 0.3f, 0.5f, 0.6f, 0.7f };
+            for (int i = 0; i < 4; i++)
+            {
+                Menu.Sliders(options)[i].Value = values[i];
+                Host.Input(Menu.Sliders(options)[i], POINTER_INFO.INPUT_EVENT.RELEASE);
+            }
+            Host.Click(options.keepAspectRatio);
+            Host.Click(close);
+            Host.Frames(1);
+            Assert.Equal(0.3f, GameObject.Find("Prefab_BGM").GetComponent<BGM>().audioSource.volume);
+            Assert.Equal(0.5f, GameObject.Find("buttonSFX").GetComponent<AudioSource>().volume);
+            Assert.All(options.ambienceProp.audioSource, a => Assert.Equal(0.6f, a.volume));
+            Assert.Equal(0.7f, options.voiceOverProp.audioSource[0].volume);
+            Assert.Empty(Host.Errors);
+
+            Host.Start();
+            System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+            _GameSaveLoad.CreateGameData();
+            options = Menu.Options(Menu.Build());
+            Host.Frames(2);
+            Assert.Equal(values, Menu.Sliders(options).Select(slider => slider.Value));
+            Assert.Equal("Off", options.keepAspectRatio.StateName);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A6_ConfirmAspectRatio_KeepAspectTurnedOnAsksAndNoTurnsItOffAgain()
+        {
+            Host.Start();
+            Rig.Player();
+            _SettingSaveLoad.SettingData().keepAspectRatio = false;
+            Options options = Menu.Options(Menu.Build());
+            Host.Frames(2);
+
+            Host.Click(options.keepAspectRatio);
+            Host.Frames(1);
+            Assert.True(_SettingSaveLoad.SettingData().keepAspectRatio);
+            Host.Click(options.confirmAspectRatio.no);
+            Host.Run(0.5f);
+
+            Assert.False(_SettingSaveLoad.SettingData().keepAspectRatio);
+            Assert.Equal("Off", options.keepAspectRatio.StateName);
+            Assert.False(options.confirmAspectRatio.panel.shown);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A7_ChangeLanguage_CancelKeepsTheLanguageOkRestartsTheMenuInTheChosenOne()
+        {
+            Host.Start();
+            TextManager.LoadLanguage(GlobalDefines.Instance.GAME_LANGUAGE);
+            MainMenu menu = Menu.Build();
+            var change = Rig.Wire(Host.Add<ChangeLanguage>("Change Language", menu.gameObject), 0);
+            Rig.Array<UIButton>(change, "allLanguage", 3, i => new[] { "EN", "DE", "FR" }[i]);
+            Host.BuildLevel = level =>
+            {
+                var text = Host.Add<SpriteText>("Help Text");
+                text.Text = "HELP_PRESSTOCONTINUE";
+                LocalizationString loc = text.gameObject.Add<LocalizationString>();
+                loc.font = new TextAsset[2];
+                loc.materials = new Material[2];
+            };
+            Host.Run(1.1f);
+
+            Host.Click(change.allLanguage[2]);
+            Host.Click(change.cancelButton);
+            Host.Run(0.5f);
+            Assert.Equal("EN", GlobalDefines.Instance.GAME_LANGUAGE);
+            Assert.False(menu.changeLanguagePanel.shown);
+            Assert.Empty(Host.Levels);
+
+            Host.Click(change.allLanguage[1]);
+            Host.Click(change.okButton);
+            Host.Run(0.2f);
+            Assert.Equal("DE", GlobalDefines.Instance.GAME_LANGUAGE);
+            Assert.Equal(new[] { "MainMenu" }, Host.Levels);
+            Assert.Equal("Klicken zum Fortfahren", GameObject.Find("Help Text").GetComponent<SpriteText>().Text);
+            Assert.Empty(Host.Errors);
+        }
     }
 
     // The main menu level's objects the start-up jobs use.
@@ -167,6 +290,11 @@ namespace Game.Tests
             Bind(options.keepAspectRatio, options, "SetAspectRatio");
             Bind(options.fullScreen, options, "SetFullScreen");
             return options;
+        }
+
+        internal static UISlider[] Sliders(Options options)
+        {
+            return new[] { options.sliderMusic, options.sliderSFX, options.sliderEnvironment, options.sliderVoice };
         }
 
         internal static ChangePlayer Players(MainMenu menu)
