@@ -53,11 +53,13 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 
-        /// <summary>The host registers a prefab under a path before the game loads it; it leaves the scene.</summary>
-        public static void Register(string path, GameObject prefab)
+        /// <summary>The host registers a prefab (it leaves the scene) or another asset, such as an AudioClip, under a path before the game loads it.</summary>
+        public static void Register(string path, Object asset)
         {
-            foreach (GameObject g in prefab.transform.SelfAndDescendants()) { g.isAsset = true; Player.objects.Remove(g); }
-            prefabs[path] = prefab;
+            if (asset is GameObject prefab)
+                foreach (GameObject g in prefab.transform.SelfAndDescendants()) { g.isAsset = true; Player.objects.Remove(g); }
+            asset.isAsset = true;
+            prefabs[path] = asset;
         }
 
         internal static string Root()
