@@ -255,6 +255,42 @@ namespace Game.Tests
             Assert.Equal("Klicken zum Fortfahren", GameObject.Find("Help Text").GetComponent<SpriteText>().Text);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void A8_LoadingScreen_FirstPlayShowsTheOpeningMovieThenLoadsScene1()
+        {
+            Host.Start();
+            Rig.Player();
+            LoadingScreen loading = Menu.Loading();
+            var played = new List<string>();
+            loading.playMobileMovie.onFinished += m => played.Add(m.Path);
+
+            Host.RunUntil(() => Host.Levels.Count > 0);
+            Assert.Equal(new[] { "opening2.ogv" }, played);
+            Assert.Equal(new[] { "Scene 1" }, Host.Levels);
+            Assert.Equal(1f, loading.bar.Value);
+            Host.Run(2f);
+
+            Assert.False(GlobalDefines.Instance.IS_LOADING);
+            Assert.False(GlobalDefines.Instance.FIRST_TIME_PLAY);
+            Assert.Null(GameObject.Find("loadingParent"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A8_LoadingScreen_ASavedGameGoesBackToItsLastSceneWithTheMusic()
+        {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 7";
+            LoadingScreen loading = Menu.Loading();
+
+            Host.Run(2f);
+
+            Assert.Equal(new[] { "Scene 7" }, Host.Levels);
+            Assert.True(GameObject.Find("Prefab_BGM").GetComponent<AudioSource>().isPlaying);
+            Assert.False(GlobalDefines.Instance.IS_LOADING);
+            Assert.Empty(Host.Errors);
+        }
     }
 
     // The main menu level's objects the start-up jobs use.
@@ -290,6 +326,20 @@ namespace Game.Tests
             Bind(options.keepAspectRatio, options, "SetAspectRatio");
             Bind(options.fullScreen, options, "SetFullScreen");
             return options;
+        }
+
+        // The loading level: LoadingScreen with its movie and subtitles; the bar, background and rose under loadingParent.
+        internal static LoadingScreen Loading()
+        {
+            Rig.Sound();
+            Resources.Register("Audio/Movie/opening2_audio", new AudioClip());
+            Host.Add<Camera>("Loading Camera");
+            LoadingScreen loading = Rig.Wire(Host.Add<LoadingScreen>("Loading"), 0);
+            loading.gameObject.Add<MovieSubtitle>().subtitle = Rig.Array<SpriteText>(loading, "subtitle", 2);
+            loading.playMobileMovie.gameObject.Add<AudioSource>();
+            loading.loadingParent.transform.parent = null;
+            foreach (Component c in new Component[] { loading.bar, loading.background, loading.rose }) c.transform.parent = loading.loadingParent.transform;
+            return loading;
         }
 
         internal static UISlider[] Sliders(Options options)
