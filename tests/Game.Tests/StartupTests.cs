@@ -171,7 +171,7 @@ namespace Game.Tests
             string dir = Host.Start();
             Rig.Player();
             MainMenu menu = Menu.Build();
-            Options options = Menu.Options(menu);
+            Options options = Menu.Options(menu.gameObject);
             options.voiceOverProp.audioSource.Add(Host.Add<AudioSource>("button_voice"));
             UIButton close = Menu.Bind(Host.Add<UIButton>("Close Options", menu.gameObject), options, "CloseOptions");
             Host.Run(0.5f);
@@ -194,7 +194,7 @@ namespace Game.Tests
             Host.Start();
             System.Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
             _GameSaveLoad.CreateGameData();
-            options = Menu.Options(Menu.Build());
+            options = Menu.Options(Menu.Build().gameObject);
             Host.Frames(2);
             Assert.Equal(values, Menu.Sliders(options).Select(slider => slider.Value));
             Assert.Equal("Off", options.keepAspectRatio.StateName);
@@ -207,7 +207,7 @@ namespace Game.Tests
             Host.Start();
             Rig.Player();
             _SettingSaveLoad.SettingData().keepAspectRatio = false;
-            Options options = Menu.Options(Menu.Build());
+            Options options = Menu.Options(Menu.Build().gameObject);
             Host.Frames(2);
 
             Host.Click(options.keepAspectRatio);
@@ -291,78 +291,279 @@ namespace Game.Tests
             Assert.False(GlobalDefines.Instance.IS_LOADING);
             Assert.Empty(Host.Errors);
         }
-    }
 
-    // The main menu level's objects the start-up jobs use.
-    static class Menu
-    {
-        // The "Controller" with MainMenu, its game-level buttons (casual, normal) and the sound objects it leaves.
-        internal static MainMenu Build()
+        [Fact]
+        public void A9_Decoy_FlashBackPlaysTheQueuedMovieThenGoesBackToTheLastScene()
         {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 22";
+            List<string> played = Menu.Movies("hans_flashback");
+            GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "hans_flashback";
+            Host.Add<Decoy>("Decoy").mainCamera = Host.Add<Camera>("Main Camera");
+
+            Host.RunUntil(() => Host.Levels.Count == 3);
+
+            Assert.Equal(new[] { "hans_flashback.ogv" }, played);
+            Assert.Equal(new[] { "FlashBack", "Decoy", "Scene 22" }, Host.Levels);
+            Assert.Equal(string.Empty, GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+            Assert.Equal(string.Empty, GlobalDefines.Instance.LOAD_NEW_LEVEL_PASSING_DECOY);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A9_FlashBack_TheFactChainsBothEndingsThenTheCredits()
+        {
+            Host.Start();
+            Rig.Player().MovieScene61 = "the_fact";
+            _GameSaveLoad.Save();
+            List<string> played = Menu.Movies("the_fact", "ending", "ending2");
+            GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "the_fact";
+            Application.LoadLevel("FlashBack");
+
+            Host.RunUntil(() => Host.Levels.Contains("Credits"));
+
+            Assert.Equal(new[] { "the_fact.ogv", "ending.ogv", "ending2.ogv" }, played);
+            Assert.Equal("FlashBack,Decoy,FlashBack,Decoy,FlashBack,Decoy,Credits", string.Join(",", Host.Levels));
+            Assert.True(_GameSaveLoad.GameData().isAlreadyPlayMovieEnding1 && _GameSaveLoad.GameData().isAlreadyPlayMovieEnding2);
+            Assert.Equal("TheEnd", GlobalDefines.Instance.TEMP_IN_SCENE);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A10_Credits_LoopWithTheirMusicUntilAClickLeadsToTheMainMenu()
+        {
+            Host.Start();
+            TextManager.LoadLanguage("EN");
             Rig.Sound();
-            MainMenu menu = Rig.Wire(Host.Add<MainMenu>("Controller"), 0);
-            Rig.Array<UIButton>(menu, "gameLevelButton", 2, i => i == 0 ? "Casual" : "Normal");
-            return menu;
+            _SettingSaveLoad.SettingData().musicVolume = 0.6f;
+            Credits credits = Rig.Wire(Host.Add<Credits>("Credits"), 0);
+            credits.bgm.clip = new AudioClip();
+            credits.font = new TextAsset[2];
+            credits.materials = new Material[2];
+            Rig.Array<SpriteText>(credits, "textLocalisation", 1)[0].Text = "JESSICA";
+            Host.Run(3f);
+
+            Assert.Null(GameObject.Find("Prefab_BGM"));
+            Assert.True(credits.bgm.isPlaying && credits.bgm.loop);
+            Assert.Equal(0.6f, credits.bgm.volume);
+            Assert.Equal("Jessica", credits.textLocalisation[0].Text);
+            Assert.Empty(Host.Levels);
+
+            Menu.MouseClick();
+            Host.Run(2.5f);
+            Assert.Equal(new[] { "MainMenu" }, Host.Levels);
+            Assert.Empty(Host.Errors);
         }
 
-        // Runs a method of the game when the control's value changes, as the level's EZGUI wiring does.
-        internal static T Bind<T>(T control, MonoBehaviour script, string method) where T : AutoSpriteControlBase
+        [Fact]
+        public void A11_DemoEnd_AClickLeadsToTheInAppPromo()
         {
-            control.scriptWithMethodToInvoke = script;
-            control.methodToInvoke = method;
-            return control;
-        }
-
-        internal static Options Options(MainMenu menu)
-        {
-            var options = Host.Add<Options>("Options", menu.gameObject);
-            options.ambienceProp = GameObject.Find("Prefab_Ambience").GetComponent<Ambience>();
-            Rig.Wire(options, 1);
-            options.confirmAspectRatio.keepAspectRatio = options.keepAspectRatio;
-            Bind(options.sliderMusic, options, "SetVolumeMusic");
-            Bind(options.sliderSFX, options, "SetVolumeSound");
-            Bind(options.sliderEnvironment, options, "SetVolumeAmbience");
-            Bind(options.sliderVoice, options, "SetVolumeVoiceOver");
-            Bind(options.keepAspectRatio, options, "SetAspectRatio");
-            Bind(options.fullScreen, options, "SetFullScreen");
-            return options;
-        }
-
-        // The loading level: LoadingScreen with its movie and subtitles; the bar, background and rose under loadingParent.
-        internal static LoadingScreen Loading()
-        {
+            Host.Start();
             Rig.Sound();
-            Resources.Register("Audio/Movie/opening2_audio", new AudioClip());
-            Host.Add<Camera>("Loading Camera");
-            LoadingScreen loading = Rig.Wire(Host.Add<LoadingScreen>("Loading"), 0);
-            loading.gameObject.Add<MovieSubtitle>().subtitle = Rig.Array<SpriteText>(loading, "subtitle", 2);
-            loading.playMobileMovie.gameObject.Add<AudioSource>();
-            loading.loadingParent.transform.parent = null;
-            foreach (Component c in new Component[] { loading.bar, loading.background, loading.rose }) c.transform.parent = loading.loadingParent.transform;
-            return loading;
-        }
+            DemoEnd end = Rig.Wire(Host.Add<DemoEnd>("Demo End"), 0);
+            Host.Frames(2);
 
-        internal static UISlider[] Sliders(Options options)
-        {
-            return new[] { options.sliderMusic, options.sliderSFX, options.sliderEnvironment, options.sliderVoice };
-        }
-
-        internal static ChangePlayer Players(MainMenu menu)
-        {
-            var players = Host.Add<ChangePlayer>("Change Player", menu.gameObject);
-            players.optionsProp = Options(menu);
-            Rig.Wire(players, 1);
-            Rig.Array<UIBtnChangePanel>(players, "deleteButton", players.maxUser, i => "Delete" + (i + 1));
-            players.listPlayerObj = new[] { Host.Object("Player Name"), Host.Object("Player Name JA") };
-            return players;
-        }
-
-        // The player types a name (the field's text changes over some frames), then presses Return.
-        internal static void Type(UITextField field, string text)
-        {
-            field.Text = text;
+            Host.Click(end.background);
             Host.Frames(1);
-            Host.Type(field, text);
+
+            Assert.Null(GameObject.Find("Prefab_BGM"));
+            Assert.Equal("Scene 13", GlobalDefines.Instance.PREVIOUS_SCENE);
+            Assert.Equal(new[] { "InAppPromo" }, Host.Levels);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A12_ExitGame_YesInTheDemoAsksForAnAdNoCloses()
+        {
+            Host.Start();
+            Application.quit = false;
+            ExitGame exit = Rig.Wire(Host.Add<ExitGame>("Exit Game"), 0);
+            Host.Frames(1);
+
+            Host.Click(exit.yesExit);
+            Assert.Equal(1, MelvatoAds.interstitialShows);
+            Assert.False(Application.quit);
+            Host.Click(exit.noExit);
+            Host.Frames(1);
+            Assert.Null(GameObject.Find("Exit Game"));
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A12_ExitGame_YesQuitsInTheFullGameAndWhenAdsAreLocked()
+        {
+            foreach (bool full in new[] { true, false })
+            {
+                Host.Start();
+                Application.quit = false;
+                if (full) GlobalDefines.Instance.GAME_STATUS = GameStatus.Full; else MelvatoAds.lockAds = true;
+                ExitGame exit = Rig.Wire(Host.Add<ExitGame>("Exit Game"), 0);
+                Host.Frames(1);
+
+                Host.Click(exit.yesExit);
+
+                Assert.True(Application.quit);
+                Assert.Equal(0, MelvatoAds.interstitialShows);
+            }
+        }
+
+        [Fact]
+        public void A13_BGM_MenuMusicThenTheChapterOfTheLastSceneOnAModeChange()
+        {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 30";
+            _SettingSaveLoad.SettingData().musicVolume = 0.8f;
+            Rig.Sound();
+            AudioSource music = GameObject.Find("Prefab_BGM").GetComponent<BGM>().audioSource;
+            Host.Run(0.5f);
+            Assert.Equal("MainMenu_Audio", music.clip.name);
+            Assert.True(music.isPlaying && music.loop);
+            Assert.Equal(0.8f, music.volume);
+
+            GlobalDefines.Instance.GAME_MODE = GameMode.onGame3;
+            Host.Run(0.5f);
+
+            Assert.Equal("Chapter3", music.clip.name);
+            Assert.True(music.isPlaying);
+            Assert.Equal(0.8f, music.volume);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void A14_Pause_MenuStopsTimeUntilTheOptionsCloseMainMenuGoesThroughDecoy()
+        {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 2";
+            Rig.Sound();
+            GlobalDefines.Instance.CREATE_INTERFACE = true;
+            Rig.Interface it = Rig.UserInterface();
+            it.ui.menu.name = "Menu";
+            it.ui.objToDrag = null;
+            Pause pause = Rig.Wire(Host.Add<Pause>("Pause Controller", Host.Object("Pause", it.root)), 0);
+            pause.pausePanel.transform.localPosition = new Vector3(2000f, 0f, 0f);
+            Menu.Bind(pause.toMainMenu, pause, "GoBackToMainMenu");
+            Options options = Menu.Options(pause.gameObject);
+            UIButton close = Menu.Bind(Host.Add<UIButton>("Close Options", pause.gameObject), options, "CloseOptions");
+            Host.Frames(2);
+
+            Host.Click(it.ui.menu);
+            Host.Run(0.5f);
+            float time = Time.time;
+            Host.Run(0.5f);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal(time, Time.time);
+            Host.Click(close);
+            Host.Frames(1);
+            Assert.Equal(1f, Time.timeScale);
+
+            Host.Click(it.ui.menu);
+            Host.Run(0.5f);
+            Host.Click(pause.toMainMenu);
+            Host.Frames(2);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(GlobalDefines.Instance.CREATE_INTERFACE);
+            Assert.Null(GameObject.Find("User Interface"));
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+            Assert.Empty(Host.Errors);
+        }
+
+        // The main menu level's objects the start-up jobs use.
+        private static class Menu
+        {
+            // The "Controller" with MainMenu, its game-level buttons (casual, normal) and the sound objects it leaves.
+            internal static MainMenu Build()
+            {
+                Rig.Sound();
+                MainMenu menu = Rig.Wire(Host.Add<MainMenu>("Controller"), 0);
+                Rig.Array<UIButton>(menu, "gameLevelButton", 2, i => i == 0 ? "Casual" : "Normal");
+                return menu;
+            }
+
+            // Runs a method of the game when the control's value changes, as the level's EZGUI wiring does.
+            internal static T Bind<T>(T control, MonoBehaviour script, string method) where T : AutoSpriteControlBase
+            {
+                control.scriptWithMethodToInvoke = script;
+                control.methodToInvoke = method;
+                return control;
+            }
+
+            internal static Options Options(GameObject parent)
+            {
+                var options = Host.Add<Options>("Options", parent);
+                options.ambienceProp = GameObject.Find("Prefab_Ambience").GetComponent<Ambience>();
+                Rig.Wire(options, 1);
+                options.confirmAspectRatio.keepAspectRatio = options.keepAspectRatio;
+                Bind(options.sliderMusic, options, "SetVolumeMusic");
+                Bind(options.sliderSFX, options, "SetVolumeSound");
+                Bind(options.sliderEnvironment, options, "SetVolumeAmbience");
+                Bind(options.sliderVoice, options, "SetVolumeVoiceOver");
+                Bind(options.keepAspectRatio, options, "SetAspectRatio");
+                Bind(options.fullScreen, options, "SetFullScreen");
+                return options;
+            }
+
+            // The loading level: LoadingScreen with its movie and subtitles; the bar, background and rose under loadingParent.
+            internal static LoadingScreen Loading()
+            {
+                Rig.Sound();
+                Resources.Register("Audio/Movie/opening2_audio", new AudioClip());
+                Host.Add<Camera>("Loading Camera");
+                LoadingScreen loading = Rig.Wire(Host.Add<LoadingScreen>("Loading"), 0);
+                loading.gameObject.Add<MovieSubtitle>().subtitle = Rig.Array<SpriteText>(loading, "subtitle", 2);
+                loading.playMobileMovie.gameObject.Add<AudioSource>();
+                loading.loadingParent.transform.parent = null;
+                foreach (Component c in new Component[] { loading.bar, loading.background, loading.rose }) c.transform.parent = loading.loadingParent.transform;
+                return loading;
+            }
+
+            // The Decoy and FlashBack levels, and the movies' sound; returns the movies played, in order.
+            internal static List<string> Movies(params string[] names)
+            {
+                Rig.Sound();
+                foreach (string name in names) Resources.Register("Audio/Movie/" + name + "_audio", new AudioClip());
+                var played = new List<string>();
+                Host.BuildLevel = level =>
+                {
+                    if (level == "Decoy") Host.Add<Decoy>("Decoy").mainCamera = Host.Add<Camera>("Main Camera");
+                    if (level != "FlashBack") return;
+                    FlashBack flashBack = Rig.Wire(Host.Add<FlashBack>("FlashBack"), 0);
+                    flashBack.gameObject.Add<MovieSubtitle>().subtitle = new[] { Host.Add<SpriteText>("SubtitleJessica"), Host.Add<SpriteText>("SubtitleOther") };
+                    flashBack.playMobileMovie.gameObject.Add<AudioSource>();
+                    flashBack.playMobileMovie.onFinished += m => played.Add(m.Path);
+                };
+                return played;
+            }
+
+            // A click of the mouse anywhere, seen by Input for one frame.
+            internal static void MouseClick()
+            {
+                Input.mouseDown = true;
+                Host.Frames(1);
+                Input.mouseDown = false;
+            }
+
+            internal static UISlider[] Sliders(Options options)
+            {
+                return new[] { options.sliderMusic, options.sliderSFX, options.sliderEnvironment, options.sliderVoice };
+            }
+
+            internal static ChangePlayer Players(MainMenu menu)
+            {
+                var players = Host.Add<ChangePlayer>("Change Player", menu.gameObject);
+                players.optionsProp = Options(menu.gameObject);
+                Rig.Wire(players, 1);
+                Rig.Array<UIBtnChangePanel>(players, "deleteButton", players.maxUser, i => "Delete" + (i + 1));
+                players.listPlayerObj = new[] { Host.Object("Player Name"), Host.Object("Player Name JA") };
+                return players;
+            }
+
+            // The player types a name (the field's text changes over some frames), then presses Return.
+            internal static void Type(UITextField field, string text)
+            {
+                field.Text = text;
+                Host.Frames(1);
+                Host.Type(field, text);
+            }
         }
     }
 }
