@@ -132,6 +132,7 @@ namespace UnityEngine
             levelsLoaded.Clear();
             pendingLevel = null; frameCount = 0; LevelLoader = null;
             Application.levelName = "";
+            Application.quit = false;
             Time.Reset(); PlayerPrefs.values.Clear(); Resources.prefabs.Clear(); Input.Reset();
         }
 

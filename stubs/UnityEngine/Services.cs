@@ -53,13 +53,11 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 
-        /// <summary>The host registers a prefab (it leaves the scene) or another asset, such as an AudioClip, under a path before the game loads it.</summary>
-        public static void Register(string path, Object asset)
+        /// <summary>The host registers a prefab under a path before the game loads it; it leaves the scene.</summary>
+        public static void Register(string path, GameObject prefab)
         {
-            if (asset is GameObject prefab)
-                foreach (GameObject g in prefab.transform.SelfAndDescendants()) { g.isAsset = true; Player.objects.Remove(g); }
-            asset.isAsset = true;
-            prefabs[path] = asset;
+            foreach (GameObject g in prefab.transform.SelfAndDescendants()) { g.isAsset = true; Player.objects.Remove(g); }
+            prefabs[path] = prefab;
         }
 
         internal static string Root()
@@ -85,6 +83,8 @@ namespace UnityEngine
             if (prefabs.TryGetValue(path, out Object prefab)) return prefab;
             string file = FindFile(path);
             if (file != null) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path), isAsset = true };
+            // a blank placeholder of the kind the game keeps in that folder: a sound under Audio/, else a prefab
+            if (path.StartsWith("Audio/")) return Load(path, typeof(AudioClip));
             return new GameObject(Path.GetFileName(path), false);
         }
 

@@ -297,7 +297,7 @@ namespace Game.Tests
         {
             Host.Start();
             Rig.Player().lastScene = "Scene 22";
-            List<string> played = Menu.Movies("hans_flashback");
+            List<string> played = Menu.Movies();
             GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "hans_flashback";
             Host.Add<Decoy>("Decoy").mainCamera = Host.Add<Camera>("Main Camera");
 
@@ -316,7 +316,7 @@ namespace Game.Tests
             Host.Start();
             Rig.Player().MovieScene61 = "the_fact";
             _GameSaveLoad.Save();
-            List<string> played = Menu.Movies("the_fact", "ending", "ending2");
+            List<string> played = Menu.Movies();
             GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "the_fact";
             Application.LoadLevel("FlashBack");
 
@@ -376,7 +376,6 @@ namespace Game.Tests
         public void A12_ExitGame_YesInTheDemoAsksForAnAdNoCloses()
         {
             Host.Start();
-            Application.quit = false;
             ExitGame exit = Rig.Wire(Host.Add<ExitGame>("Exit Game"), 0);
             Host.Frames(1);
 
@@ -395,8 +394,7 @@ namespace Game.Tests
             foreach (bool full in new[] { true, false })
             {
                 Host.Start();
-                Application.quit = false;
-                if (full) GlobalDefines.Instance.GAME_STATUS = GameStatus.Full; else MelvatoAds.lockAds = true;
+                    if (full) GlobalDefines.Instance.GAME_STATUS = GameStatus.Full; else MelvatoAds.lockAds = true;
                 ExitGame exit = Rig.Wire(Host.Add<ExitGame>("Exit Game"), 0);
                 Host.Frames(1);
 
@@ -506,7 +504,6 @@ namespace Game.Tests
             internal static LoadingScreen Loading()
             {
                 Rig.Sound();
-                Resources.Register("Audio/Movie/opening2_audio", new AudioClip());
                 Host.Add<Camera>("Loading Camera");
                 LoadingScreen loading = Rig.Wire(Host.Add<LoadingScreen>("Loading"), 0);
                 loading.gameObject.Add<MovieSubtitle>().subtitle = Rig.Array<SpriteText>(loading, "subtitle", 2);
@@ -517,10 +514,9 @@ namespace Game.Tests
             }
 
             // The Decoy and FlashBack levels, and the movies' sound; returns the movies played, in order.
-            internal static List<string> Movies(params string[] names)
+            internal static List<string> Movies()
             {
                 Rig.Sound();
-                foreach (string name in names) Resources.Register("Audio/Movie/" + name + "_audio", new AudioClip());
                 var played = new List<string>();
                 Host.BuildLevel = level =>
                 {
