@@ -513,7 +513,7 @@ namespace Game.Tests
                 return loading;
             }
 
-            // The Decoy and FlashBack levels, and the movies' sound; returns the movies played, in order.
+            // The Decoy and FlashBack levels; returns the movies played, in order.
             internal static List<string> Movies()
             {
                 Rig.Sound();
