@@ -18,9 +18,8 @@ namespace Game.Tests
                 S.Buttons("Scene 21", "FurnitureLightOn", "HallwayLight", "key_1", "key_3", "key_6", "LampLightOff", "LampLightOn",
                           "Music_Sheet_1", "Music_Sheet_2", "SlidedBookcase");
                 foreach (string n in new[] { "asep1", "asep2", "asep3", "Star1", "Star2" }) S.At<ParticleEmitter>("Scene 21/Particle/Particle_Solve/" + n);
-                string panel = S.PopUp("Scene 21", "PopUp PianoOffice", "emptyTuts3");
-                for (int i = 0; i < 11; i++) S.At<UIButtonMelvato>(panel + "/sign" + i);
-                for (int i = 0; i < 7; i++) S.Button(panel + "/tuts" + i);
+                S.PopUp("Scene 21", "PopUp PianoOffice", Enumerable.Range(0, 11).Select(i => "*sign" + i)
+                    .Concat(Enumerable.Range(0, 7).Select(i => "tuts" + i)).Concat(new[] { "emptyTuts3" }).ToArray());
             });
         }
 
@@ -233,6 +232,205 @@ namespace Game.Tests
             Assert.Equal("item_rock1,item_rock2,item_rock3", _GameSaveLoad.GameData().itemCollected);
             Assert.Empty(Host.Errors);
         }
+
+        [Fact]
+        public void E27_Scene27_TongsTakeTheMeatAndTheScoopDigsUpTheTreadleAndThePadlockKey()
+        {
+            var p = S.Player("Scene 27", "item_tongs", "item_scoop");
+            p.isTask22Triggered = true;
+            S.Have(ref p.itemState.tongs, "NeedTong");
+            S.Have(ref p.itemState.scoop, "NeedScoop");
+            Rig.Items("item_tongs2", "item_meat", "item_treadle", "item_padlock_key");
+            var scene = S.Scene<Scene27>("Scene 27", s =>
+            {
+                S.Array(s, "popUp", "PopUp BBQ", "PopUp Dirt");
+                Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
+                S.Buttons("Scene 27", "*Dirt", "Meat_item");
+                S.PopUp("Scene 27", "PopUp BBQ", "NeedTong", "*+AnimTongs", "meat", "tongs");
+                UIButton[] dirt = S.PopUp("Scene 27", "PopUp Dirt", "*NeedScoop", "+AnimScoop", "treadle", "padlock_key");
+                S.Set(s, "itemToGet", dirt[2], dirt[3]);
+            });
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Run(4f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.meat.itemState });
+            Assert.Equal("tableAnnie", st.meat.useFor);
+
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_scoop"), GameObject.Find("NeedScoop"));
+            Host.Run(5f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Click(scene.itemToGet[1]);
+            Host.Run(2f);
+            st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.scoop.itemState);
+            Assert.Equal(new[] { "NeedTreadle", "NeedPadlockKey" }, new[] { st.treadle.useFor, st.padlockKey.useFor });
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.Equal("item_tongs2,item_meat,item_treadle,item_padlock_key", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene28 Barn()
+        {
+            return S.Scene<Scene28>("Scene 28", s =>
+            {
+                s.hogVegetable.name = "HOG Vegetables";
+                S.Button("Scene 28/garden_shear_result2").Hide(true);
+            });
+        }
+
+        [Fact]
+        public void E28_Scene28_TheGardenShearOpensTheHOGVegetables()
+        {
+            var p = S.Player("Scene 28", "item_garden_shear_result");
+            p.itemState.axe.itemState = ItemState.Used1;
+            S.Have(ref p.itemState.gardenShearWithGloves, "HOG Vegetables");
+            Rig.Items("item_garden_shear_result2");
+            var scene = Barn();
+            Host.Run(2f);
+            Host.Drop(S.Item("item_garden_shear_result"), scene.hogVegetable.gameObject);
+            Host.Run(2f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.gardenShearWithGloves.itemState);
+            Assert.Equal("annie_outside_house", st.gardenShearWithGloves2.useFor);
+            Assert.Equal("MG_Vegetables", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Vegetables" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E28_Scene28_BackFromTheHOGTheTomatoesAndCarrotsAreTaken()
+        {
+            var p = S.Player("Scene 28");
+            p.itemState.axe.itemState = ItemState.Used1;
+            p.itemState.gardenShearWithGloves.itemState = ItemState.Used1;
+            _GameSaveLoad.Save();
+            Rig.Items("item_tomatoes", "item_carrots");
+            GlobalDefines.Instance.ENTER_MG = GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
+            var scene = Barn();
+            Host.Run(3f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Obtained, ItemState.Obtained }, new[] { st.tomatoes.itemState, st.carrots.itemState });
+            Assert.Equal("item_tomatoes,item_carrots", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.hogVegetable.IsHidden());
+            Assert.False(GlobalDefines.Instance.ENTER_MG || GlobalDefines.Instance.FINISH_MG);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene29 Shed(Action<Scene29> more = null)
+        {
+            return S.Scene<Scene29>("Scene 29", s =>
+            {
+                s.mgRubberBelt.name = "MiniGame RubberTires";
+                S.Array(s, "popUp", "PopUp Axe", "PopUp WoodenBox", "PopUp Sharpening Stone");
+                S.Array(s, "closePopUp", "Close PopUp");
+                S.Buttons("Scene 29", "Box_With_Axe", "Box_Without_Axe");
+                UIButton[] axe = S.PopUp("Scene 29", "PopUp Axe", "*AnimBreakGlass", "+AnimHammer", "glass_cutter", "dullaxe");
+                S.PopUp("Scene 29", "PopUp WoodenBox", "NeedPadlockKey", "AnimPadlockKey");
+                S.PopUp("Scene 29", "PopUp Sharpening Stone", "+axe", "item_dullaxe", "item_rubberbelt", "item_treadle", "NeedTreadle", "NeedRubberBelt", "NeedDullAxe");
+                S.At<PackedSprite>("Scene 29/PopUp Sharpening Stone Manager/Panel PopUp/AnimRotate");
+                S.Set(s, "itemToGet", axe[2], axe[3]);
+                if (more != null) more(s);
+            });
+        }
+
+        [Fact]
+        public void E29_Scene29_HammerFreesTheDullAxeAndThePadlockKeyOpensTheRubberTires()
+        {
+            var p = S.Player("Scene 29", "item_hammer3", "item_padlock_key");
+            S.Have(ref p.itemState.hammer3, "AnimBreakGlass");
+            S.Have(ref p.itemState.padlockKey, "NeedPadlockKey");
+            Rig.Items("item_hammer4", "item_dullaxe");
+            var scene = Shed();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_hammer3"), GameObject.Find("AnimBreakGlass"));
+            Host.Run(3f);
+            Host.Click(S.Find("dullaxe"));
+            Host.Run(2f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.hammer3.itemState, st.hammer4.itemState, st.dullaxe.itemState });
+            Assert.Equal("NeedDullAxe", st.dullaxe.useFor);
+
+            Host.Click(scene.closePopUp[0]);
+            Host.Run(1f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_padlock_key"), GameObject.Find("NeedPadlockKey"));
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.padlockKey.itemState);
+            Assert.False(scene.mgRubberBelt.IsHidden());
+            Host.Click(scene.mgRubberBelt);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame RubberTires" }, Host.Levels);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E29_Scene29_TheDullAxeIsSharpenedOnlyWithTheBeltAndTheTreadleOn()
+        {
+            var p = S.Player("Scene 29", "item_dullaxe", "item_rubberbelt", "item_treadle");
+            S.Have(ref p.itemState.dullaxe, "NeedDullAxe");
+            S.Have(ref p.itemState.rubberbelt, "NeedRubberBelt");
+            S.Have(ref p.itemState.treadle, "NeedTreadle");
+            Rig.Items("item_axe");
+            var scene = Shed();
+            Host.Run(2f);
+            Host.Click(scene.popUp[2]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Drop(S.Item("item_rubberbelt"), GameObject.Find("NeedRubberBelt"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Run(1f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.dullaxe.itemState);
+            Host.Drop(S.Item("item_treadle"), GameObject.Find("NeedTreadle"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.rubberbelt.itemState, st.treadle.itemState, st.dullaxe.itemState, st.axe.itemState });
+            Assert.Equal("NeedAxe", st.axe.useFor);
+            Assert.Equal("item_axe", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E30_Scene30_ThePaperclipPicksTheLockToScene31()
+        {
+            var p = S.Player("Scene 30", "item_paperclip");
+            S.Have(ref p.itemState.paperclip, "DoorFarmhouse");
+            Rig.Items("item_paperclipbended");
+            var scene = S.Scene<Scene30>("Scene 30", s =>
+            {
+                S.Locations(s, "Bottom Location", "Left Location", "Up Location");
+                S.Array(s, "popUp", "PopUp DoorKnob Farmhouse", "PopUp Window");
+                S.Button("Scene 30/DoorOpen").Hide(true);
+                S.PopUp("Scene 30", "PopUp DoorKnob Farmhouse", "BackgroundDoor", "DoorFarmhouse", "BackgroundDoorOpen", "paperclip1", "paperclip2", "paperclip3", "paperclip4");
+            });
+            Host.Run(2f);
+            Assert.True(scene.nextLocation[1].IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_paperclip"), GameObject.Find("DoorFarmhouse"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.paperclip.itemState);
+            Assert.Equal("Minigame Gembok", st.paperclipbended.useFor);
+            Assert.Equal("item_paperclipbended", _GameSaveLoad.GameData().itemCollected);
+            Assert.False(scene.nextLocation[1].IsHidden());
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 31" }, Host.Levels);
+        }
     }
 
     // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
@@ -264,15 +462,14 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>A button at the path; a name starting with '*' is a UIButtonMelvato, with '+' a button with an Animation.</summary>
+        /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
         public static UIButton Button(string path)
         {
             int cut = path.LastIndexOf('/') + 1;
-            char mark = path[cut];
-            if (mark != '*' && mark != '+') return At<UIButton>(path);
-            path = path.Remove(cut, 1);
-            if (mark == '+') At<Animation>(path);
-            return mark == '*' ? At<UIButtonMelvato>(path) : At<UIButton>(path);
+            string marks = new string(path.Substring(cut).TakeWhile(c => c == '*' || c == '+').ToArray());
+            path = path.Remove(cut, marks.Length);
+            if (marks.Contains('+')) At<Animation>(path);
+            return marks.Contains('*') ? At<UIButtonMelvato>(path) : At<UIButton>(path);
         }
 
         /// <summary>Buttons on the level's background panel "Scene NN/Background Manager/Panel Background".</summary>
@@ -297,15 +494,19 @@ namespace Game.Tests
 
         public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
 
-        /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named; returns the panel's path.</summary>
-        public static string PopUp(string root, string name, params string[] buttons)
+        /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
+        public static UIButton[] PopUp(string root, string name, params string[] buttons)
         {
             string manager = root + "/" + name + " Manager";
             At<UIPanelManager>(manager);
-            string panel = manager + "/Panel PopUp";
-            At<UIPanel>(panel);
-            foreach (string b in buttons) Button(panel + "/" + b);
-            return panel;
+            At<UIPanel>(manager + "/Panel PopUp");
+            return buttons.Select(b => Button(manager + "/Panel PopUp/" + b)).ToArray();
+        }
+
+        /// <summary>Points one of the controller's array fields at objects the level holds.</summary>
+        public static void Set<T>(Component owner, string field, params T[] items)
+        {
+            owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).SetValue(owner, items);
         }
 
         /// <summary>Fills one of the controller's button arrays with buttons of these names under the controller.</summary>
