@@ -458,7 +458,6 @@ public class Scene31 : SceneBase
 
 	public override void GetItem(IUIObject obj)
 	{
-        base.GetItem(obj);
 
 		if (interfaceController.objToDrag != null)
 		{

@@ -112,7 +112,7 @@ namespace Game.Tests
             GameObject uiCam = Host.Object("UI Camera", it.root);
             it.controller.uiCam = uiCam.Add<Camera>();
             uiCam.Add<exPixelPerfectCamera>();
-            GameObject inner = Host.Object("InterfaceController", it.root);
+            GameObject inner = Host.Object("InterfaceController", uiCam); // two below the root, which PlayMovie destroys
             it.ui = inner.Add<UserInterface>();
             it.controller.interfaceController = it.ui;
             Wire(it.controller, 0);

@@ -200,7 +200,7 @@ namespace Game.Tests
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
             Host.Click(S.Find("CheckDoor"));
-            Assert.Equal(TextManager.GetText("mansion_doorcorridor_locked", true), S.UI.showComment.textShow.Text);
+            S.Comment("mansion_doorcorridor_locked");
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
             Assert.False(_GameSaveLoad.GameData().doorOpenScene25);
             Assert.Empty(Host.Errors);
@@ -431,6 +431,253 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 31" }, Host.Levels);
         }
+
+        static Scene31 Farmhouse()
+        {
+            return S.Scene<Scene31>("Scene 31", s =>
+            {
+                S.Locations(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
+                S.Array(s, "popUp", "PopUp Fireplace Farmhouse", "PopUp Basement");
+                S.Buttons("Scene 31", "BackgroundOn", "*NeedRock", "NeedBasket", "Retain");
+                UIButton[] fire = S.PopUp("Scene 31", "PopUp Fireplace Farmhouse", "+Anim_Tincan", "BackgroundLight", "NeedMatches", "tincan", "NeedTinCan", "+Matches Item", "+Matches Piece Item");
+                S.At<PackedSprite>("Scene 31/PopUp Fireplace Farmhouse Manager/Panel PopUp/FirePopUp");
+                S.PopUp("Scene 31", "PopUp Basement", "Wood", "NeedRope", "BasementOpen", "Rope");
+                S.Set(s, "itemToGet", fire[3]);
+            });
+        }
+
+        [Fact]
+        public void E31_Scene31_RopeBasketAndRocksOpenTheWayDownToScene33()
+        {
+            var p = S.Player("Scene 31", "item_rope", "item_basket", "item_rock1", "item_rock2", "item_rock3");
+            p.isTask23Triggered = p.triggerCarpetScene31 = true;
+            p.itemState.matches3.itemState = ItemState.Used1;
+            S.Have(ref p.itemState.rope, "NeedRope");
+            S.Have(ref p.itemState.basket, "NeedBasket");
+            foreach (string n in new[] { "rock1", "rock2", "rock3" }) S.Have(ref n == "rock1" ? ref p.itemState.rock1 : ref n == "rock2" ? ref p.itemState.rock2 : ref p.itemState.rock3, "NeedRock");
+            var scene = Farmhouse();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Click(S.Find("Wood"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_rope"), GameObject.Find("NeedRope"));
+            Host.Run(2f);
+            Host.Drop(S.Item("item_basket"), GameObject.Find("NeedBasket"));
+            Host.Run(2f);
+            Assert.True(scene.nextLocation[2].IsHidden());
+            foreach (string rock in new[] { "item_rock1", "item_rock2", "item_rock3" }) Host.Drop(S.Item(rock), GameObject.Find("NeedRock"));
+            Host.Run(1f);
+            var data = _GameSaveLoad.GameData();
+            Assert.True(data.triggerOpenWoodRetainingScene31);
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { data.itemState.rope.itemState, data.itemState.basket.itemState, data.itemState.rock3.itemState });
+            Assert.Equal(string.Empty, data.itemCollected);
+            Assert.False(scene.nextLocation[2].IsHidden());
+            Host.Click(scene.nextLocation[2]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 33" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E31_Scene31_TinCanAndMatchesLightTheFireAndOpenTheWayToScene32()
+        {
+            var p = S.Player("Scene 31", "item_matches3", "item_merged");
+            p.isTask23Triggered = true;
+            S.Have(ref p.itemState.matches3, "NeedMatches");
+            Rig.Items("item_tincan", "item_matches4");
+            var scene = Farmhouse();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            S.UI.objToDrag = S.Item("item_merged");
+            Host.Click(scene.itemToGet[0]);
+            S.UI.objToDrag = null;
+            Assert.Equal(ItemState.NotObtained, _GameSaveLoad.GameData().itemState.tincan.itemState);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedTinCan", _GameSaveLoad.GameData().itemState.tincan.useFor);
+
+            Host.Drop(S.Item("item_tincan"), GameObject.Find("NeedTinCan"));
+            Host.Run(5f);
+            Host.Drop(S.Item("item_matches3"), GameObject.Find("NeedMatches"));
+            Host.Run(5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.tincan.itemState, st.matches3.itemState, st.matches4.itemState });
+            Assert.False(scene.fire.IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 32" }, Host.Levels);
+        }
+
+        static Scene32 Kitchen(Action<Scene32> more = null)
+        {
+            return S.Scene<Scene32>("Scene 32", s =>
+            {
+                s.minigameSoup.name = "MG Soup";
+                S.Array(s, "popUp", "PopUp DiningTable", "PopUp Sink", "PopUp CuttingBoard");
+                Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
+                S.Set(s, "candlePar", Enumerable.Range(0, 3).Select(i => Host.Object("candle" + i, s.gameObject)).ToArray());
+                UIButton[] scene = { S.Button("Scene 32/basket"), S.Button("Scene 32/emptypot"), S.Button("Scene 32/item_bowl") };
+                UIButton[] table = S.PopUp("Scene 32", "PopUp DiningTable", "bowl", "+Matches Piece Item", "+Matches Item", "candlelight", "NeedMatches");
+                UIButton[] sink = S.PopUp("Scene 32", "PopUp Sink", "EmptyPot", "potwithwater", "TapOpen", "NeedEmptyPot", "Tap");
+                S.PopUp("Scene 32", "PopUp CuttingBoard", "*Anim_Carrots", "*Anim_Tomatoes", "+Anim_Knife", "NeedCuttingBoard");
+                S.Set(s, "itemToGet", scene[0], scene[1], table[3], sink[1]);
+                if (more != null) more(s);
+            });
+        }
+
+        [Fact]
+        public void E32_Scene32_CandleAndPotOfWaterThenTheMiniGameSoup()
+        {
+            var p = S.Player("Scene 32", "item_matches4");
+            S.Have(ref p.itemState.matches4, "NeedMatches");
+            Rig.Items("item_emptypot", "item_potwithwater", "item_matches5", "item_candlelight");
+            var scene = Kitchen();
+            Host.Run(2f);
+            Host.Click(scene.itemToGet[1]);
+            Host.Run(1.5f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_emptypot"), GameObject.Find("NeedEmptyPot"));
+            Host.Run(1.5f);
+            Host.Click(S.Find("Tap"));
+            Host.Run(5f);
+            Host.Click(scene.itemToGet[3]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedPotWithWater", _GameSaveLoad.GameData().itemState.potwithwater.useFor);
+            Assert.True(scene.popUp[1].IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_matches4"), GameObject.Find("NeedMatches"));
+            Host.Run(3.5f);
+            Host.Click(scene.itemToGet[2]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.emptypot.itemState, st.matches5.itemState, st.candleWithHolder.itemState });
+            Assert.Equal("NeedCandleLight", st.candleWithHolder.useFor);
+            Assert.Equal("item_potwithwater,item_matches5,item_candlelight", _GameSaveLoad.GameData().itemCollected);
+
+            Host.Click(scene.minigameSoup);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Soup" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E32_Scene32_VegetablesAreCutOneAtATime()
+        {
+            var p = S.Player("Scene 32", "item_tomatoes", "item_carrots", "item_kitchenknife2");
+            foreach (string n in new[] { "tomatoes", "carrots", "knife2" })
+                S.Have(ref n == "tomatoes" ? ref p.itemState.tomatoes : ref n == "carrots" ? ref p.itemState.carrots : ref p.itemState.knife2, "NeedCuttingBoard");
+            Rig.Items("item_sliced_tomato", "item_sliced_carrot", "item_kitchenknife3");
+            var scene = Kitchen();
+            Host.Run(2f);
+            Host.Click(scene.popUp[2]);
+            Host.Run(1f);
+            GameObject board = GameObject.Find("NeedCuttingBoard");
+            Host.Drop(S.Item("item_tomatoes"), board);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_carrots"), board);
+            S.Static("cut_tomatoes_first");
+            Host.Drop(S.Item("item_kitchenknife2"), board);
+            Host.Run(6f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.slicedtomato.itemState);
+            Host.Drop(S.Item("item_carrots"), board);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_kitchenknife3"), board);
+            Host.Run(6f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { "NeedSlicedTomato", "NeedSlicedCarrot" }, new[] { st.slicedtomato.useFor, st.slicedcarrot.useFor });
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1 }, new[] { st.knife2.itemState, st.knife3.itemState });
+            Assert.Equal("item_sliced_tomato,item_sliced_carrot", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[2].IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E32_Scene32_AClickWhileDraggingLeavesTheItemToTake()
+        {
+            S.Player("Scene 32", "item_merged");
+            Rig.Items("item_basket");
+            var scene = Kitchen();
+            Host.Run(2f);
+            S.UI.objToDrag = S.Item("item_merged");
+            Host.Click(scene.itemToGet[0]);
+            S.UI.objToDrag = null;
+            Assert.Equal(ItemState.NotAvailable, _GameSaveLoad.GameData().itemState.basket.itemState);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedBasket", _GameSaveLoad.GameData().itemState.basket.useFor);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E33_Scene33_CandleAxeAndSoupLeadThroughTheDialogsToHansFlashback()
+        {
+            var p = S.Player("Scene 33", "item_candlelight", "item_axe", "item_tomatosoup");
+            p.isTask24Triggered = true;
+            S.Have(ref p.itemState.candleWithHolder, "NeedCandleLight");
+            S.Have(ref p.itemState.axe, "NeedAxe");
+            S.Have(ref p.itemState.tomatoSoup, "NeedTomatoSoup");
+            var scene = S.Scene<Scene33>("Scene 33", s =>
+            {
+                S.Array(s, "popUp", "PopUp Feet");
+                S.Buttons("Scene 33", "NeedCandleLight", "NeedTomatoSoup", "HansCorpse");
+                S.PopUp("Scene 33", "PopUp Feet", "NeedAxe", "cut", "+AnimAxe");
+            });
+            Host.Run(2f);
+            Host.Drop(S.Item("item_candlelight"), GameObject.Find("NeedCandleLight"));
+            Host.Run(2f);
+            Assert.True(_GameSaveLoad.GameData().triggerDialogHans1Scene33);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_axe"), GameObject.Find("NeedAxe"));
+            Host.Run(4f);
+            Assert.False(S.Find("NeedTomatoSoup").IsHidden());
+            Host.Drop(S.Item("item_tomatosoup"), GameObject.Find("NeedTomatoSoup"));
+            Host.Run(1f);
+            var data = _GameSaveLoad.GameData();
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { data.itemState.candleWithHolder.itemState, data.itemState.axe.itemState, data.itemState.tomatoSoup.itemState });
+            Assert.True(data.triggerDialogHansForSoupScene33);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+            Assert.Equal("hans_flashback", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+        }
+
+        static Scene34 Crossroads(bool hairpin)
+        {
+            var p = S.Player("Scene 34");
+            if (hairpin) S.Have(ref p.itemState.hairpin, "Minigame Gembok");
+            var scene = S.Scene<Scene34>("Scene 34", s => S.Locations(s, "Up1 Location", "Up2 Location"));
+            Host.Run(2f);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            return scene;
+        }
+
+        [Fact]
+        public void E34_Scene34_WithTheHairpinTheWayToTheChurchOpens()
+        {
+            Crossroads(true);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 41" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E34_Scene34_TheChurchIsBlockedUntilTheHairpin()
+        {
+            var scene = Crossroads(false);
+            S.Static("prevent_to_church");
+            Assert.Empty(Host.Levels);
+            Host.Click(scene.nextLocation[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 35" }, Host.Levels);
+        }
     }
 
     // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
@@ -529,6 +776,11 @@ namespace Game.Tests
             Rig.Items(items);
             return p;
         }
+
+        /// <summary>The comment (or the static comment) shows the text of this key.</summary>
+        public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showComment.textShow.Text); }
+
+        public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showStaticComment.textShow.Text); }
 
         public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
 

@@ -393,7 +393,6 @@ public class Scene32 : SceneBase
 
     public override void GetItem(IUIObject obj)
     {
-        base.GetItem(obj);
         if (this.interfaceController.objToDrag != null)
         {
             return;
