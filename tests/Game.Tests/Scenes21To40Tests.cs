@@ -678,6 +678,135 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 35" }, Host.Levels);
         }
+
+        [Fact]
+        public void E35_Scene35_TheGardenShearCutsTheBushOnToScene36()
+        {
+            var p = S.Player("Scene 35", "item_garden_shear_result2");
+            p.isTask29Triggered = true;
+            S.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
+            var scene = S.Scene<Scene35>("Scene 35", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Array(s, "popUp", "PopUp Bush");
+                S.Bg("Scene 35", "door_open");
+                S.PopUp("Scene 35", "PopUp Bush", "annie_outside_house", "*anim_bushes", "anim_gardenshears");
+            });
+            Host.Run(2f);
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_garden_shear_result2"), GameObject.Find("annie_outside_house"));
+            Host.Run(4f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.gardenShearWithGloves2.itemState);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 36" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E36_Scene36_TheDoorOpensAndTheTongsPullOutTheChiselHandle()
+        {
+            S.Player("Scene 36");
+            Rig.Items("item_tongs", "item_tongs2", "item_chiselhandle");
+            var scene = S.Scene<Scene36>("Scene 36", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Array(s, "popUp", "PopUp HoleDoor");
+                S.Array(s, "itemToGet", "tongs")[0].Hide(true);
+                S.Bg("Scene 36", "*DoorOpen", "btDoorOpen");
+                S.PopUp("Scene 36", "PopUp HoleDoor", "NeedTong", "+AnimTongs", "chiselhandle");
+            });
+            Host.Run(2f);
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(S.Find("btDoorOpen"));
+            Host.Run(1f);
+            Assert.True(_GameSaveLoad.GameData().openDoorScene36);
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Run(2.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.chiselHandle.itemState });
+            Assert.Equal("chiselblade", st.chiselHandle.useFor);
+            Assert.Equal("item_tongs2,item_chiselhandle", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 37" }, Host.Levels);
+        }
+
+        static Scene37 LivingRoom(SaveStructure.GameItems p)
+        {
+            S.Have(ref p.itemState.wallscraper, "wall");
+            S.Have(ref p.itemState.pencil, "note");
+            return S.Scene<Scene37>("Scene 37", s =>
+            {
+                S.Array(s, "popUp", "PopUp Vase");
+                S.Bg("Scene 37", "HOG Annie Living Room");
+                S.PopUp("Scene 37", "PopUp Vase", "wall", "*animWall", "+anim_wallscraper", "*note", "+pencil", "codeBlank", "pianokey2");
+            });
+        }
+
+        static void Scrape(Scene37 scene)
+        {
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Run(3f);
+        }
+
+        [Fact]
+        public void E37_Scene37_WallScraperCodeBoxAndPencilGiveTheCodePaper()
+        {
+            var p = S.Player("Scene 37", "item_wallscraper", "item_codebox2", "item_pencil");
+            S.Have(ref p.itemState.codeBox2, "wall");
+            Rig.Items("item_codepaper");
+            var scene = LivingRoom(p);
+            Scrape(scene);
+            Host.Drop(S.Item("item_codebox2"), GameObject.Find("wall"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used2, ItemState.Used1, ItemState.Obtained }, new[] { st.wallscraper.itemState, st.codeBox2.itemState, st.codePaper.itemState });
+            Assert.Equal("paper", st.codePaper.useFor);
+            Assert.Equal("item_codepaper", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E37_Scene37_TheCodeBlankGoesOnTheWallOnlyOnceItIsScraped()
+        {
+            var p = S.Player("Scene 37", "item_codeblank", "item_wallscraper", "item_pencil");
+            S.Have(ref p.itemState.codeBlank, "wall");
+            Rig.Items("item_codebox1");
+            var scene = LivingRoom(p);
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.codeBlank.itemState);
+            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Run(3f);
+            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used3, ItemState.Obtained }, new[] { st.codeBlank.itemState, st.codeBox1.itemState });
+            Assert.Equal("item_codebox1,item_pencil", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
     }
 
     // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
