@@ -807,6 +807,241 @@ namespace Game.Tests
             Assert.Equal("item_codebox1,item_pencil", _GameSaveLoad.GameData().itemCollected);
             Assert.Empty(Host.Errors);
         }
+
+        static Scene38 Office()
+        {
+            return S.Scene<Scene38>("Scene 38", s =>
+            {
+                S.Array(s, "popUp", "PopUp AnnieTable", "PopUp Brankas");
+                S.Bg("Scene 38", "bgPencil", "bgStamp", "bgSteak", "bgDiamond", "bgPianokey", "BrankasOpen", "bgCodePaper");
+                S.At<Animation>("Scene 38/Background Manager/Panel Background/AnimKursi");
+                UIButton[] table = S.PopUp("Scene 38", "PopUp AnnieTable", "tableAnnie", "*note", "steak", "sedativepills", "+stamp", "sedativepowder", "sedativemeat", "animPencil");
+                UIButton[] safe = S.PopUp("Scene 38", "PopUp Brankas", new[] { "rotate", "safetybox_open", "diamond", "pianokey3" }.Concat(Enumerable.Range(0, 6).Select(i => "*sign" + i)).ToArray());
+                S.Set(s, "itemToGet", table[6], safe[2], safe[3]);
+            });
+        }
+
+        /// <summary>Turns the safe's dial to the digit (36 degrees each) and lets go, as a press, a drag and a release.</summary>
+        static void Dial(int digit)
+        {
+            UIButton dial = S.Find("rotate");
+            float by = digit * 36 - dial.transform.localEulerAngles.z, from = by > 0 ? -170f : 170f;
+            Vector3 c = dial.transform.position;
+            Func<float, Vector3> at = a => new Vector3(c.x + 100f * (float)Math.Cos(a * Math.PI / 180) + Screen.width / 2, c.y + 100f * (float)Math.Sin(a * Math.PI / 180) + Screen.height / 2, 0f);
+            var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS, targetObj = dial, active = true, origPos = at(from) };
+            dial.OnInput(ref ptr);
+            int steps = (int)Math.Ceiling(Math.Abs(by) / 30f);
+            for (int k = 1; k <= steps; k++)
+            {
+                ptr.evt = POINTER_INFO.INPUT_EVENT.DRAG;
+                ptr.devicePos = at(from + by * k / steps);
+                dial.OnInput(ref ptr);
+            }
+            ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;
+            dial.OnInput(ref ptr);
+            Host.Run(1f);
+        }
+
+        [Fact]
+        public void E38_Scene38_MeatPillsAndStampMakeTheSedativeMeat()
+        {
+            var p = S.Player("Scene 38", "item_meat", "item_sedative_pills", "item_stamp");
+            S.Have(ref p.itemState.meat, "tableAnnie");
+            S.Have(ref p.itemState.sedativepills, "tableAnnie");
+            S.Have(ref p.itemState.stamp, "sedativepills");
+            Rig.Items("item_sedativepowder", "item_sedativemeat");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_meat"), GameObject.Find("tableAnnie"));
+            Host.Drop(S.Item("item_sedative_pills"), GameObject.Find("tableAnnie"));
+            Host.Drop(S.Item("item_stamp"), GameObject.Find("sedativepills"));
+            Host.Run(4f);
+            Host.Drop(S.Item("item_sedativepowder"), GameObject.Find("steak"));
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used3, ItemState.Used2, ItemState.Used1, ItemState.Used1 }, new[] { st.meat.itemState, st.sedativepills.itemState, st.sedativepowder.itemState, st.sedativemeat.itemState });
+            Assert.Equal("dog", st.sedativemeat.useFor);
+            Assert.Equal("item_sedativemeat", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E38_Scene38_TheSafeDialOpensOnTheDiamondAndThePianoKey()
+        {
+            S.Player("Scene 38");
+            Rig.Items("item_diamond", "item_pianokey3");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            foreach (int digit in new[] { 9, 8, 5, 4, 7, 3 }) Dial(digit);
+            Host.Run(1f);
+            Assert.Equal("brankasOpen", _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Host.Click(scene.itemToGet[1]);
+            Host.Click(scene.itemToGet[2]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { "item_glass_cutter", "emptyTuts3" }, new[] { st.diamond.useFor, st.pianokey3.useFor });
+            Assert.Equal("item_diamond,item_pianokey3", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E38_Scene38_AWrongDigitSetsTheDialBack()
+        {
+            S.Player("Scene 38");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Dial(9);
+            Dial(1);
+            Host.Run(1f);
+            Assert.Equal(string.Empty, _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Assert.Equal(0f, S.Find("rotate").transform.localEulerAngles.z);
+            foreach (int digit in new[] { 9, 8, 5, 4, 7, 3 }) Dial(digit);
+            Host.Run(1f);
+            Assert.Equal("brankasOpen", _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene39 Hall(SaveStructure.GameItems p)
+        {
+            p.isTriggerTask30 = true;
+            _GameSaveLoad.Save();
+            return S.Scene<Scene39>("Scene 39", s =>
+            {
+                S.Locations(s, "Right Location", "Up Location", "Left Location");
+                S.Array(s, "popUp", "PopUp Door", "PopUp MusicStand");
+                S.At<SuperSprite>("Scene 39/dog/dogSuper");
+                S.Button("Scene 39/dog");
+                S.Bg("Scene 39", "hansLetter", "musicsheet2");
+                S.PopUp("Scene 39", "PopUp Door", "annie_bedroom_door", "+glasscutter", "doorknot");
+                S.PopUp("Scene 39", "PopUp MusicStand", "PopUp HansLetter");
+                S.PopUp("Scene 39", "PopUp HansLetter", "hansLetter");
+            });
+        }
+
+        [Fact]
+        public void E39_Scene39_TheMeatKnocksOutTheDogAndTheGlassCutterOpensTheWayToScene40()
+        {
+            var p = S.Player("Scene 39", "item_sedativemeat", "item_glass_cutter_diamond_result");
+            S.Have(ref p.itemState.sedativemeat, "dog");
+            S.Have(ref p.itemState.glassCutterWithDiamond, "annie_bedroom_door");
+            var scene = Hall(p);
+            Host.Run(2f);
+            Host.Drop(S.Item("item_sedativemeat"), GameObject.Find("dog"));
+            Host.Run(5f);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.sedativemeat.itemState);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_glass_cutter_diamond_result"), GameObject.Find("annie_bedroom_door"));
+            Host.Run(7f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.glassCutterWithDiamond.itemState);
+            Assert.True(scene.doorClose.IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 40" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E39_Scene39_TheDogAndHansLetterAnswerAClick()
+        {
+            var scene = Hall(S.Player("Scene 39"));
+            Host.Run(2f);
+            Host.Click(S.Find("dog"));
+            S.Comment("need_sedative_meat");
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Click(S.Find("PopUp HansLetter"));
+            Host.Run(1f);
+            Host.Click(S.Find("PopUp HansLetter Manager/Panel PopUp/hansLetter"));
+            Host.Run(1f);
+            Assert.True(_GameSaveLoad.GameData().udAmbilHansLetterScene39);
+            Assert.True(S.Find("Scene 39/Background Manager/Panel Background/hansLetter").IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene40 Bedroom(SaveStructure.GameItems p)
+        {
+            p.triggerAnnie1FlashBackScene40 = p.triggerJessicaCommentAfterFlashBackScene40 = p.isTriggerTask32 = true;
+            _GameSaveLoad.Save();
+            return S.Scene<Scene40>("Scene 40", s =>
+            {
+                S.Array(s, "popUp", "PopUp FloorBedroom", "PopUp BedAnnie", "PopUp Canvas");
+                S.Bg("Scene 40", "floorOpen", "pianoKey", "casketKey", "ripped", "musicsheet", "HOG Dressing Table");
+                S.PopUp("Scene 40", "PopUp BedAnnie", "item1", "item2", "item3", "item4", "item5", "*chiselblade", "+glue", "chisel_blade_result");
+                UIButton[] floor = S.PopUp("Scene 40", "PopUp FloorBedroom", "Cover1", "Cover2", "casketkey", "pianokey1", "+anim_chisel_blade");
+                S.Set(s, "itemToGet", floor[2], floor[3]);
+            });
+        }
+
+        static void Move(params int[] items)
+        {
+            foreach (int i in items) Host.Click(S.Find("item" + i));
+            Host.Run(1f);
+        }
+
+        [Fact]
+        public void E40_Scene40_BedItemsGlueAndHandleMakeTheChiselThatOpensTheFloorOnTheCasketKey()
+        {
+            var p = S.Player("Scene 40", "item_glue", "item_chiselhandle");
+            S.Have(ref p.itemState.superGlue, "chiselblade");
+            S.Have(ref p.itemState.chiselHandle, "chiselblade");
+            Rig.Items("item_chisel_blade_result", "item_casketkey");
+            var scene = Bedroom(p);
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Move(3, 4, 5, 2, 1);
+            Assert.True(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Host.Drop(S.Item("item_glue"), GameObject.Find("chiselblade"));
+            Host.Run(2.5f);
+            Host.Drop(S.Item("item_chiselhandle"), GameObject.Find("chiselblade"));
+            Host.Run(1.5f);
+            Assert.Equal("Cover1", _GameSaveLoad.GameData().itemState.chisel.useFor);
+            Host.Click(scene.preventClick);
+            Host.Run(1f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_chisel_blade_result"), GameObject.Find("Cover1"));
+            Host.Run(3f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used2, ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.superGlue.itemState, st.chiselHandle.itemState, st.chisel.itemState, st.casketkey.itemState });
+            Assert.Equal("jewerlybox", st.casketkey.useFor);
+            Assert.Equal("item_casketkey", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E40_Scene40_TheBedItemsMoveOnlyTopFirst()
+        {
+            var scene = Bedroom(S.Player("Scene 40"));
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Vector3 start = S.Find("item1").transform.localPosition;
+            Move(1);
+            S.Comment("move_item_above_first");
+            Move(2, 3);
+            S.Comment("move_item_above_first");
+            Move(1);
+            Assert.Equal(start, S.Find("item1").transform.localPosition);
+            Move(4, 2, 5);
+            Assert.False(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Move(1);
+            Assert.True(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Assert.Equal(new Vector3(311f, 105f, -3f), S.Find("item1").transform.localPosition);
+            Assert.Empty(Host.Errors);
+        }
     }
 
     // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.

@@ -268,7 +268,7 @@ public class Scene39 : SceneBase
 				
 				btDog.RemoveInputDelegate(CheckOverDropItem);
 				
-				btDog.RemoveValueChangedDelegate(base.CheckDropItem);
+				btDog.RemoveValueChangedDelegate(CheckDropItem);
 				
 				if(!_GameSaveLoad.GameData().isTriggerTask31)
 				{
@@ -397,7 +397,7 @@ public class Scene39 : SceneBase
 			btDog.GetComponent<BoxCollider>().center = new Vector3(0,200,0);
 			btDog.GetComponent<BoxCollider>().size = new Vector3(300,800,0);
 			btDog.SetInputDelegate(CheckOverDropItem);
-			btDog.SetValueChangedDelegate(base.CheckDropItem);
+			btDog.SetValueChangedDelegate(CheckDropItem);
 			spDog.PlayAnim(4);
 		}
 		else if(_GameSaveLoad.GameData().itemState.sedativemeat.itemState == ItemState.Used2)
@@ -405,7 +405,7 @@ public class Scene39 : SceneBase
 			spDog.PlayAnim(3);
 			btDog.GetComponent<BoxCollider>().center = new Vector3(50,-95,0);
 			btDog.GetComponent<BoxCollider>().size = new Vector3(225,145,0);
-			btDog.SetValueChangedDelegate(base.CheckDropItem);
+			btDog.SetValueChangedDelegate(CheckDropItem);
 		}
 		
 		if(_GameSaveLoad.GameData().firstTimeScene39)
@@ -430,7 +430,7 @@ public class Scene39 : SceneBase
 		base.RemoveDelegate();
 		
 		btDog.RemoveInputDelegate(CheckOverDropItem);
-		btDog.RemoveValueChangedDelegate(base.CheckDropItem);
+		btDog.RemoveValueChangedDelegate(CheckDropItem);
 		
 		
 	}
@@ -454,7 +454,7 @@ public class Scene39 : SceneBase
 				{
 					popUpButton[i].Hide(false);
 					popUpButton[i].AddInputDelegate(CheckOverDropItem);
-					popUpButton[i].AddValueChangedDelegate(base.CheckDropItem);
+					popUpButton[i].AddValueChangedDelegate(CheckDropItem);
 				}
 				else if(_GameSaveLoad.GameData().itemState.glassCutterWithDiamond.itemState == ItemState.Used1)
 				{
@@ -470,7 +470,7 @@ public class Scene39 : SceneBase
 			else if(popUpButton[i].name == "doorknot")
 			{
 				popUpButton[i].AddInputDelegate(ChangeCursor);
-				popUpButton[i].AddValueChangedDelegate(base.CheckDropItem);
+				popUpButton[i].AddValueChangedDelegate(CheckDropItem);
 			}
 			
 			else if(popUpButton[i].name == "musicsheet2")
@@ -491,7 +491,7 @@ public class Scene39 : SceneBase
 				{
 					popUpButton[i].Hide(false);
 					popUpButton[i].AddInputDelegate(ChangeCursor);
-					popUpButton[i].AddValueChangedDelegate(base.CheckDropItem);
+					popUpButton[i].AddValueChangedDelegate(CheckDropItem);
 				}
 			}
 			
@@ -505,7 +505,7 @@ public class Scene39 : SceneBase
 				{
 					popUpButton[i].Hide(false);
 					popUpButton[i].AddInputDelegate(ChangeCursor);
-					popUpButton[i].AddValueChangedDelegate(base.CheckDropItem);
+					popUpButton[i].AddValueChangedDelegate(CheckDropItem);
 				}
 			}
 		}
@@ -527,13 +527,13 @@ public class Scene39 : SceneBase
 			if(popUpButton[i].name == "annie_bedroom_door")
 			{
 				popUpButton[i].RemoveInputDelegate(CheckOverDropItem);
-				popUpButton[i].RemoveValueChangedDelegate(base.CheckDropItem);
+				popUpButton[i].RemoveValueChangedDelegate(CheckDropItem);
 			}
 			
 			else if(popUpButton[i].name == "hansLetter")
 			{
 				popUpButton[i].RemoveInputDelegate(ChangeCursor);
-				popUpButton[i].RemoveValueChangedDelegate(base.CheckDropItem);
+				popUpButton[i].RemoveValueChangedDelegate(CheckDropItem);
 			}
 		}
 	}
@@ -600,7 +600,7 @@ public class Scene39 : SceneBase
 		
 		btDog.GetComponent<BoxCollider>().center = new Vector3(50,-95,0);
 		btDog.GetComponent<BoxCollider>().size = new Vector3(225,145,0);
-		btDog.SetValueChangedDelegate(base.CheckDropItem);
+		btDog.SetValueChangedDelegate(CheckDropItem);
 		
 		RefreshBlink();
 		
