@@ -8,7 +8,7 @@ namespace Game.Tests
     // E21-E40: the location scenes Scene21 to Scene40, each started on its level root inside the "User Interface".
     public class Scenes21To40Tests
     {
-        static Scene21 Piano(params string[] items)
+        static Scene21 Piano()
         {
             return S.Scene<Scene21>("Scene 21", s =>
             {
@@ -36,9 +36,7 @@ namespace Game.Tests
             var p = S.Player("Scene 21", "item_pianokey3");
             ref var st = ref p.itemState;
             st.musicsheet1.itemState = st.musicsheet2.itemState = st.pianokey1.itemState = st.pianokey2.itemState = ItemState.Used1;
-            st.pianokey3.itemState = ItemState.Obtained;
-            st.pianokey3.useFor = "emptyTuts3";
-            _GameSaveLoad.Save();
+            S.Have(ref st.pianokey3, "emptyTuts3");
             var scene = Piano();
             Host.Run(2f);
 
@@ -454,7 +452,9 @@ namespace Game.Tests
             p.itemState.matches3.itemState = ItemState.Used1;
             S.Have(ref p.itemState.rope, "NeedRope");
             S.Have(ref p.itemState.basket, "NeedBasket");
-            foreach (string n in new[] { "rock1", "rock2", "rock3" }) S.Have(ref n == "rock1" ? ref p.itemState.rock1 : ref n == "rock2" ? ref p.itemState.rock2 : ref p.itemState.rock3, "NeedRock");
+            S.Have(ref p.itemState.rock1, "NeedRock");
+            S.Have(ref p.itemState.rock2, "NeedRock");
+            S.Have(ref p.itemState.rock3, "NeedRock");
             var scene = Farmhouse();
             Host.Run(2f);
             Host.Click(scene.popUp[1]);
@@ -571,8 +571,9 @@ namespace Game.Tests
         public void E32_Scene32_VegetablesAreCutOneAtATime()
         {
             var p = S.Player("Scene 32", "item_tomatoes", "item_carrots", "item_kitchenknife2");
-            foreach (string n in new[] { "tomatoes", "carrots", "knife2" })
-                S.Have(ref n == "tomatoes" ? ref p.itemState.tomatoes : ref n == "carrots" ? ref p.itemState.carrots : ref p.itemState.knife2, "NeedCuttingBoard");
+            S.Have(ref p.itemState.tomatoes, "NeedCuttingBoard");
+            S.Have(ref p.itemState.carrots, "NeedCuttingBoard");
+            S.Have(ref p.itemState.knife2, "NeedCuttingBoard");
             Rig.Items("item_sliced_tomato", "item_sliced_carrot", "item_kitchenknife3");
             var scene = Kitchen();
             Host.Run(2f);
@@ -1042,112 +1043,112 @@ namespace Game.Tests
             Assert.Equal(new Vector3(311f, 105f, -3f), S.Find("item1").transform.localPosition);
             Assert.Empty(Host.Errors);
         }
-    }
 
-    // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
-    static class S
-    {
-        /// <summary>The object at "A/B/C" (the missing parts made), holding a T (a control gets its collider).</summary>
-        public static T At<T>(string path) where T : Component
+        // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
+        private static class S
         {
-            GameObject go = null;
-            string sofar = "";
-            foreach (string part in path.Split('/'))
+            /// <summary>The object at "A/B/C" (the missing parts made), holding a T (a control gets its collider).</summary>
+            public static T At<T>(string path) where T : Component
             {
-                sofar += "/" + part;
-                go = GameObject.Find(sofar) ?? Host.Object(part, go);
+                GameObject go = null;
+                string sofar = "";
+                foreach (string part in path.Split('/'))
+                {
+                    sofar += "/" + part;
+                    go = GameObject.Find(sofar) ?? Host.Object(part, go);
+                }
+                if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
+                return go.GetComponent<T>() ?? go.Add<T>();
             }
-            if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
-            return go.GetComponent<T>() ?? go.Add<T>();
-        }
 
-        /// <summary>Rig.Scene, with what the scenes' steps show on the interface: the two objective banners (new,
-        /// completed) and the journal's new-page animation.</summary>
-        public static T Scene<T>(string level, Action<T> build) where T : SceneBase
-        {
-            return Rig.Scene<T>(level, s =>
+            /// <summary>Rig.Scene, with what the scenes' steps show on the interface: the two objective banners (new,
+            /// completed) and the journal's new-page animation.</summary>
+            public static T Scene<T>(string level, Action<T> build) where T : SceneBase
             {
-                Rig.Array<UIButton>(UI, "taskToShow", 2);
-                UI.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = "new page", animCode = "1,2,3,4,5,6,7", animCodeExecute = Enumerable.Range(1, 7).ToList() });
-                build(s);
-            });
+                return Rig.Scene<T>(level, s =>
+                {
+                    Rig.Array<UIButton>(UI, "taskToShow", 2);
+                    UI.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = "new page", animCode = "1,2,3,4,5,6,7", animCodeExecute = Enumerable.Range(1, 7).ToList() });
+                    build(s);
+                });
+            }
+
+            /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
+            public static UIButton Button(string path)
+            {
+                int cut = path.LastIndexOf('/') + 1;
+                string marks = new string(path.Substring(cut).TakeWhile(c => c == '*' || c == '+').ToArray());
+                path = path.Remove(cut, marks.Length);
+                if (marks.Contains('+')) At<Animation>(path);
+                return marks.Contains('*') ? At<UIButtonMelvato>(path) : At<UIButton>(path);
+            }
+
+            /// <summary>Buttons on the level's background panel "Scene NN/Background Manager/Panel Background".</summary>
+            public static void Bg(string root, params string[] names) { Buttons(root + "/Background Manager/Panel Background", names); }
+
+            public static UIButton Find(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
+
+            /// <summary>A frame animation (anim code 0) for a UIButtonMelvato the scene plays.</summary>
+            public static UIButtonMelvato Anim(UIButtonMelvato button)
+            {
+                button.AnimasiAnimCode.Add(new AnimCodeCls { name = "anim", animCode = "1,2,3", animCodeExecute = new System.Collections.Generic.List<int> { 1, 2, 3 } });
+                return button;
+            }
+
+            /// <summary>An item obtained for a target, saved.</summary>
+            public static void Have(ref state item, string useFor)
+            {
+                item.itemState = ItemState.Obtained;
+                item.useFor = useFor;
+                _GameSaveLoad.Save();
+            }
+
+            public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
+
+            /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
+            public static UIButton[] PopUp(string root, string name, params string[] buttons)
+            {
+                string manager = root + "/" + name + " Manager";
+                At<UIPanelManager>(manager);
+                At<UIPanel>(manager + "/Panel PopUp");
+                return buttons.Select(b => Button(manager + "/Panel PopUp/" + b)).ToArray();
+            }
+
+            /// <summary>Points one of the controller's array fields at objects the level holds.</summary>
+            public static void Set<T>(Component owner, string field, params T[] items)
+            {
+                owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).SetValue(owner, items);
+            }
+
+            /// <summary>Fills one of the controller's button arrays with buttons of these names under the controller.</summary>
+            public static UIButton[] Array(SceneBase scene, string field, params string[] names)
+            {
+                return Rig.Array<UIButton>(scene, field, names.Length, i => names[i]);
+            }
+
+            public static UIButton[] Locations(SceneBase scene, params string[] names) { return Array(scene, "nextLocation", names); }
+
+            /// <summary>A player in the scene (tutorials done) holding the items named, saved before the level is built.</summary>
+            public static SaveStructure.GameItems Player(string scene, params string[] items)
+            {
+                Host.Start();
+                var p = Rig.Player();
+                p.lastScene = scene;
+                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                p.itemCollected = string.Join(",", items);
+                _GameSaveLoad.Save();
+                Rig.Items(items);
+                return p;
+            }
+
+            /// <summary>The comment (or the static comment) shows the text of this key.</summary>
+            public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showComment.textShow.Text); }
+
+            public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showStaticComment.textShow.Text); }
+
+            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+            public static UIButton Item(string name) { return UI.itemCollected.Single(i => i.name == name); }
         }
-
-        /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
-        public static UIButton Button(string path)
-        {
-            int cut = path.LastIndexOf('/') + 1;
-            string marks = new string(path.Substring(cut).TakeWhile(c => c == '*' || c == '+').ToArray());
-            path = path.Remove(cut, marks.Length);
-            if (marks.Contains('+')) At<Animation>(path);
-            return marks.Contains('*') ? At<UIButtonMelvato>(path) : At<UIButton>(path);
-        }
-
-        /// <summary>Buttons on the level's background panel "Scene NN/Background Manager/Panel Background".</summary>
-        public static void Bg(string root, params string[] names) { Buttons(root + "/Background Manager/Panel Background", names); }
-
-        public static UIButton Find(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
-
-        /// <summary>A frame animation (anim code 0) for a UIButtonMelvato the scene plays.</summary>
-        public static UIButtonMelvato Anim(UIButtonMelvato button)
-        {
-            button.AnimasiAnimCode.Add(new AnimCodeCls { name = "anim", animCode = "1,2,3", animCodeExecute = new System.Collections.Generic.List<int> { 1, 2, 3 } });
-            return button;
-        }
-
-        /// <summary>An item obtained for a target, saved.</summary>
-        public static void Have(ref state item, string useFor)
-        {
-            item.itemState = ItemState.Obtained;
-            item.useFor = useFor;
-            _GameSaveLoad.Save();
-        }
-
-        public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
-
-        /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
-        public static UIButton[] PopUp(string root, string name, params string[] buttons)
-        {
-            string manager = root + "/" + name + " Manager";
-            At<UIPanelManager>(manager);
-            At<UIPanel>(manager + "/Panel PopUp");
-            return buttons.Select(b => Button(manager + "/Panel PopUp/" + b)).ToArray();
-        }
-
-        /// <summary>Points one of the controller's array fields at objects the level holds.</summary>
-        public static void Set<T>(Component owner, string field, params T[] items)
-        {
-            owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).SetValue(owner, items);
-        }
-
-        /// <summary>Fills one of the controller's button arrays with buttons of these names under the controller.</summary>
-        public static UIButton[] Array(SceneBase scene, string field, params string[] names)
-        {
-            return Rig.Array<UIButton>(scene, field, names.Length, i => names[i]);
-        }
-
-        public static UIButton[] Locations(SceneBase scene, params string[] names) { return Array(scene, "nextLocation", names); }
-
-        /// <summary>A player in the scene (tutorials done) holding the items named, saved before the level is built.</summary>
-        public static SaveStructure.GameItems Player(string scene, params string[] items)
-        {
-            Host.Start();
-            var p = Rig.Player();
-            p.lastScene = scene;
-            p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-            p.itemCollected = string.Join(",", items);
-            _GameSaveLoad.Save();
-            Rig.Items(items);
-            return p;
-        }
-
-        /// <summary>The comment (or the static comment) shows the text of this key.</summary>
-        public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showComment.textShow.Text); }
-
-        public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showStaticComment.textShow.Text); }
-
-        public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
-
-        public static UIButton Item(string name) { return UI.itemCollected.Single(i => i.name == name); }
     }
 }
