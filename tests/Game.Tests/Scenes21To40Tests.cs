@@ -1,0 +1,1154 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // E21-E40: the location scenes Scene21 to Scene40, each started on its level root inside the "User Interface".
+    public class Scenes21To40Tests
+    {
+        static Scene21 Piano()
+        {
+            return S.Scene<Scene21>("Scene 21", s =>
+            {
+                S.Locations(s, "Left Location");
+                S.Array(s, "popUp", "PopUp PianoOffice");
+                S.Array(s, "closePopUp", "Close PopUp");
+                S.Buttons("Scene 21", "FurnitureLightOn", "HallwayLight", "key_1", "key_3", "key_6", "LampLightOff", "LampLightOn",
+                          "Music_Sheet_1", "Music_Sheet_2", "SlidedBookcase");
+                foreach (string n in new[] { "asep1", "asep2", "asep3", "Star1", "Star2" }) S.At<ParticleEmitter>("Scene 21/Particle/Particle_Solve/" + n);
+                S.PopUp("Scene 21", "PopUp PianoOffice", Enumerable.Range(0, 11).Select(i => "*sign" + i)
+                    .Concat(Enumerable.Range(0, 7).Select(i => "tuts" + i)).Concat(new[] { "emptyTuts3" }).ToArray());
+            });
+        }
+
+        static readonly int[] tune = { 6, 0, 2, 5, 4, 1, 3, 0, 1, 4, 6 };
+
+        static void Play(params int[] keys)
+        {
+            foreach (int key in keys) Host.Click(GameObject.Find("tuts" + key).GetComponent<UIButton>());
+        }
+
+        [Fact]
+        public void E21_Scene21_PianoKeyAndTheTuneOpenTheWayToScene22()
+        {
+            var p = S.Player("Scene 21", "item_pianokey3");
+            ref var st = ref p.itemState;
+            st.musicsheet1.itemState = st.musicsheet2.itemState = st.pianokey1.itemState = st.pianokey2.itemState = ItemState.Used1;
+            S.Have(ref st.pianokey3, "emptyTuts3");
+            var scene = Piano();
+            Host.Run(2f);
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_pianokey3"), GameObject.Find("emptyTuts3"));
+            Host.Run(1f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.pianokey3.itemState);
+            Assert.Equal(string.Empty, _GameSaveLoad.GameData().itemCollected);
+
+            Play(tune);
+            Host.Run(20f);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.musicsheet1.itemState);
+            Assert.True(scene.nextLocation[0].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 22" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E21_Scene21_AWrongNoteEndsTheTuneAndItStartsAgain()
+        {
+            var p = S.Player("Scene 21");
+            ref var st = ref p.itemState;
+            st.musicsheet1.itemState = st.musicsheet2.itemState = st.pianokey1.itemState = st.pianokey2.itemState = st.pianokey3.itemState = ItemState.Used1;
+            _GameSaveLoad.Save();
+            var scene = Piano();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+
+            Play(6, 0, 2, 5, 4, 1, 3, 0, 1, 4, 5);
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.musicsheet1.itemState);
+            Play(6, 5);
+            Host.Run(2f);
+            Play(tune);
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.musicsheet1.itemState);
+        }
+
+        [Fact]
+        public void E22_Scene22_MatchesLightTheCandlesAndOpenTheHOG()
+        {
+            var p = S.Player("Scene 22", "item_matches5");
+            S.Have(ref p.itemState.matches5, "NeedMatches");
+            var scene = S.Scene<Scene22>("Scene 22", s =>
+            {
+                s.needMatches.name = "NeedMatches";
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Bg("Scene 22", "HOG Secret Room");
+            });
+            Host.Run(2f);
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+
+            Host.Drop(S.Item("item_matches5"), scene.needMatches.gameObject);
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches5.itemState);
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(S.Find("HOG Secret Room"));
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Secret Room" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E23_Scene23_CasketKeyOpensTheCasketForTheLettersAndTheHairpin()
+        {
+            var p = S.Player("Scene 23", "item_casketkey");
+            S.Have(ref p.itemState.casketkey, "jewerlybox");
+            Rig.Items("item_hairpin");
+            var scene = S.Scene<Scene23>("Scene 23", s =>
+            {
+                S.Array(s, "popUp", "PopUp Casket");
+                S.Bg("Scene 23", "bg_casket_open");
+                S.PopUp("Scene 23", "PopUp Casket", "*key", "casketopen", "letter", "piecepaper", "hairpin", "letter_notes", "letter_owner", "jewerlybox");
+            });
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_casketkey"), GameObject.Find("jewerlybox"));
+            Host.Run(3f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.casketkey.itemState);
+
+            foreach (string n in new[] { "letter", "hairpin", "letter_notes", "piecepaper" })
+            {
+                Host.Click(S.Find(n));
+                Host.Run(1f);
+            }
+            var data = _GameSaveLoad.GameData();
+            Assert.Equal(ItemState.Obtained, data.itemState.hairpin.itemState);
+            Assert.Equal("Minigame Gembok", data.itemState.hairpin.useFor);
+            Assert.Equal("item_hairpin", data.itemCollected);
+            Assert.True(data.udAmbilLetterOwnerScene23 && data.udAmbilLetterNotesScene23 && data.udAmbilPieceScene23);
+            Assert.False(scene.popUp[0].GetComponent<BoxCollider>().enabled);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E24_Scene24_AnnieCrossesOnceAndTheHOGDinnerTableOpens()
+        {
+            var p = S.Player("Scene 24");
+            p.itemState.glove.itemState = p.itemState.pocketWatchClean2.itemState = ItemState.Obtained;
+            _GameSaveLoad.Save();
+            var scene = S.Scene<Scene24>("Scene 24", s =>
+            {
+                s.hogDinnerTable.name = "HOG Dinner Table";
+                S.Anim(s.annie);
+                s.annie.Hide(true);
+            });
+            Assert.False(scene.annie.IsHidden());
+            Assert.True(_GameSaveLoad.GameData().annieAppearScene24);
+            Host.Run(4f);
+            Assert.True(scene.annie.IsHidden());
+
+            Host.Click(scene.hogDinnerTable);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Dinner Table" }, Host.Levels);
+        }
+
+        static Scene25 Corridor()
+        {
+            return S.Scene<Scene25>("Scene 25", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Array(s, "popUp", "PopUp DoorCorridor");
+                S.Button("Scene 25/Door Open").Hide(true);
+                S.PopUp("Scene 25", "PopUp DoorCorridor", "CheckDoor");
+            });
+        }
+
+        [Fact]
+        public void E25_Scene25_TheCleanPocketWatchOpensTheDoorToScene26()
+        {
+            var p = S.Player("Scene 25");
+            p.itemState.pocketWatchClean2.itemState = ItemState.Obtained;
+            _GameSaveLoad.Save();
+            var scene = Corridor();
+            Host.Run(8f);
+            Assert.True(_GameSaveLoad.GameData().doorOpenScene25);
+            Assert.False(S.Find("Door Open").IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 26" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E25_Scene25_WithoutTheWatchTheDoorStaysLocked()
+        {
+            S.Player("Scene 25");
+            var scene = Corridor();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Click(S.Find("CheckDoor"));
+            S.Comment("mansion_doorcorridor_locked");
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Assert.False(_GameSaveLoad.GameData().doorOpenScene25);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E26_Scene26_TheThreeRocksAreTaken()
+        {
+            S.Player("Scene 26");
+            string[] rocks = { "rock1", "rock2", "rock3" };
+            Rig.Items("item_rock1", "item_rock2", "item_rock3");
+            var scene = S.Scene<Scene26>("Scene 26", s =>
+            {
+                foreach (UIButton rock in S.Array(s, "itemToGet", rocks)) rock.Hide(true);
+            });
+            Host.Run(2f);
+            foreach (UIButton rock in scene.itemToGet)
+            {
+                Assert.False(rock.IsHidden());
+                Host.Click(rock);
+                Host.Run(1.5f);
+            }
+            var st = _GameSaveLoad.GameData().itemState;
+            foreach (var rock in new[] { st.rock1, st.rock2, st.rock3 })
+            {
+                Assert.Equal(ItemState.Obtained, rock.itemState);
+                Assert.Equal("NeedRock", rock.useFor);
+            }
+            Assert.Equal("item_rock1,item_rock2,item_rock3", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E27_Scene27_TongsTakeTheMeatAndTheScoopDigsUpTheTreadleAndThePadlockKey()
+        {
+            var p = S.Player("Scene 27", "item_tongs", "item_scoop");
+            p.isTask22Triggered = true;
+            S.Have(ref p.itemState.tongs, "NeedTong");
+            S.Have(ref p.itemState.scoop, "NeedScoop");
+            Rig.Items("item_tongs2", "item_meat", "item_treadle", "item_padlock_key");
+            var scene = S.Scene<Scene27>("Scene 27", s =>
+            {
+                S.Array(s, "popUp", "PopUp BBQ", "PopUp Dirt");
+                Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
+                S.Buttons("Scene 27", "*Dirt", "Meat_item");
+                S.PopUp("Scene 27", "PopUp BBQ", "NeedTong", "*+AnimTongs", "meat", "tongs");
+                UIButton[] dirt = S.PopUp("Scene 27", "PopUp Dirt", "*NeedScoop", "+AnimScoop", "treadle", "padlock_key");
+                S.Set(s, "itemToGet", dirt[2], dirt[3]);
+            });
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Run(4f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.meat.itemState });
+            Assert.Equal("tableAnnie", st.meat.useFor);
+
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_scoop"), GameObject.Find("NeedScoop"));
+            Host.Run(5f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Click(scene.itemToGet[1]);
+            Host.Run(2f);
+            st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.scoop.itemState);
+            Assert.Equal(new[] { "NeedTreadle", "NeedPadlockKey" }, new[] { st.treadle.useFor, st.padlockKey.useFor });
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.Equal("item_tongs2,item_meat,item_treadle,item_padlock_key", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene28 Barn()
+        {
+            return S.Scene<Scene28>("Scene 28", s =>
+            {
+                s.hogVegetable.name = "HOG Vegetables";
+                S.Button("Scene 28/garden_shear_result2").Hide(true);
+            });
+        }
+
+        [Fact]
+        public void E28_Scene28_TheGardenShearOpensTheHOGVegetables()
+        {
+            var p = S.Player("Scene 28", "item_garden_shear_result");
+            p.itemState.axe.itemState = ItemState.Used1;
+            S.Have(ref p.itemState.gardenShearWithGloves, "HOG Vegetables");
+            Rig.Items("item_garden_shear_result2");
+            var scene = Barn();
+            Host.Run(2f);
+            Host.Drop(S.Item("item_garden_shear_result"), scene.hogVegetable.gameObject);
+            Host.Run(2f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.gardenShearWithGloves.itemState);
+            Assert.Equal("annie_outside_house", st.gardenShearWithGloves2.useFor);
+            Assert.Equal("MG_Vegetables", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Vegetables" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E28_Scene28_BackFromTheHOGTheTomatoesAndCarrotsAreTaken()
+        {
+            var p = S.Player("Scene 28");
+            p.itemState.axe.itemState = ItemState.Used1;
+            p.itemState.gardenShearWithGloves.itemState = ItemState.Used1;
+            _GameSaveLoad.Save();
+            Rig.Items("item_tomatoes", "item_carrots");
+            GlobalDefines.Instance.ENTER_MG = GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
+            var scene = Barn();
+            Host.Run(3f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Obtained, ItemState.Obtained }, new[] { st.tomatoes.itemState, st.carrots.itemState });
+            Assert.Equal("item_tomatoes,item_carrots", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.hogVegetable.IsHidden());
+            Assert.False(GlobalDefines.Instance.ENTER_MG || GlobalDefines.Instance.FINISH_MG);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene29 Shed(Action<Scene29> more = null)
+        {
+            return S.Scene<Scene29>("Scene 29", s =>
+            {
+                s.mgRubberBelt.name = "MiniGame RubberTires";
+                S.Array(s, "popUp", "PopUp Axe", "PopUp WoodenBox", "PopUp Sharpening Stone");
+                S.Array(s, "closePopUp", "Close PopUp");
+                S.Buttons("Scene 29", "Box_With_Axe", "Box_Without_Axe");
+                UIButton[] axe = S.PopUp("Scene 29", "PopUp Axe", "*AnimBreakGlass", "+AnimHammer", "glass_cutter", "dullaxe");
+                S.PopUp("Scene 29", "PopUp WoodenBox", "NeedPadlockKey", "AnimPadlockKey");
+                S.PopUp("Scene 29", "PopUp Sharpening Stone", "+axe", "item_dullaxe", "item_rubberbelt", "item_treadle", "NeedTreadle", "NeedRubberBelt", "NeedDullAxe");
+                S.At<PackedSprite>("Scene 29/PopUp Sharpening Stone Manager/Panel PopUp/AnimRotate");
+                S.Set(s, "itemToGet", axe[2], axe[3]);
+                if (more != null) more(s);
+            });
+        }
+
+        [Fact]
+        public void E29_Scene29_HammerFreesTheDullAxeAndThePadlockKeyOpensTheRubberTires()
+        {
+            var p = S.Player("Scene 29", "item_hammer3", "item_padlock_key");
+            S.Have(ref p.itemState.hammer3, "AnimBreakGlass");
+            S.Have(ref p.itemState.padlockKey, "NeedPadlockKey");
+            Rig.Items("item_hammer4", "item_dullaxe");
+            var scene = Shed();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_hammer3"), GameObject.Find("AnimBreakGlass"));
+            Host.Run(3f);
+            Host.Click(S.Find("dullaxe"));
+            Host.Run(2f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.hammer3.itemState, st.hammer4.itemState, st.dullaxe.itemState });
+            Assert.Equal("NeedDullAxe", st.dullaxe.useFor);
+
+            Host.Click(scene.closePopUp[0]);
+            Host.Run(1f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_padlock_key"), GameObject.Find("NeedPadlockKey"));
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.padlockKey.itemState);
+            Assert.False(scene.mgRubberBelt.IsHidden());
+            Host.Click(scene.mgRubberBelt);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame RubberTires" }, Host.Levels);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E29_Scene29_TheDullAxeIsSharpenedOnlyWithTheBeltAndTheTreadleOn()
+        {
+            var p = S.Player("Scene 29", "item_dullaxe", "item_rubberbelt", "item_treadle");
+            S.Have(ref p.itemState.dullaxe, "NeedDullAxe");
+            S.Have(ref p.itemState.rubberbelt, "NeedRubberBelt");
+            S.Have(ref p.itemState.treadle, "NeedTreadle");
+            Rig.Items("item_axe");
+            var scene = Shed();
+            Host.Run(2f);
+            Host.Click(scene.popUp[2]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Drop(S.Item("item_rubberbelt"), GameObject.Find("NeedRubberBelt"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Run(1f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.dullaxe.itemState);
+            Host.Drop(S.Item("item_treadle"), GameObject.Find("NeedTreadle"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.rubberbelt.itemState, st.treadle.itemState, st.dullaxe.itemState, st.axe.itemState });
+            Assert.Equal("NeedAxe", st.axe.useFor);
+            Assert.Equal("item_axe", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E30_Scene30_ThePaperclipPicksTheLockToScene31()
+        {
+            var p = S.Player("Scene 30", "item_paperclip");
+            S.Have(ref p.itemState.paperclip, "DoorFarmhouse");
+            Rig.Items("item_paperclipbended");
+            var scene = S.Scene<Scene30>("Scene 30", s =>
+            {
+                S.Locations(s, "Bottom Location", "Left Location", "Up Location");
+                S.Array(s, "popUp", "PopUp DoorKnob Farmhouse", "PopUp Window");
+                S.Button("Scene 30/DoorOpen").Hide(true);
+                S.PopUp("Scene 30", "PopUp DoorKnob Farmhouse", "BackgroundDoor", "DoorFarmhouse", "BackgroundDoorOpen", "paperclip1", "paperclip2", "paperclip3", "paperclip4");
+            });
+            Host.Run(2f);
+            Assert.True(scene.nextLocation[1].IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_paperclip"), GameObject.Find("DoorFarmhouse"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(ItemState.Used1, st.paperclip.itemState);
+            Assert.Equal("Minigame Gembok", st.paperclipbended.useFor);
+            Assert.Equal("item_paperclipbended", _GameSaveLoad.GameData().itemCollected);
+            Assert.False(scene.nextLocation[1].IsHidden());
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 31" }, Host.Levels);
+        }
+
+        static Scene31 Farmhouse()
+        {
+            return S.Scene<Scene31>("Scene 31", s =>
+            {
+                S.Locations(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
+                S.Array(s, "popUp", "PopUp Fireplace Farmhouse", "PopUp Basement");
+                S.Buttons("Scene 31", "BackgroundOn", "*NeedRock", "NeedBasket", "Retain");
+                UIButton[] fire = S.PopUp("Scene 31", "PopUp Fireplace Farmhouse", "+Anim_Tincan", "BackgroundLight", "NeedMatches", "tincan", "NeedTinCan", "+Matches Item", "+Matches Piece Item");
+                S.At<PackedSprite>("Scene 31/PopUp Fireplace Farmhouse Manager/Panel PopUp/FirePopUp");
+                S.PopUp("Scene 31", "PopUp Basement", "Wood", "NeedRope", "BasementOpen", "Rope");
+                S.Set(s, "itemToGet", fire[3]);
+            });
+        }
+
+        [Fact]
+        public void E31_Scene31_RopeBasketAndRocksOpenTheWayDownToScene33()
+        {
+            var p = S.Player("Scene 31", "item_rope", "item_basket", "item_rock1", "item_rock2", "item_rock3");
+            p.isTask23Triggered = p.triggerCarpetScene31 = true;
+            p.itemState.matches3.itemState = ItemState.Used1;
+            S.Have(ref p.itemState.rope, "NeedRope");
+            S.Have(ref p.itemState.basket, "NeedBasket");
+            S.Have(ref p.itemState.rock1, "NeedRock");
+            S.Have(ref p.itemState.rock2, "NeedRock");
+            S.Have(ref p.itemState.rock3, "NeedRock");
+            var scene = Farmhouse();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Click(S.Find("Wood"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_rope"), GameObject.Find("NeedRope"));
+            Host.Run(2f);
+            Host.Drop(S.Item("item_basket"), GameObject.Find("NeedBasket"));
+            Host.Run(2f);
+            Assert.True(scene.nextLocation[2].IsHidden());
+            foreach (string rock in new[] { "item_rock1", "item_rock2", "item_rock3" }) Host.Drop(S.Item(rock), GameObject.Find("NeedRock"));
+            Host.Run(1f);
+            var data = _GameSaveLoad.GameData();
+            Assert.True(data.triggerOpenWoodRetainingScene31);
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { data.itemState.rope.itemState, data.itemState.basket.itemState, data.itemState.rock3.itemState });
+            Assert.Equal(string.Empty, data.itemCollected);
+            Assert.False(scene.nextLocation[2].IsHidden());
+            Host.Click(scene.nextLocation[2]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 33" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E31_Scene31_TinCanAndMatchesLightTheFireAndOpenTheWayToScene32()
+        {
+            var p = S.Player("Scene 31", "item_matches3", "item_merged");
+            p.isTask23Triggered = true;
+            S.Have(ref p.itemState.matches3, "NeedMatches");
+            Rig.Items("item_tincan", "item_matches4");
+            var scene = Farmhouse();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            S.UI.objToDrag = S.Item("item_merged");
+            Host.Click(scene.itemToGet[0]);
+            S.UI.objToDrag = null;
+            Assert.Equal(ItemState.NotObtained, _GameSaveLoad.GameData().itemState.tincan.itemState);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedTinCan", _GameSaveLoad.GameData().itemState.tincan.useFor);
+
+            Host.Drop(S.Item("item_tincan"), GameObject.Find("NeedTinCan"));
+            Host.Run(5f);
+            Host.Drop(S.Item("item_matches3"), GameObject.Find("NeedMatches"));
+            Host.Run(5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.tincan.itemState, st.matches3.itemState, st.matches4.itemState });
+            Assert.False(scene.fire.IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 32" }, Host.Levels);
+        }
+
+        static Scene32 Kitchen(Action<Scene32> more = null)
+        {
+            return S.Scene<Scene32>("Scene 32", s =>
+            {
+                s.minigameSoup.name = "MG Soup";
+                S.Array(s, "popUp", "PopUp DiningTable", "PopUp Sink", "PopUp CuttingBoard");
+                Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
+                S.Set(s, "candlePar", Enumerable.Range(0, 3).Select(i => Host.Object("candle" + i, s.gameObject)).ToArray());
+                UIButton[] scene = { S.Button("Scene 32/basket"), S.Button("Scene 32/emptypot"), S.Button("Scene 32/item_bowl") };
+                UIButton[] table = S.PopUp("Scene 32", "PopUp DiningTable", "bowl", "+Matches Piece Item", "+Matches Item", "candlelight", "NeedMatches");
+                UIButton[] sink = S.PopUp("Scene 32", "PopUp Sink", "EmptyPot", "potwithwater", "TapOpen", "NeedEmptyPot", "Tap");
+                S.PopUp("Scene 32", "PopUp CuttingBoard", "*Anim_Carrots", "*Anim_Tomatoes", "+Anim_Knife", "NeedCuttingBoard");
+                S.Set(s, "itemToGet", scene[0], scene[1], table[3], sink[1]);
+                if (more != null) more(s);
+            });
+        }
+
+        [Fact]
+        public void E32_Scene32_CandleAndPotOfWaterThenTheMiniGameSoup()
+        {
+            var p = S.Player("Scene 32", "item_matches4");
+            S.Have(ref p.itemState.matches4, "NeedMatches");
+            Rig.Items("item_emptypot", "item_potwithwater", "item_matches5", "item_candlelight");
+            var scene = Kitchen();
+            Host.Run(2f);
+            Host.Click(scene.itemToGet[1]);
+            Host.Run(1.5f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_emptypot"), GameObject.Find("NeedEmptyPot"));
+            Host.Run(1.5f);
+            Host.Click(S.Find("Tap"));
+            Host.Run(5f);
+            Host.Click(scene.itemToGet[3]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedPotWithWater", _GameSaveLoad.GameData().itemState.potwithwater.useFor);
+            Assert.True(scene.popUp[1].IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_matches4"), GameObject.Find("NeedMatches"));
+            Host.Run(3.5f);
+            Host.Click(scene.itemToGet[2]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.emptypot.itemState, st.matches5.itemState, st.candleWithHolder.itemState });
+            Assert.Equal("NeedCandleLight", st.candleWithHolder.useFor);
+            Assert.Equal("item_potwithwater,item_matches5,item_candlelight", _GameSaveLoad.GameData().itemCollected);
+
+            Host.Click(scene.minigameSoup);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Soup" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E32_Scene32_VegetablesAreCutOneAtATime()
+        {
+            var p = S.Player("Scene 32", "item_tomatoes", "item_carrots", "item_kitchenknife2");
+            S.Have(ref p.itemState.tomatoes, "NeedCuttingBoard");
+            S.Have(ref p.itemState.carrots, "NeedCuttingBoard");
+            S.Have(ref p.itemState.knife2, "NeedCuttingBoard");
+            Rig.Items("item_sliced_tomato", "item_sliced_carrot", "item_kitchenknife3");
+            var scene = Kitchen();
+            Host.Run(2f);
+            Host.Click(scene.popUp[2]);
+            Host.Run(1f);
+            GameObject board = GameObject.Find("NeedCuttingBoard");
+            Host.Drop(S.Item("item_tomatoes"), board);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_carrots"), board);
+            S.Static("cut_tomatoes_first");
+            Host.Drop(S.Item("item_kitchenknife2"), board);
+            Host.Run(6f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.slicedtomato.itemState);
+            Host.Drop(S.Item("item_carrots"), board);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_kitchenknife3"), board);
+            Host.Run(6f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { "NeedSlicedTomato", "NeedSlicedCarrot" }, new[] { st.slicedtomato.useFor, st.slicedcarrot.useFor });
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1 }, new[] { st.knife2.itemState, st.knife3.itemState });
+            Assert.Equal("item_sliced_tomato,item_sliced_carrot", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[2].IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E32_Scene32_AClickWhileDraggingLeavesTheItemToTake()
+        {
+            S.Player("Scene 32", "item_merged");
+            Rig.Items("item_basket");
+            var scene = Kitchen();
+            Host.Run(2f);
+            S.UI.objToDrag = S.Item("item_merged");
+            Host.Click(scene.itemToGet[0]);
+            S.UI.objToDrag = null;
+            Assert.Equal(ItemState.NotAvailable, _GameSaveLoad.GameData().itemState.basket.itemState);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Assert.Equal("NeedBasket", _GameSaveLoad.GameData().itemState.basket.useFor);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E33_Scene33_CandleAxeAndSoupLeadThroughTheDialogsToHansFlashback()
+        {
+            var p = S.Player("Scene 33", "item_candlelight", "item_axe", "item_tomatosoup");
+            p.isTask24Triggered = true;
+            S.Have(ref p.itemState.candleWithHolder, "NeedCandleLight");
+            S.Have(ref p.itemState.axe, "NeedAxe");
+            S.Have(ref p.itemState.tomatoSoup, "NeedTomatoSoup");
+            var scene = S.Scene<Scene33>("Scene 33", s =>
+            {
+                S.Array(s, "popUp", "PopUp Feet");
+                S.Buttons("Scene 33", "NeedCandleLight", "NeedTomatoSoup", "HansCorpse");
+                S.PopUp("Scene 33", "PopUp Feet", "NeedAxe", "cut", "+AnimAxe");
+            });
+            Host.Run(2f);
+            Host.Drop(S.Item("item_candlelight"), GameObject.Find("NeedCandleLight"));
+            Host.Run(2f);
+            Assert.True(_GameSaveLoad.GameData().triggerDialogHans1Scene33);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_axe"), GameObject.Find("NeedAxe"));
+            Host.Run(4f);
+            Assert.False(S.Find("NeedTomatoSoup").IsHidden());
+            Host.Drop(S.Item("item_tomatosoup"), GameObject.Find("NeedTomatoSoup"));
+            Host.Run(1f);
+            var data = _GameSaveLoad.GameData();
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { data.itemState.candleWithHolder.itemState, data.itemState.axe.itemState, data.itemState.tomatoSoup.itemState });
+            Assert.True(data.triggerDialogHansForSoupScene33);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+            Assert.Equal("hans_flashback", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+        }
+
+        static Scene34 Crossroads(bool hairpin)
+        {
+            var p = S.Player("Scene 34");
+            if (hairpin) S.Have(ref p.itemState.hairpin, "Minigame Gembok");
+            var scene = S.Scene<Scene34>("Scene 34", s => S.Locations(s, "Up1 Location", "Up2 Location"));
+            Host.Run(2f);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            return scene;
+        }
+
+        [Fact]
+        public void E34_Scene34_WithTheHairpinTheWayToTheChurchOpens()
+        {
+            Crossroads(true);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 41" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E34_Scene34_TheChurchIsBlockedUntilTheHairpin()
+        {
+            var scene = Crossroads(false);
+            S.Static("prevent_to_church");
+            Assert.Empty(Host.Levels);
+            Host.Click(scene.nextLocation[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 35" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E35_Scene35_TheGardenShearCutsTheBushOnToScene36()
+        {
+            var p = S.Player("Scene 35", "item_garden_shear_result2");
+            p.isTask29Triggered = true;
+            S.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
+            var scene = S.Scene<Scene35>("Scene 35", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Array(s, "popUp", "PopUp Bush");
+                S.Bg("Scene 35", "door_open");
+                S.PopUp("Scene 35", "PopUp Bush", "annie_outside_house", "*anim_bushes", "anim_gardenshears");
+            });
+            Host.Run(2f);
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_garden_shear_result2"), GameObject.Find("annie_outside_house"));
+            Host.Run(4f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.gardenShearWithGloves2.itemState);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 36" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E36_Scene36_TheDoorOpensAndTheTongsPullOutTheChiselHandle()
+        {
+            S.Player("Scene 36");
+            Rig.Items("item_tongs", "item_tongs2", "item_chiselhandle");
+            var scene = S.Scene<Scene36>("Scene 36", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                S.Array(s, "popUp", "PopUp HoleDoor");
+                S.Array(s, "itemToGet", "tongs")[0].Hide(true);
+                S.Bg("Scene 36", "*DoorOpen", "btDoorOpen");
+                S.PopUp("Scene 36", "PopUp HoleDoor", "NeedTong", "+AnimTongs", "chiselhandle");
+            });
+            Host.Run(2f);
+            Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(S.Find("btDoorOpen"));
+            Host.Run(1f);
+            Assert.True(_GameSaveLoad.GameData().openDoorScene36);
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Run(2.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.chiselHandle.itemState });
+            Assert.Equal("chiselblade", st.chiselHandle.useFor);
+            Assert.Equal("item_tongs2,item_chiselhandle", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 37" }, Host.Levels);
+        }
+
+        static Scene37 LivingRoom(SaveStructure.GameItems p)
+        {
+            S.Have(ref p.itemState.wallscraper, "wall");
+            S.Have(ref p.itemState.pencil, "note");
+            return S.Scene<Scene37>("Scene 37", s =>
+            {
+                S.Array(s, "popUp", "PopUp Vase");
+                S.Bg("Scene 37", "HOG Annie Living Room");
+                S.PopUp("Scene 37", "PopUp Vase", "wall", "*animWall", "+anim_wallscraper", "*note", "+pencil", "codeBlank", "pianokey2");
+            });
+        }
+
+        static void Scrape(Scene37 scene)
+        {
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Run(3f);
+        }
+
+        [Fact]
+        public void E37_Scene37_WallScraperCodeBoxAndPencilGiveTheCodePaper()
+        {
+            var p = S.Player("Scene 37", "item_wallscraper", "item_codebox2", "item_pencil");
+            S.Have(ref p.itemState.codeBox2, "wall");
+            Rig.Items("item_codepaper");
+            var scene = LivingRoom(p);
+            Scrape(scene);
+            Host.Drop(S.Item("item_codebox2"), GameObject.Find("wall"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used2, ItemState.Used1, ItemState.Obtained }, new[] { st.wallscraper.itemState, st.codeBox2.itemState, st.codePaper.itemState });
+            Assert.Equal("paper", st.codePaper.useFor);
+            Assert.Equal("item_codepaper", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E37_Scene37_TheCodeBlankGoesOnTheWallOnlyOnceItIsScraped()
+        {
+            var p = S.Player("Scene 37", "item_codeblank", "item_wallscraper", "item_pencil");
+            S.Have(ref p.itemState.codeBlank, "wall");
+            Rig.Items("item_codebox1");
+            var scene = LivingRoom(p);
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.codeBlank.itemState);
+            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Run(3f);
+            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Host.Run(1f);
+            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Run(7f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used3, ItemState.Obtained }, new[] { st.codeBlank.itemState, st.codeBox1.itemState });
+            Assert.Equal("item_codebox1,item_pencil", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene38 Office()
+        {
+            return S.Scene<Scene38>("Scene 38", s =>
+            {
+                S.Array(s, "popUp", "PopUp AnnieTable", "PopUp Brankas");
+                S.Bg("Scene 38", "bgPencil", "bgStamp", "bgSteak", "bgDiamond", "bgPianokey", "BrankasOpen", "bgCodePaper");
+                S.At<Animation>("Scene 38/Background Manager/Panel Background/AnimKursi");
+                UIButton[] table = S.PopUp("Scene 38", "PopUp AnnieTable", "tableAnnie", "*note", "steak", "sedativepills", "+stamp", "sedativepowder", "sedativemeat", "animPencil");
+                UIButton[] safe = S.PopUp("Scene 38", "PopUp Brankas", new[] { "rotate", "safetybox_open", "diamond", "pianokey3" }.Concat(Enumerable.Range(0, 6).Select(i => "*sign" + i)).ToArray());
+                S.Set(s, "itemToGet", table[6], safe[2], safe[3]);
+            });
+        }
+
+        /// <summary>Turns the safe's dial to the digit (36 degrees each) and lets go, as a press, a drag and a release.</summary>
+        static void Dial(int digit)
+        {
+            UIButton dial = S.Find("rotate");
+            float by = digit * 36 - dial.transform.localEulerAngles.z, from = by > 0 ? -170f : 170f;
+            Vector3 c = dial.transform.position;
+            Func<float, Vector3> at = a => new Vector3(c.x + 100f * (float)Math.Cos(a * Math.PI / 180) + Screen.width / 2, c.y + 100f * (float)Math.Sin(a * Math.PI / 180) + Screen.height / 2, 0f);
+            var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS, targetObj = dial, active = true, origPos = at(from) };
+            dial.OnInput(ref ptr);
+            int steps = (int)Math.Ceiling(Math.Abs(by) / 30f);
+            for (int k = 1; k <= steps; k++)
+            {
+                ptr.evt = POINTER_INFO.INPUT_EVENT.DRAG;
+                ptr.devicePos = at(from + by * k / steps);
+                dial.OnInput(ref ptr);
+            }
+            ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;
+            dial.OnInput(ref ptr);
+            Host.Run(1f);
+        }
+
+        [Fact]
+        public void E38_Scene38_MeatPillsAndStampMakeTheSedativeMeat()
+        {
+            var p = S.Player("Scene 38", "item_meat", "item_sedative_pills", "item_stamp");
+            S.Have(ref p.itemState.meat, "tableAnnie");
+            S.Have(ref p.itemState.sedativepills, "tableAnnie");
+            S.Have(ref p.itemState.stamp, "sedativepills");
+            Rig.Items("item_sedativepowder", "item_sedativemeat");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_meat"), GameObject.Find("tableAnnie"));
+            Host.Drop(S.Item("item_sedative_pills"), GameObject.Find("tableAnnie"));
+            Host.Drop(S.Item("item_stamp"), GameObject.Find("sedativepills"));
+            Host.Run(4f);
+            Host.Drop(S.Item("item_sedativepowder"), GameObject.Find("steak"));
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used3, ItemState.Used2, ItemState.Used1, ItemState.Used1 }, new[] { st.meat.itemState, st.sedativepills.itemState, st.sedativepowder.itemState, st.sedativemeat.itemState });
+            Assert.Equal("dog", st.sedativemeat.useFor);
+            Assert.Equal("item_sedativemeat", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E38_Scene38_TheSafeDialOpensOnTheDiamondAndThePianoKey()
+        {
+            S.Player("Scene 38");
+            Rig.Items("item_diamond", "item_pianokey3");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            foreach (int digit in new[] { 9, 8, 5, 4, 7, 3 }) Dial(digit);
+            Host.Run(1f);
+            Assert.Equal("brankasOpen", _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Host.Click(scene.itemToGet[1]);
+            Host.Click(scene.itemToGet[2]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { "item_glass_cutter", "emptyTuts3" }, new[] { st.diamond.useFor, st.pianokey3.useFor });
+            Assert.Equal("item_diamond,item_pianokey3", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E38_Scene38_AWrongDigitSetsTheDialBack()
+        {
+            S.Player("Scene 38");
+            var scene = Office();
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Dial(9);
+            Dial(1);
+            Host.Run(1f);
+            Assert.Equal(string.Empty, _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Assert.Equal(0f, S.Find("rotate").transform.localEulerAngles.z);
+            foreach (int digit in new[] { 9, 8, 5, 4, 7, 3 }) Dial(digit);
+            Host.Run(1f);
+            Assert.Equal("brankasOpen", _GameSaveLoad.GameData().itemState.diamond.useFor);
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene39 Hall(SaveStructure.GameItems p)
+        {
+            p.isTriggerTask30 = true;
+            _GameSaveLoad.Save();
+            return S.Scene<Scene39>("Scene 39", s =>
+            {
+                S.Locations(s, "Right Location", "Up Location", "Left Location");
+                S.Array(s, "popUp", "PopUp Door", "PopUp MusicStand");
+                S.At<SuperSprite>("Scene 39/dog/dogSuper");
+                S.Button("Scene 39/dog");
+                S.Bg("Scene 39", "hansLetter", "musicsheet2");
+                S.PopUp("Scene 39", "PopUp Door", "annie_bedroom_door", "+glasscutter", "doorknot");
+                S.PopUp("Scene 39", "PopUp MusicStand", "PopUp HansLetter");
+                S.PopUp("Scene 39", "PopUp HansLetter", "hansLetter");
+            });
+        }
+
+        [Fact]
+        public void E39_Scene39_TheMeatKnocksOutTheDogAndTheGlassCutterOpensTheWayToScene40()
+        {
+            var p = S.Player("Scene 39", "item_sedativemeat", "item_glass_cutter_diamond_result");
+            S.Have(ref p.itemState.sedativemeat, "dog");
+            S.Have(ref p.itemState.glassCutterWithDiamond, "annie_bedroom_door");
+            var scene = Hall(p);
+            Host.Run(2f);
+            Host.Drop(S.Item("item_sedativemeat"), GameObject.Find("dog"));
+            Host.Run(5f);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.sedativemeat.itemState);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_glass_cutter_diamond_result"), GameObject.Find("annie_bedroom_door"));
+            Host.Run(7f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.glassCutterWithDiamond.itemState);
+            Assert.True(scene.doorClose.IsHidden());
+            Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 40" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E39_Scene39_TheDogAndHansLetterAnswerAClick()
+        {
+            var scene = Hall(S.Player("Scene 39"));
+            Host.Run(2f);
+            Host.Click(S.Find("dog"));
+            S.Comment("need_sedative_meat");
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Click(S.Find("PopUp HansLetter"));
+            Host.Run(1f);
+            Host.Click(S.Find("PopUp HansLetter Manager/Panel PopUp/hansLetter"));
+            Host.Run(1f);
+            Assert.True(_GameSaveLoad.GameData().udAmbilHansLetterScene39);
+            Assert.True(S.Find("Scene 39/Background Manager/Panel Background/hansLetter").IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+
+        static Scene40 Bedroom(SaveStructure.GameItems p)
+        {
+            p.triggerAnnie1FlashBackScene40 = p.triggerJessicaCommentAfterFlashBackScene40 = p.isTriggerTask32 = true;
+            _GameSaveLoad.Save();
+            return S.Scene<Scene40>("Scene 40", s =>
+            {
+                S.Array(s, "popUp", "PopUp FloorBedroom", "PopUp BedAnnie", "PopUp Canvas");
+                S.Bg("Scene 40", "floorOpen", "pianoKey", "casketKey", "ripped", "musicsheet", "HOG Dressing Table");
+                S.PopUp("Scene 40", "PopUp BedAnnie", "item1", "item2", "item3", "item4", "item5", "*chiselblade", "+glue", "chisel_blade_result");
+                UIButton[] floor = S.PopUp("Scene 40", "PopUp FloorBedroom", "Cover1", "Cover2", "casketkey", "pianokey1", "+anim_chisel_blade");
+                S.Set(s, "itemToGet", floor[2], floor[3]);
+            });
+        }
+
+        static void Move(params int[] items)
+        {
+            foreach (int i in items) Host.Click(S.Find("item" + i));
+            Host.Run(1f);
+        }
+
+        [Fact]
+        public void E40_Scene40_BedItemsGlueAndHandleMakeTheChiselThatOpensTheFloorOnTheCasketKey()
+        {
+            var p = S.Player("Scene 40", "item_glue", "item_chiselhandle");
+            S.Have(ref p.itemState.superGlue, "chiselblade");
+            S.Have(ref p.itemState.chiselHandle, "chiselblade");
+            Rig.Items("item_chisel_blade_result", "item_casketkey");
+            var scene = Bedroom(p);
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Move(3, 4, 5, 2, 1);
+            Assert.True(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Host.Drop(S.Item("item_glue"), GameObject.Find("chiselblade"));
+            Host.Run(2.5f);
+            Host.Drop(S.Item("item_chiselhandle"), GameObject.Find("chiselblade"));
+            Host.Run(1.5f);
+            Assert.Equal("Cover1", _GameSaveLoad.GameData().itemState.chisel.useFor);
+            Host.Click(scene.preventClick);
+            Host.Run(1f);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(S.Item("item_chisel_blade_result"), GameObject.Find("Cover1"));
+            Host.Run(3f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1.5f);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used2, ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.superGlue.itemState, st.chiselHandle.itemState, st.chisel.itemState, st.casketkey.itemState });
+            Assert.Equal("jewerlybox", st.casketkey.useFor);
+            Assert.Equal("item_casketkey", _GameSaveLoad.GameData().itemCollected);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void E40_Scene40_TheBedItemsMoveOnlyTopFirst()
+        {
+            var scene = Bedroom(S.Player("Scene 40"));
+            Host.Run(2f);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Vector3 start = S.Find("item1").transform.localPosition;
+            Move(1);
+            S.Comment("move_item_above_first");
+            Move(2, 3);
+            S.Comment("move_item_above_first");
+            Move(1);
+            Assert.Equal(start, S.Find("item1").transform.localPosition);
+            Move(4, 2, 5);
+            Assert.False(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Move(1);
+            Assert.True(_GameSaveLoad.GameData().udGeserBantalScene40);
+            Assert.Equal(new Vector3(311f, 105f, -3f), S.Find("item1").transform.localPosition);
+            Assert.Empty(Host.Errors);
+        }
+
+        // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
+        private static class S
+        {
+            /// <summary>The object at "A/B/C" (the missing parts made), holding a T (a control gets its collider).</summary>
+            public static T At<T>(string path) where T : Component
+            {
+                GameObject go = null;
+                string sofar = "";
+                foreach (string part in path.Split('/'))
+                {
+                    sofar += "/" + part;
+                    go = GameObject.Find(sofar) ?? Host.Object(part, go);
+                }
+                if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
+                return go.GetComponent<T>() ?? go.Add<T>();
+            }
+
+            /// <summary>Rig.Scene, with what the scenes' steps show on the interface: the two objective banners (new,
+            /// completed) and the journal's new-page animation.</summary>
+            public static T Scene<T>(string level, Action<T> build) where T : SceneBase
+            {
+                return Rig.Scene<T>(level, s =>
+                {
+                    Rig.Array<UIButton>(UI, "taskToShow", 2);
+                    UI.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = "new page", animCode = "1,2,3,4,5,6,7", animCodeExecute = Enumerable.Range(1, 7).ToList() });
+                    build(s);
+                });
+            }
+
+            /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
+            public static UIButton Button(string path)
+            {
+                int cut = path.LastIndexOf('/') + 1;
+                string marks = new string(path.Substring(cut).TakeWhile(c => c == '*' || c == '+').ToArray());
+                path = path.Remove(cut, marks.Length);
+                if (marks.Contains('+')) At<Animation>(path);
+                return marks.Contains('*') ? At<UIButtonMelvato>(path) : At<UIButton>(path);
+            }
+
+            /// <summary>Buttons on the level's background panel "Scene NN/Background Manager/Panel Background".</summary>
+            public static void Bg(string root, params string[] names) { Buttons(root + "/Background Manager/Panel Background", names); }
+
+            public static UIButton Find(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
+
+            /// <summary>A frame animation (anim code 0) for a UIButtonMelvato the scene plays.</summary>
+            public static UIButtonMelvato Anim(UIButtonMelvato button)
+            {
+                button.AnimasiAnimCode.Add(new AnimCodeCls { name = "anim", animCode = "1,2,3", animCodeExecute = new System.Collections.Generic.List<int> { 1, 2, 3 } });
+                return button;
+            }
+
+            /// <summary>An item obtained for a target, saved.</summary>
+            public static void Have(ref state item, string useFor)
+            {
+                item.itemState = ItemState.Obtained;
+                item.useFor = useFor;
+                _GameSaveLoad.Save();
+            }
+
+            public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
+
+            /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
+            public static UIButton[] PopUp(string root, string name, params string[] buttons)
+            {
+                string manager = root + "/" + name + " Manager";
+                At<UIPanelManager>(manager);
+                At<UIPanel>(manager + "/Panel PopUp");
+                return buttons.Select(b => Button(manager + "/Panel PopUp/" + b)).ToArray();
+            }
+
+            /// <summary>Points one of the controller's array fields at objects the level holds.</summary>
+            public static void Set<T>(Component owner, string field, params T[] items)
+            {
+                owner.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public).SetValue(owner, items);
+            }
+
+            /// <summary>Fills one of the controller's button arrays with buttons of these names under the controller.</summary>
+            public static UIButton[] Array(SceneBase scene, string field, params string[] names)
+            {
+                return Rig.Array<UIButton>(scene, field, names.Length, i => names[i]);
+            }
+
+            public static UIButton[] Locations(SceneBase scene, params string[] names) { return Array(scene, "nextLocation", names); }
+
+            /// <summary>A player in the scene (tutorials done) holding the items named, saved before the level is built.</summary>
+            public static SaveStructure.GameItems Player(string scene, params string[] items)
+            {
+                Host.Start();
+                var p = Rig.Player();
+                p.lastScene = scene;
+                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                p.itemCollected = string.Join(",", items);
+                _GameSaveLoad.Save();
+                Rig.Items(items);
+                return p;
+            }
+
+            /// <summary>The comment (or the static comment) shows the text of this key.</summary>
+            public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showComment.textShow.Text); }
+
+            public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showStaticComment.textShow.Text); }
+
+            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+            public static UIButton Item(string name) { return UI.itemCollected.Single(i => i.name == name); }
+        }
+    }
+}
