@@ -189,9 +189,19 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
 
+        Vector3 localEuler;
+
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
-        public Vector3 localEulerAngles { get; set; }
+
+        // Unity reads the angles back within 0..360
+        public Vector3 localEulerAngles
+        {
+            get { return localEuler; }
+            set { localEuler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); }
+        }
+
+        static float Wrap(float angle) { angle %= 360f; return angle < 0f ? angle + 360f : angle; }
 
         public Transform parent
         {
@@ -216,7 +226,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return parentTransform == null ? localEulerAngles : Vector3.Add(parentTransform.eulerAngles, localEulerAngles); }
+            get { Vector3 e = parentTransform == null ? localEulerAngles : Vector3.Add(parentTransform.eulerAngles, localEulerAngles); return new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z)); }
             set { localEulerAngles = parentTransform == null ? value : Vector3.Add(value, Vector3.Scale(parentTransform.eulerAngles, -1f)); }
         }
 
