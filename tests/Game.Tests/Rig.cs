@@ -22,6 +22,7 @@ namespace Game.Tests
             foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
+                if (f.IsDefined(typeof(HideInInspector), false)) continue; // run-time state (objToDrag...): the editor never wires it
                 if (f.FieldType == typeof(UserInterface) || f.FieldType == typeof(UIController) || typeof(SceneBase).IsAssignableFrom(f.FieldType)) continue;
                 if ((UnityEngine.Object)f.GetValue(component) != null) continue;
                 f.SetValue(component, Make(f.FieldType, f.Name, component.gameObject, depth));
