@@ -1,0 +1,447 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // E41-E61: the location scenes Scene41 to Scene61, each started on its level root inside the "User Interface".
+    public class Scenes41To61Tests
+    {
+        [Fact]
+        public void E41_Scene41_TheGateShowsAnnieShadowAndFinishesTask37()
+        {
+            var p = At.Player("Scene 41");
+            p.task = "Task37,InProgress";
+            _GameSaveLoad.Save();
+
+            var scene = At.Scene<Scene41>("Scene 41", s =>
+            {
+                At.Exits(s, "Bottom Location", "Up Location");
+                At.Make<UIButton>(s, "Background Manager/Panel Background/Click_Gate");
+                foreach (string n in new[] { "Annie Shadow", "Bottom", "Gate Church", "BG_Annie", "CheckGate" })
+                    At.Make<UIButton>(s, "PopUp Gate Manager/Panel PopUp/" + n);
+                GameObject.Find("Panel PopUp").Add<UIPanel>();
+                At.Button("Annie Shadow").Hide(true);
+            });
+            Host.Run(2f);
+            Host.Click(GameObject.Find("Click_Gate").GetComponent<UIButton>());
+            Host.Run(1f);
+            Assert.False(GameObject.Find("Annie Shadow").GetComponent<UIButton>().IsHidden());
+            Host.Run(6f);
+
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().triggerGateScene41);
+            Assert.Equal("Task38,InProgress", _GameSaveLoad.GameData().task);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 42" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E42_Scene42_TheUpExitLeadsToScene44()
+        {
+            At.Player("Scene 42");
+            var scene = At.Scene<Scene42>("Scene 42", s => At.Exits(s, "Bottom Location", "Right Location", "Up Location"));
+            Host.Run(2f);
+
+            Host.Click(scene.nextLocation[2]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("Scene 42", _GameSaveLoad.GameData().lastScene);
+            Assert.Equal(new[] { "Scene 44" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E43_Scene43_TheDormLeadsToItsHiddenObjectScene()
+        {
+            At.Player("Scene 43");
+            var scene = At.Scene<Scene43>("Scene 43", s =>
+            {
+                At.Exits(s, "Bottom Location");
+                s.hogChurchDorm.name = "HOG Church Dorm";
+                s.hogChurchDorm.Hide(true);
+            });
+            Host.Run(2f);
+            Assert.False(scene.hogChurchDorm.IsHidden());
+
+            Host.Click(scene.hogChurchDorm);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+            Assert.Equal(new[] { "HOG Church Dorm" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E44_Scene44_FilesCutTheIronGateOpenTowardsTheCemetery()
+        {
+            var p = At.Player("Scene 44");
+            At.Give(p, "item_files", ref p.itemState.files, "ironGate");
+            _GameSaveLoad.Save();
+            var scene = At.Scene44();
+            UIButton up = scene.nextLocation[2];
+            Assert.True(up.IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(At.Ui().itemCollected[0], scene.btIronGate[1].gameObject);
+            Host.Run(5f);
+
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.files.itemState);
+            Assert.Equal("", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[33]);
+            Assert.All(scene.btIronGate, g => Assert.False(g.gameObject.activeSelf));
+            Assert.False(up.IsHidden());
+            Host.Click(up);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 46" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E44_Scene44_TheWireCutterOnTheTreeGivesTheWireAndTheCemeteryWood()
+        {
+            var p = At.Player("Scene 44");
+            At.Give(p, "item_wirecutter", ref p.itemState.wirecutter, "tree");
+            Rig.Items("item_wire", "item_cemeterywood");
+            _GameSaveLoad.Save();
+            var scene = At.Scene44();
+
+            Host.Click(scene.popUp[1]);
+            Host.Run(1f);
+            Host.Drop(At.Ui().itemCollected[0], GameObject.Find("tree"));
+            Host.Run(4f);
+
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData();
+            Assert.Equal(ItemState.Used1, saved.itemState.wirecutter.itemState);
+            Assert.Equal(("rake_result", "ladderSyal"), (saved.itemState.wire.useFor, saved.itemState.board1.useFor));
+            Assert.Equal(new[] { "item_wire", "item_cemeterywood" }, At.Ui().itemCollected.Select(i => i.name));
+            Assert.Equal("item_wire,item_cemeterywood", saved.itemCollected);
+            Assert.True(scene.popUp[1].IsHidden());
+        }
+
+        [Fact]
+        public void E45_Scene45_TheHallLeadsToItsHiddenObjectScene()
+        {
+            At.Player("Scene 45");
+            var scene = At.Scene<Scene45>("Scene 45", s =>
+            {
+                At.Exits(s, "Bottom Location");
+                s.hogChurchHall.name = "HOG Church Hall";
+                s.hogChurchHall.Hide(true);
+            });
+            Host.Run(2f);
+
+            Host.Click(scene.hogChurchHall);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Church Hall" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E46_Scene46_TheBranchIsTakenForTheScarfAndThePostLightIsOn()
+        {
+            var p = At.Player("Scene 46");
+            p.itemState.bulb2.itemState = ItemState.Used1;
+            _GameSaveLoad.Save();
+            Rig.Items("item_branch");
+            var scene = At.Scene<Scene46>("Scene 46", s =>
+            {
+                At.Exits(s, "Right Location", "Left Location", "Up Location");
+                Rig.Array<UIButton>(s, "itemToGet", 1, i => "branch")[0].Hide(true);
+                At.Make<UIButton>(s, "Background Manager/Panel Background/post_off");
+            });
+            Host.Run(2f);
+            Assert.True(At.Button("post_off").IsHidden());
+
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.branch.itemState);
+            Assert.Equal("Syal", _GameSaveLoad.GameData().itemState.branch.useFor);
+            Assert.Equal("item_branch", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(scene.itemToGet[0].IsHidden());
+        }
+
+        [Fact]
+        public void E47_Scene47_TheFlashlightLightsThePostAndTheBulbLeadsToMiniGameKabel()
+        {
+            var p = At.Player("Scene 47");
+            At.Give(p, "item_flashlight_batteries_result", ref p.itemState.flashlightWithBatteries, "BG_CemeteryPost");
+            At.Give(p, "item_bulb2", ref p.itemState.bulb2, "MiniGame Kabel");
+            _GameSaveLoad.Save();
+            var scene = At.Scene47();
+            Host.Run(2f);
+
+            Host.Drop(At.Ui().itemCollected[0], scene.btBackgroundLight.gameObject);
+            Host.Run(1.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.flashlightWithBatteries.itemState);
+            Assert.NotEqual(new Vector3(2000, 2000, 0), scene.objMasking.transform.position);
+            Host.Drop(At.Ui().itemCollected[0], scene.btBoxLight.gameObject);
+            Host.Run(1f);
+
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.ENTER_MG);
+            Assert.Equal("MG Kabel", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+            Assert.Equal("item_bulb2", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal(new[] { "MiniGame Kabel" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E47_Scene47_BackFromKabelTheLampIsLitAndTheMapOpens()
+        {
+            var p = At.Player("Scene 47");
+            p.itemState.flashlightWithBatteries.itemState = ItemState.Used1;
+            At.Give(p, "item_bulb2", ref p.itemState.bulb2, "MiniGame Kabel");
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.ENTER_MG = true;
+            GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Kabel";
+            var scene = At.Scene47();
+            Host.Run(2f);
+
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData();
+            Assert.Equal((ItemState.Used1, ItemState.Used2), (saved.itemState.bulb2.itemState, saved.itemState.flashlightWithBatteries.itemState));
+            Assert.Equal("", saved.itemCollected);
+            Assert.False(scene.btBackgroundDark);
+            Assert.True(GameObject.Find("PopUp Map Manager/Panel PopUp").GetComponent<UIPanel>().shown);
+            Assert.True(saved.journalPicAvailable[36]);
+        }
+
+        [Fact]
+        public void E48_Scene48_TheBranchOnTheScarfPlaysAnniesFlashback()
+        {
+            var p = At.Player("Scene 48");
+            foreach (var used in new[] { "board1", "nails3", "hammer4" }) At.Set(p, used, ItemState.Used1);
+            At.Give(p, "item_branch", ref p.itemState.branch, "Syal");
+            _GameSaveLoad.Save();
+            At.Scene48();
+            Host.Run(2f);
+
+            Host.Click(At.Button("PopUp Syal"));
+            Host.Run(1f);
+            Host.Drop(At.Ui().itemCollected[0], GameObject.Find("Syal"));
+            Host.Run(5f);
+
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.branch.itemState);
+            Assert.Equal("Movie", _GameSaveLoad.GameData().udPlayMovieScene48);
+            Assert.Equal("annie2_flashback", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E48_Scene48_AfterTheFlashbackTheGateOpensToScene49()
+        {
+            var p = At.Player("Scene 48");
+            foreach (var used in new[] { "board1", "nails3", "hammer4", "branch" }) At.Set(p, used, ItemState.Used1);
+            p.udPlayMovieScene48 = "Movie";
+            _GameSaveLoad.Save();
+            var scene = At.Scene48();
+            UIButton up = scene.nextLocation[1];
+            Host.Run(2f);
+            Assert.True(up.IsHidden());
+
+            Host.RunUntil(() => !up.IsHidden(), 30f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("Finish", _GameSaveLoad.GameData().udPlayMovieScene48);
+            Assert.Equal("Task40,InProgress", _GameSaveLoad.GameData().task);
+            Host.Click(up);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 49" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E48_Scene48_BoardNailsAndHammerMakeTheLadder()
+        {
+            var p = At.Player("Scene 48");
+            At.Give(p, "item_cemeterywood", ref p.itemState.board1, "ladderSyal");
+            At.Give(p, "item_hammer4", ref p.itemState.hammer4, "ladderSyal");
+            At.Give(p, "item_nails3", ref p.itemState.nails3, "ladderSyal");
+            Rig.Items("item_hammer5");
+            _GameSaveLoad.Save();
+            At.Scene48();
+            Host.Run(2f);
+            Host.Click(At.Button("PopUp Tree"));
+            Host.Run(1f);
+            GameObject ladder = GameObject.Find("ladderSyal");
+
+            Host.Drop(At.Ui().itemCollected[1], ladder);
+            Host.Run(0.5f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hammer4.itemState);
+            foreach (int i in new[] { 0, 1, 0 }) { Host.Drop(At.Ui().itemCollected[i], ladder); Host.Run(0.5f); }
+            Host.Run(10f);
+
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData();
+            Assert.All(new[] { saved.itemState.board1, saved.itemState.nails3, saved.itemState.hammer4 }, s => Assert.Equal(ItemState.Used1, s.itemState));
+            Assert.Equal(("board4", "item_hammer5"), (saved.itemState.hammer5.useFor, saved.itemCollected));
+            Assert.False(At.Button("PopUp Syal").IsHidden());
+            Assert.True(At.Button("PopUp Tree").IsHidden());
+        }
+
+        [Fact]
+        public void E49_Scene49_TheBridgeCutSceneGoesOnToScene50()
+        {
+            At.Player("Scene 49");
+            At.Scene<Scene49>("Scene 49", s => At.Exits(s, "Bottom Location", "Up Location"));
+
+            Host.Run(3f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 50" }, Host.Levels);
+        }
+    }
+
+    // Builds what a scene's level holds for one step: the player's record, objects at their paths, pop-ups, exits.
+    static class At
+    {
+        /// <summary>A fresh start with a player standing in the scene, tutorials done.</summary>
+        public static SaveStructure.GameItems Player(string scene)
+        {
+            Host.Start();
+            var p = Rig.Player();
+            p.lastScene = scene;
+            p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+            _GameSaveLoad.Save();
+            return p;
+        }
+
+        /// <summary>Puts an item in the player's bar (its prefab registered), its state Obtained and its target.</summary>
+        public static void Give(SaveStructure.GameItems p, string item, ref state s, string useFor)
+        {
+            s.itemState = ItemState.Obtained;
+            s.useFor = useFor;
+            p.itemCollected = Module.AddItem(p.itemCollected, item);
+            Rig.Items(item);
+        }
+
+        /// <summary>
+        /// Rig.Scene, with the interface as the game's prefab holds it: UserInterface two levels under "User Interface"
+        /// (PlayMovie destroys its parent's parent), the journal button with its two anim codes (open, close) and the
+        /// two objective banners (new, completed).
+        /// </summary>
+        public static T Scene<T>(string level, System.Action<T> build = null) where T : SceneBase
+        {
+            return Rig.Scene<T>(level, s =>
+            {
+                GameObject inner = GameObject.Find("InterfaceController");
+                inner.transform.parent = Host.Object("Interface Manager", GameObject.Find("User Interface")).transform;
+                UserInterface ui = inner.GetComponent<UserInterface>();
+                Codes(ui.journal, "open", "close");
+                foreach (UIButton b in Rig.Array<UIButton>(ui, "taskToShow", 2)) b.spriteText = Host.Add<SpriteText>("text", b.gameObject);
+                if (build != null) build(s);
+            });
+        }
+
+        /// <summary>Anim codes of a frame-code button, as the editor sets them: one frame each.</summary>
+        public static T Codes<T>(T b, params string[] names) where T : UIButtonMelvato
+        {
+            foreach (string n in names)
+                b.AnimasiAnimCode.Add(new AnimCodeCls { name = n, animCode = "1", animCodeExecute = new System.Collections.Generic.List<int> { 1 }, delay = 0.1f });
+            return b;
+        }
+
+        /// <summary>Scene 44: the iron gate pop-up (three gate bars, the files animation) and the wood pop-up (the tree).</summary>
+        public static Scene44 Scene44()
+        {
+            return Scene<Scene44>("Scene 44", s =>
+            {
+                Exits(s, "Bottom Location", "Left Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Gate" : "PopUp Wood");
+                Make<UIButton>(s, "Background Manager/Panel Background/pagar_cut");
+                Make<UIButton>(s, "Background Manager/Panel Background/tambalWood");
+                PopUp(s, "PopUp Gate", "tiang_jatuh");
+                s.btIronGate = Enumerable.Range(0, 3).Select(i => Make<UIButton>(s, "PopUp Gate Manager/Panel PopUp/ironGate")).ToArray();
+                Make<PackedSprite>(s, "PopUp Gate Manager/Panel PopUp/files_animation/files").gameObject.Add<Animation>();
+                PopUp(s, "PopUp Wood");
+                Codes(Make<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/tree"));
+                Codes(Make<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/wirecutter"), "cut");
+            });
+        }
+
+        /// <summary>Sets an item's state by its field name in the save record.</summary>
+        public static void Set(SaveStructure.GameItems p, string item, ItemState value)
+        {
+            System.Reflection.FieldInfo f = typeof(SaveStructure.GameItems.Item).GetField(item);
+            object items = p.itemState;
+            var st = (state)f.GetValue(items);
+            st.itemState = value;
+            f.SetValue(items, st);
+            p.itemState = (SaveStructure.GameItems.Item)items;
+        }
+
+        /// <summary>Scene 47: the dark post (the flashlight's mask), the box light (to MiniGame Kabel), the lamp and the map pop-up.</summary>
+        public static Scene47 Scene47()
+        {
+            return Scene<Scene47>("Scene 47", s =>
+            {
+                Exits(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Map" : "PopUp Bulb");
+                s.btBackgroundLight.name = "BG_CemeteryPost";
+                s.btBoxLight.name = "MiniGame Kabel";
+                s.btBoxLight.Hide(true);
+                Make<PackedSprite>(s, "Background Manager/Panel Background/lamp");
+                Make<ParticleEmitter>(s, "Background Manager/Panel Background/BlinkPiecePaper");
+                PopUp(s, "PopUp Map", "Background", "piecepaper");
+            });
+        }
+
+        /// <summary>Scene 48: the gate, the scarf in the tree (pop-up Syal) and the ladder (pop-up Tree).</summary>
+        public static Scene48 Scene48()
+        {
+            return Scene<Scene48>("Scene 48", s =>
+            {
+                Exits(s, "Bottom Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Syal" : "PopUp Tree")[0].Hide(true);
+                Make<PackedSprite>(s, "Background Manager/Panel Background/gate");
+                Make<UIButton>(s, "Background Manager/Panel Background/cemeteryWood");
+                Codes(Make<UIButtonMelvato>(s, "Background Manager/Panel Background/AnimSyal"), "wave");
+                PopUp(s, "PopUp Syal");
+                Codes(Make<UIButtonMelvato>(s, "PopUp Syal Manager/Panel PopUp/Syal"), "wave");
+                Make<UIButton>(s, "PopUp Syal Manager/Panel PopUp/branch").gameObject.Add<Animation>();
+                PopUp(s, "PopUp Tree", "ladderSyal", "wood", "nails1", "nails2", "nails3", "nails4", "nails5");
+                Make<UIButton>(s, "PopUp Tree Manager/Panel PopUp/hammer").gameObject.Add<Animation>();
+            });
+        }
+
+        /// <summary>A pop-up's panel "name Manager/Panel PopUp" under the level root, with its buttons.</summary>
+        public static GameObject PopUp(SceneBase s, string name, params string[] buttons)
+        {
+            GameObject manager = Host.Object(name + " Manager", Root(s));
+            manager.Add<UIPanelManager>();
+            GameObject panel = Host.Object("Panel PopUp", manager);
+            panel.Add<UIPanel>();
+            foreach (string b in buttons) Make<UIButton>(s, name + " Manager/Panel PopUp/" + b);
+            return panel;
+        }
+
+        public static GameObject Root(SceneBase s) { return s.transform.parent.parent.gameObject; }
+
+        /// <summary>An object holding T at a path under the level root; the missing parents are made on the way.</summary>
+        public static T Make<T>(SceneBase s, string path) where T : Component
+        {
+            GameObject parent = Root(s);
+            string[] parts = path.Split('/');
+            for (int i = 0; i < parts.Length - 1; i++)
+            {
+                Transform child = parent.transform.children.FirstOrDefault(c => c.name == parts[i]);
+                parent = child != null ? child.gameObject : Host.Object(parts[i], parent);
+            }
+            GameObject go = Host.Object(parts[parts.Length - 1], parent);
+            if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T))) go.Add<BoxCollider>();
+            return go.Add<T>();
+        }
+
+        /// <summary>The scene's exits (its nextLocation array).</summary>
+        public static UIButton[] Exits(SceneBase s, params string[] names)
+        {
+            return Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]);
+        }
+
+        public static UIButton Button(string name) { return GameObject.Find(name).GetComponent<UIButton>(); }
+
+        public static UserInterface Ui() { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); }
+    }
+}
