@@ -292,6 +292,155 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 50" }, Host.Levels);
         }
+
+        [Fact]
+        public void E50_Scene50_TheHammerFreesBoard4AndTheBoardsAndBoxRebuildTheCrossingToScene52()
+        {
+            var p = At.Player("Scene 50");
+            p.firstTimeScene50 = false;
+            foreach (string item in new[] { "board3", "board5", "box" }) At.Give(p, "item_" + item, ref At.State(p, item), "rockBridge");
+            At.Give(p, "item_hammer5", ref p.itemState.hammer5, "board4");
+            Rig.Items("item_board4");
+            _GameSaveLoad.Save();
+            var scene = At.Scene50();
+            Host.Run(2f);
+            UIButton up = At.Button("Up Location");
+            Assert.True(up.IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Host.Drop(At.Item("item_hammer5"), GameObject.Find("board4"));
+            Host.Run(4f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.board4.itemState);
+            Assert.True(scene.popUp[0].IsHidden());
+            foreach (string item in new[] { "board3", "board4", "board5", "box" })
+            {
+                Host.Drop(At.Item("item_" + item), GameObject.Find("rockBridge"));
+                Host.Run(0.5f);
+            }
+
+            Assert.Empty(Host.Errors);
+            Assert.All(new[] { "board3", "board4", "board5", "box" }, item => Assert.Equal(ItemState.Used1, At.State(_GameSaveLoad.GameData(), item).itemState));
+            Assert.Equal("", _GameSaveLoad.GameData().itemCollected);
+            Assert.False(up.IsHidden());
+            Host.Click(up);
+            Host.RunUntil(() => Host.Levels.Count > 0, 10f);
+            Assert.Equal(new[] { "Scene 52" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E50_Scene50_TheBoxWaitsForTheThreeBoardsAndTheTakenBoard4LeavesThePopUp()
+        {
+            var p = At.Player("Scene 50");
+            p.firstTimeScene50 = false;
+            At.Give(p, "item_box", ref p.itemState.box, "rockBridge");
+            p.itemState.board4.itemState = ItemState.Obtained;
+            _GameSaveLoad.Save();
+            var scene = At.Scene50();
+            Host.Run(2f);
+
+            Host.Drop(At.Item("item_box"), GameObject.Find("rockBridge"));
+            Host.Run(0.5f);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.box.itemState);
+            Assert.Equal(TextManager.GetText("not_enough_board"), At.Ui().showStaticComment.textShow.Text);
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+
+            Assert.Empty(Host.Errors);
+            Assert.True(At.Button("board4").IsHidden());
+            Assert.False(scene.popUp[0].IsHidden());
+        }
+
+        [Fact]
+        public void E51_Scene51_RakeAndWireMakeTheToolThatReachesBoard5()
+        {
+            var p = At.Player("Scene 51");
+            At.Give(p, "item_rake", ref p.itemState.rake, "rake_result");
+            At.Give(p, "item_wire", ref p.itemState.wire, "rake_result");
+            Rig.Items("item_rake_result", "item_board5");
+            _GameSaveLoad.Save();
+            At.Scene<Scene51>("Scene 51", s =>
+            {
+                At.Exits(s, "Right Location");
+                At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/rake_result");
+                At.Make<UIButton>(s, "Background Manager/Panel Background/board5").gameObject.Add<Animation>();
+            });
+            Host.Run(2f);
+            GameObject rakeResult = GameObject.Find("rake_result");
+
+            Host.Drop(At.Item("item_rake"), rakeResult);
+            Host.Drop(At.Item("item_wire"), rakeResult);
+            Host.Run(0.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.rakeResult.itemState);
+            Host.Click(rakeResult.GetComponent<UIButton>());
+            Host.Run(1.5f);
+            Host.Drop(At.Item("item_rake_result"), GameObject.Find("board5"));
+            Host.Run(1.5f);
+
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData();
+            Assert.Equal((ItemState.Used3, ItemState.Obtained, "rockBridge"), (saved.itemState.rakeResult.itemState, saved.itemState.board5.itemState, saved.itemState.board5.useFor));
+            Assert.Equal("item_board5", saved.itemCollected);
+            Assert.True(At.Button("board5").IsHidden());
+        }
+
+        [Fact]
+        public void E52_Scene52_ThePadlockLeadsToMiniGameGembok()
+        {
+            At.Player("Scene 52");
+            At.Scene52(true);
+            Host.Run(2f);
+
+            Host.Click(At.Button("Minigame Gembok"));
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.ENTER_MG);
+            Assert.Equal("MG Gembok", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Equal(new[] { "MiniGame Gembok" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E52_Scene52_BackFromGembokTheDoorIsOpenToScene53()
+        {
+            At.Player("Scene 52");
+            GlobalDefines.Instance.ENTER_MG = true;
+            GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Gembok";
+            var scene = At.Scene52(true);
+            Host.Run(2f);
+
+            var saved = _GameSaveLoad.GameData();
+            Assert.Equal((ItemState.Used2, ItemState.Used2), (saved.itemState.paperclipbended.itemState, saved.itemState.hairpin.itemState));
+            Assert.True(At.Button("Minigame Gembok").IsHidden());
+            Assert.False(At.Button("DoorOpen").IsHidden());
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 53" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E53_Scene53_TheFloorCollapsesBackToScene52()
+        {
+            At.Player("Scene 53");
+            At.Scene<Scene53>("Scene 53", s =>
+            {
+                At.Exits(s, "Bottom Location");
+                UIButton shadow = At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2");
+                shadow.gameObject.Add<Animation>();
+                At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2/shadow1");
+                At.Make<Animation>(s, "Background Manager/Panel Background/collapse timpa");
+                At.Make<ParticleEmitter>(s, "Background Manager/Panel Background/Particle_debu_tanah");
+                for (int i = 0; i < 12; i++) At.Make<UIButton>(s, "Background Manager/Panel Background/collapse/collapse" + i).gameObject.Add<Animation>();
+                s.effectHitam.SetActive(false);
+            });
+
+            Host.RunUntil(() => Host.Levels.Count > 0, 60f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().oldHouseRobohScene52);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[40]);
+            Assert.Equal(new[] { "Scene 52" }, Host.Levels);
+        }
     }
 
     // Builds what a scene's level holds for one step: the player's record, objects at their paths, pop-ups, exits.
@@ -403,6 +552,53 @@ namespace Game.Tests
                 Make<UIButton>(s, "PopUp Syal Manager/Panel PopUp/branch").gameObject.Add<Animation>();
                 PopUp(s, "PopUp Tree", "ladderSyal", "wood", "nails1", "nails2", "nails3", "nails4", "nails5");
                 Make<UIButton>(s, "PopUp Tree Manager/Panel PopUp/hammer").gameObject.Add<Animation>();
+            });
+        }
+
+        /// <summary>An item's state in the save record, by its field name.</summary>
+        public static ref state State(SaveStructure.GameItems p, string item)
+        {
+            switch (item)
+            {
+                case "board3": return ref p.itemState.board3;
+                case "board4": return ref p.itemState.board4;
+                case "board5": return ref p.itemState.board5;
+                default: return ref p.itemState.box;
+            }
+        }
+
+        /// <summary>The item of that name in the inventory bar.</summary>
+        public static UIButton Item(string name) { return Ui().itemCollected.First(i => i.name == name); }
+
+        /// <summary>Scene 50: the broken bridge (rockBridge, the boards and box laid on it), the river-side pop-up (board4, the hammer).</summary>
+        public static Scene50 Scene50()
+        {
+            return Scene<Scene50>("Scene 50", s =>
+            {
+                Exits(s, "Left Location");
+                Make<UIButton>(s, "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp RiverSide");
+                Make<UIButton>(s, "Background Manager/Panel Background/rockBridge");
+                foreach (string n in new[] { "board1", "board2", "board3", "box" }) Make<PackedSprite>(s, "Background Manager/Panel Background/" + n);
+                PopUp(s, "PopUp RiverSide", "board4");
+                Codes(Make<UIButtonMelvato>(s, "PopUp RiverSide Manager/Panel PopUp/anim_hammer"), "anim1", "anim2");
+            });
+        }
+
+        /// <summary>Scene 52: the old house (its door locked or open, the padlock to MiniGame Gembok), the hole pop-up.</summary>
+        public static Scene52 Scene52(bool annieSeen)
+        {
+            _GameSaveLoad.GameData().intipAnnieScene52 = annieSeen;
+            _GameSaveLoad.GameData().isTriggerTask41 = annieSeen;
+            _GameSaveLoad.Save();
+            return Scene<Scene52>("Scene 52", s =>
+            {
+                Exits(s, "Bottom Location", "Up Location", "Left Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hole");
+                foreach (string n in new[] { "Minigame Gembok", "BackgroundCollapse", "DoorLocked", "DoorOpen" }) Make<UIButton>(s, "Background Manager/Panel Background/" + n);
+                Make<UIButtonMelvato>(s, "Background Manager/Panel Background/BackgroundMiddle");
+                PopUp(s, "PopUp Hole", "hole");
+                GameObject.Find("hole").Add<Animation>();
             });
         }
 

@@ -361,9 +361,9 @@ public class Scene50 : SceneBase {
 				}
 				else if(_GameSaveLoad.GameData().itemState.board4.itemState != ItemState.Idle)
 				{
-					popUp[i].Hide(true);
-					if(popUp[i].GetComponentInChildren<exSprite>()){
-						popUp[i].GetComponentInChildren<exSprite>().color = new Color(1,1,1,0);
+					popUpButton[i].Hide(true);
+					if(popUpButton[i].GetComponentInChildren<exSprite>()){
+						popUpButton[i].GetComponentInChildren<exSprite>().color = new Color(1,1,1,0);
 					}
 				}
 			}else if(popUpButton[i].name == "anim_hammer"){
