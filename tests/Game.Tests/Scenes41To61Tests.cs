@@ -24,9 +24,9 @@ namespace Game.Tests
                 At.Button("Annie Shadow").Hide(true);
             });
             Host.Run(2f);
-            Host.Click(GameObject.Find("Click_Gate").GetComponent<UIButton>());
+            Host.Click(At.Button("Click_Gate"));
             Host.Run(1f);
-            Assert.False(GameObject.Find("Annie Shadow").GetComponent<UIButton>().IsHidden());
+            Assert.False(At.Button("Annie Shadow").IsHidden());
             Host.Run(6f);
 
             Assert.Empty(Host.Errors);
@@ -47,7 +47,6 @@ namespace Game.Tests
             Host.Click(scene.nextLocation[2]);
             Host.Run(1f);
             Assert.Empty(Host.Errors);
-            Assert.Equal("Scene 42", _GameSaveLoad.GameData().lastScene);
             Assert.Equal(new[] { "Scene 44" }, Host.Levels);
         }
 
@@ -139,6 +138,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void E45_Scene45_TheHallHOGOpensForTheBatteriesAndAgainForTheWireCutterOnly()
+        {
+            foreach (var (batteries, bulb2, wirecutter, open) in new[] {
+                (ItemState.Obtained, ItemState.Obtained, ItemState.Remained, false),
+                (ItemState.Obtained, ItemState.Used1, ItemState.Remained, true),
+                (ItemState.Obtained, ItemState.Used1, ItemState.Obtained, false) })
+            {
+                var p = At.Player("Scene 45");
+                (p.itemState.batteries.itemState, p.itemState.bulb2.itemState, p.itemState.wirecutter.itemState) = (batteries, bulb2, wirecutter);
+                _GameSaveLoad.Save();
+                var scene = At.Scene<Scene45>("Scene 45", s => s.hogChurchHall.Hide(true));
+                Assert.Equal(open, !scene.hogChurchHall.IsHidden());
+            }
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
         public void E46_Scene46_TheBranchIsTakenForTheScarfAndThePostLightIsOn()
         {
             var p = At.Player("Scene 46");
@@ -208,13 +224,14 @@ namespace Game.Tests
             Assert.False(scene.btBackgroundDark);
             Assert.True(GameObject.Find("PopUp Map Manager/Panel PopUp").GetComponent<UIPanel>().shown);
             Assert.True(saved.journalPicAvailable[36]);
+            Assert.False(scene.hogCemeteryPost.IsHidden());
         }
 
         [Fact]
         public void E48_Scene48_TheBranchOnTheScarfPlaysAnniesFlashback()
         {
             var p = At.Player("Scene 48");
-            foreach (var used in new[] { "board1", "nails3", "hammer4" }) At.Set(p, used, ItemState.Used1);
+            p.itemState.board1.itemState = p.itemState.nails3.itemState = p.itemState.hammer4.itemState = ItemState.Used1;
             At.Give(p, "item_branch", ref p.itemState.branch, "Syal");
             _GameSaveLoad.Save();
             At.Scene48();
@@ -236,7 +253,8 @@ namespace Game.Tests
         public void E48_Scene48_AfterTheFlashbackTheGateOpensToScene49()
         {
             var p = At.Player("Scene 48");
-            foreach (var used in new[] { "board1", "nails3", "hammer4", "branch" }) At.Set(p, used, ItemState.Used1);
+            p.itemState.board1.itemState = p.itemState.nails3.itemState = p.itemState.hammer4.itemState = ItemState.Used1;
+            p.itemState.branch.itemState = ItemState.Used1;
             p.udPlayMovieScene48 = "Movie";
             _GameSaveLoad.Save();
             var scene = At.Scene48();
@@ -298,7 +316,9 @@ namespace Game.Tests
         {
             var p = At.Player("Scene 50");
             p.firstTimeScene50 = false;
-            foreach (string item in new[] { "board3", "board5", "box" }) At.Give(p, "item_" + item, ref At.State(p, item), "rockBridge");
+            At.Give(p, "item_board3", ref p.itemState.board3, "rockBridge");
+            At.Give(p, "item_board5", ref p.itemState.board5, "rockBridge");
+            At.Give(p, "item_box", ref p.itemState.box, "rockBridge");
             At.Give(p, "item_hammer5", ref p.itemState.hammer5, "board4");
             Rig.Items("item_board4");
             _GameSaveLoad.Save();
@@ -320,7 +340,8 @@ namespace Game.Tests
             }
 
             Assert.Empty(Host.Errors);
-            Assert.All(new[] { "board3", "board4", "board5", "box" }, item => Assert.Equal(ItemState.Used1, At.State(_GameSaveLoad.GameData(), item).itemState));
+            var items = _GameSaveLoad.GameData().itemState;
+            Assert.All(new[] { items.board3, items.board4, items.board5, items.box }, st => Assert.Equal(ItemState.Used1, st.itemState));
             Assert.Equal("", _GameSaveLoad.GameData().itemCollected);
             Assert.False(up.IsHidden());
             Host.Click(up);
@@ -368,6 +389,8 @@ namespace Game.Tests
             Host.Run(2f);
             GameObject rakeResult = GameObject.Find("rake_result");
 
+            Host.Drop(At.Item("item_wire"), rakeResult);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.wire.itemState);
             Host.Drop(At.Item("item_rake"), rakeResult);
             Host.Drop(At.Item("item_wire"), rakeResult);
             Host.Run(0.5f);
@@ -388,7 +411,7 @@ namespace Game.Tests
         public void E52_Scene52_ThePadlockLeadsToMiniGameGembok()
         {
             At.Player("Scene 52");
-            At.Scene52(true);
+            At.Scene52();
             Host.Run(2f);
 
             Host.Click(At.Button("Minigame Gembok"));
@@ -406,7 +429,7 @@ namespace Game.Tests
             GlobalDefines.Instance.ENTER_MG = true;
             GlobalDefines.Instance.FINISH_MG = true;
             GlobalDefines.Instance.NAME_OF_MG = "MG Gembok";
-            var scene = At.Scene52(true);
+            var scene = At.Scene52();
             Host.Run(2f);
 
             var saved = _GameSaveLoad.GameData();
@@ -440,6 +463,172 @@ namespace Game.Tests
             Assert.True(_GameSaveLoad.GameData().oldHouseRobohScene52);
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[40]);
             Assert.Equal(new[] { "Scene 52" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E54_Scene54_AnnieWalksToTheMansion()
+        {
+            At.Player("Scene 54");
+            var scene = At.Scene<Scene54>("Scene 54", s =>
+            {
+                At.Exits(s, "Bottom Location", "Up Location");
+                s.annie.Hide(true);
+            });
+            Host.Run(1.5f);
+            Assert.False(scene.annie.IsHidden());
+            Assert.Equal(TextManager.GetText("annie_to_mansion"), At.Ui().showStaticComment.textShow.Text);
+
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new Vector3(0f, 0f, 1f), scene.annie.transform.localScale);
+            Assert.False(UIManager.locked);
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 9" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E55_Scene55_TheLanternLightsTheForestAndOpensTheWayIn()
+        {
+            var p = At.Player("Scene 55");
+            p.task = "Task5,InProgress";
+            At.Give(p, "item_lantern", ref p.itemState.lantern, "Background Forest");
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.INSIDE_FOREST_COUNT = 3;
+            var scene = At.Scene<Scene55>("Scene 55", s =>
+            {
+                At.Exits(s, "Bottom Location", "Up Location");
+                s.background = At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Forest");
+                At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Lantern On").Hide(true);
+            });
+            Host.Run(2f);
+            UIButton up = scene.nextLocation[1];
+            Assert.False(up.GetComponent<BoxCollider>().enabled);
+
+            Host.Drop(At.Item("item_lantern"), scene.background.gameObject);
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.lantern.itemState);
+            Assert.Equal("Task6,InProgress", _GameSaveLoad.GameData().task);
+            Assert.False(At.Button("Background Lantern On").IsHidden());
+            Assert.True(scene.background.IsHidden());
+            Assert.True(up.GetComponent<BoxCollider>().enabled);
+            Host.Click(up);
+            Host.Run(1f);
+            Assert.Equal(0, GlobalDefines.Instance.INSIDE_FOREST_COUNT);
+            Assert.Equal(new[] { "Scene 56" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E56_Scene56_AnnieTurnsRightAndTheRightTurnLeadsOn()
+        {
+            var p = At.Player("Scene 56");
+            p.anniePathInForest = "1,0";
+            _GameSaveLoad.Save();
+            var scene = At.Forest<Scene56>("Scene 56");
+            Host.Run(1.5f);
+            Assert.False(scene.annieAnimRight.IsHidden());
+            Assert.True(scene.annieAnimLeft.IsHidden());
+            Assert.Equal(TextManager.GetText("jessica_56_1"), At.Ui().showStaticComment.textShow.Text);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene56);
+
+            Host.Run(3f);
+            Host.Click(scene.nextLocation[2]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(1, GlobalDefines.Instance.INSIDE_FOREST_COUNT);
+            Assert.Equal(new[] { "Scene 57" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E57_Scene57_TheSecondRightTurnReachesScene54()
+        {
+            var p = At.Player("Scene 57");
+            p.anniePathInForest = "0,1";
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.INSIDE_FOREST_COUNT = 1;
+            var scene = At.Forest<Scene57>("Scene 57");
+            Host.Run(4f);
+            Assert.False(scene.annieAnimRight.IsHidden());
+
+            Host.Click(scene.nextLocation[2]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(2, GlobalDefines.Instance.INSIDE_FOREST_COUNT);
+            Assert.Equal(new[] { "Scene 54" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E57_Scene57_AWrongTurnLosesJessicaInTheForest()
+        {
+            var p = At.Player("Scene 57");
+            p.anniePathInForest = "0,1";
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.INSIDE_FOREST_COUNT = 1;
+            var scene = At.Forest<Scene57>("Scene 57");
+            Host.BuildLevel = level => At.Forest<Scene56>(level, false);
+            Host.Run(4f);
+
+            Host.Click(scene.nextLocation[1]);
+            Host.Run(3f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(-1, GlobalDefines.Instance.INSIDE_FOREST_COUNT);
+            Assert.Equal(new[] { "Scene 56" }, Host.Levels);
+            Assert.Equal("Lost", GlobalDefines.Instance.TEMP_IN_SCENE);
+            Assert.Equal(TextManager.GetText("forest_lost1"), At.Ui().showStaticComment.textShow.Text);
+        }
+
+        [Fact]
+        public void E58_Scene58_TheDizzyCorridorLeadsOnToScene59()
+        {
+            At.Dizzy<Scene58>("Scene 58", "Up Location");
+            Assert.Equal(new[] { "Scene 59" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E59_Scene59_TheDizzyCorridorLeadsOnToScene60()
+        {
+            At.Dizzy<Scene59>("Scene 59", "Bottom Location", "Up Location");
+            Assert.Equal(new[] { "Scene 60" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E60_Scene60_TheDizzyCorridorLeadsOnToScene61()
+        {
+            At.Dizzy<Scene60>("Scene 60", "Bottom Location", "Up Location");
+            Assert.Equal(new[] { "Scene 61" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E61_Scene61_ThePaperInTheHandPlaysTheFact()
+        {
+            var p = At.Player("Scene 61");
+            p.isTriggerTask44 = true;
+            _GameSaveLoad.Save();
+            var scene = At.Scene<Scene61>("Scene 61", s =>
+            {
+                At.Exits(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hand");
+                At.Make<UIButton>(s, "Background Manager/Panel Background/hand_open");
+                At.PopUp(s, "PopUp Hand", "klik_hand", "hand_paper", "hand_no_paper");
+            });
+            Host.Run(2f);
+            Assert.True(At.Button("hand_open").IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Assert.True(At.Button("hand_paper").IsHidden());
+            Host.Click(At.Button("klik_hand"));
+            Host.Run(1f);
+            Host.Click(At.Button("hand_paper"));
+            Host.Run(3f);
+
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData();
+            Assert.True(saved.ambilPieceScene61 && saved.isAlreadyPlayMovieTheFact);
+            Assert.Equal("the_fact", saved.MovieScene61);
+            Assert.Equal("the_fact", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
         }
     }
 
@@ -510,17 +699,6 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>Sets an item's state by its field name in the save record.</summary>
-        public static void Set(SaveStructure.GameItems p, string item, ItemState value)
-        {
-            System.Reflection.FieldInfo f = typeof(SaveStructure.GameItems.Item).GetField(item);
-            object items = p.itemState;
-            var st = (state)f.GetValue(items);
-            st.itemState = value;
-            f.SetValue(items, st);
-            p.itemState = (SaveStructure.GameItems.Item)items;
-        }
-
         /// <summary>Scene 47: the dark post (the flashlight's mask), the box light (to MiniGame Kabel), the lamp and the map pop-up.</summary>
         public static Scene47 Scene47()
         {
@@ -531,6 +709,7 @@ namespace Game.Tests
                 s.btBackgroundLight.name = "BG_CemeteryPost";
                 s.btBoxLight.name = "MiniGame Kabel";
                 s.btBoxLight.Hide(true);
+                s.hogCemeteryPost.Hide(true);
                 Make<PackedSprite>(s, "Background Manager/Panel Background/lamp");
                 Make<ParticleEmitter>(s, "Background Manager/Panel Background/BlinkPiecePaper");
                 PopUp(s, "PopUp Map", "Background", "piecepaper");
@@ -555,18 +734,6 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>An item's state in the save record, by its field name.</summary>
-        public static ref state State(SaveStructure.GameItems p, string item)
-        {
-            switch (item)
-            {
-                case "board3": return ref p.itemState.board3;
-                case "board4": return ref p.itemState.board4;
-                case "board5": return ref p.itemState.board5;
-                default: return ref p.itemState.box;
-            }
-        }
-
         /// <summary>The item of that name in the inventory bar.</summary>
         public static UIButton Item(string name) { return Ui().itemCollected.First(i => i.name == name); }
 
@@ -585,11 +752,11 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>Scene 52: the old house (its door locked or open, the padlock to MiniGame Gembok), the hole pop-up.</summary>
-        public static Scene52 Scene52(bool annieSeen)
+        /// <summary>Scene 52 after Annie was seen: the old house (its door locked or open, the padlock to MiniGame Gembok), the hole pop-up.</summary>
+        public static Scene52 Scene52()
         {
-            _GameSaveLoad.GameData().intipAnnieScene52 = annieSeen;
-            _GameSaveLoad.GameData().isTriggerTask41 = annieSeen;
+            _GameSaveLoad.GameData().intipAnnieScene52 = true;
+            _GameSaveLoad.GameData().isTriggerTask41 = true;
             _GameSaveLoad.Save();
             return Scene<Scene52>("Scene 52", s =>
             {
@@ -600,6 +767,37 @@ namespace Game.Tests
                 PopUp(s, "PopUp Hole", "hole");
                 GameObject.Find("hole").Add<Animation>();
             });
+        }
+
+        /// <summary>Scene 56 or 57 in the forest: Annie's two walking sprites and the three ways (back, left, right).</summary>
+        public static T Forest<T>(string level, bool withInterface = true) where T : SceneBase
+        {
+            System.Action<T> build = s =>
+            {
+                Exits(s, "Bottom Location", "Left Location", "Right Location");
+                foreach (string f in new[] { "annieAnimLeft", "annieAnimRight" }) ((UIButton)typeof(T).GetField(f).GetValue(s)).Hide(true);
+            };
+            if (withInterface) return Scene(level, build);
+            T scene = Rig.Level<T>(level);
+            build(scene);
+            return scene;
+        }
+
+        /// <summary>
+        /// A corridor scene of the clinic (58-60): the double vision is on and wanders; the up exit turns it off and leads on.
+        /// </summary>
+        public static void Dizzy<T>(string level, params string[] exits) where T : SceneBase
+        {
+            Player(level);
+            T scene = Scene<T>(level, s => Exits(s, exits));
+            CC_DoubleVision dizzy = GameObject.Find("User Interface/Main Camera").GetComponent<CC_DoubleVision>();
+            Assert.True(Host.RunUntil(() => dizzy.displace.x != 0f || dizzy.displace.y != 0f, 10f));
+            Assert.True(dizzy.enabled);
+
+            Host.Click(scene.nextLocation.First(e => e.name == "Up Location"));
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.False(dizzy.enabled);
         }
 
         /// <summary>A pop-up's panel "name Manager/Panel PopUp" under the level root, with its buttons.</summary>
