@@ -14,7 +14,8 @@ namespace Game.Tests
         /// <summary>
         /// Gives every empty public object field of a component what the editor would have wired: a child object named
         /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
-        /// Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
+        /// Fields hidden from the inspector are left empty. Arrays and lists are left as they are; a test sizes those it
+        /// needs with Array(). The interface and the
         /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
         /// </summary>
         public static T Wire<T>(T component, int depth = 2) where T : Component
@@ -22,6 +23,7 @@ namespace Game.Tests
             foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
+                if (f.IsDefined(typeof(HideInInspector), true)) continue; // the editor shows no slot for it
                 if (f.FieldType == typeof(UserInterface) || f.FieldType == typeof(UIController) || typeof(SceneBase).IsAssignableFrom(f.FieldType)) continue;
                 if ((UnityEngine.Object)f.GetValue(component) != null) continue;
                 f.SetValue(component, Make(f.FieldType, f.Name, component.gameObject, depth));
@@ -129,6 +131,12 @@ namespace Game.Tests
             it.ui.showText.textHolder.gameObject.Add<SpriteText>();
             it.ui.showComment.textHolder.gameObject.Add<SpriteText>();
             Wire(it.ui, 1);
+            it.ui.mergeItem.userInterface = it.ui;
+            it.ui.mergeItem.sfxPopUpMergeClip = new AudioClip[4];
+            // what the prefab keeps hidden until it is asked for: the merge panel, the HOG confirmation, the help texts
+            it.ui.mergeItem.HideMergeItem();
+            foreach (SpriteRoot r in new SpriteRoot[] { it.ui.confirmationBG, it.ui.closeConfirmation, it.ui.itemConfirmation, it.ui.bgHelp }) r.Hide(true);
+            foreach (SpriteText t in new[] { it.ui.textConfirmation, it.ui.helpHint, it.ui.helpHint2, it.ui.helpClickToContinue, it.ui.helpClickToContinue2 }) t.Hide(true);
             Array<UIButton>(it.ui, "slot", 8);
             Array<SpriteText>(it.ui, "task", 3);
             Array<SpriteText>(it.ui, "hogTextSlot", 10);

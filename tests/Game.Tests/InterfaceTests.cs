@@ -1,0 +1,180 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // B1-B15: the in-game interface every level shares (UIController, UserInterface, the text widgets) and the scene
+    // machinery of SceneBase, run inside the shared "User Interface" with a location scene as the level.
+    public class InterfaceTests
+    {
+        static class Play
+        {
+            /// <summary>A player in Scene 3 (the car's back seat) with the tutorials done; progress set before the level starts.</summary>
+            public static Scene3 Car(Action<SaveStructure.GameItems> progress = null, Action<Scene3> build = null)
+            {
+                Host.Start();
+                var player = Rig.Player();
+                player.lastScene = "Scene 3";
+                player.firstTimeScene3 = false;
+                player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                if (progress != null) progress(player);
+                _GameSaveLoad.Save();
+                GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
+                return Rig.Scene<Scene3>("Scene 3", s =>
+                {
+                    Rig.Array<UIButton>(s, "nextLocation", 2, i => i == 0 ? "Up Location" : "Bottom Location");
+                    if (build != null) build(s);
+                });
+            }
+
+            public static UserInterface UI() { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); }
+
+            public static UIController Controller() { return GameObject.Find("User Interface").GetComponent<UIController>(); }
+
+            /// <summary>The tutorial panel of the interface: BG1-BG16, OK1-OK12 and Skip1-Skip12.</summary>
+            public static GameObject Tutorials()
+            {
+                GameObject panel = Host.Object("Tuto Panel", GameObject.Find("User Interface"));
+                panel.Add<UIPanel>();
+                for (int i = 1; i <= 16; i++)
+                    foreach (string n in i <= 12 ? new[] { "BG", "OK", "Skip" } : new[] { "BG" })
+                    {
+                        UIButton b = Host.Add<UIButton>(n + i, panel);
+                        b.gameObject.Add<BoxCollider>();
+                        b.Hide(true);
+                    }
+                return panel;
+            }
+
+            public static void Press()
+            {
+                UnityEngine.Input.mouseDown = true;
+                Host.Frames(1);
+                UnityEngine.Input.mouseDown = false;
+            }
+        }
+
+        [Fact]
+        public void B1_Arrival_FadeEndsInputUnlocksAndTheHOGConfirmationShows()
+        {
+            var scene = Play.Car();
+            UIController controller = Play.Controller();
+            GlobalDefines.Instance.HOG_ITEM_IN_SCENE = "wrench";
+            GlobalDefines.Instance.IS_LOADING = true;
+            controller.captureTexture.color = Color.white;
+            controller.seqCapture = 200; // what AMasterScript does once the level is built
+            UIManager.instance.LockInput();
+
+            Host.Run(1.2f);
+
+            Assert.Equal(0, controller.seqCapture);
+            Assert.False(UIManager.locked);
+            Assert.False(GlobalDefines.Instance.IS_LOADING);
+            Assert.Equal(0f, controller.captureTexture.color.a);
+            UserInterface ui = Play.UI();
+            Assert.False(ui.confirmationBG.IsHidden());
+            Assert.Equal("wrench", ui.itemConfirmation.name);
+            Assert.Equal(string.Empty, GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.wrench.itemState);
+            Assert.Equal("item_rag", _GameSaveLoad.GameData().itemState.wrench.useFor);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B2_Inventory_PickUpGoesToTheBarAndADropReachesTheSceneOrGivesAWrongItemComment()
+        {
+            var scene = Play.Car(p =>
+            {
+                Rig.Items("item_rag", "item_leatherseat");
+                p.itemState.wrenchRag.itemState = ItemState.Used1;
+                p.itemState.cutter.itemState = ItemState.Used2;
+                p.itemState.leatherSeat.itemState = ItemState.Obtained;
+                p.itemState.leatherSeat.useFor = "brokenRearGlass";
+                p.itemCollected = "item_leatherseat";
+            }, s => Rig.Array<UIButton>(s, "itemToGet", 1, i => "rag"));
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(2f);
+            Assert.Equal(new[] { "item_leatherseat", "item_rag" }, ui.itemCollected.Select(b => b.name));
+            Assert.Equal("item_leatherseat,item_rag", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal("item_wrench", ui.itemCollected[1].data);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.rag.itemState);
+
+            Host.Drop(ui.itemCollected[0], scene.animCutter.gameObject);
+            Assert.False(ui.showStaticComment.textShow.hidden);
+            Assert.StartsWith("WRONG_ITEM_", ui.showStaticComment.textShow.Text);
+
+            Host.Drop(ui.itemCollected[0], scene.rearGlass.gameObject);
+            Host.Run(1f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.leatherSeat.itemState);
+            Assert.Equal("item_rag", _GameSaveLoad.GameData().itemCollected);
+            Assert.False(scene.nextLocation[0].IsHidden());
+            Assert.Empty(Host.Errors);
+        }
+    
+        [Fact]
+        public void B3_Merge_RagAndWrenchGiveTheWrenchWithRag()
+        {
+            var scene = Play.Car(p =>
+            {
+                Rig.Items("item_rag", "item_wrench", "item_wrench_rag_result");
+                p.tutoDone[13] = false;
+                p.itemState.rag.itemState = ItemState.Obtained;
+                p.itemState.rag.useFor = "item_wrench";
+                p.itemState.wrench.itemState = ItemState.Obtained;
+                p.itemState.wrench.useFor = "item_rag";
+                p.itemCollected = "item_rag,item_wrench";
+            });
+            Play.Tutorials();
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+
+            Host.Click(ui.itemCollected[0]);
+            Host.Run(0.5f);
+            Assert.False(ui.mergeItem.background.IsHidden());
+            Assert.False(ui.mergeItem.leftSideItem.IsHidden());
+            Host.Click(ui.itemCollected[0]);
+            Host.Run(0.5f);
+            Assert.Empty(ui.itemCollected);
+            Host.Click(ui.mergeItem.sfbtn_merge);
+            Host.Run(4f);
+
+            Assert.Equal(new[] { "item_wrench_rag_result" }, ui.itemCollected.Select(b => b.name));
+            Assert.Equal("item_wrench_rag_result", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.wrenchRag.itemState);
+            Assert.Equal("Rear Glass", ui.itemCollected[0].data);
+            Assert.True(_GameSaveLoad.GameData().tutoDone[13]);
+            Assert.True(ui.mergeItem.background.IsHidden());
+            Assert.False(UIManager.locked);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B8_Tutorials_OkLeadsOnAndSkipEndsThemAll()
+        {
+            var scene = Play.Car(p => p.tutoDone = new bool[14]);
+            GameObject panel = Play.Tutorials();
+            Host.Run(1f);
+
+            scene.CallTutorial("3");
+            Assert.True(_GameSaveLoad.GameData().tutoDone[2]);
+            Assert.False(GameObject.Find("BG3").GetComponent<UIButton>().IsHidden());
+            Host.Click(GameObject.Find("OK3").GetComponent<UIButton>());
+            Host.Run(0.5f);
+            Assert.True(GameObject.Find("BG3").GetComponent<UIButton>().IsHidden());
+            Assert.False(GameObject.Find("BG8").GetComponent<UIButton>().IsHidden());
+
+            Host.Click(GameObject.Find("Skip8").GetComponent<UIButton>());
+            Host.Run(0.5f);
+            Assert.True(GameObject.Find("BG8").GetComponent<UIButton>().IsHidden());
+            Assert.False(panel.GetComponent<UIPanel>().shown);
+            _GameSaveLoad.CreateGameData();
+            Assert.All(_GameSaveLoad.GameData().tutoDone, Assert.True);
+            Assert.Empty(Host.Errors);
+        }
+    }
+}
