@@ -176,5 +176,144 @@ namespace Game.Tests
             Assert.All(_GameSaveLoad.GameData().tutoDone, Assert.True);
             Assert.Empty(Host.Errors);
         }
+    
+        [Fact]
+        public void B4_Objectives_BannersAndTheSavedTaskList()
+        {
+            var scene = Play.Car(p => p.task = "Task1,InProgress,Task2,InProgress,Task3,InProgress");
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+            Assert.Equal(new[] { "TASK1", "TASK2", "TASK3" }, ui.task.Select(t => t.Text));
+
+            ui.MarkObjectiveFinished("Task3", "Task4");
+            Assert.False(ui.taskToShow[1].IsHidden());
+            Assert.Equal("Objective complete: TASK3", ui.taskToShow[1].spriteText.Text);
+            Host.Run(0.5f);
+            Assert.Equal("TASK4", ui.task[2].Text);
+            Assert.Equal("Task1,InProgress,Task2,InProgress,Task4,InProgress", _GameSaveLoad.GameData().task);
+
+            ui.MarkObjectiveFinished("Task1"); // while the banners still show: it waits its turn
+            Host.Run(20f);
+            Assert.Equal("Task1,Done,Task2,InProgress,Task4,InProgress", _GameSaveLoad.GameData().task);
+            Assert.Equal(ui.colorHOGTextDone, ui.task[0].color);
+            Assert.Equal(string.Empty, ui.showObjective);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B5_Journal_OpensOnTheSavedPagePagesOnAndBackSavesThePage()
+        {
+            Journal journal = null;
+            var scene = Play.Car(p => { for (int i = 0; i < 6; i++) p.journalPicAvailable[i] = true; });
+            Host.BuildLevel = level =>
+            {
+                if (level != "Journal") return;
+                GameObject panel = Host.Object("Journal Panel", Host.Object("Journal"));
+                journal = Rig.Wire(Host.Add<Journal>("Journal Controller", panel), 0);
+                Rig.Array<exSprite>(journal, "info", 4);
+            };
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+
+            ui.UpdateJournal(6);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[6]);
+            Host.Click(ui.journal);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Journal" }, Host.Levels);
+            Assert.Equal("1", journal.pageToShow.Text);
+            Assert.True(journal.leftButton.IsHidden());
+            Host.Click(journal.rightButton);
+            Host.Run(1f);
+            Assert.Equal("2", journal.pageToShow.Text);
+            Assert.True(journal.rightButton.IsHidden());
+            Assert.Equal(new[] { true, true, true, false }, journal.info.Select(i => i.renderer.enabled));
+
+            Host.Click(journal.back);
+            Host.Run(1f);
+            Assert.False(journal);
+            Assert.False(UIManager.locked);
+            _GameSaveLoad.CreateGameData();
+            Assert.Equal(2, _GameSaveLoad.GameData().pageJournal);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B6_Hints_TheHintButtonPointsAtTheNextStepAndATakenStepIsDoneForGood()
+        {
+            var scene = Play.Car(p => p.hintDone.AddRange(new[] { "Scene 2,carkey,PopUp CarKey", "Scene 2,HOG Dashboard,", "Scene 2,HOG Dashboard,",
+                "Scene 2,HOG Dashboard Rect,", "Scene 1,Seatbelt,PopUp Seatbelt" }), s =>
+            {
+                Rig.Items("item_rag");
+                Rig.Array<UIButton>(s, "itemToGet", 1, i => "rag")[0].transform.position = new Vector3(120, -40, 0);
+            });
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+            Assert.True(ui.hint.GetComponent<BoxCollider>().enabled);
+
+            Host.Click(ui.hint);
+            Assert.True(ui.parHintMove[0].emit);
+            Host.Run(3f);
+            Assert.Equal(new[] { 120f, -40f }, new[] { ui.parHintParent.transform.position.x, ui.parHintParent.transform.position.y });
+            Assert.False(ui.parHintMove[0].emit);
+            Assert.True(ui.hint.GetComponent<BoxCollider>().enabled); // recharged
+
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(2f);
+            Assert.Equal("Scene 3,leatherseat,", HintSystem.itemList[0]);
+            _GameSaveLoad.CreateGameData();
+            Assert.Contains("Scene 3,rag,", _GameSaveLoad.GameData().hintDone);
+            string path = _GameSaveLoad.GameData().anniePathInForest;
+            Assert.Matches("^[01],[01]$", path);
+            Assert.Contains(path[0] == '0' ? "Scene 57,Up Location," : "Scene 54,Up Location,", HintSystem.itemList);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B6_HintPath_PointsTheWayToAnotherSceneAndToAMiniGame()
+        {
+            Host.Start();
+            foreach (var way in new[] { new[] { "Scene 3", "Scene 2", "Particle_hint_bawah" }, new[] { "Scene 3", "Scene 4", "Particle_hint_tengah" },
+                                         new[] { "Scene 31", "MiniGame Soup", "Particle_hint_tengah" }, new[] { "Scene 50", "MiniGame Gembok", "Particle_hint_tengah" },
+                                         new[] { "Scene 32", "MiniGame Soup", "Particle_hint_tengah" } })
+            {
+                GlobalDefines.Instance.PREVIOUS_SCENE = way[0];
+                HintSystem.ShowPath(way[1]);
+                GameObject particle = GameObject.Find(way[2] + "(Clone)");
+                Assert.True(particle != null, string.Join(" -> ", way));
+                UnityEngine.Object.DestroyImmediate(particle);
+            }
+        }
+
+        [Fact]
+        public void B7_Texts_CommentStaticCommentTextBoxAndLabelShowTheirTextThenGo()
+        {
+            var scene = Play.Car(p => { Rig.Items("item_hutkey"); p.itemCollected = "item_hutkey"; });
+            Host.Run(1f);
+            UserInterface ui = Play.UI();
+
+            Host.Click(ui.itemCollected[0]);
+            ui.showComment.ShowComment("objective_new");
+            ui.showStaticComment.ShowStaticComment("objective_complete", false, true);
+            ui.showText.ShowTextBox("jessica");
+            Assert.Equal("New objective: ", ui.showComment.textShow.Text);
+            Assert.False(ui.showComment.textShow.hidden);
+            Assert.Equal("Objective complete: ", ui.showStaticComment.textShow.Text);
+            Assert.Equal("ITEM_HUTKEY", ui.showLabelItem.label.Text);
+            Assert.False(ui.showLabelItem.label.hidden);
+            Host.Run(0.5f);
+            Assert.Equal("Jessica", ui.showText.textShow.Text);
+            Assert.False(ui.showText.textShow.hidden);
+
+            Play.Press(); // a click skips the static comment
+            Host.Run(0.5f);
+            Assert.True(ui.showLabelItem.label.hidden);
+            Assert.True(ui.showStaticComment.textShow.hidden);
+            Assert.False(ui.showComment.textShow.hidden);
+            Host.Run(2f);
+            Assert.True(ui.showComment.textShow.hidden);
+            Host.Run(3f);
+            Assert.True(ui.showText.textShow.hidden);
+            Assert.Empty(Host.Errors);
+        }
     }
 }

@@ -137,6 +137,13 @@ namespace Game.Tests
             it.ui.mergeItem.HideMergeItem();
             foreach (SpriteRoot r in new SpriteRoot[] { it.ui.confirmationBG, it.ui.closeConfirmation, it.ui.itemConfirmation, it.ui.bgHelp }) r.Hide(true);
             foreach (SpriteText t in new[] { it.ui.textConfirmation, it.ui.helpHint, it.ui.helpHint2, it.ui.helpClickToContinue, it.ui.helpClickToContinue2 }) t.Hide(true);
+            // the interface's buttons are told apart by their names (UserInterface.CheckButton)
+            it.ui.menu.name = "Menu"; it.ui.journal.name = "Journal"; it.ui.inventory.name = "Inventory"; it.ui.objective.name = "Objective";
+            it.ui.hint.name = "Hint"; it.ui.help.name = "Help"; it.ui.findItem.name = "FindItem"; it.ui.skip.name = "Skip"; it.ui.back.name = "Back";
+            foreach (string code in new[] { "0,1,2,3,4,5,6", "6,5,4,3,2,1,0" }) // the journal's open and close anim codes
+                it.ui.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = code, animCode = code, animCodeExecute = code.Split(',').Select(int.Parse).ToList() });
+            it.ui.showText.textShow = it.ui.showText.textHolder.GetComponent<SpriteText>(); // the typewriter types into the text box
+            foreach (UIButton banner in Array<UIButton>(it.ui, "taskToShow", 2)) banner.spriteText = Host.Add<SpriteText>("text", banner.gameObject);
             Array<UIButton>(it.ui, "slot", 8);
             Array<SpriteText>(it.ui, "task", 3);
             Array<SpriteText>(it.ui, "hogTextSlot", 10);

@@ -363,6 +363,8 @@ public class HintSystem : MonoBehaviour
 	public static void ShowPath(string sceneName)
 	{
 		
+		string miniGameScene = sceneName == "MiniGame Soup" ? "Scene 32" : sceneName == "MiniGame Gembok" ? "Scene 52" : null;
+		if (miniGameScene != null && GlobalDefines.Instance.PREVIOUS_SCENE != miniGameScene) sceneName = miniGameScene;
 			switch (GlobalDefines.Instance.PREVIOUS_SCENE) {
 				case "Scene 1":
 					Instantiate(Resources.Load("Particles/Particle_hint_samping_kiri"));

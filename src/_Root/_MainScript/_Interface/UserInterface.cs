@@ -1340,8 +1340,8 @@ public class UserInterface : MonoBehaviour {
                 _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, 1, taskName);
                 _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, 2, "InProgress");
             } else {
-                _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, slot + 2, taskName);
-                _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, slot + 3, "InProgress");
+                _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, slot * 2 + 1, taskName);
+                _GameSaveLoad.GameData().task = Module.SwapItemByPos(_GameSaveLoad.GameData().task, slot * 2 + 2, "InProgress");
             }
             _GameSaveLoad.Save();
         }
@@ -1385,7 +1385,9 @@ public class UserInterface : MonoBehaviour {
             anim.nullifySprite();
         }
         showObjective = Module.CutText(showObjective, 1);
-        if (showObjective != string.Empty) {
+        if (Module.GetItemPos(showObjective, 1).Contains("ObjectiveCompleted")) {
+            MarkObjectiveFinished(Module.GetItemPos(showObjective, 1).Substring(18));
+        } else if (showObjective != string.Empty) {
             ShowObjectiveNow();
         } else if (taskToShow[0] != null) {
             taskToShow[0].Hide(true);
@@ -1423,7 +1425,7 @@ public class UserInterface : MonoBehaviour {
         this.PlaySFX("Objective");
         if (showObjective != string.Empty) {
             if (!Module.GetItemPos(showObjective, 1).Contains(taskName)) {
-                showObjective = Module.AddItem(showObjective, "ObjectiveCompleted," + taskName);
+                showObjective = Module.AddItem(showObjective, "ObjectiveCompleted" + taskName);
                 return;
             }
         } else {
