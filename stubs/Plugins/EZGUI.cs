@@ -257,7 +257,8 @@ public class UIButton : AutoSpriteControlBase
     [HideInInspector] public CONTROL_STATE m_ctrlState;
 
     public CONTROL_STATE controlState { get { return m_ctrlState; } }
-    public void SetControlState(CONTROL_STATE s) { m_ctrlState = s; }
+    // As EZGUI: any state but DISABLED enables the control again.
+    public void SetControlState(CONTROL_STATE s) { m_ctrlState = s; m_controlIsEnabled = s != CONTROL_STATE.DISABLED; }
 
     public override bool controlIsEnabled
     {
