@@ -315,5 +315,110 @@ namespace Game.Tests
             Assert.True(ui.showText.textShow.hidden);
             Assert.Empty(Host.Errors);
         }
+    
+        [Fact]
+        public void B9_PopUpsExitsAndHover_BlinkHoverPopUpThenAnExitWithTheFifteenthChangeAd()
+        {
+            var scene = Play.Car(p =>
+            {
+                p.hintDone.AddRange(new[] { "Scene 2,carkey,PopUp CarKey", "Scene 2,HOG Dashboard,", "Scene 2,HOG Dashboard,",
+                    "Scene 2,HOG Dashboard Rect,", "Scene 1,Seatbelt,PopUp Seatbelt" });
+                p.itemState.leatherSeat.itemState = ItemState.Used1;
+            }, s =>
+            {
+                Rig.Array<UIButton>(s, "itemToGet", 1, i => "rag")[0].transform.position = new Vector3(120, -40, 0);
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Trunk");
+                Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
+                GameObject manager = Host.Object("PopUp Trunk Manager", s.gameObject);
+                manager.Add<UIPanelManager>();
+                GameObject panel = Host.Object("PopUp Trunk Panel", manager);
+                panel.Add<UIPanel>().Dismiss();
+                Host.Add<UIButton>("Trunk", panel).Hide(true);
+            });
+            GlobalDefines.Instance.SCENE_CHANGE_COUNT = 14;
+            Host.Run(6f);
+            UserInterface ui = Play.UI();
+            GameObject blink = GameObject.Find("Particle_item_PopUp(Clone)"); // casual mode: the next step blinks
+            Assert.True(blink != null);
+            Assert.Equal(new[] { 120f, -40f, 100f }, new[] { blink.transform.position.x, blink.transform.position.y, blink.transform.position.z });
+
+            Host.Hover(scene.nextLocation[0]);
+            Host.Run(0.5f);
+            Assert.Equal(CursorStatus.up, GlobalDefines.Instance.CURSOR_STATUS);
+            Assert.Equal("COLLISION", ui.showText.textShow.Text);
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            Assert.True(ui.mainCam.GetComponent<BlurEffect>().enabled);
+            Assert.True(GameObject.Find("PopUp Trunk Panel").GetComponent<UIPanel>().shown);
+            Assert.False(GameObject.Find("Trunk").GetComponent<UIButton>().IsHidden());
+            Host.Click(scene.closePopUp[0]);
+            Host.Run(0.5f);
+            Assert.False(ui.mainCam.GetComponent<BlurEffect>().enabled);
+            Assert.False(GameObject.Find("PopUp Trunk Panel").GetComponent<UIPanel>().shown);
+            Assert.True(GameObject.Find("Trunk").GetComponent<UIButton>().IsHidden());
+
+            Host.Click(scene.nextLocation[0]);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+            Assert.Equal(1, MelvatoAds.interstitialShows);
+            Assert.Equal(0, GlobalDefines.Instance.SCENE_CHANGE_COUNT);
+            Assert.Equal(150, Play.Controller().seqCapture); // input stays locked until the next level has faded in (B1)
+            Assert.True(UIManager.locked);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B9_DemoCap_TheEndOfTheButlerDialogInTheDemoLeadsToDemoEnd()
+        {
+            Host.Start();
+            Rig.Player().tutoDone = Enumerable.Repeat(true, 14).ToArray();
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.GAME_MODE = GameMode.onGame2;
+            var scene = Rig.Scene<Scene13>("Scene 13", s =>
+            {
+                Host.Add<UIButton>("LampLight", s.gameObject);
+                Host.Add<UIButton>("Light", s.gameObject);
+            });
+            Host.Run(1f);
+            Assert.False(Play.UI().menu.controlIsEnabled);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[8]);
+
+            Play.Press();
+            Host.Run(1.5f);
+            Assert.Equal(new[] { "Demo End" }, Host.Levels);
+            Assert.True(GameObject.Find("User Interface") == null);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B11_MiniGameFrame_HelpSkipBarAndSkipReturnToTheCallingSceneWithTheGameFinished()
+        {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 19";
+            _GameSaveLoad.Save();
+            GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 19"; // as Scene 19 leaves it when it calls the mini-game
+            GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
+            var bug = Rig.Scene<Bug>("MiniGame Bug", s => Rig.Array<UIButton>(s, "nextLocation", 2));
+            UserInterface ui = Play.UI();
+            Assert.False(ui.back.IsHidden());
+            Assert.False(ui.skip.controlIsEnabled);
+            Host.Run(0.5f);
+            Assert.False(ui.helpHint.hidden);
+            Assert.Equal("HELP_MG_BUG", ui.helpHint.Text);
+            Play.Press();
+            Host.Run(0.5f);
+            Assert.True(ui.helpHint.hidden);
+            Assert.False(UIManager.locked);
+
+            Host.Run(50f);
+            Assert.True(ui.skipBar.Value >= 1f);
+            Assert.True(ui.parSkip[0].emit);
+            Host.Click(ui.skip);
+            Host.Run(4f);
+            Assert.Equal(new[] { "Scene 19" }, Host.Levels);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Empty(Host.Errors);
+        }
     }
 }

@@ -1260,6 +1260,7 @@ public class SceneBase : MonoBehaviour
     {
         for (int i = 0; i < nextLocation.Length; i++)
         {
+            nextLocation[i].SetInputDelegate(ChangeCursor);
             nextLocation[i].SetValueChangedDelegate(LoadLevel);
         }
         CustomCursor.HideCursor(false);
@@ -1428,6 +1429,9 @@ public class SceneBase : MonoBehaviour
             ptr.evt = POINTER_INFO.INPUT_EVENT.NO_CHANGE;
             return;
         }
+
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.MOVE)
+            SetCursorOrShowTextMode(ptr.targetObj.name);
     }
 
     public virtual void PreventToNextLocation(IUIObject obj)
