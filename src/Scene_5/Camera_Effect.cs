@@ -71,7 +71,7 @@ public class Camera_Effect : MonoBehaviour {
                         } else {
                             gameObject.GetComponent<Vignetting>().intensity = 0f;
                             gameObject.GetComponent<BlurEffect>().enabled = false;
-                            UIManager.instance.blockInput = false;
+                            UIManager.instance.UnlockInput();
                             stateCamera = StateCamera.None;
                             sequence = 50;
                         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -419,6 +420,128 @@ namespace Game.Tests
             Assert.Equal(new[] { "Scene 19" }, Host.Levels);
             Assert.True(GlobalDefines.Instance.FINISH_MG);
             Assert.Empty(Host.Errors);
+        }
+    
+        [Fact]
+        public void B12_AnimCodes_StepEachFrameLoopOrStopAndCallTheirDelegates()
+        {
+            Host.Start();
+            UIButtonMelvato book = Host.Add<UIButtonMelvato>("Book");
+            book.gameObject.Add<BoxCollider>();
+            book.AnimasiAnimCode.Add(new AnimCodeCls { name = "open", animCode = "1,2,3", animCodeExecute = new List<int> { 1, 2, 3 }, delay = 0.05f });
+            book.AnimasiAnimCode.Add(new AnimCodeCls { name = "flutter", animCode = "2,1", animCodeExecute = new List<int> { 2, 1 }, delay = 0.05f, loop = true });
+            int completed = 0, pageTurns = 0, clicked = 0;
+            book.SetAnimCompleteDelegateMelvato((b, data) => completed += data, 1);
+            book.addFrameEventListener(2, o => pageTurns++);
+            book.SetValueChangedDelegateMelvato((b, data) => clicked = data, 3);
+            SuperAnim candle = Host.Add<SuperAnim>("Candle");
+            var flame = new exSpriteAnimClip { name = "flame" };
+            flame.frameInfos.AddRange(Enumerable.Range(0, 4).Select(i => new exSpriteAnimClip.FrameInfo()));
+            candle.GetComponent<exSpriteAnimation>().animations.Add(flame);
+            candle.AnimasiAnimCode.Add(new SuperAnimCode { Name = "burn", AnimCodeList = new List<int> { 2, 3, 4 }, DelayAnimCode = 0.05f });
+            int burnt = 0;
+            candle.SetAnimCompleteDelegateObjMelvato((o, data) => burnt = data, 5);
+            Host.Frames(1);
+
+            Host.Click(book); // the pixel under the pointer is opaque
+            Assert.Equal(3, clicked);
+            book.playAnimCode("open");
+            candle.PlayAnimCode("burn");
+            var frames = new List<int>();
+            for (int i = 0; i < 5; i++) { Host.Frames(1); frames.Add(book.GetCurrentFrame()); }
+            Assert.Equal(new[] { 0, 1, 2 }, frames.Distinct());
+            Assert.Equal(1, completed);
+            Assert.Equal(1, pageTurns);
+            Assert.Equal(5, burnt);
+            Assert.Equal(3, candle.GetComponent<exSpriteAnimation>().frame);
+
+            book.playAnimCode("flutter");
+            Host.Frames(9);
+            Assert.Equal(1, completed);
+            Assert.True(book.animating);
+            book.StopAnim();
+            Assert.Equal(2, completed);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B13_EyesOpening_VignetteAndBlurEaseToTheirEndThenInputUnlocks()
+        {
+            Host.Start();
+            GameObject cam = Host.Object("Main Camera");
+            Vignetting vignette = cam.Add<Vignetting>();
+            BlurEffect blur = cam.Add<BlurEffect>();
+            Camera_Effect eyes = cam.Add<Camera_Effect>();
+            eyes.jessicaCloseEyeTime = 1;
+            Host.Frames(2);
+            Assert.True(UIManager.locked);
+            var vignettes = new List<float>();
+            float blurred = 0f;
+            Assert.True(Host.RunUntil(() =>
+            {
+                vignettes.Add(vignette.intensity);
+                blurred = Math.Max(blurred, blur.blurSpread);
+                return eyes.stateCamera == StateCamera.None;
+            }, 30f));
+            Assert.Contains(50f, vignettes);
+            Assert.True(vignettes.IndexOf(50f) < vignettes.LastIndexOf(120f)); // the eyes open, close once more, then open
+            Assert.Equal(0.6f, blurred, 3);
+            Assert.Equal(0f, vignette.intensity);
+            Assert.False(blur.enabled);
+            Assert.False(UIManager.locked);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B14_Swipe_PastTheThresholdMovesThePanelsOnOrBack()
+        {
+            Host.Start();
+            UIPanelManager manager = Host.Add<UIPanelManager>("Pages");
+            UIInteractivePanel first = Host.Add<UIInteractivePanel>("Page 1", manager.gameObject);
+            SwipeDetection swipe = first.gameObject.Add<SwipeDetection>();
+            swipe.swipeThreshold = 50f;
+            UIPanel second = Host.Add<UIPanel>("Page 2", manager.gameObject);
+            manager.CurrentPanel = first;
+            Action<float, POINTER_INFO.INPUT_EVENT> drag = (dx, evt) =>
+            {
+                var ptr = new POINTER_INFO { evt = evt, active = evt == POINTER_INFO.INPUT_EVENT.DRAG, origPos = new Vector3(300, 200, 0), devicePos = new Vector3(300 - dx, 200, 0) };
+                first.OnInput(ref ptr);
+            };
+
+            drag(30f, POINTER_INFO.INPUT_EVENT.DRAG);
+            Assert.Same(first, manager.CurrentPanel);
+            drag(80f, POINTER_INFO.INPUT_EVENT.DRAG);
+            drag(120f, POINTER_INFO.INPUT_EVENT.DRAG); // one swipe moves one page
+            Assert.Same(second, manager.CurrentPanel);
+            drag(0f, POINTER_INFO.INPUT_EVENT.RELEASE);
+            Host.Run(0.5f);
+            drag(-80f, POINTER_INFO.INPUT_EVENT.DRAG);
+            Assert.Same(first, manager.CurrentPanel);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void B15_DropDownList_MouseDownOpensMouseUpClosesAndCallsBack()
+        {
+            Host.Start();
+            bool shown = false;
+            int entry = 1, calls = 0;
+            var area = new Rect(10, 10, 100, 20);
+            object[] languages = { "EN", "DE", "FR" };
+            Func<EventType, Vector2, bool> list = (type, at) =>
+            {
+                Event.current = new Event { type = type, mousePosition = at };
+                return Popup.List(area, ref shown, ref entry, new GUIContent(), languages, "list", () => calls++);
+            };
+
+            Assert.False(list(EventType.mouseDown, new Vector2(200, 200)));
+            Assert.False(shown);
+            Assert.False(list(EventType.mouseDown, new Vector2(20, 15)));
+            Assert.True(shown);
+            Assert.True(list(EventType.mouseUp, new Vector2(20, 35)));
+            Assert.False(shown);
+            Assert.Equal(1, calls);
+            Assert.Equal(1, entry);
         }
     }
 }
