@@ -49,6 +49,17 @@ namespace Game.Tests
                 return panel;
             }
 
+            /// <summary>The bug mini-game, called from Scene 19.</summary>
+            public static Bug BugHunt()
+            {
+                Host.Start();
+                Rig.Player().lastScene = "Scene 19";
+                _GameSaveLoad.Save();
+                GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 19"; // as Scene 19 leaves it when it calls the mini-game
+                GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
+                return Rig.Scene<Bug>("MiniGame Bug", s => Rig.Array<UIButton>(s, "nextLocation", 2));
+            }
+
             public static void Press()
             {
                 UnityEngine.Input.mouseDown = true;
@@ -117,6 +128,32 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
     
+        [Fact]
+        public void B2_InventoryPaging_NineItemsPageRightAndBackLeft()
+        {
+            string[] items = { "item_hutkey", "item_pliers", "item_hammer", "item_nails", "item_wood", "item_chair", "item_lantern", "item_matches", "item_rope" };
+            var scene = Play.Car(p => { Rig.Items(items); p.itemCollected = string.Join(",", items); });
+            UserInterface ui = Play.UI();
+            for (int i = 0; i < ui.slot.Length; i++) ui.slot[i].transform.position = new Vector3(-280 + 80 * i, -330, 0);
+            Host.Run(1f);
+            Func<string[]> shown = () => ui.itemCollected.Where(b => !b.IsHidden()).Select(b => b.name).ToArray();
+            Assert.Equal(items.Take(8), shown());
+            Assert.True(ui.rightButton.controlIsEnabled);
+            Assert.False(ui.leftButton.controlIsEnabled);
+
+            Host.Click(ui.rightButton);
+            Host.Run(0.5f);
+            Assert.Equal(items.Skip(1), shown());
+            Assert.Equal(ui.slot[7].transform.position.x, ui.itemCollected[8].transform.position.x);
+            Assert.False(ui.rightButton.controlIsEnabled);
+            Assert.True(ui.leftButton.controlIsEnabled);
+
+            Host.Click(ui.leftButton);
+            Host.Run(0.5f);
+            Assert.Equal(items.Take(8), shown());
+            Assert.Empty(Host.Errors);
+        }
+
         [Fact]
         public void B3_Merge_RagAndWrenchGiveTheWrenchWithRag()
         {
@@ -395,12 +432,7 @@ namespace Game.Tests
         [Fact]
         public void B11_MiniGameFrame_HelpSkipBarAndSkipReturnToTheCallingSceneWithTheGameFinished()
         {
-            Host.Start();
-            Rig.Player().lastScene = "Scene 19";
-            _GameSaveLoad.Save();
-            GlobalDefines.Instance.PREVIOUS_SCENE = "Scene 19"; // as Scene 19 leaves it when it calls the mini-game
-            GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
-            var bug = Rig.Scene<Bug>("MiniGame Bug", s => Rig.Array<UIButton>(s, "nextLocation", 2));
+            Play.BugHunt();
             UserInterface ui = Play.UI();
             Assert.False(ui.back.IsHidden());
             Assert.False(ui.skip.controlIsEnabled);
@@ -422,6 +454,33 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
     
+        [Fact]
+        public void B11_MiniGameHintAndBack_TheHintShowsTheSolutionAndBackLeavesUnfinished()
+        {
+            Play.BugHunt();
+            UserInterface ui = Play.UI();
+            Host.Run(0.5f);
+            Play.Press(); // past the help
+            Host.Run(0.5f);
+
+            Host.Click(ui.hint);
+            Host.Run(0.5f);
+            Assert.Equal("MINIGAME_BUG_HINT", ui.helpHint2.Text);
+            Assert.False(ui.helpHint2.hidden);
+            Assert.True(GameObject.Find("Help_MG_Bug_Hint(Clone)") != null);
+            Play.Press();
+            Host.Run(0.5f);
+            Assert.True(ui.helpHint2.hidden);
+            Assert.True(GameObject.Find("Help_MG_Bug_Hint(Clone)") == null);
+
+            Host.Click(ui.back);
+            Host.Run(1f);
+            Assert.Equal(new[] { "Scene 19" }, Host.Levels);
+            Assert.False(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(GameMode.onGame2, GlobalDefines.Instance.GAME_MODE);
+            Assert.Empty(Host.Errors);
+        }
+
         [Fact]
         public void B12_AnimCodes_StepEachFrameLoopOrStopAndCallTheirDelegates()
         {
