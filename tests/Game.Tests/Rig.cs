@@ -14,7 +14,8 @@ namespace Game.Tests
         /// <summary>
         /// Gives every empty public object field of a component what the editor would have wired: a child object named
         /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
-        /// Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
+        /// Fields hidden from the inspector are left empty. Arrays and lists are left as they are; a test sizes those it
+        /// needs with Array(). The interface and the
         /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
         /// </summary>
         public static T Wire<T>(T component, int depth = 2) where T : Component
@@ -130,6 +131,19 @@ namespace Game.Tests
             it.ui.showText.textHolder.gameObject.Add<SpriteText>();
             it.ui.showComment.textHolder.gameObject.Add<SpriteText>();
             Wire(it.ui, 1);
+            it.ui.mergeItem.userInterface = it.ui;
+            it.ui.mergeItem.sfxPopUpMergeClip = new AudioClip[4];
+            // what the prefab keeps hidden until it is asked for: the merge panel, the HOG confirmation, the help texts
+            it.ui.mergeItem.HideMergeItem();
+            foreach (SpriteRoot r in new SpriteRoot[] { it.ui.confirmationBG, it.ui.closeConfirmation, it.ui.itemConfirmation, it.ui.bgHelp }) r.Hide(true);
+            foreach (SpriteText t in new[] { it.ui.textConfirmation, it.ui.helpHint, it.ui.helpHint2, it.ui.helpClickToContinue, it.ui.helpClickToContinue2 }) t.Hide(true);
+            // the interface's buttons are told apart by their names (UserInterface.CheckButton)
+            it.ui.menu.name = "Menu"; it.ui.journal.name = "Journal"; it.ui.inventory.name = "Inventory"; it.ui.objective.name = "Objective";
+            it.ui.hint.name = "Hint"; it.ui.help.name = "Help"; it.ui.findItem.name = "FindItem"; it.ui.skip.name = "Skip"; it.ui.back.name = "Back";
+            foreach (string code in new[] { "0,1,2,3,4,5,6", "6,5,4,3,2,1,0" }) // the journal's open and close anim codes
+                it.ui.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = code, animCode = code, animCodeExecute = code.Split(',').Select(int.Parse).ToList() });
+            it.ui.showText.textShow = it.ui.showText.textHolder.GetComponent<SpriteText>(); // the typewriter types into the text box
+            foreach (UIButton banner in Array<UIButton>(it.ui, "taskToShow", 2)) banner.spriteText = Host.Add<SpriteText>("text", banner.gameObject);
             Array<UIButton>(it.ui, "slot", 8);
             Array<SpriteText>(it.ui, "task", 3);
             Array<SpriteText>(it.ui, "hogTextSlot", 10);
