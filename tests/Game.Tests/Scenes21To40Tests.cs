@@ -10,7 +10,7 @@ namespace Game.Tests
     {
         static Scene21 Piano()
         {
-            return S.Scene<Scene21>("Scene 21", s =>
+            return Rig.Scene<Scene21>("Scene 21", s =>
             {
                 S.Locations(s, "Left Location");
                 S.Array(s, "popUp", "PopUp PianoOffice");
@@ -85,7 +85,7 @@ namespace Game.Tests
         {
             var p = S.Player("Scene 22", "item_matches5");
             S.Have(ref p.itemState.matches5, "NeedMatches");
-            var scene = S.Scene<Scene22>("Scene 22", s =>
+            var scene = Rig.Scene<Scene22>("Scene 22", s =>
             {
                 s.needMatches.name = "NeedMatches";
                 S.Locations(s, "Bottom Location", "Up Location");
@@ -111,7 +111,7 @@ namespace Game.Tests
             var p = S.Player("Scene 23", "item_casketkey");
             S.Have(ref p.itemState.casketkey, "jewerlybox");
             Rig.Items("item_hairpin");
-            var scene = S.Scene<Scene23>("Scene 23", s =>
+            var scene = Rig.Scene<Scene23>("Scene 23", s =>
             {
                 S.Array(s, "popUp", "PopUp Casket");
                 S.Bg("Scene 23", "bg_casket_open");
@@ -144,7 +144,7 @@ namespace Game.Tests
             var p = S.Player("Scene 24");
             p.itemState.glove.itemState = p.itemState.pocketWatchClean2.itemState = ItemState.Obtained;
             _GameSaveLoad.Save();
-            var scene = S.Scene<Scene24>("Scene 24", s =>
+            var scene = Rig.Scene<Scene24>("Scene 24", s =>
             {
                 s.hogDinnerTable.name = "HOG Dinner Table";
                 S.Anim(s.annie);
@@ -163,7 +163,7 @@ namespace Game.Tests
 
         static Scene25 Corridor()
         {
-            return S.Scene<Scene25>("Scene 25", s =>
+            return Rig.Scene<Scene25>("Scene 25", s =>
             {
                 S.Locations(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorCorridor");
@@ -210,7 +210,7 @@ namespace Game.Tests
             S.Player("Scene 26");
             string[] rocks = { "rock1", "rock2", "rock3" };
             Rig.Items("item_rock1", "item_rock2", "item_rock3");
-            var scene = S.Scene<Scene26>("Scene 26", s =>
+            var scene = Rig.Scene<Scene26>("Scene 26", s =>
             {
                 foreach (UIButton rock in S.Array(s, "itemToGet", rocks)) rock.Hide(true);
             });
@@ -239,7 +239,7 @@ namespace Game.Tests
             S.Have(ref p.itemState.tongs, "NeedTong");
             S.Have(ref p.itemState.scoop, "NeedScoop");
             Rig.Items("item_tongs2", "item_meat", "item_treadle", "item_padlock_key");
-            var scene = S.Scene<Scene27>("Scene 27", s =>
+            var scene = Rig.Scene<Scene27>("Scene 27", s =>
             {
                 S.Array(s, "popUp", "PopUp BBQ", "PopUp Dirt");
                 Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
@@ -274,7 +274,7 @@ namespace Game.Tests
 
         static Scene28 Barn()
         {
-            return S.Scene<Scene28>("Scene 28", s =>
+            return Rig.Scene<Scene28>("Scene 28", s =>
             {
                 s.hogVegetable.name = "HOG Vegetables";
                 S.Button("Scene 28/garden_shear_result2").Hide(true);
@@ -322,7 +322,7 @@ namespace Game.Tests
 
         static Scene29 Shed(Action<Scene29> more = null)
         {
-            return S.Scene<Scene29>("Scene 29", s =>
+            return Rig.Scene<Scene29>("Scene 29", s =>
             {
                 s.mgRubberBelt.name = "MiniGame RubberTires";
                 S.Array(s, "popUp", "PopUp Axe", "PopUp WoodenBox", "PopUp Sharpening Stone");
@@ -406,7 +406,7 @@ namespace Game.Tests
             var p = S.Player("Scene 30", "item_paperclip");
             S.Have(ref p.itemState.paperclip, "DoorFarmhouse");
             Rig.Items("item_paperclipbended");
-            var scene = S.Scene<Scene30>("Scene 30", s =>
+            var scene = Rig.Scene<Scene30>("Scene 30", s =>
             {
                 S.Locations(s, "Bottom Location", "Left Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorKnob Farmhouse", "PopUp Window");
@@ -432,7 +432,7 @@ namespace Game.Tests
 
         static Scene31 Farmhouse()
         {
-            return S.Scene<Scene31>("Scene 31", s =>
+            return Rig.Scene<Scene31>("Scene 31", s =>
             {
                 S.Locations(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
                 S.Array(s, "popUp", "PopUp Fireplace Farmhouse", "PopUp Basement");
@@ -514,7 +514,7 @@ namespace Game.Tests
 
         static Scene32 Kitchen(Action<Scene32> more = null)
         {
-            return S.Scene<Scene32>("Scene 32", s =>
+            return Rig.Scene<Scene32>("Scene 32", s =>
             {
                 s.minigameSoup.name = "MG Soup";
                 S.Array(s, "popUp", "PopUp DiningTable", "PopUp Sink", "PopUp CuttingBoard");
@@ -624,7 +624,7 @@ namespace Game.Tests
             S.Have(ref p.itemState.candleWithHolder, "NeedCandleLight");
             S.Have(ref p.itemState.axe, "NeedAxe");
             S.Have(ref p.itemState.tomatoSoup, "NeedTomatoSoup");
-            var scene = S.Scene<Scene33>("Scene 33", s =>
+            var scene = Rig.Scene<Scene33>("Scene 33", s =>
             {
                 S.Array(s, "popUp", "PopUp Feet");
                 S.Buttons("Scene 33", "NeedCandleLight", "NeedTomatoSoup", "HansCorpse");
@@ -653,7 +653,7 @@ namespace Game.Tests
         {
             var p = S.Player("Scene 34");
             if (hairpin) S.Have(ref p.itemState.hairpin, "Minigame Gembok");
-            var scene = S.Scene<Scene34>("Scene 34", s => S.Locations(s, "Up1 Location", "Up2 Location"));
+            var scene = Rig.Scene<Scene34>("Scene 34", s => S.Locations(s, "Up1 Location", "Up2 Location"));
             Host.Run(2f);
             Host.Click(scene.nextLocation[1]);
             Host.Run(1f);
@@ -686,7 +686,7 @@ namespace Game.Tests
             var p = S.Player("Scene 35", "item_garden_shear_result2");
             p.isTask29Triggered = true;
             S.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
-            var scene = S.Scene<Scene35>("Scene 35", s =>
+            var scene = Rig.Scene<Scene35>("Scene 35", s =>
             {
                 S.Locations(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp Bush");
@@ -713,7 +713,7 @@ namespace Game.Tests
         {
             S.Player("Scene 36");
             Rig.Items("item_tongs", "item_tongs2", "item_chiselhandle");
-            var scene = S.Scene<Scene36>("Scene 36", s =>
+            var scene = Rig.Scene<Scene36>("Scene 36", s =>
             {
                 S.Locations(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp HoleDoor");
@@ -749,7 +749,7 @@ namespace Game.Tests
         {
             S.Have(ref p.itemState.wallscraper, "wall");
             S.Have(ref p.itemState.pencil, "note");
-            return S.Scene<Scene37>("Scene 37", s =>
+            return Rig.Scene<Scene37>("Scene 37", s =>
             {
                 S.Array(s, "popUp", "PopUp Vase");
                 S.Bg("Scene 37", "HOG Annie Living Room");
@@ -811,7 +811,7 @@ namespace Game.Tests
 
         static Scene38 Office()
         {
-            return S.Scene<Scene38>("Scene 38", s =>
+            return Rig.Scene<Scene38>("Scene 38", s =>
             {
                 S.Array(s, "popUp", "PopUp AnnieTable", "PopUp Brankas");
                 S.Bg("Scene 38", "bgPencil", "bgStamp", "bgSteak", "bgDiamond", "bgPianokey", "BrankasOpen", "bgCodePaper");
@@ -914,7 +914,7 @@ namespace Game.Tests
         {
             p.isTriggerTask30 = true;
             _GameSaveLoad.Save();
-            return S.Scene<Scene39>("Scene 39", s =>
+            return Rig.Scene<Scene39>("Scene 39", s =>
             {
                 S.Locations(s, "Right Location", "Up Location", "Left Location");
                 S.Array(s, "popUp", "PopUp Door", "PopUp MusicStand");
@@ -973,7 +973,7 @@ namespace Game.Tests
         {
             p.triggerAnnie1FlashBackScene40 = p.triggerJessicaCommentAfterFlashBackScene40 = p.isTriggerTask32 = true;
             _GameSaveLoad.Save();
-            return S.Scene<Scene40>("Scene 40", s =>
+            return Rig.Scene<Scene40>("Scene 40", s =>
             {
                 S.Array(s, "popUp", "PopUp FloorBedroom", "PopUp BedAnnie", "PopUp Canvas");
                 S.Bg("Scene 40", "floorOpen", "pianoKey", "casketKey", "ripped", "musicsheet", "HOG Dressing Table");
@@ -1059,18 +1059,6 @@ namespace Game.Tests
                 }
                 if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
                 return go.GetComponent<T>() ?? go.Add<T>();
-            }
-
-            /// <summary>Rig.Scene, with what the scenes' steps show on the interface: the two objective banners (new,
-            /// completed) and the journal's new-page animation.</summary>
-            public static T Scene<T>(string level, Action<T> build) where T : SceneBase
-            {
-                return Rig.Scene<T>(level, s =>
-                {
-                    Rig.Array<UIButton>(UI, "taskToShow", 2);
-                    UI.journal.AnimasiAnimCode.Add(new AnimCodeCls { name = "new page", animCode = "1,2,3,4,5,6,7", animCodeExecute = Enumerable.Range(1, 7).ToList() });
-                    build(s);
-                });
             }
 
             /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>

@@ -14,7 +14,7 @@ namespace Game.Tests
             p.task = "Task37,InProgress";
             _GameSaveLoad.Save();
 
-            var scene = At.Scene<Scene41>("Scene 41", s =>
+            var scene = Rig.Scene<Scene41>("Scene 41", s =>
             {
                 At.Exits(s, "Bottom Location", "Up Location");
                 At.Make<UIButton>(s, "Background Manager/Panel Background/Click_Gate");
@@ -41,7 +41,7 @@ namespace Game.Tests
         public void E42_Scene42_TheUpExitLeadsToScene44()
         {
             At.Player("Scene 42");
-            var scene = At.Scene<Scene42>("Scene 42", s => At.Exits(s, "Bottom Location", "Right Location", "Up Location"));
+            var scene = Rig.Scene<Scene42>("Scene 42", s => At.Exits(s, "Bottom Location", "Right Location", "Up Location"));
             Host.Run(2f);
 
             Host.Click(scene.nextLocation[2]);
@@ -54,7 +54,7 @@ namespace Game.Tests
         public void E43_Scene43_TheDormLeadsToItsHiddenObjectScene()
         {
             At.Player("Scene 43");
-            var scene = At.Scene<Scene43>("Scene 43", s =>
+            var scene = Rig.Scene<Scene43>("Scene 43", s =>
             {
                 At.Exits(s, "Bottom Location");
                 s.hogChurchDorm.name = "HOG Church Dorm";
@@ -123,7 +123,7 @@ namespace Game.Tests
         public void E45_Scene45_TheHallLeadsToItsHiddenObjectScene()
         {
             At.Player("Scene 45");
-            var scene = At.Scene<Scene45>("Scene 45", s =>
+            var scene = Rig.Scene<Scene45>("Scene 45", s =>
             {
                 At.Exits(s, "Bottom Location");
                 s.hogChurchHall.name = "HOG Church Hall";
@@ -148,7 +148,7 @@ namespace Game.Tests
                 var p = At.Player("Scene 45");
                 (p.itemState.batteries.itemState, p.itemState.bulb2.itemState, p.itemState.wirecutter.itemState) = (batteries, bulb2, wirecutter);
                 _GameSaveLoad.Save();
-                var scene = At.Scene<Scene45>("Scene 45", s => s.hogChurchHall.Hide(true));
+                var scene = Rig.Scene<Scene45>("Scene 45", s => s.hogChurchHall.Hide(true));
                 Assert.Equal(open, !scene.hogChurchHall.IsHidden());
             }
             Assert.Empty(Host.Errors);
@@ -161,7 +161,7 @@ namespace Game.Tests
             p.itemState.bulb2.itemState = ItemState.Used1;
             _GameSaveLoad.Save();
             Rig.Items("item_branch");
-            var scene = At.Scene<Scene46>("Scene 46", s =>
+            var scene = Rig.Scene<Scene46>("Scene 46", s =>
             {
                 At.Exits(s, "Right Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "itemToGet", 1, i => "branch")[0].Hide(true);
@@ -304,7 +304,7 @@ namespace Game.Tests
         public void E49_Scene49_TheBridgeCutSceneGoesOnToScene50()
         {
             At.Player("Scene 49");
-            At.Scene<Scene49>("Scene 49", s => At.Exits(s, "Bottom Location", "Up Location"));
+            Rig.Scene<Scene49>("Scene 49", s => At.Exits(s, "Bottom Location", "Up Location"));
 
             Host.Run(3f);
             Assert.Empty(Host.Errors);
@@ -380,7 +380,7 @@ namespace Game.Tests
             At.Give(p, "item_wire", ref p.itemState.wire, "rake_result");
             Rig.Items("item_rake_result", "item_board5");
             _GameSaveLoad.Save();
-            At.Scene<Scene51>("Scene 51", s =>
+            Rig.Scene<Scene51>("Scene 51", s =>
             {
                 At.Exits(s, "Right Location");
                 At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/rake_result");
@@ -446,7 +446,7 @@ namespace Game.Tests
         public void E53_Scene53_TheFloorCollapsesBackToScene52()
         {
             At.Player("Scene 53");
-            At.Scene<Scene53>("Scene 53", s =>
+            Rig.Scene<Scene53>("Scene 53", s =>
             {
                 At.Exits(s, "Bottom Location");
                 UIButton shadow = At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2");
@@ -469,7 +469,7 @@ namespace Game.Tests
         public void E54_Scene54_AnnieWalksToTheMansion()
         {
             At.Player("Scene 54");
-            var scene = At.Scene<Scene54>("Scene 54", s =>
+            var scene = Rig.Scene<Scene54>("Scene 54", s =>
             {
                 At.Exits(s, "Bottom Location", "Up Location");
                 s.annie.Hide(true);
@@ -495,7 +495,7 @@ namespace Game.Tests
             At.Give(p, "item_lantern", ref p.itemState.lantern, "Background Forest");
             _GameSaveLoad.Save();
             GlobalDefines.Instance.INSIDE_FOREST_COUNT = 3;
-            var scene = At.Scene<Scene55>("Scene 55", s =>
+            var scene = Rig.Scene<Scene55>("Scene 55", s =>
             {
                 At.Exits(s, "Bottom Location", "Up Location");
                 s.background = At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Forest");
@@ -605,7 +605,7 @@ namespace Game.Tests
             var p = At.Player("Scene 61");
             p.isTriggerTask44 = true;
             _GameSaveLoad.Save();
-            var scene = At.Scene<Scene61>("Scene 61", s =>
+            var scene = Rig.Scene<Scene61>("Scene 61", s =>
             {
                 At.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hand");
@@ -655,24 +655,6 @@ namespace Game.Tests
             Rig.Items(item);
         }
 
-        /// <summary>
-        /// Rig.Scene, with the interface as the game's prefab holds it: UserInterface two levels under "User Interface"
-        /// (PlayMovie destroys its parent's parent), the journal button with its two anim codes (open, close) and the
-        /// two objective banners (new, completed).
-        /// </summary>
-        public static T Scene<T>(string level, System.Action<T> build = null) where T : SceneBase
-        {
-            return Rig.Scene<T>(level, s =>
-            {
-                GameObject inner = GameObject.Find("InterfaceController");
-                inner.transform.parent = Host.Object("Interface Manager", GameObject.Find("User Interface")).transform;
-                UserInterface ui = inner.GetComponent<UserInterface>();
-                Codes(ui.journal, "open", "close");
-                foreach (UIButton b in Rig.Array<UIButton>(ui, "taskToShow", 2)) b.spriteText = Host.Add<SpriteText>("text", b.gameObject);
-                if (build != null) build(s);
-            });
-        }
-
         /// <summary>Anim codes of a frame-code button, as the editor sets them: one frame each.</summary>
         public static T Codes<T>(T b, params string[] names) where T : UIButtonMelvato
         {
@@ -684,7 +666,7 @@ namespace Game.Tests
         /// <summary>Scene 44: the iron gate pop-up (three gate bars, the files animation) and the wood pop-up (the tree).</summary>
         public static Scene44 Scene44()
         {
-            return Scene<Scene44>("Scene 44", s =>
+            return Rig.Scene<Scene44>("Scene 44", s =>
             {
                 Exits(s, "Bottom Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Gate" : "PopUp Wood");
@@ -702,7 +684,7 @@ namespace Game.Tests
         /// <summary>Scene 47: the dark post (the flashlight's mask), the box light (to MiniGame Kabel), the lamp and the map pop-up.</summary>
         public static Scene47 Scene47()
         {
-            return Scene<Scene47>("Scene 47", s =>
+            return Rig.Scene<Scene47>("Scene 47", s =>
             {
                 Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Map" : "PopUp Bulb");
@@ -719,7 +701,7 @@ namespace Game.Tests
         /// <summary>Scene 48: the gate, the scarf in the tree (pop-up Syal) and the ladder (pop-up Tree).</summary>
         public static Scene48 Scene48()
         {
-            return Scene<Scene48>("Scene 48", s =>
+            return Rig.Scene<Scene48>("Scene 48", s =>
             {
                 Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Syal" : "PopUp Tree")[0].Hide(true);
@@ -740,7 +722,7 @@ namespace Game.Tests
         /// <summary>Scene 50: the broken bridge (rockBridge, the boards and box laid on it), the river-side pop-up (board4, the hammer).</summary>
         public static Scene50 Scene50()
         {
-            return Scene<Scene50>("Scene 50", s =>
+            return Rig.Scene<Scene50>("Scene 50", s =>
             {
                 Exits(s, "Left Location");
                 Make<UIButton>(s, "Up Location");
@@ -758,7 +740,7 @@ namespace Game.Tests
             _GameSaveLoad.GameData().intipAnnieScene52 = true;
             _GameSaveLoad.GameData().isTriggerTask41 = true;
             _GameSaveLoad.Save();
-            return Scene<Scene52>("Scene 52", s =>
+            return Rig.Scene<Scene52>("Scene 52", s =>
             {
                 Exits(s, "Bottom Location", "Up Location", "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hole");
@@ -777,7 +759,7 @@ namespace Game.Tests
                 Exits(s, "Bottom Location", "Left Location", "Right Location");
                 foreach (string f in new[] { "annieAnimLeft", "annieAnimRight" }) ((UIButton)typeof(T).GetField(f).GetValue(s)).Hide(true);
             };
-            if (withInterface) return Scene(level, build);
+            if (withInterface) return Rig.Scene(level, build);
             T scene = Rig.Level<T>(level);
             build(scene);
             return scene;
@@ -789,7 +771,7 @@ namespace Game.Tests
         public static void Dizzy<T>(string level, params string[] exits) where T : SceneBase
         {
             Player(level);
-            T scene = Scene<T>(level, s => Exits(s, exits));
+            T scene = Rig.Scene<T>(level, s => Exits(s, exits));
             CC_DoubleVision dizzy = GameObject.Find("User Interface/Main Camera").GetComponent<CC_DoubleVision>();
             Assert.True(Host.RunUntil(() => dizzy.displace.x != 0f || dizzy.displace.y != 0f, 10f));
             Assert.True(dizzy.enabled);
