@@ -504,6 +504,8 @@ namespace Game.Tests
             Host.Run(2f);
             UIButton up = scene.nextLocation[1];
             Assert.False(up.GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.background);   // the dark forest, without the lantern
+            Assert.Equal(TextManager.GetText("forest_without_lantern", true), At.Ui().showComment.textShow.Text);
 
             Host.Drop(At.Item("item_lantern"), scene.background.gameObject);
             Host.Run(2f);

@@ -132,6 +132,7 @@ public class SceneBase : MonoBehaviour
         showLabel = userInterface.GetComponentInChildren<LabelItem>();
 
         mainCam = userInterface.mainCam;
+        background.SetValueChangedDelegate(DisableComment);
         PreviousScene();
         SetGameMode();
         if (_GameSaveLoad.GameData().lastScene != String.Empty && GlobalDefines.Instance.PREVIOUS_SCENE != "Scene 1")
@@ -247,8 +248,6 @@ public class SceneBase : MonoBehaviour
         {
             StartCoroutine("BlinkNextLocation");
         }
-
-        background.SetValueChangedDelegate(DisableComment);
 
     }
 

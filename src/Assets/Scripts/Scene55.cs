@@ -20,7 +20,7 @@ public class Scene55 : SceneBase
 			this.background.GetComponent<UIButtonMelvato> ().Hide (true);
 		} else {
 			this.background.GetComponent<UIButtonMelvato> ().SetInputDelegate (this.CheckOverDropItem);
-			this.background.GetComponent<UIButtonMelvato> ().SetValueChangedDelegate (base.CheckDropItem);
+			this.background.GetComponent<UIButtonMelvato> ().SetValueChangedDelegate (CheckDropItem);
 			
 			this.nextLocation [1].GetComponent<BoxCollider> ().enabled = false;
 			
