@@ -14,7 +14,7 @@ namespace Game.Tests
         /// <summary>
         /// Gives every empty public object field of a component what the editor would have wired: a child object named
         /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
-        /// Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
+        /// Fields hidden from the inspector are left empty, as the editor leaves them. Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
         /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
         /// </summary>
         public static T Wire<T>(T component, int depth = 2) where T : Component
@@ -22,6 +22,7 @@ namespace Game.Tests
             foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
+                if (f.IsDefined(typeof(HideInInspector), false)) continue;
                 if (f.FieldType == typeof(UserInterface) || f.FieldType == typeof(UIController) || typeof(SceneBase).IsAssignableFrom(f.FieldType)) continue;
                 if ((UnityEngine.Object)f.GetValue(component) != null) continue;
                 f.SetValue(component, Make(f.FieldType, f.Name, component.gameObject, depth));
@@ -131,6 +132,7 @@ namespace Game.Tests
             Wire(it.ui, 1);
             Array<UIButton>(it.ui, "slot", 8);
             Array<SpriteText>(it.ui, "task", 3);
+            Array<UIButton>(it.ui, "taskToShow", 2);
             Array<SpriteText>(it.ui, "hogTextSlot", 10);
             Array<ParticleEmitter>(it.ui, "parSkip", 1);
             Array<ParticleEmitter>(it.ui, "parHintFull", 1);

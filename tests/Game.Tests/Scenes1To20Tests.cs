@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -50,6 +51,167 @@ namespace Game.Tests
             Host.Run(3f);
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 2" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E2_Scene2_CarKeyOnTheDashboardGivesCarKey2ThenHOGDashboard()
+        {
+            var p = S.Player("Scene 2", "item_carkey");
+            p.itemState.carKey = S.Got("HOG Dashboard");
+            S.Save("item_carkey2");
+            var scene = Rig.Scene<Scene2>("Scene 2", s =>
+            {
+                s.hogDashboard.name = "HOG Dashboard";
+                s.hogDashboardOpen.name = "HOG Dashboard Rect";
+                S.Buttons(s.gameObject, "HOG Dashboard Open");
+                S.Locations(s, "Left Location", "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp CarKey");
+            });
+            Host.Run(1f);
+
+            S.Drop("item_carkey", scene.hogDashboard.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.carKey.itemState);
+            Host.Click(scene.hogDashboard);
+            Host.Run(2f);
+            Assert.Equal((ItemState.Obtained, "trunk"), S.Saved(g => g.carKey2));
+            Assert.Contains("item_carkey2", _GameSaveLoad.GameData().itemCollected);
+
+            Host.Click(scene.hogDashboardOpen);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Dashboard" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E3_Scene3_WrenchRagBreaksTheRearGlassAndTheLeatherSeatOnItOpensTheWayUp()
+        {
+            var p = S.Player("Scene 3", "item_wrench_rag_result", "item_leatherseat");
+            p.firstTimeScene3 = false;
+            p.itemState.wrenchRag = S.Got("Rear Glass");
+            p.itemState.leatherSeat = S.Got("brokenRearGlass");
+            S.Save();
+            var scene = Rig.Scene<Scene3>("Scene 3", s =>
+            {
+                s.rearGlass.name = "Rear Glass";
+                s.animWrenchRag.gameObject.Add<Animation>();
+                S.Locations(s, "Up Location", "Bottom Location");
+            });
+            UIButton up = scene.nextLocation[0];
+            Assert.False(up.GetComponent<BoxCollider>().enabled);
+
+            S.Drop("item_wrench_rag_result", scene.rearGlass.gameObject);
+            Assert.True(UIManager.locked);
+            Host.Run(5f);
+            Assert.Equal("brokenRearGlass", scene.rearGlass.name);
+            Assert.False(UIManager.locked);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.wrenchRag.itemState);
+
+            S.Drop("item_leatherseat", scene.rearGlass.gameObject);
+            Host.Run(0.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.leatherSeat.itemState);
+            Assert.True(up.GetComponent<BoxCollider>().enabled);
+            Host.Click(up);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+            Assert.Equal("", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        [Fact]
+        public void E4_Scene4_CarKeyOpensTheTrunkAndTheOilCanOnTheRustedSuitcaseStartsItsMiniGame()
+        {
+            var p = S.Player("Scene 4", "item_carkey2", "item_oilcanfilled");
+            p.firstTimeScene4 = false;
+            p.itemState.carKey2 = S.Got("trunk");
+            p.itemState.oilcan = S.Got("Rusted Item");
+            S.Save();
+            var scene = Rig.Scene<Scene4>("Scene 4", s => Scene4Objects(s, "PopUp CarTrunk"));
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+
+            S.Drop("item_carkey2", GameObject.Find("trunk"));
+            Host.Run(1.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.carKey2.itemState);
+            Assert.False(GameObject.Find("trunk_open").GetComponent<UIButton>().IsHidden());
+            Assert.False(GameObject.Find("Rusted Item").GetComponent<UIButton>().IsHidden());
+            Assert.False(UIManager.locked);
+
+            S.Drop("item_oilcanfilled", GameObject.Find("Rusted Item"));
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Suitcase" }, Host.Levels);
+            Assert.Equal("MG Suitcase", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.True(GlobalDefines.Instance.ENTER_MG);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        static void Scene4Objects(Scene4 s, params string[] popUps)
+        {
+            Rig.Array<UIButton>(s, "itemToGet", 4, i => "firewood" + (i + 1));
+            Rig.Array<UIButton>(s, "popUp", popUps.Length, i => popUps[i]);
+            Rig.Array<ParticleEmitter>(s, "popUpParticle", 3);
+            S.Locations(s, "Up Location", "Right Location");
+            S.Buttons(s.gameObject, "Annie2Anim", "trunk_open", "suitcase_close", "suitcase_open", "Gasoline Item", "handkerchief Item")[0].gameObject.Add<Animation>();
+            GameObject trunk = S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
+            Host.Add<exSprite>("sprite", GameObject.Find("BackgroundClose"));
+        }
+
+        // The scene rig: a player's progress saved before the level starts, the objects a step names, the player's drops.
+        static class S
+        {
+            /// <summary>A fresh start with a player who has done every tutorial, is in the level and holds the items.</summary>
+            public static SaveStructure.GameItems Player(string level, params string[] items)
+            {
+                Host.Start();
+                var p = Rig.Player();
+                p.lastScene = level;
+                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                p.itemCollected = string.Join(",", items);
+                return p;
+            }
+
+            public static state Got(string useFor) { return new state { itemState = ItemState.Obtained, useFor = useFor }; }
+
+            /// <summary>Saves the progress and registers the inventory items the level holds or hands out.</summary>
+            public static void Save(params string[] more)
+            {
+                _GameSaveLoad.Save();
+                Rig.Items(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > 0 ? _GameSaveLoad.GameData().itemCollected.Split(',').Concat(more).ToArray() : more);
+            }
+
+            public static (ItemState, string) Saved(Func<SaveStructure.GameItems.Item, state> item)
+            {
+                state s = item(_GameSaveLoad.GameData().itemState);
+                return (s.itemState, s.useFor);
+            }
+
+            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+            /// <summary>The player drags an inventory item onto an object of the scene and drops it.</summary>
+            public static void Drop(string item, GameObject target)
+            {
+                Host.Drop(UI.itemCollected.Single(i => i.name == item), target);
+                Host.Frames(1);
+            }
+
+            public static UIButton[] Buttons(GameObject parent, params string[] names)
+            {
+                return names.Select(n => { var b = Host.Add<UIButton>(n, parent); b.gameObject.Add<BoxCollider>(); return b; }).ToArray();
+            }
+
+            public static void Locations(SceneBase s, params string[] names) { Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]); }
+
+            /// <summary>A pop-up's objects: "name Manager" with its panel holding the named buttons (the panel is returned).</summary>
+            public static GameObject PopUp(SceneBase s, string name, params string[] buttons)
+            {
+                GameObject manager = Host.Object(name + " Manager", s.gameObject);
+                manager.Add<UIPanelManager>();
+                GameObject panel = Host.Object(name + " Panel", manager);
+                panel.Add<UIPanel>();
+                Buttons(panel, buttons);
+                return panel;
+            }
         }
     }
 }
