@@ -126,7 +126,7 @@ namespace Game.Tests
             p.itemState.carKey2 = S.Got("trunk");
             p.itemState.oilcan = S.Got("Rusted Item");
             S.Save();
-            var scene = Rig.Scene<Scene4>("Scene 4", s => Scene4Objects(s, "PopUp CarTrunk"));
+            var scene = Rig.Scene<Scene4>("Scene 4", Scene4Objects);
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
 
@@ -146,15 +146,73 @@ namespace Game.Tests
             Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
         }
 
-        static void Scene4Objects(Scene4 s, params string[] popUps)
+        [Fact]
+        public void E4_Scene4_TheRatWonInItsMiniGameChasesTheWeaselBeforeTheOilCanFills()
+        {
+            var p = S.Player("Scene 4", "item_mousetrapandcheese", "item_emptyoilcan");
+            p.firstTimeScene4 = false;
+            p.itemState.mouseTrapWithCheese = S.Got("minigame_rat");
+            p.itemState.emptyOilCan = S.Got("Refill Oil");
+            S.Save("item_mouse_trap_result", "item_oilcanfilled");
+            GlobalDefines.Instance.ENTER_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Rat";
+            GlobalDefines.Instance.FINISH_MG = true;
+            var scene = Rig.Scene<Scene4>("Scene 4", Scene4Objects);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mouseTrapWithCheese.itemState);
+            Assert.Equal((ItemState.Obtained, "Weasel"), S.Saved(g => g.mouseTrapWithMouse));
+            Assert.True(scene.popUp[2].IsHidden());
+            Assert.False(GlobalDefines.Instance.FINISH_MG);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1.5f);
+
+            S.Drop("item_emptyoilcan", GameObject.Find("Refill Oil"));
+            Assert.Equal(TextManager.GetText("oil_with_weasel"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
+
+            S.Drop("item_mouse_trap_result", GameObject.Find("Weasel"));
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mouseTrapWithMouse.itemState);
+            Assert.False(UIManager.locked);
+            S.Drop("item_emptyoilcan", GameObject.Find("Refill Oil"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
+            Assert.Equal((ItemState.Obtained, "Rusted Item"), S.Saved(g => g.oilcan));
+            Assert.Equal("Rusted Item", S.UI.itemCollected.Single(i => i.name == "item_oilcanfilled").data);
+            Assert.Empty(Host.Levels);
+        }
+
+        [Fact]
+        public void E4_Scene4_FirstArrivalMarksTask1Done()
+        {
+            var p = S.Player("Scene 4");
+            p.task = "Task1,InProgress,Task2,InProgress";
+            S.Save();
+            Rig.Sound();
+            GlobalDefines.Instance.CREATE_INTERFACE = true;
+            Rig.UserInterface();
+            Host.Run(0.5f);
+            Scene4Objects(Rig.Level<Scene4>("Scene 4"));
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene4);
+            Assert.Equal("Task1,Done,Task2,InProgress", _GameSaveLoad.GameData().task);
+            Assert.False(UIManager.locked);
+        }
+
+        static void Scene4Objects(Scene4 s)
         {
             Rig.Array<UIButton>(s, "itemToGet", 4, i => "firewood" + (i + 1));
-            Rig.Array<UIButton>(s, "popUp", popUps.Length, i => popUps[i]);
+            Rig.Array<UIButton>(s, "popUp", 3, i => new[] { "PopUp CarTrunk", "PopUp UnderCar", "PopUp TreeHole" }[i]);
             Rig.Array<ParticleEmitter>(s, "popUpParticle", 3);
             S.Locations(s, "Up Location", "Right Location");
             S.Buttons(s.gameObject, "Annie2Anim", "trunk_open", "suitcase_close", "suitcase_open", "Gasoline Item", "handkerchief Item")[0].gameObject.Add<Animation>();
-            GameObject trunk = S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
+            S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
             Host.Add<exSprite>("sprite", GameObject.Find("BackgroundClose"));
+            foreach (UIButton b in S.PopUp(s, "PopUp UnderCar", "Refill Oil", "Weasel", "oilcanfilled", "item_oilcan_empty").GetComponentsInChildren<UIButton>().Skip(2))
+                b.gameObject.Add<Animation>();
+            S.PopUp(s, "PopUp TreeHole", "minigame_rat");
+            s.animWeaselLeaving.name = "Anim Weasel Leaving";
         }
 
         // The scene rig: a player's progress saved before the level starts, the objects a step names, the player's drops.

@@ -435,7 +435,7 @@ public class Scene4 : SceneBase {
 			_GameSaveLoad.Save();
 			GameObject.Find ("Annie2Anim").GetComponent<UIButton>().Hide(false);
 			UIManager.instance.LockInput();
-			interfaceController.MarkObjectiveFinished("task1");
+			interfaceController.MarkObjectiveFinished("Task1");
 			StartCoroutine (WaitAWhile ());
 		}
 	}
