@@ -133,6 +133,8 @@ namespace Game.Tests
             Array<UIButton>(it.ui, "slot", 8);
             Array<SpriteText>(it.ui, "task", 3);
             Array<UIButton>(it.ui, "taskToShow", 2);
+            foreach (string code in new[] { "1,2,3,4,5,6,7", "7,6,5,4,3,2,1" }) // the journal's open and close frame codes
+                it.ui.journal.AnimasiAnimCode.Add(new AnimCodeCls { animCode = code, animCodeExecute = code.Split(',').Select(int.Parse).ToList() });
             Array<SpriteText>(it.ui, "hogTextSlot", 10);
             Array<ParticleEmitter>(it.ui, "parSkip", 1);
             Array<ParticleEmitter>(it.ui, "parHintFull", 1);

@@ -119,6 +119,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void E3_Scene3_FirstVisitAnnieAppearsWhileTheCameraZoomsInThenBackOut()
+        {
+            S.Player("Scene 3");
+            S.Save();
+            var scene = Rig.Scene<Scene3>("Scene 3", s => S.Locations(s, "Up Location", "Bottom Location"));
+            Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+            Assert.True(UIManager.locked);
+            Assert.False(scene.annie.IsHidden());
+            Assert.False(scene.eventObj.activeSelf);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene3);
+            Host.Run(1.3f);
+            Assert.True(cam.fieldOfView < 43f && cam.transform.localPosition.x > 10f && cam.transform.localPosition.y > 20f);
+
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.True(scene.annie.IsHidden());
+            Assert.True(cam.transform.localPosition == new Vector3(0, 0, -10));
+            Assert.Equal(43f, cam.fieldOfView);
+            Assert.True(scene.eventObj.activeSelf);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[2]);
+            Assert.Equal(TextManager.GetText("scene3_annie"), S.UI.showStaticComment.textShow.Text);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
         public void E4_Scene4_CarKeyOpensTheTrunkAndTheOilCanOnTheRustedSuitcaseStartsItsMiniGame()
         {
             var p = S.Player("Scene 4", "item_carkey2", "item_oilcanfilled");
@@ -198,6 +223,93 @@ namespace Game.Tests
             Assert.False(_GameSaveLoad.GameData().firstTimeScene4);
             Assert.Equal("Task1,Done,Task2,InProgress", _GameSaveLoad.GameData().task);
             Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E5_Scene5_HutKeyOnTheDoorOpensTheWayToScene7()
+        {
+            var p = S.Player("Scene 5", "item_hutkey");
+            p.firstTimeScene5 = false;
+            p.itemState.hutKey = S.Got("Up1 Location");
+            S.Save();
+            var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
+            UIButton door = scene.nextLocation[0];
+            Assert.True(scene.hutDoor.IsHidden());
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Input(door, POINTER_INFO.INPUT_EVENT.PRESS);
+            Host.Click(door);
+            Assert.Equal(TextManager.GetText("jessica_hut_door_without_key"), S.UI.showComment.textShow.Text);
+            Host.Run(1f);
+            Assert.Empty(Host.Levels);
+
+            S.Drop("item_hutkey", door.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.hutKey.itemState);
+            Assert.False(scene.hutDoor.IsHidden());
+            Host.Run(1.5f);
+            Host.Click(door);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 7" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E5_Scene5_TheWindowPlaysItsAnimationOnceThenLeadsToItsMiniGame()
+        {
+            S.Player("Scene 5").firstTimeScene5 = false;
+            S.Save();
+            var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
+            Host.Click(scene.popUp[0]);
+            Assert.True(UIManager.locked);
+            Host.Run(0.5f);
+            Assert.True(scene.panelAnimWindow.shown);
+            scene.AnimWindowFinished();
+            Host.Run(1.5f);
+            Assert.True(_GameSaveLoad.GameData().triggerPopUpWindowScene5);
+            Assert.False(UIManager.locked);
+            Assert.Empty(Host.Levels);
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Window" }, Host.Levels);
+        }
+
+        static void Scene5Objects(Scene5 s)
+        {
+            S.Locations(s, "Up1 Location", "Up2 Location", "Up Location", "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Window");
+            Rig.Array<UIButton>(s, "showAnimWindow", 2);
+            S.Buttons(s.gameObject, "lantern", "Background Lentera Off", "Background Lentera On", "chair_item");
+        }
+
+        [Fact]
+        public void E6_Scene6_PliersOnThePadlockOpenTheToolboxForItsHOG()
+        {
+            S.Player("Scene 6", "item_pliers").itemState.pliers = S.Got("Padlock");
+            S.Save();
+            var scene = Rig.Scene<Scene6>("Scene 6", s =>
+            {
+                s.hogToolbox.name = "HOG Toolbox Rect";
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
+                Host.Add<PackedSprite>("AnimPliers", S.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
+            });
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            Host.Click(scene.hogToolbox);
+            Assert.Empty(Host.Levels);
+
+            S.Drop("item_pliers", GameObject.Find("Padlock"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.pliers.itemState);
+            Host.Run(3f);
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.False(scene.hogToolbox.IsHidden());
+            Assert.False(UIManager.locked);
+            Host.Click(scene.hogToolbox);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Toolbox" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
         }
 
         static void Scene4Objects(Scene4 s)
