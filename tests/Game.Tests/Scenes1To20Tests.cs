@@ -312,6 +312,147 @@ namespace Game.Tests
             Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
         }
 
+        [Fact]
+        public void E7_Scene7_TheWoundIsTendedWithTheHotWaterTheHandkerchiefAndTheIodine()
+        {
+            var p = S.Player("Scene 7", "item_handkerchief", "item_iodine", "item_bucket_hot_water");
+            p.task = "Task4,InProgress";
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.handkerchief = S.Got("Table Hut");
+            p.itemState.iodine = S.Got("Table Hut");
+            p.itemState.cauldron = new state { itemState = ItemState.Used1, useFor = "Table Hut" };
+            S.Save();
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Table");
+                GameObject table = S.PopUp(s, "PopUp Table", "Table Hut", "Check Wound");
+                S.Buttons<UIButtonMelvato>(table, "Handkerchief", "Iodine", "Iodine_Pipe", "Bucket", "Wound1", "Wound2");
+                Host.Add<ParticleEmitter>("steam", GameObject.Find("Bucket"));
+                s.handkerchiefObj = GameObject.Find("Handkerchief").GetComponent<UIButtonMelvato>();
+                s.iodinePipeObj = GameObject.Find("Iodine_Pipe").GetComponent<UIButton>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            foreach (string item in new[] { "item_handkerchief", "item_iodine", "item_bucket_hot_water" }) S.Drop(item, GameObject.Find("Table Hut"));
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.cauldron.itemState);
+            Assert.True(GameObject.Find("Table Hut").GetComponent<UIButton>().IsHidden());
+            Assert.Equal(TextManager.GetText("jessica_7_4"), S.UI.showStaticComment.textShow.Text);
+
+            S.Begin(scene.handkerchiefObj);
+            S.Leave(scene.handkerchiefObj, "Bucket");
+            S.Leave(scene.handkerchiefObj, "Check Wound");
+            Assert.True(_GameSaveLoad.GameData().finishUsingHandkerchiefHut);
+            Host.Run(1.5f);
+            S.Begin(GameObject.Find("Iodine").GetComponent<UIButtonMelvato>());
+            Assert.False(scene.iodinePipeObj.IsHidden());
+            S.Leave(scene.iodinePipeObj, "Check Wound");
+            Host.Run(2.5f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().finishTendWound);
+            Assert.Equal("Task5,InProgress", _GameSaveLoad.GameData().task);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(scene.nextLocation[0].IsHidden());
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E7_Scene7_UntilTheSwitchIsOnJessicaSaysItIsDarkAndGoesBackOut()
+        {
+            S.Player("Scene 7");
+            S.Save();
+            Rig.Scene<Scene7>("Scene 7", s => Scene7Objects(s));
+            Assert.True(UIManager.locked);
+            Host.Run(1.5f);
+            Assert.Equal(TextManager.GetText("jessica_7_1"), S.UI.showStaticComment.textShow.Text);
+            Assert.Empty(Host.Levels);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 5" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E7_Scene7_TheMatchesLightTheFireOnlyOnGasolineSoakedWood()
+        {
+            var p = S.Player("Scene 7", "item_matches", "item_gasoline");
+            p.isTask2Finished = true;
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.matches = S.Got("firewood");
+            p.itemState.gasoline = S.Got("firewood");
+            p.itemState.firewood1.itemState = p.itemState.firewood2.itemState = p.itemState.firewood3.itemState = p.itemState.firewood4.itemState = ItemState.Used1;
+            p.itemState.cauldron.itemState = p.itemState.waterBucket.itemState = ItemState.Used1;
+            S.Save("item_matches2");
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Fireplace");
+                GameObject panel = S.PopUp(s, "PopUp Fireplace", "Fireplace", "Cauldron Item", "BucketWater Item", "firewoodFront",
+                                           "Gasoline Item", "Matches Item", "Matches Piece Item");
+                foreach (UIButton b in panel.GetComponentsInChildren<UIButton>().Skip(4)) b.gameObject.Add<Animation>();
+                S.Buttons<UIButtonMelvato>(panel, "firewood", "Background Fireplace", "Background Fireplace On");
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_matches", GameObject.Find("firewood"));
+            Assert.Equal(TextManager.GetText("firewood_without_gasoline"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.matches.itemState);
+
+            S.Drop("item_gasoline", GameObject.Find("firewood"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.gasoline.itemState);
+            Host.Run(3.5f);
+            S.Drop("item_matches", GameObject.Find("firewood"));
+            Host.Run(4.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches.itemState);
+            Assert.False(GameObject.Find("FireOn").GetComponent<UIButton>().IsHidden());
+            Assert.False(scene.cauldronHotWater.IsHidden());
+            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches2").data);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E7_Scene7_TheChairIsMendedWithWoodThenNailsThenTheHammer()
+        {
+            var p = S.Player("Scene 7", "item_wood", "item_nails", "item_hammer");
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.wood = S.Got("CheckDropWood");
+            p.itemState.nails = S.Got("CheckDropNails");
+            p.itemState.hammer = S.Got("CheckDropHammer");
+            S.Save("item_nails2", "item_hammer2");
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Chair");
+                S.PopUp(s, "PopUp Chair", "CheckDropWood", "CheckDropNails", "CheckDropHammer", "broken_chair", "repair_chair", "hammerAnim")
+                    .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_hammer", GameObject.Find("CheckDropWood"));
+            Assert.Equal(TextManager.GetText("chair_without_wood"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hammer.itemState);
+
+            S.Drop("item_wood", GameObject.Find("CheckDropWood"));
+            S.Drop("item_nails", GameObject.Find("CheckDropNails"));
+            Assert.Equal((ItemState.Obtained, "BrokenFishNet"), S.Saved(g => g.nails2));
+            S.Drop("item_hammer", GameObject.Find("CheckDropHammer"));
+            Host.Run(7f);
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { saved.wood, saved.nails, saved.hammer }.Select(i => i.itemState));
+            Assert.Equal((ItemState.Obtained, "NailsFishNet"), S.Saved(g => g.hammer2));
+            Assert.False(GameObject.Find("chair").GetComponent<UIButton>().IsHidden());
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.Equal("item_nails2,item_hammer2", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        static void Scene7Objects(Scene7 s, params string[] popUps)
+        {
+            s.background = S.Buttons<UIButtonMelvato>(s.gameObject, "Background")[0];
+            S.Locations(s, "Bottom Location", "Left Location");
+            Rig.Array<UIButton>(s, "popUp", popUps.Length, i => popUps[i]);
+            Rig.Array<UIButton>(s, "itemToGet", 2, i => new[] { "cauldron", "mitten" }[i]);
+            S.Buttons(s.gameObject, "Chair_Broken", "Chair_Wood", "chair", "CauldronAdded", "FireOn", "FirewoodAdded",
+                      "handkerchief_item", "iodine_item", "bucket_empty_item", "bucket_water_item");
+        }
+
         static void Scene4Objects(Scene4 s)
         {
             Rig.Array<UIButton>(s, "itemToGet", 4, i => "firewood" + (i + 1));
@@ -365,9 +506,27 @@ namespace Game.Tests
                 Host.Frames(1);
             }
 
-            public static UIButton[] Buttons(GameObject parent, params string[] names)
+            public static UIButton[] Buttons(GameObject parent, params string[] names) { return Buttons<UIButton>(parent, names); }
+
+            public static T[] Buttons<T>(GameObject parent, params string[] names) where T : UIButton
             {
-                return names.Select(n => { var b = Host.Add<UIButton>(n, parent); b.gameObject.Add<BoxCollider>(); return b; }).ToArray();
+                return names.Select(n => { var b = Host.Add<T>(n, parent); b.gameObject.Add<BoxCollider>(); return b; }).ToArray();
+            }
+
+            /// <summary>The player picks up a control to drag it (EZGUI's Begin to its drag-drop delegate).</summary>
+            public static void Begin(AutoSpriteControlBase dragged) { Tell(dragged, EZDragDropEvent.Begin); }
+
+            /// <summary>The dragged control leaves the named object it was over (EZGUI's DragExit, the target still set).</summary>
+            public static void Leave(AutoSpriteControlBase dragged, string target)
+            {
+                dragged.DropTarget = GameObject.Find(target);
+                Tell(dragged, EZDragDropEvent.DragExit);
+            }
+
+            static void Tell(AutoSpriteControlBase dragged, EZDragDropEvent evt)
+            {
+                dragged.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = dragged });
+                Host.Frames(1);
             }
 
             public static void Locations(SceneBase s, params string[] names) { Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]); }
