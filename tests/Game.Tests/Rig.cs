@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The "User Interface" object: UIController with its cameras and backgrounds, and under it "InterfaceController"
+        /// The "User Interface" object: UIController with its cameras and backgrounds, and under its UI camera "InterfaceController"
         /// with UserInterface, TextBox, Comment, StaticComment, LabelItem, the merge panel, the dialog and the pause.
         /// </summary>
         public static Interface UserInterface()
@@ -112,7 +112,7 @@ namespace Game.Tests
             GameObject uiCam = Host.Object("UI Camera", it.root);
             it.controller.uiCam = uiCam.Add<Camera>();
             uiCam.Add<exPixelPerfectCamera>();
-            GameObject inner = Host.Object("InterfaceController", it.root);
+            GameObject inner = Host.Object("InterfaceController", uiCam); // a grandchild of the root, which PlayMovie destroys
             it.ui = inner.Add<UserInterface>();
             it.controller.interfaceController = it.ui;
             Wire(it.controller, 0);

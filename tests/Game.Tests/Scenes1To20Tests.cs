@@ -443,6 +443,60 @@ namespace Game.Tests
             Assert.Equal("item_nails2,item_hammer2", _GameSaveLoad.GameData().itemCollected);
         }
 
+        [Fact]
+        public void E11_Scene11_TheSackByThePondRevealsTheButlerAndPlaysHisFlashback()
+        {
+            var p = S.Player("Scene 11");
+            p.isTask10Finished = p.finishMGThrowingCrow = true;
+            S.Save();
+            Rig.Scene<Scene11>("Scene 11", Scene11Objects);
+            Host.Click(GameObject.Find("Sack_PocketWatch").GetComponent<UIButton>());
+            Assert.True(UIManager.locked);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+            Assert.Equal("oldbutler_flashback", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+            Assert.False(GlobalDefines.Instance.CREATE_INTERFACE);
+            var saved = _GameSaveLoad.GameData();
+            Assert.True(saved.triggerMovieOldButler && saved.isAlreadyPlayMovieOldButler && saved.journalPicAvailable[12]);
+            Assert.Equal(ItemState.Obtained, saved.itemState.pocketWatchClean2.itemState);
+        }
+
+        [Fact]
+        public void E11_Scene11_TheFirepokerInTheDrainedHoleGetsThePocketWatchThenTheButlerCalls()
+        {
+            var p = S.Player("Scene 11", "item_firepoker");
+            p.isTask10Finished = p.triggerWaterDrainScene11 = p.triggerOpenPondHoleScene11 = true;
+            p.itemState.fishingNet.itemState = p.itemState.boot.itemState = p.itemState.screwdriverWithGlove.itemState = ItemState.Used1;
+            p.itemState.firepoker = S.Got("HoleWithPocketWatch");
+            S.Save("item_pocketwatch");
+            var scene = Rig.Scene<Scene11>("Scene 11", Scene11Objects);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_firepoker", GameObject.Find("HoleWithPocketWatch"));
+            Assert.True(_GameSaveLoad.GameData().triggerUsePocketWatch1);
+            Host.Run(4.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "NeedPocketWatch"), S.Saved(g => g.pocketWatch));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.firepoker.itemState);
+            Assert.Contains("item_pocketwatch", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal("Task14,InProgress,Task15,InProgress", _GameSaveLoad.GameData().task);
+            Assert.False(_GameSaveLoad.GameData().triggerTask14);
+            Assert.Equal(new[] { "Scene 10" }, Host.Levels);
+        }
+
+        static void Scene11Objects(Scene11 s)
+        {
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp WaterDrain");
+            Rig.Array<UIButton>(s, "animSkeleton", 1);
+            S.Buttons(s.gameObject, "Weed", "Weed3", "Water", "Lid", "LidOpen", "FishPond", "Boot1", "Boot2", "Sack_PocketWatch", "Skeleton",
+                      "BrokenFishNet", "NailsFishNet", "fishing_net");
+            GameObject drain = S.PopUp(s, "PopUp WaterDrain", "WaterBG", "baut1", "baut2", "BautCover", "HoleCover", "Hole", "HoleWithPocketWatch", "pocketwatch");
+            Host.Add<PackedSprite>("AnimScrewdriver", drain);
+            Host.Add<PackedSprite>("AnimFirepoker", drain).gameObject.Add<Animation>();
+        }
+
         static void Scene7Objects(Scene7 s, params string[] popUps)
         {
             s.background = S.Buttons<UIButtonMelvato>(s.gameObject, "Background")[0];
