@@ -485,6 +485,90 @@ namespace Game.Tests
             Assert.Equal(new[] { "Scene 10" }, Host.Levels);
         }
 
+        [Fact]
+        public void E12_Scene12_TheKeyInTheDoorOpensTheMansionToScene13()
+        {
+            var p = S.Player("Scene 12", "item_mansion_maindoor_key");
+            p.isTask7Finished = p.triggerCarpetScene12 = true;
+            p.itemState.crowbar.itemState = ItemState.Used1;
+            p.itemState.mansionMainDoorKey = S.Got("DropKey");
+            S.Save();
+            var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            UIButtonMelvato key = GameObject.Find("mansion_key").GetComponent<UIButtonMelvato>();
+            Assert.True(key.IsHidden());
+            S.Drop("item_mansion_maindoor_key", GameObject.Find("DropKey"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mansionMainDoorKey.itemState);
+            Assert.False(key.IsHidden());
+
+            Host.Click(key);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.mansionMainDoorKey.itemState);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 13" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E12_Scene12_UnderTheCarpetTheCrowbarLiftsTheStoneOffTheKey()
+        {
+            S.Player("Scene 12", "item_crowbar").itemState.crowbar = S.Got("Stone Trace");
+            S.Save("item_mansion_maindoor_key");
+            var scene = Rig.Scene<Scene12>("Scene 12", s =>
+            {
+                Scene12Objects(s);
+                s.itemToGet = new[] { GameObject.Find("mansion_maindoor_key").GetComponent<UIButton>() };
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            UIButton stone = GameObject.Find("Stone Trace").GetComponent<UIButton>();
+            Assert.True(stone.IsHidden());
+            Host.Click(GameObject.Find("Carpet").GetComponent<UIButton>());
+            Assert.True(_GameSaveLoad.GameData().triggerCarpetScene12);
+            Assert.False(stone.IsHidden());
+
+            S.Drop("item_crowbar", stone.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.crowbar.itemState);
+            Host.Run(2.5f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "DropKey"), S.Saved(g => g.mansionMainDoorKey));
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[7]);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.Equal("DropKey", S.UI.itemCollected.Single().data);
+        }
+
+        [Fact]
+        public void E12_Scene12_FirstLookAtTheDoorKnobFinishesTask7AndTheKeyHoleBlinksInCasualMode()
+        {
+            S.Player("Scene 12").task = "Task7,InProgress";
+            S.Save();
+            var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            Assert.True(_GameSaveLoad.GameData().isTask7Finished);
+            Host.Run(5.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("Task8,InProgress", _GameSaveLoad.GameData().task);
+            GameObject blink = GameObject.Find("Particle_item_PopUp(Clone)");
+            Assert.NotNull(blink);
+            Assert.Equal(GameObject.Find("DropKey").transform.position.x, blink.transform.position.x);
+        }
+
+        static void Scene12Objects(Scene12 s)
+        {
+            S.Locations(s, "Bottom Location", "Up Location");
+            Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Carpet", "PopUp DoorKnob" }[i]);
+            S.Buttons(s.gameObject, "Door Open", "Carpet Open1", "Carpet Open2", "boot");
+            S.Buttons<UIButtonMelvato>(s.gameObject, "Door Anim");
+            S.PopUp(s, "PopUp Carpet", "Carpet", "Stone Trace", "Carpet Open", "Stone Discover", "mansion_maindoor_key", "paper", "Crowbar Anim")
+                .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
+            GameObject knob = S.PopUp(s, "PopUp DoorKnob", "DropKey");
+            S.Buttons<UIButtonMelvato>(knob, "mansion_doorknob", "mansion_key");
+            GameObject.Find("DropKey").transform.position = new Vector3(40, -30, 0);
+        }
+
         static void Scene11Objects(Scene11 s)
         {
             S.Locations(s, "Bottom Location");

@@ -467,7 +467,7 @@ public class Scene12 : SceneBase
 				HintSystem.RemoveThisHint("Scene 12,PopUp DoorKnob,");
 				//Mark Objective
 				interfaceController.MarkObjectiveFinished("Task7","Task8");
-				RefreshPopUpBlink(panel.transform.parent.parent.name);
+				RefreshPopUpBlink(panel.transform.parent.name);
 			}
 
 			if(_GameSaveLoad.GameData().itemState.mansionMainDoorKey.itemState != ItemState.Used1)
