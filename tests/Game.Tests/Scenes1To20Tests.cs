@@ -213,11 +213,7 @@ namespace Game.Tests
             var p = S.Player("Scene 4");
             p.task = "Task1,InProgress,Task2,InProgress";
             S.Save();
-            Rig.Sound();
-            GlobalDefines.Instance.CREATE_INTERFACE = true;
-            Rig.UserInterface();
-            Host.Run(0.5f);
-            Scene4Objects(Rig.Level<Scene4>("Scene 4"));
+            S.Arrive<Scene4>("Scene 4", Scene4Objects);
             Host.Run(4f);
             Assert.Empty(Host.Errors);
             Assert.False(_GameSaveLoad.GameData().firstTimeScene4);
@@ -556,6 +552,46 @@ namespace Game.Tests
             Assert.Equal(GameObject.Find("DropKey").transform.position.x, blink.transform.position.x);
         }
 
+        [Fact]
+        public void E13_Scene13_TheButlersDialogEndsTheDemoOnTheNextClick()
+        {
+            S.Player("Scene 13").task = "Task8,InProgress";
+            S.Save();
+            S.Arrive<Scene13>("Scene 13", Scene13Objects);
+            Host.Run(1f);
+            Assert.Equal("Task9,InProgress", _GameSaveLoad.GameData().task);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[8]);
+            Assert.False(S.UI.menu.controlIsEnabled);
+            Assert.Empty(Host.Levels);
+
+            S.Press();
+            Host.Run(1.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Demo End" }, Host.Levels);
+            Assert.Null(GameObject.Find("User Interface"));
+        }
+
+        [Fact]
+        public void E13_Scene13_InTheFullGameTheButlersDialogIsHeardOnce()
+        {
+            S.Player("Scene 13");
+            S.Save();
+            GlobalDefines.Instance.GAME_STATUS = GameStatus.Full;
+            Rig.Scene<Scene13>("Scene 13", Scene13Objects);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene13);
+            Assert.True(S.UI.menu.controlIsEnabled);
+            S.Press();
+            Host.Run(1.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Empty(Host.Levels);
+        }
+
+        static void Scene13Objects(Scene13 s)
+        {
+            S.Locations(s, "Bottom Location", "Up Location", "Left1 Location", "Left2 Location", "Right1 Location", "Right2 Location");
+            S.Buttons(s.gameObject, "LampLight", "Light");
+        }
+
         static void Scene12Objects(Scene12 s)
         {
             S.Locations(s, "Bottom Location", "Up Location");
@@ -620,6 +656,19 @@ namespace Game.Tests
                 return p;
             }
 
+            /// <summary>The level starts in the interface the earlier levels left up, with its objectives shown.</summary>
+            public static T Arrive<T>(string level, Action<T> build) where T : SceneBase
+            {
+                Rig.Sound();
+                GlobalDefines.Instance.CREATE_INTERFACE = true;
+                Rig.UserInterface();
+                Host.Run(0.5f);
+                T scene = Rig.Level<T>(level);
+                build(scene);
+                Host.Frames(2);
+                return scene;
+            }
+
             public static state Got(string useFor) { return new state { itemState = ItemState.Obtained, useFor = useFor }; }
 
             /// <summary>Saves the progress and registers the inventory items the level holds or hands out.</summary>
@@ -636,6 +685,14 @@ namespace Game.Tests
             }
 
             public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+            /// <summary>The player presses the mouse button for a frame.</summary>
+            public static void Press()
+            {
+                Input.mouseDown = true;
+                Host.Frames(1);
+                Input.mouseDown = false;
+            }
 
             /// <summary>The player drags an inventory item onto an object of the scene and drops it.</summary>
             public static void Drop(string item, GameObject target)
