@@ -586,6 +586,84 @@ namespace Game.Tests
             Assert.Empty(Host.Levels);
         }
 
+        [Fact]
+        public void E14_Scene14_TheLampGivesItsBulbAndTheSandPutsOutTheFireOverTheFirepoker()
+        {
+            S.Player("Scene 14", "item_woodbucketwithsand").itemState.woodBucketWithSand = S.Got("NeedSand");
+            S.Save("item_bulb", "item_firepoker");
+            var scene = Rig.Scene<Scene14>("Scene 14", s =>
+            {
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Lamp", "PopUp FireplaceMansion" }[i]);
+                S.Buttons(s.gameObject, "LampOff", "LampOn", "BackgroundOn", "AnimFirepokerOn", "AnimFirepokerOff", "Shadow", "Cover");
+                Host.Add<PackedSprite>("AnimFireplace", s.gameObject);
+                S.PopUp(s, "PopUp Lamp", "Lamp", "bulb", "LampEmpty");
+                Host.Add<PackedSprite>("AnimFireplaceMansion", S.PopUp(s, "PopUp FireplaceMansion", "BackgroundFireplace", "AnimWoodBucket",
+                    "BackgroundOnFireplace", "firepokerWithFire", "firepoker", "CoverFireplace", "NeedSand"));
+                s.itemToGet = new[] { GameObject.Find("firepoker").GetComponent<UIButton>() };
+                s.animBucket.gameObject.Add<Animation>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            Host.Click(GameObject.Find("Lamp").GetComponent<UIButton>());
+            Host.Run(3f);
+            Assert.True(_GameSaveLoad.GameData().openLampScene14);
+            Assert.Equal((ItemState.Obtained, "Light"), S.Saved(g => g.bulb));
+            Assert.True(scene.popUp[0].IsHidden());
+
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            S.Drop("item_woodbucketwithsand", GameObject.Find("NeedSand"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState);
+            Host.Run(4f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "HoleWithPocketWatch"), S.Saved(g => g.firepoker));
+            Assert.Equal(new[] { "Light", "HoleWithPocketWatch" }, S.UI.itemCollected.Select(i => i.data));
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E15_Scene15_TheStorageOpensToItsHOG()
+        {
+            S.Player("Scene 15");
+            S.Save();
+            var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
+            Assert.False(scene.hogStorage.IsHidden());
+            Host.Click(scene.hogStorage);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Storage" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E15_Scene15_OnceTheScrewdriverIsFoundTheStorageOpensAgainOnlyForTheDuctTapeAfterTheDoorKnob()
+        {
+            foreach (bool doorKnobIn in new[] { false, true })
+            {
+                var p = S.Player("Scene 15");
+                p.itemState.screwdriver.itemState = ItemState.Obtained;
+                if (doorKnobIn) p.itemState.doorKnob.itemState = ItemState.Used1;
+                S.Save();
+                var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
+                Assert.Equal(!doorKnobIn, scene.hogStorage.IsHidden());
+                Host.Click(scene.hogStorage);
+                Host.Run(1f);
+                Assert.Empty(Host.Errors);
+                Assert.Equal(doorKnobIn ? new[] { "HOG Storage" } : new string[0], Host.Levels);
+            }
+        }
+
+        static void Scene15Objects(Scene15 s)
+        {
+            s.hogStorage.name = "HOG Storage";
+            s.hogStorage.Hide(true);
+            S.Locations(s, "Bottom Location", "Right Location");
+        }
+
         static void Scene13Objects(Scene13 s)
         {
             S.Locations(s, "Bottom Location", "Up Location", "Left1 Location", "Left2 Location", "Right1 Location", "Right2 Location");
