@@ -657,6 +657,217 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void E16_Scene16_TheKnifeOpensTheSackAndTheWoodBucketTakesItsSand()
+        {
+            var p = S.Player("Scene 16", "item_kitchenknife", "item_woodbucket");
+            p.itemState.matches2.itemState = ItemState.Used1;
+            p.itemState.knife = S.Got("Sack");
+            p.itemState.woodBucket = S.Got("SackOpen");
+            S.Save("item_kitchenknife2", "item_woodbucketwithsand");
+            var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
+            Assert.False(scene.popUp[1].IsHidden());
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            S.Drop("item_kitchenknife", GameObject.Find("Sack"));
+            Host.Run(4f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.knife.itemState);
+            Assert.Equal("NeedCuttingBoard", S.UI.itemCollected.Single(i => i.name == "item_kitchenknife2").data);
+            Assert.False(GameObject.Find("SackOpen").GetComponent<UIButton>().IsHidden());
+
+            S.Drop("item_woodbucket", GameObject.Find("SackOpen"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.woodBucket.itemState);
+            Assert.Equal((ItemState.Obtained, "NeedSand"), S.Saved(g => g.woodBucketWithSand));
+            Assert.Equal("NeedSand", S.UI.itemCollected.Single(i => i.name == "item_woodbucketwithsand").data);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E16_Scene16_TheCandleLightsTheBasementAndItsHOG()
+        {
+            S.Player("Scene 16", "item_matches2").itemState.matches2 = S.Got("NeedMatches");
+            S.Save("item_matches3");
+            var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
+            Assert.True(scene.hogBasement.IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_matches2", GameObject.Find("NeedMatches"));
+            Host.Run(9f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches2.itemState);
+            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches3").data);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(scene.popUp[1].IsHidden());
+            Host.Click(scene.hogBasement);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Basement" }, Host.Levels);
+        }
+
+        static void Scene16Objects(Scene16 s)
+        {
+            s.hogBasement.name = "HOG Basement";
+            s.hogBasement.Hide(true);
+            s.matches.gameObject.Add<Animation>();
+            s.animWoodBucket.gameObject.Add<Animation>();
+            s.matchesPar = Enumerable.Range(1, 5).Select(i => Host.Object("matchesPar" + i, s.gameObject)).ToArray();
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp CandleBasement", "PopUp SackBasement" }[i]);
+            S.Buttons(s.gameObject, "BackgroundOff", "AnimSack", "AnimSackOpen", "woodbucket", "item_wallscraper");
+            S.PopUp(s, "PopUp CandleBasement", "Light", "Matches Item", "Matches Piece Item", "NeedMatches");
+            S.PopUp(s, "PopUp SackBasement", "AnimWoodBucket", "AnimKnife", "woodbucketwithsand", "Sack", "SackOpen", "wallscraper");
+            GameObject.Find("AnimKnife").Add<Animation>();
+        }
+
+        [Fact]
+        public void E17_Scene17_ThePhotographsAreCommentedAndTheCarpetZooms()
+        {
+            S.Player("Scene 17");
+            S.Save();
+            var scene = Rig.Scene<Scene17>("Scene 17", s =>
+            {
+                S.Locations(s, "Bottom Location", "Right Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Carpet");
+                Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
+                Rig.Array<UIButton>(s, "clickUnusedEvent", 3, i => new[] { "2nd_floor_window", "girl_photograph", "man_photograph" }[i]);
+                S.PopUp(s, "PopUp Carpet", "Carpet");
+            });
+            Host.Click(scene.clickUnusedEvent[1]);
+            Assert.Equal(TextManager.GetText("girl_photograph"), S.UI.showStaticComment.textShow.Text);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            var panel = GameObject.Find("PopUp Carpet Panel").GetComponent<UIPanel>();
+            Assert.True(panel.shown);
+            Assert.False(GameObject.Find("Carpet").GetComponent<UIButton>().IsHidden());
+            Host.Click(scene.closePopUp[0]);
+            Host.Run(0.5f);
+            Assert.Empty(Host.Errors);
+            Assert.False(panel.shown);
+            Assert.Empty(Host.Levels);
+        }
+
+        [Fact]
+        public void E18_Scene18_TheDrawerOpensOnThePhotograph()
+        {
+            S.Player("Scene 18");
+            S.Save("item_photograph");
+            var scene = Rig.Scene<Scene18>("Scene 18", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DrawerBedroom");
+                S.PopUp(s, "PopUp DrawerBedroom", "Drawer", "photograph", "OpenDrawer");
+                s.itemToGet = new[] { GameObject.Find("photograph").GetComponent<UIButton>() };
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            UIButton photo = scene.itemToGet[0];
+            Assert.False(photo.GetComponent<BoxCollider>().enabled);
+            Host.Click(GameObject.Find("OpenDrawer").GetComponent<UIButton>());
+            Host.Run(1.5f);
+            Assert.True(photo.GetComponent<BoxCollider>().enabled);
+            Assert.False(GameObject.Find("Drawer").GetComponent<UIButton>().IsHidden());
+            Host.Click(photo);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "NeedPhotograph"), S.Saved(g => g.photograph));
+            Assert.Equal("NeedPhotograph", S.UI.itemCollected.Single().data);
+            Assert.True(scene.popUp[0].IsHidden());
+        }
+
+        [Fact]
+        public void E19_Scene19_TheBulbLightsTheToiletAndTheBugsprayStartsTheBugMiniGame()
+        {
+            var p = S.Player("Scene 19", "item_bulb", "item_bugspray");
+            p.itemState.bulb = S.Got("Light");
+            p.itemState.bugspray = S.Got("MiniGame Bug");
+            S.Save();
+            var scene = Rig.Scene<Scene19>("Scene 19", Scene19Objects);
+            Assert.False(scene.mgBug.GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_bulb", GameObject.Find("Light"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.bulb.itemState);
+            Host.Run(3f);
+            Assert.True(GameObject.Find("BackgroundOff").GetComponent<UIButton>().IsHidden());
+            Assert.True(scene.mgBug.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Task12,InProgress", _GameSaveLoad.GameData().task);
+
+            S.Drop("item_bugspray", scene.mgBug.gameObject);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Bug" }, Host.Levels);
+            Assert.Equal("MG Bug", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E19_Scene19_TheBugMiniGameWonFinishesTask12AndOpensTheToiletHOG()
+        {
+            var p = S.Player("Scene 19", "item_bugspray");
+            p.task = "Task12,InProgress";
+            p.itemState.bulb.itemState = ItemState.Used1;
+            p.itemState.bugspray = S.Got("MiniGame Bug");
+            S.Save();
+            GlobalDefines.Instance.ENTER_MG = GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Bug";
+            var scene = S.Arrive<Scene19>("Scene 19", Scene19Objects);
+            Host.Run(0.5f);
+            var saved = _GameSaveLoad.GameData();
+            Assert.True(saved.finishMGBug);
+            Assert.Equal(ItemState.Used1, saved.itemState.bugspray.itemState);
+            Assert.Equal("", saved.itemCollected);
+            Assert.Equal("Task12,Done", saved.task);
+            Assert.False(scene.parInsect.emit);
+            Assert.False(scene.hogToiletMansion.IsHidden());
+            Host.Click(scene.hogToiletMansion);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Toilet Mansion" }, Host.Levels);
+        }
+
+        static void Scene19Objects(Scene19 s)
+        {
+            s.mgBug.name = "MiniGame Bug";
+            s.hogToiletMansion.name = "HOG Toilet Mansion";
+            s.hogToiletMansion.Hide(true);
+            s.parInsect.gameObject.Add<MeshRenderer>();
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp ToiletLamp");
+            S.Buttons(s.gameObject, "BackgroundOff");
+            S.PopUp(s, "PopUp ToiletLamp", "Light", "bulb", "LampOn");
+        }
+
+        [Fact]
+        public void E20_Scene20_TheDoorKnobOpensTheOfficeDoorToScene21()
+        {
+            var p = S.Player("Scene 20", "item_doorknob");
+            p.task = "Task16,InProgress";
+            p.itemState.doorKnob = S.Got("NeedDoorKnob");
+            S.Save();
+            var scene = S.Arrive<Scene20>("Scene 20", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DoorKnobOffice");
+                S.Buttons(s.gameObject, "DoorOpen");
+                S.PopUp(s, "PopUp DoorKnobOffice", "BackgroundOpen", "DoorKnobOffice", "NeedDoorKnob");
+            });
+            UIButton door = scene.nextLocation[1];
+            Assert.True(door.IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_doorknob", GameObject.Find("NeedDoorKnob"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.doorKnob.itemState);
+            Host.Run(2.5f);
+            Assert.Equal("Task16,Done", _GameSaveLoad.GameData().task);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(door.IsHidden());
+            Host.Click(door);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 21" }, Host.Levels);
+        }
+
         static void Scene15Objects(Scene15 s)
         {
             s.hogStorage.name = "HOG Storage";
