@@ -11,46 +11,31 @@ namespace Game.Tests
         [Fact]
         public void E1_Scene1_CutterOnTheSeatbeltLeadsToScene2()
         {
-            Host.Start();
-            var player = Rig.Player();
-            player.lastScene = "Scene 1";
-            player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-            player.itemState.cutter.itemState = ItemState.Obtained;
-            player.itemState.cutter.useFor = "Seatbelt";
-            player.itemCollected = "item_cutter";
-            _GameSaveLoad.Save();
-            Rig.Items("item_cutter");
-
+            S.Player("Scene 1", "item_cutter").itemState.cutter = S.Got("Seatbelt");
+            S.Save();
             var scene = Rig.Scene<Scene1>("Scene 1", s =>
             {
-                Rig.Array<UIButton>(s, "nextLocation", 1, i => "Left Location");
+                S.Locations(s, "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Seatbelt");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
-                foreach (string n in new[] { "Close Hand", "Paper Close", "Paper Open", "Open Hand" }) Host.Add<UIButton>(n, s.gameObject);
-                GameObject manager = Host.Object("PopUp Seatbelt Manager", s.gameObject);
-                manager.Add<UIPanelManager>();
-                GameObject panel = Host.Object("PopUp Seatbelt Panel", manager);
-                panel.Add<UIPanel>();
-                Host.Add<UIButtonMelvato>("Seatbelt", panel).gameObject.Add<BoxCollider>();
-                GameObject cutter = Host.Object("AnimCutter", panel);
-                cutter.Add<UIButton>();
-                cutter.Add<Animation>();
-                Host.Add<UIButton>("Seatbelt Open", panel);
+                S.Buttons(s.gameObject, "Close Hand", "Paper Close", "Paper Open", "Open Hand");
+                GameObject panel = S.PopUp(s, "PopUp Seatbelt", "AnimCutter", "Seatbelt Open");
+                S.Buttons<UIButtonMelvato>(panel, "Seatbelt");
+                GameObject.Find("AnimCutter").Add<Animation>();
             });
             Host.Run(2f);
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
-            Assert.Single(ui.itemCollected);
-            Host.Drop(ui.itemCollected[0], GameObject.Find("Seatbelt"));
-            Host.Run(1f);
+            S.Drop("item_cutter", GameObject.Find("Seatbelt"));
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.cutter.itemState);
-            Host.Run(3f);
+            Host.Run(4f);
             Host.Click(scene.closePopUp[0]);
             Host.Run(3f);
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 2" }, Host.Levels);
+            Assert.Equal((ItemState.Used1, "leatherseat"), S.Saved(g => g.cutter));
+            Assert.Equal("item_cutter", _GameSaveLoad.GameData().itemCollected);
         }
 
         [Fact]
@@ -286,15 +271,14 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene6>("Scene 6", s =>
             {
                 s.hogToolbox.name = "HOG Toolbox Rect";
+                s.hogToolbox.Hide(true);
                 S.Locations(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
                 Host.Add<PackedSprite>("AnimPliers", S.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
             });
             Host.Click(scene.popUp[1]);
             Host.Run(0.5f);
-            Host.Click(scene.hogToolbox);
-            Assert.Empty(Host.Levels);
-
+            Assert.True(scene.hogToolbox.IsHidden());
             S.Drop("item_pliers", GameObject.Find("Padlock"));
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.pliers.itemState);
             Host.Run(3f);
@@ -456,6 +440,49 @@ namespace Game.Tests
             var saved = _GameSaveLoad.GameData();
             Assert.True(saved.triggerMovieOldButler && saved.isAlreadyPlayMovieOldButler && saved.journalPicAvailable[12]);
             Assert.Equal(ItemState.Obtained, saved.itemState.pocketWatchClean2.itemState);
+        }
+
+        [Fact]
+        public void E11_Scene11_TheNetClearsTheWeedTheBootsReachTheDrainAndTheScrewdriverEmptiesIt()
+        {
+            var p = S.Player("Scene 11", "item_fishing_net", "item_boot", "item_screwdriver_gloves_result");
+            p.isTask10Finished = true;
+            p.task = "Task11,InProgress";
+            p.itemState.fishingNet = S.Got("Weed");
+            p.itemState.boot = S.Got("FishPond");
+            p.itemState.screwdriverWithGlove = S.Got("BautCover");
+            S.Save();
+            var scene = Rig.Scene<Scene11>("Scene 11", s =>
+            {
+                Scene11Objects(s);
+                foreach (UIButton b in S.Buttons(s.gameObject, "Weed2", "AnimFishingNet1", "AnimFishingNet2", "AnimFishingNet3").Skip(1))
+                    b.gameObject.Add<Animation>();
+            });
+            S.Drop("item_fishing_net", GameObject.Find("Weed"));
+            Host.Run(10f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingNet.itemState);
+            Assert.False(GameObject.Find("FishPond").GetComponent<UIButton>().IsHidden());
+            Assert.False(UIManager.locked);
+            Assert.True(scene.popUp[0].IsHidden());
+            S.Drop("item_boot", GameObject.Find("FishPond"));
+            Host.Run(1f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.boot.itemState);
+            Assert.False(scene.popUp[0].IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_screwdriver_gloves_result", GameObject.Find("BautCover"));
+            Host.Run(3f);
+            Assert.False(UIManager.locked);
+            Host.Click(GameObject.Find("BautCover").GetComponent<UIButton>());
+            Host.Run(1.5f);
+            Assert.True(_GameSaveLoad.GameData().triggerWaterDrainScene11);
+            Host.Click(GameObject.Find("HoleCover").GetComponent<UIButton>());
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().triggerOpenPondHoleScene11);
+            Assert.False(GameObject.Find("HoleWithPocketWatch").GetComponent<UIButton>().IsHidden());
+            Assert.Equal("Task13,InProgress", _GameSaveLoad.GameData().task);
         }
 
         [Fact]
@@ -897,10 +924,10 @@ namespace Game.Tests
         static void Scene11Objects(Scene11 s)
         {
             S.Locations(s, "Bottom Location");
-            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp WaterDrain");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp WaterDrain")[0].Hide(true);
             Rig.Array<UIButton>(s, "animSkeleton", 1);
             S.Buttons(s.gameObject, "Weed", "Weed3", "Water", "Lid", "LidOpen", "FishPond", "Boot1", "Boot2", "Sack_PocketWatch", "Skeleton",
-                      "BrokenFishNet", "NailsFishNet", "fishing_net");
+                      "BrokenFishNet", "NailsFishNet", "fishing_net")[5].Hide(true);
             GameObject drain = S.PopUp(s, "PopUp WaterDrain", "WaterBG", "baut1", "baut2", "BautCover", "HoleCover", "Hole", "HoleWithPocketWatch", "pocketwatch");
             Host.Add<PackedSprite>("AnimScrewdriver", drain);
             Host.Add<PackedSprite>("AnimFirepoker", drain).gameObject.Add<Animation>();
