@@ -336,6 +336,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void E7_Scene6_TheSwitchInTheStorageTurnsTheHutsLightOn()
+        {
+            S.Player("Scene 6");
+            S.Save();
+            var scene = Rig.Scene<Scene6>("Scene 6", s =>
+            {
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
+                S.PopUp(s, "PopUp Switch", "AnimSwitch");
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            Host.Click(GameObject.Find("AnimSwitch").GetComponent<UIButton>());
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.switchHut.itemState);
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.False(UIManager.locked);
+            Assert.False(GameObject.Find("PopUp Switch Panel").GetComponent<UIPanel>().shown);
+        }
+
+        [Fact]
         public void E7_Scene7_UntilTheSwitchIsOnJessicaSaysItIsDarkAndGoesBackOut()
         {
             S.Player("Scene 7");
@@ -991,7 +1013,7 @@ namespace Game.Tests
             public static void Save(params string[] more)
             {
                 _GameSaveLoad.Save();
-                Rig.Items(Module.GetItemCount(_GameSaveLoad.GameData().itemCollected) > 0 ? _GameSaveLoad.GameData().itemCollected.Split(',').Concat(more).ToArray() : more);
+                Rig.Items(_GameSaveLoad.GameData().itemCollected.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Concat(more).ToArray());
             }
 
             public static (ItemState, string) Saved(Func<SaveStructure.GameItems.Item, state> item)
