@@ -14,8 +14,9 @@ namespace Game.Tests
         /// <summary>
         /// Gives every empty public object field of a component what the editor would have wired: a child object named
         /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
-        /// Fields hidden from the inspector are left empty, as the editor leaves them. Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
-        /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
+        /// Fields hidden from the inspector are left empty, as the editor leaves them. Arrays and lists are left as they are;
+        /// a test sizes those it needs with Array(). The interface and the scene's controller are never made twice: such a
+        /// field stays for the test to point at the one there is.
         /// </summary>
         public static T Wire<T>(T component, int depth = 2) where T : Component
         {
