@@ -15,8 +15,8 @@ namespace Game.Tests
         /// Gives every empty public object field of a component what the editor would have wired: a child object named
         /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
         /// Fields hidden from the inspector are left empty. Arrays and lists are left as they are; a test sizes those it
-        /// needs with Array(). The interface and the
-        /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
+        /// needs with Array(). The interface and the scene's controller are never made twice: such a field stays for the
+        /// test to point at the one there is.
         /// </summary>
         public static T Wire<T>(T component, int depth = 2) where T : Component
         {
@@ -96,7 +96,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The "User Interface" object: UIController with its cameras and backgrounds, and under it "InterfaceController"
+        /// The "User Interface" object: UIController with its cameras and backgrounds, and under its UI camera "InterfaceController"
         /// with UserInterface, TextBox, Comment, StaticComment, LabelItem, the merge panel, the dialog and the pause.
         /// </summary>
         public static Interface UserInterface()

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,46 +11,1069 @@ namespace Game.Tests
         [Fact]
         public void E1_Scene1_CutterOnTheSeatbeltLeadsToScene2()
         {
-            Host.Start();
-            var player = Rig.Player();
-            player.lastScene = "Scene 1";
-            player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-            player.itemState.cutter.itemState = ItemState.Obtained;
-            player.itemState.cutter.useFor = "Seatbelt";
-            player.itemCollected = "item_cutter";
-            _GameSaveLoad.Save();
-            Rig.Items("item_cutter");
-
+            S.Player("Scene 1", "item_cutter").itemState.cutter = S.Got("Seatbelt");
+            S.Save();
             var scene = Rig.Scene<Scene1>("Scene 1", s =>
             {
-                Rig.Array<UIButton>(s, "nextLocation", 1, i => "Left Location");
+                S.Locations(s, "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Seatbelt");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
-                foreach (string n in new[] { "Close Hand", "Paper Close", "Paper Open", "Open Hand" }) Host.Add<UIButton>(n, s.gameObject);
-                GameObject manager = Host.Object("PopUp Seatbelt Manager", s.gameObject);
-                manager.Add<UIPanelManager>();
-                GameObject panel = Host.Object("PopUp Seatbelt Panel", manager);
-                panel.Add<UIPanel>();
-                Host.Add<UIButtonMelvato>("Seatbelt", panel).gameObject.Add<BoxCollider>();
-                GameObject cutter = Host.Object("AnimCutter", panel);
-                cutter.Add<UIButton>();
-                cutter.Add<Animation>();
-                Host.Add<UIButton>("Seatbelt Open", panel);
+                S.Buttons(s.gameObject, "Close Hand", "Paper Close", "Paper Open", "Open Hand");
+                GameObject panel = S.PopUp(s, "PopUp Seatbelt", "AnimCutter", "Seatbelt Open");
+                S.Buttons<UIButtonMelvato>(panel, "Seatbelt");
+                GameObject.Find("AnimCutter").Add<Animation>();
             });
             Host.Run(2f);
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
-            Assert.Single(ui.itemCollected);
-            Host.Drop(ui.itemCollected[0], GameObject.Find("Seatbelt"));
-            Host.Run(1f);
+            S.Drop("item_cutter", GameObject.Find("Seatbelt"));
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.cutter.itemState);
-            Host.Run(3f);
+            Host.Run(4f);
             Host.Click(scene.closePopUp[0]);
             Host.Run(3f);
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 2" }, Host.Levels);
+            Assert.Equal((ItemState.Used1, "leatherseat"), S.Saved(g => g.cutter));
+            Assert.Equal("item_cutter", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        [Fact]
+        public void E2_Scene2_CarKeyOnTheDashboardGivesCarKey2ThenHOGDashboard()
+        {
+            var p = S.Player("Scene 2", "item_carkey");
+            p.itemState.carKey = S.Got("HOG Dashboard");
+            S.Save("item_carkey2");
+            var scene = Rig.Scene<Scene2>("Scene 2", s =>
+            {
+                s.hogDashboard.name = "HOG Dashboard";
+                s.hogDashboardOpen.name = "HOG Dashboard Rect";
+                S.Buttons(s.gameObject, "HOG Dashboard Open");
+                S.Locations(s, "Left Location", "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp CarKey");
+            });
+            Host.Run(1f);
+
+            S.Drop("item_carkey", scene.hogDashboard.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.carKey.itemState);
+            Host.Click(scene.hogDashboard);
+            Host.Run(2f);
+            Assert.Equal((ItemState.Obtained, "trunk"), S.Saved(g => g.carKey2));
+            Assert.Contains("item_carkey2", _GameSaveLoad.GameData().itemCollected);
+
+            Host.Click(scene.hogDashboardOpen);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Dashboard" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E3_Scene3_WrenchRagBreaksTheRearGlassAndTheLeatherSeatOnItOpensTheWayUp()
+        {
+            var p = S.Player("Scene 3", "item_wrench_rag_result", "item_leatherseat");
+            p.firstTimeScene3 = false;
+            p.itemState.wrenchRag = S.Got("Rear Glass");
+            p.itemState.leatherSeat = S.Got("brokenRearGlass");
+            S.Save();
+            var scene = Rig.Scene<Scene3>("Scene 3", s =>
+            {
+                s.rearGlass.name = "Rear Glass";
+                s.animWrenchRag.gameObject.Add<Animation>();
+                S.Locations(s, "Up Location", "Bottom Location");
+            });
+            UIButton up = scene.nextLocation[0];
+            Assert.False(up.GetComponent<BoxCollider>().enabled);
+
+            S.Drop("item_wrench_rag_result", scene.rearGlass.gameObject);
+            Assert.True(UIManager.locked);
+            Host.Run(5f);
+            Assert.Equal("brokenRearGlass", scene.rearGlass.name);
+            Assert.False(UIManager.locked);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.wrenchRag.itemState);
+
+            S.Drop("item_leatherseat", scene.rearGlass.gameObject);
+            Host.Run(0.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.leatherSeat.itemState);
+            Assert.True(up.GetComponent<BoxCollider>().enabled);
+            Host.Click(up);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+            Assert.Equal("", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        [Fact]
+        public void E3_Scene3_FirstVisitAnnieAppearsWhileTheCameraZoomsInThenBackOut()
+        {
+            S.Player("Scene 3");
+            S.Save();
+            var scene = Rig.Scene<Scene3>("Scene 3", s => S.Locations(s, "Up Location", "Bottom Location"));
+            Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+            Assert.True(UIManager.locked);
+            Assert.False(scene.annie.IsHidden());
+            Assert.False(scene.eventObj.activeSelf);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene3);
+            Host.Run(1.3f);
+            Assert.True(cam.fieldOfView < 43f && cam.transform.localPosition.x > 10f && cam.transform.localPosition.y > 20f);
+
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.True(scene.annie.IsHidden());
+            Assert.True(cam.transform.localPosition == new Vector3(0, 0, -10));
+            Assert.Equal(43f, cam.fieldOfView);
+            Assert.True(scene.eventObj.activeSelf);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[2]);
+            Assert.Equal(TextManager.GetText("scene3_annie"), S.UI.showStaticComment.textShow.Text);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E4_Scene4_CarKeyOpensTheTrunkAndTheOilCanOnTheRustedSuitcaseStartsItsMiniGame()
+        {
+            var p = S.Player("Scene 4", "item_carkey2", "item_oilcanfilled");
+            p.firstTimeScene4 = false;
+            p.itemState.carKey2 = S.Got("trunk");
+            p.itemState.oilcan = S.Got("Rusted Item");
+            S.Save();
+            var scene = Rig.Scene<Scene4>("Scene 4", Scene4Objects);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+
+            S.Drop("item_carkey2", GameObject.Find("trunk"));
+            Host.Run(1.5f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.carKey2.itemState);
+            Assert.False(GameObject.Find("trunk_open").GetComponent<UIButton>().IsHidden());
+            Assert.False(GameObject.Find("Rusted Item").GetComponent<UIButton>().IsHidden());
+            Assert.False(UIManager.locked);
+
+            S.Drop("item_oilcanfilled", GameObject.Find("Rusted Item"));
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Suitcase" }, Host.Levels);
+            Assert.Equal("MG Suitcase", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.True(GlobalDefines.Instance.ENTER_MG);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E4_Scene4_TheRatWonInItsMiniGameChasesTheWeaselBeforeTheOilCanFills()
+        {
+            var p = S.Player("Scene 4", "item_mousetrapandcheese", "item_emptyoilcan");
+            p.firstTimeScene4 = false;
+            p.itemState.mouseTrapWithCheese = S.Got("minigame_rat");
+            p.itemState.emptyOilCan = S.Got("Refill Oil");
+            S.Save("item_mouse_trap_result", "item_oilcanfilled");
+            GlobalDefines.Instance.ENTER_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Rat";
+            GlobalDefines.Instance.FINISH_MG = true;
+            var scene = Rig.Scene<Scene4>("Scene 4", Scene4Objects);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mouseTrapWithCheese.itemState);
+            Assert.Equal((ItemState.Obtained, "Weasel"), S.Saved(g => g.mouseTrapWithMouse));
+            Assert.True(scene.popUp[2].IsHidden());
+            Assert.False(GlobalDefines.Instance.FINISH_MG);
+            Host.Click(scene.popUp[1]);
+            Host.Run(1.5f);
+
+            S.Drop("item_emptyoilcan", GameObject.Find("Refill Oil"));
+            Assert.Equal(TextManager.GetText("oil_with_weasel"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
+
+            S.Drop("item_mouse_trap_result", GameObject.Find("Weasel"));
+            Host.Run(2f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mouseTrapWithMouse.itemState);
+            Assert.False(UIManager.locked);
+            S.Drop("item_emptyoilcan", GameObject.Find("Refill Oil"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
+            Assert.Equal((ItemState.Obtained, "Rusted Item"), S.Saved(g => g.oilcan));
+            Assert.Equal("Rusted Item", S.UI.itemCollected.Single(i => i.name == "item_oilcanfilled").data);
+            Assert.Empty(Host.Levels);
+        }
+
+        [Fact]
+        public void E4_Scene4_FirstArrivalMarksTask1Done()
+        {
+            var p = S.Player("Scene 4");
+            p.task = "Task1,InProgress,Task2,InProgress";
+            S.Save();
+            S.Arrive<Scene4>("Scene 4", Scene4Objects);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene4);
+            Assert.Equal("Task1,Done,Task2,InProgress", _GameSaveLoad.GameData().task);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E5_Scene5_HutKeyOnTheDoorOpensTheWayToScene7()
+        {
+            var p = S.Player("Scene 5", "item_hutkey");
+            p.firstTimeScene5 = false;
+            p.itemState.hutKey = S.Got("Up1 Location");
+            S.Save();
+            var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
+            UIButton door = scene.nextLocation[0];
+            Assert.True(scene.hutDoor.IsHidden());
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Input(door, POINTER_INFO.INPUT_EVENT.PRESS);
+            Host.Click(door);
+            Assert.Equal(TextManager.GetText("jessica_hut_door_without_key"), S.UI.showComment.textShow.Text);
+            Host.Run(1f);
+            Assert.Empty(Host.Levels);
+
+            S.Drop("item_hutkey", door.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.hutKey.itemState);
+            Assert.False(scene.hutDoor.IsHidden());
+            Host.Run(1.5f);
+            Host.Click(door);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 7" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E5_Scene5_TheWindowPlaysItsAnimationOnceThenLeadsToItsMiniGame()
+        {
+            S.Player("Scene 5").firstTimeScene5 = false;
+            S.Save();
+            var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
+            Host.Click(scene.popUp[0]);
+            Assert.True(UIManager.locked);
+            Host.Run(0.5f);
+            Assert.True(scene.panelAnimWindow.shown);
+            scene.AnimWindowFinished();
+            Host.Run(1.5f);
+            Assert.True(_GameSaveLoad.GameData().triggerPopUpWindowScene5);
+            Assert.False(UIManager.locked);
+            Assert.Empty(Host.Levels);
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Window" }, Host.Levels);
+        }
+
+        static void Scene5Objects(Scene5 s)
+        {
+            S.Locations(s, "Up1 Location", "Up2 Location", "Up Location", "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Window");
+            Rig.Array<UIButton>(s, "showAnimWindow", 2);
+            S.Buttons(s.gameObject, "lantern", "Background Lentera Off", "Background Lentera On", "chair_item");
+        }
+
+        [Fact]
+        public void E6_Scene6_PliersOnThePadlockOpenTheToolboxForItsHOG()
+        {
+            S.Player("Scene 6", "item_pliers").itemState.pliers = S.Got("Padlock");
+            S.Save();
+            var scene = Rig.Scene<Scene6>("Scene 6", s =>
+            {
+                s.hogToolbox.name = "HOG Toolbox Rect";
+                s.hogToolbox.Hide(true);
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
+                Host.Add<PackedSprite>("AnimPliers", S.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
+            });
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            Assert.True(scene.hogToolbox.IsHidden());
+            S.Drop("item_pliers", GameObject.Find("Padlock"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.pliers.itemState);
+            Host.Run(3f);
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.False(scene.hogToolbox.IsHidden());
+            Assert.False(UIManager.locked);
+            Host.Click(scene.hogToolbox);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Toolbox" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E7_Scene7_TheWoundIsTendedWithTheHotWaterTheHandkerchiefAndTheIodine()
+        {
+            var p = S.Player("Scene 7", "item_handkerchief", "item_iodine", "item_bucket_hot_water");
+            p.task = "Task4,InProgress";
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.handkerchief = S.Got("Table Hut");
+            p.itemState.iodine = S.Got("Table Hut");
+            p.itemState.cauldron = new state { itemState = ItemState.Used1, useFor = "Table Hut" };
+            S.Save();
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Table");
+                GameObject table = S.PopUp(s, "PopUp Table", "Table Hut", "Check Wound");
+                S.Buttons<UIButtonMelvato>(table, "Handkerchief", "Iodine", "Iodine_Pipe", "Bucket", "Wound1", "Wound2");
+                Host.Add<ParticleEmitter>("steam", GameObject.Find("Bucket"));
+                s.handkerchiefObj = GameObject.Find("Handkerchief").GetComponent<UIButtonMelvato>();
+                s.iodinePipeObj = GameObject.Find("Iodine_Pipe").GetComponent<UIButton>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            foreach (string item in new[] { "item_handkerchief", "item_iodine", "item_bucket_hot_water" }) S.Drop(item, GameObject.Find("Table Hut"));
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.cauldron.itemState);
+            Assert.True(GameObject.Find("Table Hut").GetComponent<UIButton>().IsHidden());
+            Assert.Equal(TextManager.GetText("jessica_7_4"), S.UI.showStaticComment.textShow.Text);
+
+            S.Begin(scene.handkerchiefObj);
+            S.Leave(scene.handkerchiefObj, "Bucket");
+            S.Leave(scene.handkerchiefObj, "Check Wound");
+            Assert.True(_GameSaveLoad.GameData().finishUsingHandkerchiefHut);
+            Host.Run(1.5f);
+            S.Begin(GameObject.Find("Iodine").GetComponent<UIButtonMelvato>());
+            Assert.False(scene.iodinePipeObj.IsHidden());
+            S.Leave(scene.iodinePipeObj, "Check Wound");
+            Host.Run(2.5f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().finishTendWound);
+            Assert.Equal("Task5,InProgress", _GameSaveLoad.GameData().task);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(scene.nextLocation[0].IsHidden());
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E7_Scene6_TheSwitchInTheStorageTurnsTheHutsLightOn()
+        {
+            S.Player("Scene 6");
+            S.Save();
+            var scene = Rig.Scene<Scene6>("Scene 6", s =>
+            {
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
+                S.PopUp(s, "PopUp Switch", "AnimSwitch");
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            Host.Click(GameObject.Find("AnimSwitch").GetComponent<UIButton>());
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.switchHut.itemState);
+            Assert.True(scene.popUp[0].IsHidden());
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.False(UIManager.locked);
+            Assert.False(GameObject.Find("PopUp Switch Panel").GetComponent<UIPanel>().shown);
+        }
+
+        [Fact]
+        public void E7_Scene7_UntilTheSwitchIsOnJessicaSaysItIsDarkAndGoesBackOut()
+        {
+            S.Player("Scene 7");
+            S.Save();
+            Rig.Scene<Scene7>("Scene 7", s => Scene7Objects(s));
+            Assert.True(UIManager.locked);
+            Host.Run(1.5f);
+            Assert.Equal(TextManager.GetText("jessica_7_1"), S.UI.showStaticComment.textShow.Text);
+            Assert.Empty(Host.Levels);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 5" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E7_Scene7_TheMatchesLightTheFireOnlyOnGasolineSoakedWood()
+        {
+            var p = S.Player("Scene 7", "item_matches", "item_gasoline");
+            p.isTask2Finished = true;
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.matches = S.Got("firewood");
+            p.itemState.gasoline = S.Got("firewood");
+            p.itemState.firewood1.itemState = p.itemState.firewood2.itemState = p.itemState.firewood3.itemState = p.itemState.firewood4.itemState = ItemState.Used1;
+            p.itemState.cauldron.itemState = p.itemState.waterBucket.itemState = ItemState.Used1;
+            S.Save("item_matches2");
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Fireplace");
+                GameObject panel = S.PopUp(s, "PopUp Fireplace", "Fireplace", "Cauldron Item", "BucketWater Item", "firewoodFront",
+                                           "Gasoline Item", "Matches Item", "Matches Piece Item");
+                foreach (UIButton b in panel.GetComponentsInChildren<UIButton>().Skip(4)) b.gameObject.Add<Animation>();
+                S.Buttons<UIButtonMelvato>(panel, "firewood", "Background Fireplace", "Background Fireplace On");
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_matches", GameObject.Find("firewood"));
+            Assert.Equal(TextManager.GetText("firewood_without_gasoline"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.matches.itemState);
+
+            S.Drop("item_gasoline", GameObject.Find("firewood"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.gasoline.itemState);
+            Host.Run(3.5f);
+            S.Drop("item_matches", GameObject.Find("firewood"));
+            Host.Run(4.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches.itemState);
+            Assert.False(GameObject.Find("FireOn").GetComponent<UIButton>().IsHidden());
+            Assert.False(scene.cauldronHotWater.IsHidden());
+            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches2").data);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E7_Scene7_TheChairIsMendedWithWoodThenNailsThenTheHammer()
+        {
+            var p = S.Player("Scene 7", "item_wood", "item_nails", "item_hammer");
+            p.itemState.switchHut.itemState = ItemState.Used1;
+            p.itemState.wood = S.Got("CheckDropWood");
+            p.itemState.nails = S.Got("CheckDropNails");
+            p.itemState.hammer = S.Got("CheckDropHammer");
+            S.Save("item_nails2", "item_hammer2");
+            var scene = Rig.Scene<Scene7>("Scene 7", s =>
+            {
+                Scene7Objects(s, "PopUp Chair");
+                S.PopUp(s, "PopUp Chair", "CheckDropWood", "CheckDropNails", "CheckDropHammer", "broken_chair", "repair_chair", "hammerAnim")
+                    .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_hammer", GameObject.Find("CheckDropWood"));
+            Assert.Equal(TextManager.GetText("chair_without_wood"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hammer.itemState);
+
+            S.Drop("item_wood", GameObject.Find("CheckDropWood"));
+            S.Drop("item_nails", GameObject.Find("CheckDropNails"));
+            Assert.Equal((ItemState.Obtained, "BrokenFishNet"), S.Saved(g => g.nails2));
+            S.Drop("item_hammer", GameObject.Find("CheckDropHammer"));
+            Host.Run(7f);
+            Assert.Empty(Host.Errors);
+            var saved = _GameSaveLoad.GameData().itemState;
+            Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { saved.wood, saved.nails, saved.hammer }.Select(i => i.itemState));
+            Assert.Equal((ItemState.Obtained, "NailsFishNet"), S.Saved(g => g.hammer2));
+            Assert.False(GameObject.Find("chair").GetComponent<UIButton>().IsHidden());
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.Equal("item_nails2,item_hammer2", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        [Fact]
+        public void E11_Scene11_TheSackByThePondRevealsTheButlerAndPlaysHisFlashback()
+        {
+            var p = S.Player("Scene 11");
+            p.isTask10Finished = p.finishMGThrowingCrow = true;
+            S.Save();
+            Rig.Scene<Scene11>("Scene 11", Scene11Objects);
+            Host.Click(GameObject.Find("Sack_PocketWatch").GetComponent<UIButton>());
+            Assert.True(UIManager.locked);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Decoy" }, Host.Levels);
+            Assert.Equal("oldbutler_flashback", GlobalDefines.Instance.MOVIE_NAME_TO_PLAY);
+            Assert.False(GlobalDefines.Instance.CREATE_INTERFACE);
+            var saved = _GameSaveLoad.GameData();
+            Assert.True(saved.triggerMovieOldButler && saved.isAlreadyPlayMovieOldButler && saved.journalPicAvailable[12]);
+            Assert.Equal(ItemState.Obtained, saved.itemState.pocketWatchClean2.itemState);
+        }
+
+        [Fact]
+        public void E11_Scene11_TheNetClearsTheWeedTheBootsReachTheDrainAndTheScrewdriverEmptiesIt()
+        {
+            var p = S.Player("Scene 11", "item_fishing_net", "item_boot", "item_screwdriver_gloves_result");
+            p.isTask10Finished = true;
+            p.task = "Task11,InProgress";
+            p.itemState.fishingNet = S.Got("Weed");
+            p.itemState.boot = S.Got("FishPond");
+            p.itemState.screwdriverWithGlove = S.Got("BautCover");
+            S.Save();
+            var scene = Rig.Scene<Scene11>("Scene 11", s =>
+            {
+                Scene11Objects(s);
+                foreach (UIButton b in S.Buttons(s.gameObject, "Weed2", "AnimFishingNet1", "AnimFishingNet2", "AnimFishingNet3").Skip(1))
+                    b.gameObject.Add<Animation>();
+            });
+            S.Drop("item_fishing_net", GameObject.Find("Weed"));
+            Host.Run(10f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingNet.itemState);
+            Assert.False(GameObject.Find("FishPond").GetComponent<UIButton>().IsHidden());
+            Assert.False(UIManager.locked);
+            Assert.True(scene.popUp[0].IsHidden());
+            S.Drop("item_boot", GameObject.Find("FishPond"));
+            Host.Run(1f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.boot.itemState);
+            Assert.False(scene.popUp[0].IsHidden());
+
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_screwdriver_gloves_result", GameObject.Find("BautCover"));
+            Host.Run(3f);
+            Assert.False(UIManager.locked);
+            Host.Click(GameObject.Find("BautCover").GetComponent<UIButton>());
+            Host.Run(1.5f);
+            Assert.True(_GameSaveLoad.GameData().triggerWaterDrainScene11);
+            Host.Click(GameObject.Find("HoleCover").GetComponent<UIButton>());
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().triggerOpenPondHoleScene11);
+            Assert.False(GameObject.Find("HoleWithPocketWatch").GetComponent<UIButton>().IsHidden());
+            Assert.Equal("Task13,InProgress", _GameSaveLoad.GameData().task);
+        }
+
+        [Fact]
+        public void E11_Scene11_TheFirepokerInTheDrainedHoleGetsThePocketWatchThenTheButlerCalls()
+        {
+            var p = S.Player("Scene 11", "item_firepoker");
+            p.isTask10Finished = p.triggerWaterDrainScene11 = p.triggerOpenPondHoleScene11 = true;
+            p.itemState.fishingNet.itemState = p.itemState.boot.itemState = p.itemState.screwdriverWithGlove.itemState = ItemState.Used1;
+            p.itemState.firepoker = S.Got("HoleWithPocketWatch");
+            S.Save("item_pocketwatch");
+            var scene = Rig.Scene<Scene11>("Scene 11", Scene11Objects);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_firepoker", GameObject.Find("HoleWithPocketWatch"));
+            Assert.True(_GameSaveLoad.GameData().triggerUsePocketWatch1);
+            Host.Run(4.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "NeedPocketWatch"), S.Saved(g => g.pocketWatch));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.firepoker.itemState);
+            Assert.Contains("item_pocketwatch", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal("Task14,InProgress,Task15,InProgress", _GameSaveLoad.GameData().task);
+            Assert.False(_GameSaveLoad.GameData().triggerTask14);
+            Assert.Equal(new[] { "Scene 10" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E12_Scene12_TheKeyInTheDoorOpensTheMansionToScene13()
+        {
+            var p = S.Player("Scene 12", "item_mansion_maindoor_key");
+            p.isTask7Finished = p.triggerCarpetScene12 = true;
+            p.itemState.crowbar.itemState = ItemState.Used1;
+            p.itemState.mansionMainDoorKey = S.Got("DropKey");
+            S.Save();
+            var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            UIButtonMelvato key = GameObject.Find("mansion_key").GetComponent<UIButtonMelvato>();
+            Assert.True(key.IsHidden());
+            S.Drop("item_mansion_maindoor_key", GameObject.Find("DropKey"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.mansionMainDoorKey.itemState);
+            Assert.False(key.IsHidden());
+
+            Host.Click(key);
+            Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.mansionMainDoorKey.itemState);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 13" }, Host.Levels);
+        }
+
+        [Fact]
+        public void E12_Scene12_UnderTheCarpetTheCrowbarLiftsTheStoneOffTheKey()
+        {
+            S.Player("Scene 12", "item_crowbar").itemState.crowbar = S.Got("Stone Trace");
+            S.Save("item_mansion_maindoor_key");
+            var scene = Rig.Scene<Scene12>("Scene 12", s =>
+            {
+                Scene12Objects(s);
+                s.itemToGet = new[] { GameObject.Find("mansion_maindoor_key").GetComponent<UIButton>() };
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            UIButton stone = GameObject.Find("Stone Trace").GetComponent<UIButton>();
+            Assert.True(stone.IsHidden());
+            Host.Click(GameObject.Find("Carpet").GetComponent<UIButton>());
+            Assert.True(_GameSaveLoad.GameData().triggerCarpetScene12);
+            Assert.False(stone.IsHidden());
+
+            S.Drop("item_crowbar", stone.gameObject);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.crowbar.itemState);
+            Host.Run(2.5f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "DropKey"), S.Saved(g => g.mansionMainDoorKey));
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[7]);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.Equal("DropKey", S.UI.itemCollected.Single().data);
+        }
+
+        [Fact]
+        public void E12_Scene12_FirstLookAtTheDoorKnobFinishesTask7AndTheKeyHoleBlinksInCasualMode()
+        {
+            S.Player("Scene 12").task = "Task7,InProgress";
+            S.Save();
+            var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            Assert.True(_GameSaveLoad.GameData().isTask7Finished);
+            Host.Run(5.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("Task8,InProgress", _GameSaveLoad.GameData().task);
+            GameObject blink = GameObject.Find("Particle_item_PopUp(Clone)");
+            Assert.NotNull(blink);
+            Assert.Equal(GameObject.Find("DropKey").transform.position.x, blink.transform.position.x);
+        }
+
+        [Fact]
+        public void E13_Scene13_TheButlersDialogEndsTheDemoOnTheNextClick()
+        {
+            S.Player("Scene 13").task = "Task8,InProgress";
+            S.Save();
+            S.Arrive<Scene13>("Scene 13", Scene13Objects);
+            Host.Run(1f);
+            Assert.Equal("Task9,InProgress", _GameSaveLoad.GameData().task);
+            Assert.True(_GameSaveLoad.GameData().journalPicAvailable[8]);
+            Assert.False(S.UI.menu.controlIsEnabled);
+            Assert.Empty(Host.Levels);
+
+            S.Press();
+            Host.Run(1.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Demo End" }, Host.Levels);
+            Assert.Null(GameObject.Find("User Interface"));
+        }
+
+        [Fact]
+        public void E13_Scene13_InTheFullGameTheButlersDialogIsHeardOnce()
+        {
+            S.Player("Scene 13");
+            S.Save();
+            GlobalDefines.Instance.GAME_STATUS = GameStatus.Full;
+            Rig.Scene<Scene13>("Scene 13", Scene13Objects);
+            Assert.False(_GameSaveLoad.GameData().firstTimeScene13);
+            Assert.True(S.UI.menu.controlIsEnabled);
+            S.Press();
+            Host.Run(1.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Empty(Host.Levels);
+        }
+
+        [Fact]
+        public void E14_Scene14_TheLampGivesItsBulbAndTheSandPutsOutTheFireOverTheFirepoker()
+        {
+            S.Player("Scene 14", "item_woodbucketwithsand").itemState.woodBucketWithSand = S.Got("NeedSand");
+            S.Save("item_bulb", "item_firepoker");
+            var scene = Rig.Scene<Scene14>("Scene 14", s =>
+            {
+                S.Locations(s, "Bottom Location");
+                Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Lamp", "PopUp FireplaceMansion" }[i]);
+                S.Buttons(s.gameObject, "LampOff", "LampOn", "BackgroundOn", "AnimFirepokerOn", "AnimFirepokerOff", "Shadow", "Cover");
+                Host.Add<PackedSprite>("AnimFireplace", s.gameObject);
+                S.PopUp(s, "PopUp Lamp", "Lamp", "bulb", "LampEmpty");
+                Host.Add<PackedSprite>("AnimFireplaceMansion", S.PopUp(s, "PopUp FireplaceMansion", "BackgroundFireplace", "AnimWoodBucket",
+                    "BackgroundOnFireplace", "firepokerWithFire", "firepoker", "CoverFireplace", "NeedSand"));
+                s.itemToGet = new[] { GameObject.Find("firepoker").GetComponent<UIButton>() };
+                s.animBucket.gameObject.Add<Animation>();
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            Host.Click(GameObject.Find("Lamp").GetComponent<UIButton>());
+            Host.Run(3f);
+            Assert.True(_GameSaveLoad.GameData().openLampScene14);
+            Assert.Equal((ItemState.Obtained, "Light"), S.Saved(g => g.bulb));
+            Assert.True(scene.popUp[0].IsHidden());
+
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            S.Drop("item_woodbucketwithsand", GameObject.Find("NeedSand"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.woodBucketWithSand.itemState);
+            Host.Run(4f);
+            Host.Click(scene.itemToGet[0]);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "HoleWithPocketWatch"), S.Saved(g => g.firepoker));
+            Assert.Equal(new[] { "Light", "HoleWithPocketWatch" }, S.UI.itemCollected.Select(i => i.data));
+            Assert.True(scene.popUp[1].IsHidden());
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E15_Scene15_TheStorageOpensToItsHOG()
+        {
+            S.Player("Scene 15");
+            S.Save();
+            var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
+            Assert.False(scene.hogStorage.IsHidden());
+            Host.Click(scene.hogStorage);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Storage" }, Host.Levels);
+            Assert.Equal(GameMode.onHOG, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E15_Scene15_OnceTheScrewdriverIsFoundTheStorageOpensAgainOnlyForTheDuctTapeAfterTheDoorKnob()
+        {
+            foreach (bool doorKnobIn in new[] { false, true })
+            {
+                var p = S.Player("Scene 15");
+                p.itemState.screwdriver.itemState = ItemState.Obtained;
+                if (doorKnobIn) p.itemState.doorKnob.itemState = ItemState.Used1;
+                S.Save();
+                var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
+                Assert.Equal(!doorKnobIn, scene.hogStorage.IsHidden());
+                Host.Click(scene.hogStorage);
+                Host.Run(1f);
+                Assert.Empty(Host.Errors);
+                Assert.Equal(doorKnobIn ? new[] { "HOG Storage" } : new string[0], Host.Levels);
+            }
+        }
+
+        [Fact]
+        public void E16_Scene16_TheKnifeOpensTheSackAndTheWoodBucketTakesItsSand()
+        {
+            var p = S.Player("Scene 16", "item_kitchenknife", "item_woodbucket");
+            p.itemState.matches2.itemState = ItemState.Used1;
+            p.itemState.knife = S.Got("Sack");
+            p.itemState.woodBucket = S.Got("SackOpen");
+            S.Save("item_kitchenknife2", "item_woodbucketwithsand");
+            var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
+            Assert.False(scene.popUp[1].IsHidden());
+            Host.Click(scene.popUp[1]);
+            Host.Run(0.5f);
+            S.Drop("item_kitchenknife", GameObject.Find("Sack"));
+            Host.Run(4f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.knife.itemState);
+            Assert.Equal("NeedCuttingBoard", S.UI.itemCollected.Single(i => i.name == "item_kitchenknife2").data);
+            Assert.False(GameObject.Find("SackOpen").GetComponent<UIButton>().IsHidden());
+
+            S.Drop("item_woodbucket", GameObject.Find("SackOpen"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.woodBucket.itemState);
+            Assert.Equal((ItemState.Obtained, "NeedSand"), S.Saved(g => g.woodBucketWithSand));
+            Assert.Equal("NeedSand", S.UI.itemCollected.Single(i => i.name == "item_woodbucketwithsand").data);
+            Assert.False(UIManager.locked);
+        }
+
+        [Fact]
+        public void E16_Scene16_TheCandleLightsTheBasementAndItsHOG()
+        {
+            S.Player("Scene 16", "item_matches2").itemState.matches2 = S.Got("NeedMatches");
+            S.Save("item_matches3");
+            var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
+            Assert.True(scene.hogBasement.IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_matches2", GameObject.Find("NeedMatches"));
+            Host.Run(9f);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches2.itemState);
+            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches3").data);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(scene.popUp[1].IsHidden());
+            Host.Click(scene.hogBasement);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Basement" }, Host.Levels);
+        }
+
+        static void Scene16Objects(Scene16 s)
+        {
+            s.hogBasement.name = "HOG Basement";
+            s.hogBasement.Hide(true);
+            s.matches.gameObject.Add<Animation>();
+            s.animWoodBucket.gameObject.Add<Animation>();
+            s.matchesPar = Enumerable.Range(1, 5).Select(i => Host.Object("matchesPar" + i, s.gameObject)).ToArray();
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp CandleBasement", "PopUp SackBasement" }[i]);
+            S.Buttons(s.gameObject, "BackgroundOff", "AnimSack", "AnimSackOpen", "woodbucket", "item_wallscraper");
+            S.PopUp(s, "PopUp CandleBasement", "Light", "Matches Item", "Matches Piece Item", "NeedMatches");
+            S.PopUp(s, "PopUp SackBasement", "AnimWoodBucket", "AnimKnife", "woodbucketwithsand", "Sack", "SackOpen", "wallscraper");
+            GameObject.Find("AnimKnife").Add<Animation>();
+        }
+
+        [Fact]
+        public void E17_Scene17_ThePhotographsAreCommentedAndTheCarpetZooms()
+        {
+            S.Player("Scene 17");
+            S.Save();
+            var scene = Rig.Scene<Scene17>("Scene 17", s =>
+            {
+                S.Locations(s, "Bottom Location", "Right Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Carpet");
+                Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
+                Rig.Array<UIButton>(s, "clickUnusedEvent", 3, i => new[] { "2nd_floor_window", "girl_photograph", "man_photograph" }[i]);
+                S.PopUp(s, "PopUp Carpet", "Carpet");
+            });
+            Host.Click(scene.clickUnusedEvent[1]);
+            Assert.Equal(TextManager.GetText("girl_photograph"), S.UI.showStaticComment.textShow.Text);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            var panel = GameObject.Find("PopUp Carpet Panel").GetComponent<UIPanel>();
+            Assert.True(panel.shown);
+            Assert.False(GameObject.Find("Carpet").GetComponent<UIButton>().IsHidden());
+            Host.Click(scene.closePopUp[0]);
+            Host.Run(0.5f);
+            Assert.Empty(Host.Errors);
+            Assert.False(panel.shown);
+            Assert.Empty(Host.Levels);
+        }
+
+        [Fact]
+        public void E18_Scene18_TheDrawerOpensOnThePhotograph()
+        {
+            S.Player("Scene 18");
+            S.Save("item_photograph");
+            var scene = Rig.Scene<Scene18>("Scene 18", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DrawerBedroom");
+                S.PopUp(s, "PopUp DrawerBedroom", "Drawer", "photograph", "OpenDrawer");
+                s.itemToGet = new[] { GameObject.Find("photograph").GetComponent<UIButton>() };
+            });
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            UIButton photo = scene.itemToGet[0];
+            Assert.False(photo.GetComponent<BoxCollider>().enabled);
+            Host.Click(GameObject.Find("OpenDrawer").GetComponent<UIButton>());
+            Host.Run(1.5f);
+            Assert.True(photo.GetComponent<BoxCollider>().enabled);
+            Assert.False(GameObject.Find("Drawer").GetComponent<UIButton>().IsHidden());
+            Host.Click(photo);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal((ItemState.Obtained, "NeedPhotograph"), S.Saved(g => g.photograph));
+            Assert.Equal("NeedPhotograph", S.UI.itemCollected.Single().data);
+            Assert.True(scene.popUp[0].IsHidden());
+        }
+
+        [Fact]
+        public void E19_Scene19_TheBulbLightsTheToiletAndTheBugsprayStartsTheBugMiniGame()
+        {
+            var p = S.Player("Scene 19", "item_bulb", "item_bugspray");
+            p.itemState.bulb = S.Got("Light");
+            p.itemState.bugspray = S.Got("MiniGame Bug");
+            S.Save();
+            var scene = Rig.Scene<Scene19>("Scene 19", Scene19Objects);
+            Assert.False(scene.mgBug.GetComponent<BoxCollider>().enabled);
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_bulb", GameObject.Find("Light"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.bulb.itemState);
+            Host.Run(3f);
+            Assert.True(GameObject.Find("BackgroundOff").GetComponent<UIButton>().IsHidden());
+            Assert.True(scene.mgBug.GetComponent<BoxCollider>().enabled);
+            Assert.Equal("Task12,InProgress", _GameSaveLoad.GameData().task);
+
+            S.Drop("item_bugspray", scene.mgBug.gameObject);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "MiniGame Bug" }, Host.Levels);
+            Assert.Equal("MG Bug", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Equal(GameMode.onMiniGame, GlobalDefines.Instance.GAME_MODE);
+        }
+
+        [Fact]
+        public void E19_Scene19_TheBugMiniGameWonFinishesTask12AndOpensTheToiletHOG()
+        {
+            var p = S.Player("Scene 19", "item_bugspray");
+            p.task = "Task12,InProgress";
+            p.itemState.bulb.itemState = ItemState.Used1;
+            p.itemState.bugspray = S.Got("MiniGame Bug");
+            S.Save();
+            GlobalDefines.Instance.ENTER_MG = GlobalDefines.Instance.FINISH_MG = true;
+            GlobalDefines.Instance.NAME_OF_MG = "MG Bug";
+            var scene = S.Arrive<Scene19>("Scene 19", Scene19Objects);
+            Host.Run(0.5f);
+            var saved = _GameSaveLoad.GameData();
+            Assert.True(saved.finishMGBug);
+            Assert.Equal(ItemState.Used1, saved.itemState.bugspray.itemState);
+            Assert.Equal("", saved.itemCollected);
+            Assert.Equal("Task12,Done", saved.task);
+            Assert.False(scene.parInsect.emit);
+            Assert.False(scene.hogToiletMansion.IsHidden());
+            Host.Click(scene.hogToiletMansion);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "HOG Toilet Mansion" }, Host.Levels);
+        }
+
+        static void Scene19Objects(Scene19 s)
+        {
+            s.mgBug.name = "MiniGame Bug";
+            s.hogToiletMansion.name = "HOG Toilet Mansion";
+            s.hogToiletMansion.Hide(true);
+            s.parInsect.gameObject.Add<MeshRenderer>();
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp ToiletLamp");
+            S.Buttons(s.gameObject, "BackgroundOff");
+            S.PopUp(s, "PopUp ToiletLamp", "Light", "bulb", "LampOn");
+        }
+
+        [Fact]
+        public void E20_Scene20_TheDoorKnobOpensTheOfficeDoorToScene21()
+        {
+            var p = S.Player("Scene 20", "item_doorknob");
+            p.task = "Task16,InProgress";
+            p.itemState.doorKnob = S.Got("NeedDoorKnob");
+            S.Save();
+            var scene = S.Arrive<Scene20>("Scene 20", s =>
+            {
+                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DoorKnobOffice");
+                S.Buttons(s.gameObject, "DoorOpen");
+                S.PopUp(s, "PopUp DoorKnobOffice", "BackgroundOpen", "DoorKnobOffice", "NeedDoorKnob");
+            });
+            UIButton door = scene.nextLocation[1];
+            Assert.True(door.IsHidden());
+            Host.Click(scene.popUp[0]);
+            Host.Run(0.5f);
+            S.Drop("item_doorknob", GameObject.Find("NeedDoorKnob"));
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.doorKnob.itemState);
+            Host.Run(2.5f);
+            Assert.Equal("Task16,Done", _GameSaveLoad.GameData().task);
+            Assert.True(scene.popUp[0].IsHidden());
+            Assert.False(door.IsHidden());
+            Host.Click(door);
+            Host.Run(1f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 21" }, Host.Levels);
+        }
+
+        static void Scene15Objects(Scene15 s)
+        {
+            s.hogStorage.name = "HOG Storage";
+            s.hogStorage.Hide(true);
+            S.Locations(s, "Bottom Location", "Right Location");
+        }
+
+        static void Scene13Objects(Scene13 s)
+        {
+            S.Locations(s, "Bottom Location", "Up Location", "Left1 Location", "Left2 Location", "Right1 Location", "Right2 Location");
+            S.Buttons(s.gameObject, "LampLight", "Light");
+        }
+
+        static void Scene12Objects(Scene12 s)
+        {
+            S.Locations(s, "Bottom Location", "Up Location");
+            Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Carpet", "PopUp DoorKnob" }[i]);
+            S.Buttons(s.gameObject, "Door Open", "Carpet Open1", "Carpet Open2", "boot");
+            S.Buttons<UIButtonMelvato>(s.gameObject, "Door Anim");
+            S.PopUp(s, "PopUp Carpet", "Carpet", "Stone Trace", "Carpet Open", "Stone Discover", "mansion_maindoor_key", "paper", "Crowbar Anim")
+                .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
+            GameObject knob = S.PopUp(s, "PopUp DoorKnob", "DropKey");
+            S.Buttons<UIButtonMelvato>(knob, "mansion_doorknob", "mansion_key");
+            GameObject.Find("DropKey").transform.position = new Vector3(40, -30, 0);
+        }
+
+        static void Scene11Objects(Scene11 s)
+        {
+            S.Locations(s, "Bottom Location");
+            Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp WaterDrain")[0].Hide(true);
+            Rig.Array<UIButton>(s, "animSkeleton", 1);
+            S.Buttons(s.gameObject, "Weed", "Weed3", "Water", "Lid", "LidOpen", "FishPond", "Boot1", "Boot2", "Sack_PocketWatch", "Skeleton",
+                      "BrokenFishNet", "NailsFishNet", "fishing_net")[5].Hide(true);
+            GameObject drain = S.PopUp(s, "PopUp WaterDrain", "WaterBG", "baut1", "baut2", "BautCover", "HoleCover", "Hole", "HoleWithPocketWatch", "pocketwatch");
+            Host.Add<PackedSprite>("AnimScrewdriver", drain);
+            Host.Add<PackedSprite>("AnimFirepoker", drain).gameObject.Add<Animation>();
+        }
+
+        static void Scene7Objects(Scene7 s, params string[] popUps)
+        {
+            s.background = S.Buttons<UIButtonMelvato>(s.gameObject, "Background")[0];
+            S.Locations(s, "Bottom Location", "Left Location");
+            Rig.Array<UIButton>(s, "popUp", popUps.Length, i => popUps[i]);
+            Rig.Array<UIButton>(s, "itemToGet", 2, i => new[] { "cauldron", "mitten" }[i]);
+            S.Buttons(s.gameObject, "Chair_Broken", "Chair_Wood", "chair", "CauldronAdded", "FireOn", "FirewoodAdded",
+                      "handkerchief_item", "iodine_item", "bucket_empty_item", "bucket_water_item");
+        }
+
+        static void Scene4Objects(Scene4 s)
+        {
+            Rig.Array<UIButton>(s, "itemToGet", 4, i => "firewood" + (i + 1));
+            Rig.Array<UIButton>(s, "popUp", 3, i => new[] { "PopUp CarTrunk", "PopUp UnderCar", "PopUp TreeHole" }[i]);
+            Rig.Array<ParticleEmitter>(s, "popUpParticle", 3);
+            S.Locations(s, "Up Location", "Right Location");
+            S.Buttons(s.gameObject, "Annie2Anim", "trunk_open", "suitcase_close", "suitcase_open", "Gasoline Item", "handkerchief Item")[0].gameObject.Add<Animation>();
+            S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
+            Host.Add<exSprite>("sprite", GameObject.Find("BackgroundClose"));
+            foreach (UIButton b in S.PopUp(s, "PopUp UnderCar", "Refill Oil", "Weasel", "oilcanfilled", "item_oilcan_empty").GetComponentsInChildren<UIButton>().Skip(2))
+                b.gameObject.Add<Animation>();
+            S.PopUp(s, "PopUp TreeHole", "minigame_rat");
+            s.animWeaselLeaving.name = "Anim Weasel Leaving";
+        }
+
+        // The scene rig: a player's progress saved before the level starts, the objects a step names, the player's drops.
+        static class S
+        {
+            /// <summary>A fresh start with a player who has done every tutorial, is in the level and holds the items.</summary>
+            public static SaveStructure.GameItems Player(string level, params string[] items)
+            {
+                Host.Start();
+                var p = Rig.Player();
+                p.lastScene = level;
+                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                p.itemCollected = string.Join(",", items);
+                return p;
+            }
+
+            /// <summary>The level starts in the interface the earlier levels left up, with its objectives shown.</summary>
+            public static T Arrive<T>(string level, Action<T> build) where T : SceneBase
+            {
+                Rig.Sound();
+                GlobalDefines.Instance.CREATE_INTERFACE = true;
+                Rig.UserInterface();
+                Host.Run(0.5f);
+                T scene = Rig.Level<T>(level);
+                build(scene);
+                Host.Frames(2);
+                return scene;
+            }
+
+            public static state Got(string useFor) { return new state { itemState = ItemState.Obtained, useFor = useFor }; }
+
+            /// <summary>Saves the progress and registers the inventory items the level holds or hands out.</summary>
+            public static void Save(params string[] more)
+            {
+                _GameSaveLoad.Save();
+                Rig.Items(_GameSaveLoad.GameData().itemCollected.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Concat(more).ToArray());
+            }
+
+            public static (ItemState, string) Saved(Func<SaveStructure.GameItems.Item, state> item)
+            {
+                state s = item(_GameSaveLoad.GameData().itemState);
+                return (s.itemState, s.useFor);
+            }
+
+            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+            /// <summary>The player presses the mouse button for a frame.</summary>
+            public static void Press()
+            {
+                Input.mouseDown = true;
+                Host.Frames(1);
+                Input.mouseDown = false;
+            }
+
+            /// <summary>The player drags an inventory item onto an object of the scene and drops it.</summary>
+            public static void Drop(string item, GameObject target)
+            {
+                Host.Drop(UI.itemCollected.Single(i => i.name == item), target);
+                Host.Frames(1);
+            }
+
+            public static UIButton[] Buttons(GameObject parent, params string[] names) { return Buttons<UIButton>(parent, names); }
+
+            public static T[] Buttons<T>(GameObject parent, params string[] names) where T : UIButton
+            {
+                return names.Select(n => { var b = Host.Add<T>(n, parent); b.gameObject.Add<BoxCollider>(); return b; }).ToArray();
+            }
+
+            /// <summary>The player picks up a control to drag it (EZGUI's Begin to its drag-drop delegate).</summary>
+            public static void Begin(AutoSpriteControlBase dragged) { Tell(dragged, EZDragDropEvent.Begin); }
+
+            /// <summary>The dragged control leaves the named object it was over (EZGUI's DragExit, the target still set).</summary>
+            public static void Leave(AutoSpriteControlBase dragged, string target)
+            {
+                dragged.DropTarget = GameObject.Find(target);
+                Tell(dragged, EZDragDropEvent.DragExit);
+            }
+
+            static void Tell(AutoSpriteControlBase dragged, EZDragDropEvent evt)
+            {
+                dragged.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = dragged });
+                Host.Frames(1);
+            }
+
+            public static void Locations(SceneBase s, params string[] names) { Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]); }
+
+            /// <summary>A pop-up's objects: "name Manager" with its panel holding the named buttons (the panel is returned).</summary>
+            public static GameObject PopUp(SceneBase s, string name, params string[] buttons)
+            {
+                GameObject manager = Host.Object(name + " Manager", s.gameObject);
+                manager.Add<UIPanelManager>();
+                GameObject panel = Host.Object(name + " Panel", manager);
+                panel.Add<UIPanel>();
+                Buttons(panel, buttons);
+                return panel;
+            }
         }
     }
 }
