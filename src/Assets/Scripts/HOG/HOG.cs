@@ -729,9 +729,6 @@ public class HOG : SceneBase {
 		_GameSaveLoad.GameData().hogState[whichHOG].allItem = tempItem;
 		_GameSaveLoad.Save();
 		tempItem = Module.CutText(tempItem, objectToFind.Count + 1, Module.GetItemCount(tempItem));
-		if (Module.CheckItem(objectToGet[stage].name, tempItem) == -1) {
-			tempItem = Module.SwapItem(tempItem, Module.GetItemPos(tempItem, 2), objectToGet[stage].name);
-		}
 		if (stage < stageObjectPuzzleToGet.Count) {
 			for (int i=0; i<stageObjectPuzzleToGet[stage].objectPuzzleToGet.Count; ++i) {
 				if (Module.CheckItem(stageObjectPuzzleToGet[stage].objectPuzzleToGet[i].name, tempItem) == -1) {
@@ -745,6 +742,9 @@ public class HOG : SceneBase {
 			} else {
 				tempItem = Module.SwapItem(tempItem, Module.GetItemPos(tempItem, 4), TextManager.GetText((multipleObject[stage].multipleObjectToGet.Count - Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].multipleObjectDone[stage])).ToString()) + " " + multipleObject[stage].multipleObjectToGet[1].name);
 			}
+		}
+		if (Module.CheckItem(objectToGet[stage].name, tempItem) == -1) {
+			tempItem = Module.SwapItem(tempItem, Module.GetItemPos(tempItem, 2), objectToGet[stage].name);
 		}
 		tempItem = Module.RandomItemInString(tempItem);
 		for (int i=0; i<Module.GetItemCount(tempItem); ++i) {
@@ -1683,14 +1683,15 @@ public class HOG : SceneBase {
 			needToChange = true;
 		}
 		if (needToChange) {
-			_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].Text);
+			_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].name);
 			_GameSaveLoad.Save();
 			if (Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem) > 0) {
-				string tempNameDeleted = objectToFind[idx].Text;
-				objectToFind[idx].Text = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].allItem, Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem));
-				_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].Text);
-				_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage] = Module.SwapItem(_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage], tempNameDeleted, objectToFind[idx].Text);
-				_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage] = Module.AddItem(_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage], objectToFind[idx].Text);
+				string tempNameDeleted = objectToFind[idx].name;
+				objectToFind[idx].name = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].allItem, Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem));
+				objectToFind[idx].Text = TextManager.GetText(objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage] = Module.SwapItem(_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage], tempNameDeleted, objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage] = Module.AddItem(_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage], objectToFind[idx].name);
 				_GameSaveLoad.Save();
 				listofItemToFind = _GameSaveLoad.GameData().hogState[whichHOG].remaining[stage];
 				objectToFind[idx].SetColor(new Color(1, 1, 1, 1));
