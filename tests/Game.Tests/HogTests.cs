@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // C1: the hidden-object scenes, each started on its level root inside the "User Interface".
+    // C1-C2: the hidden-object scenes, each started on its level root inside the "User Interface".
     public class HogTests
     {
         [Fact]
@@ -228,6 +228,57 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
 
+        [Fact]
+        public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothAndBackToScene28()
+        {
+            H.Player("Scene 28");
+            var scene = H.Vegetables();
+            Host.Run(1.5f);
+            for (int i = 1; i <= 10; i++)
+                foreach (string name in new[] { "Tomato_" + i, "Carrot_" + i })
+                {
+                    Host.Click(GameObject.Find(name).GetComponent<UIButton>());
+                    Host.Run(0.2f);
+                }
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 28" }, Host.Levels);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            var st = _GameSaveLoad.GameData().itemState;
+            Assert.Equal((ItemState.Obtained, "NeedCuttingBoard"), (st.tomatoes.itemState, st.tomatoes.useFor));
+            Assert.Equal((ItemState.Obtained, "NeedCuttingBoard"), (st.carrots.itemState, st.carrots.useFor));
+            Assert.Equal("item_tomatoes,item_carrots", _GameSaveLoad.GameData().itemCollected);
+        }
+
+        [Fact]
+        public void C2_Vegetables_TheFoundOnesAreSavedAndTheCountGoesOnAfterARestart()
+        {
+            H.Player("Scene 28");
+            H.Vegetables();
+            Host.Run(1.5f);
+            for (int i = 1; i <= 9; i++)
+            {
+                Host.Click(GameObject.Find("Tomato_" + i).GetComponent<UIButton>());
+                Host.Run(0.2f);
+            }
+            Host.Click(GameObject.Find("Carrot_4").GetComponent<UIButton>());
+            Host.Run(1f);
+            Assert.Equal("Find 1 Tomato and 9 Carrots", H.UI.find10.Text);
+
+            H.Restart();
+            H.Vegetables();
+            Host.Run(1.5f);
+            Assert.Equal("Find 1 Tomato and 9 Carrots", H.UI.find10.Text);
+            Assert.True(GameObject.Find("Tomato_3").GetComponent<UIButton>().IsHidden());
+            Assert.True(GameObject.Find("Carrot_4").GetComponent<UIButton>().IsHidden());
+            Host.Click(GameObject.Find("Tomato_10").GetComponent<UIButton>());
+            Host.Run(1f);
+            Assert.Equal("Find   9 Carrots", H.UI.find10.Text);
+            Assert.Equal(ItemState.Remained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
+            Assert.Empty(Host.Levels);
+            Assert.Empty(Host.Errors);
+        }
+
         static class H
         {
             public static readonly string[] Plain = { "cup", "fan", "hat", "jar", "pen", "saw", "mug", "bell", "lamp" };
@@ -304,6 +355,27 @@ namespace Game.Tests
                 s.hogStorage.Hide(true);
                 Rig.Array<UIButton>(s, "nextLocation", 2, i => i == 0 ? "Bottom Location" : "Right Location");
                 UIController.Instance.seqCapture = 200;
+            }
+
+            /// <summary>HOG Vegetables as Scene 28 opens it in the interface it leaves up (the task text set, the game named).</summary>
+            public static Vegetables Vegetables()
+            {
+                Rig.Sound();
+                GlobalDefines.Instance.CREATE_INTERFACE = true;
+                Rig.UserInterface();
+                Host.Run(0.5f);
+                GlobalDefines.Instance.ENTER_MG = true;
+                GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
+                UI.find10.Text = TextManager.GetText("Find", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Tomatoes", false) + " " +
+                                 TextManager.GetText("and", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Carrots", false);
+                Vegetables s = Rig.Level<Vegetables>("HOG Vegetables");
+                Rig.Array<UIButton>(s, "nextLocation", 1, i => "Bottom Location");
+                GameObject items = Host.Object("Item", Host.Object("Panel Background", s.transform.parent.gameObject));
+                for (int i = 1; i <= 10; i++)
+                    foreach (string name in new[] { "Carrot_" + i, "Tomato_" + i })
+                        Host.Add<UIButton>(name, items).gameObject.Add<BoxCollider>();
+                Host.Frames(2);
+                return s;
             }
 
             public static SpriteText Slot(string name) { return UI.hogTextSlot.Single(t => t.name == name); }
