@@ -13,7 +13,7 @@ namespace Game.Tests
         public void C1_HOG_TheFoundListEndsTheStageAndTheScrewdriverGoesBackToScene15()
         {
             H.Player();
-            HOG hog = H.Storage();
+            H.Storage();
             Host.Run(1.5f);
             var state = _GameSaveLoad.GameData().hogState[6];
             string[] list = state.listItem[0].Split(',');
@@ -210,7 +210,7 @@ namespace Game.Tests
         public void C1_HOG_TheHintGoesToAnObjectStillToFind()
         {
             H.Player();
-            HOG hog = H.Storage();
+            H.Storage();
             Host.Run(1.5f);
             string[] list = _GameSaveLoad.GameData().hogState[6].listItem[0].Split(',');
             foreach (string name in list.Where(n => n != "ring" && n != "3 shells"))
@@ -232,7 +232,7 @@ namespace Game.Tests
         public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothAndBackToScene28()
         {
             H.Player("Scene 28");
-            var scene = H.Vegetables();
+            H.Vegetables();
             Host.Run(1.5f);
             for (int i = 1; i <= 10; i++)
                 foreach (string name in new[] { "Tomato_" + i, "Carrot_" + i })
