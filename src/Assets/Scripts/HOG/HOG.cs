@@ -97,7 +97,7 @@ public class HOG : SceneBase {
 		
 		if (stage < multipleObject.Count) {
 			for (int i=0; i<multipleObject[stage].multipleObjectToGet.Count; ++i) {
-				if (Module.CheckItem(_GameSaveLoad.GameData().hogState[whichHOG].multipleObjectDone[stage], multipleObject[stage].multipleObjectToGet[i].name) == -1) {
+				if (Module.CheckItem(multipleObject[stage].multipleObjectToGet[i].name, _GameSaveLoad.GameData().hogState[whichHOG].multipleObjectDone[stage]) == -1) {
 					multipleObject[stage].multipleObjectToGet[i].SetValueChangedDelegate(CheckItem);
 				}
 			}
