@@ -12,8 +12,9 @@ namespace Game.Tests
     public static class Rig
     {
         /// <summary>
-        /// Gives every empty public object field of a component what the editor would have wired: a child object named
-        /// after the field holding the field's component (and a collider for a control), wired the same way in turn.
+        /// Gives every empty public object field the editor shows (not [HideInInspector]) what the editor would have wired:
+        /// a child object named after the field holding the field's component (and a collider for a control), wired the
+        /// same way in turn.
         /// Arrays and lists are left as they are; a test sizes those it needs with Array(). The interface and the
         /// scene's controller are never made twice: such a field stays for the test to point at the one there is.
         /// </summary>
@@ -22,6 +23,7 @@ namespace Game.Tests
             foreach (FieldInfo f in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject)) continue;
+                if (f.IsDefined(typeof(HideInInspector), false)) continue;
                 if (f.FieldType == typeof(UserInterface) || f.FieldType == typeof(UIController) || typeof(SceneBase).IsAssignableFrom(f.FieldType)) continue;
                 if ((UnityEngine.Object)f.GetValue(component) != null) continue;
                 f.SetValue(component, Make(f.FieldType, f.Name, component.gameObject, depth));
