@@ -67,7 +67,7 @@ public class ThrowingCrow : SceneBase
 	
 	public override void LoadLevel(string name)
 	{
-		if (name == "Back" || name == "Bottom Location") GlobalDefines.Instance.FINISH_MG = false;
+		if ((name == "Back" || name == "Bottom Location") && !_GameSaveLoad.GameData().finishMGThrowingCrow) GlobalDefines.Instance.FINISH_MG = false;
 		
 		GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
 		interfaceController.StopAllCoroutines();

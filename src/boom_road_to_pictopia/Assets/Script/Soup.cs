@@ -280,11 +280,11 @@ public class Soup : SceneBase
 			
 			if(i <= 0)
 			{
-                FadeSprite.Do(bt_Carrot[i], EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 1.0f), EZAnimation.linear, 0.5f, 0.0f, null, FinishShowCarrot);
+                FadeSprite.Do(bt_Tomato[i], EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 1.0f), EZAnimation.linear, 0.5f, 0.0f, null, FinishShowCarrot);
 			}
 			else
 			{
-                FadeSprite.Do(bt_Carrot[i], EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 1.0f), EZAnimation.linear, 0.5f, 0.0f, null, null);
+                FadeSprite.Do(bt_Tomato[i], EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 0.0f), new Color(1.0f, 1.0f, 1.0f, 1.0f), EZAnimation.linear, 0.5f, 0.0f, null, null);
 			}
 			
 			bt_Tomato[i].SetInputDelegate(KlikStove);

@@ -1,0 +1,422 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // C1-C2, D1-D9: the hidden-object scenes and the mini-games, each started on its level root inside the "User Interface".
+    public class HogAndMiniGameTests
+    {
+        static class Play
+        {
+            /// <summary>
+            /// A player who comes from the calling scene, a mini-game or HOG level started as Unity starts it (its
+            /// nextLocation buttons named as given, the interface's Back and Skip named as in the prefab), its help closed.
+            /// </summary>
+            public static T Level<T>(string level, string from, string[] exits, Action<T> build, Action<SaveStructure.GameItems> progress = null) where T : SceneBase
+            {
+                Host.Start();
+                var player = Rig.Player();
+                player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+                player.lastScene = from;
+                if (progress != null) progress(player);
+                _GameSaveLoad.Save();
+                GlobalDefines.Instance.PREVIOUS_SCENE = from;
+                T scene = Rig.Scene<T>(level, s =>
+                {
+                    UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
+                    ui.back.name = "Back";
+                    ui.skip.name = "Skip";
+                    Rig.Array<UIButton>(ui, "taskToShow", 2);
+                    Rig.Array<UIButton>(s, "nextLocation", exits.Length, i => exits[i]);
+                    build(s);
+                });
+                Host.Run(1f);
+                Tap();
+                Host.Frames(2);
+                return scene;
+            }
+
+            /// <summary>The mouse button goes down for one frame (what closes the mini-game help, fires, steers).</summary>
+            public static void Tap()
+            {
+                Input.mouseDown = true;
+                Host.Frames(1);
+                Input.mouseDown = false;
+            }
+
+
+            /// <summary>Unity's physics sends a collision or trigger message to the body's scripts.</summary>
+            public static void Physics(Component body, string message, object other)
+            {
+                foreach (MonoBehaviour b in body.gameObject.GetComponents<MonoBehaviour>())
+                {
+                    MethodInfo m = UnityEngine.Player.FindMethod(b.GetType(), message);
+                    if (m != null) UnityEngine.Player.Guard(() => m.Invoke(b, new[] { other }));
+                }
+            }
+
+            /// <summary>The player drags an inventory item onto a target in the scene.</summary>
+            public static void Use(string item, UIButton target)
+            {
+                UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
+                Host.Drop(ui.itemCollected.Single(i => i.name == item), target.gameObject);
+            }
+
+            /// <summary>Inventory items the player holds (their item states say what each is for).</summary>
+            public static void Holds(SaveStructure.GameItems player, params string[] items)
+            {
+                foreach (string item in items) player.itemCollected = Module.AddItem(player.itemCollected, item);
+                Rig.Items(items);
+            }
+
+            public static T Field<T>(object owner, string name)
+            {
+                return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+            }
+
+            /// <summary>A child of the level's "Background Manager/Panel Background" (and of its "Item" when asked).</summary>
+            public static GameObject Panel(SceneBase scene, bool item = false)
+            {
+                GameObject panel = Host.Object("Panel Background", scene.transform.parent.gameObject);
+                return item ? Host.Object("Item", panel) : panel;
+            }
+        }
+
+        // ---------------------------------------------------------------- D3 Suitcase
+
+        static Suitcase SuitcaseGame(Action<SaveStructure.GameItems> progress = null)
+        {
+            return Play.Level<Suitcase>("MiniGame Suitcase", "Scene 4", new[] { "Bottom Location", "Back" }, s =>
+            {
+                foreach (UIButton card in Rig.Array<UIButton>(s, "moon", 5, i => "Moon").Concat(Rig.Array<UIButton>(s, "star", 5, i => "Star")))
+                    card.width = 80;
+            }, progress);
+        }
+
+        static void MoveCard(Suitcase game, float x)
+        {
+            Host.Click(game.moon.Concat(game.star).Single(c => Mathf.Abs(c.transform.localPosition.x - x) < 1));
+            Host.Click(game.space);
+            Host.Run(0.4f);
+        }
+
+        [Fact]
+        public void D3_Suitcase_MoonsLeftStarsRightWinsAndSavesTheCards()
+        {
+            Suitcase game = SuitcaseGame();
+            GlobalDefines.Instance.NAME_OF_MG = "MG Suitcase";
+            foreach (float x in new float[] { 80, -80, -160, 0, 160, 240, 80, -80, -240, -320, -160, 0, 160, 320, 400, 240, 80, -80,
+                                              -240, -400, -320, -160, 0, 160, 320, 240, 80, -80, -240, -160, 0, 160, 80, -80, 0 })
+                MoveCard(game, x);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal("Moon,Moon,Moon,Moon,Moon,Space,Star,Star,Star,Star,Star", _GameSaveLoad.GameData().miniGameState.suitcase);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+        }
+    
+        // ---------------------------------------------------------------- D1 Throwing crow
+
+        [Fact]
+        public void D1_ThrowingCrow_APebbleThatHitsTheCrowWinsAndTheWinStands()
+        {
+            GameObject item = null;
+            ThrowingCrow game = Play.Level<ThrowingCrow>("MiniGame ThrowingCrow", "Scene 10", new[] { "Bottom Location", "Back" }, s =>
+            {
+                item = Play.Panel(s, true);
+                Host.Add<UIButton>("throw", item);
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject pebble = Host.Object("pebbel" + i, item);
+                    pebble.Add<Rigidbody>();
+                    pebble.Add<BoxCollider>();
+                    pebble.Add<ConstantForce>();
+                    pebble.Add<ThrowingCrow_collid>();
+                }
+                Host.Add<PackedSprite>("crow", item).gameObject.Add<Rigidbody>();
+                Host.Add<UIButton>("target", item);
+            });
+
+            Host.Input(GameObject.Find("throw").GetComponent<UIButton>(), POINTER_INFO.INPUT_EVENT.RELEASE);
+            Host.Frames(3);
+            Play.Physics(GameObject.Find("pebbel0").transform, "OnCollisionEnter", new Collision { rigidbody = GameObject.Find("crow").GetComponent<Rigidbody>() });
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.True(_GameSaveLoad.GameData().finishMGThrowingCrow);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 10" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D2 Soup
+
+        [Fact]
+        public void D2_Soup_PotCarrotsTomatoesSeasoningAndBowlMakeTheSoup()
+        {
+            UIButtonMelvato[] carrots = null, tomatoes = null;
+            Soup game = Play.Level<Soup>("MiniGame Soup", "Scene 32", new[] { "Back", "Skip", "Bottom Location" }, s =>
+            {
+                Rig.Array<ParticleEmitter>(s, "parMendidih", 2);
+                s.animSeasoning.gameObject.Add<Animation>();
+                Host.Object("alas", s.transform.parent.parent.gameObject);
+                GameObject item = Play.Panel(s, true);
+                Host.Add<PackedSprite>("water", item);
+                Host.Add<UIButtonMelvato>("stove", item);
+                Host.Add<UIButton>("NeedPotWithWater", item).gameObject.Add<BoxCollider>();
+                Host.Add<Rigidbody>("force_it", item);
+                Func<string, int, UIButtonMelvato[]> pieces = (name, n) => Enumerable.Range(0, n).Select(i =>
+                {
+                    UIButtonMelvato piece = Host.Add<UIButtonMelvato>(name + "_" + i, item);
+                    piece.color = new Color(1, 1, 1, 0);
+                    piece.gameObject.Add<Rigidbody>();
+                    piece.gameObject.Add<ConstantForce>();
+                    piece.gameObject.Add<Soup_collid>();
+                    return piece;
+                }).ToArray();
+                carrots = pieces("carrot", 8);
+                tomatoes = pieces("tomato", 6);
+            }, p =>
+            {
+                Play.Holds(p, "item_potwithwater", "item_sliced_carrot", "item_sliced_tomato", "item_seasoning", "item_bowl");
+                Rig.Items("item_tomatosoup");
+                p.itemState.potwithwater = new state { itemState = ItemState.Obtained, useFor = "NeedPotWithWater" };
+                p.itemState.slicedcarrot = new state { itemState = ItemState.Obtained, useFor = "NeedSlicedCarrot" };
+                p.itemState.slicedtomato = new state { itemState = ItemState.Obtained, useFor = "NeedSlicedTomato" };
+                p.itemState.seasoning = new state { itemState = ItemState.Obtained, useFor = "NeedSeasoning" };
+                p.itemState.bowl = new state { itemState = ItemState.Obtained, useFor = "NeedBowl" };
+            });
+            UIButton stove = GameObject.Find("NeedPotWithWater").GetComponent<UIButton>();
+
+            Play.Use("item_potwithwater", stove);
+            Host.Run(1.5f);
+            Play.Use("item_sliced_carrot", stove);
+            Host.Run(1f);
+            Play.Tap();
+            Assert.All(carrots, c => Assert.Equal(1f, c.color.a));
+            Assert.True(Host.RunUntil(() => game.statusGame == "klikTomato", 20f));
+            Play.Use("item_sliced_tomato", stove);
+            Host.Run(1f);
+            Play.Tap();
+            Assert.All(tomatoes, t => Assert.Equal(1f, t.color.a));
+            Assert.All(carrots, c => Assert.Equal(0f, c.color.a));
+            Assert.True(Host.RunUntil(() => game.statusGame == "klikSeasoning", 20f));
+            Play.Use("item_seasoning", stove);
+            Assert.True(Host.RunUntil(() => stove.name == "NeedBowl", 10f));
+            Play.Use("item_bowl", stove);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.tomatoSoup.itemState);
+            Assert.Equal(ItemState.Used5, _GameSaveLoad.GameData().itemState.potwithwater.itemState);
+            Assert.Contains("item_tomatosoup", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal(new[] { "Scene 32" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D4 Rubber tires
+
+        static RubberTires TiresGame()
+        {
+            return Play.Level<RubberTires>("MiniGame RubberTires", "Scene 29", new[] { "Bottom Location", "Back" }, s =>
+            {
+                Rig.Array<UIButton>(s, "objectSnap", 22, i => "Block" + i);
+                Rig.Array<UIButton>(s, "checkRect", 88, i => "Cell" + i);
+            });
+        }
+
+        static void DropBlock(RubberTires game, int block, int cell)
+        {
+            Host.Drop(game.objectSnap[block], game.checkRect[cell].gameObject);
+            Host.Frames(1);
+        }
+
+        [Fact]
+        public void D4_RubberTires_BlocksMovedOffTheTyreThenAClickOnItWins()
+        {
+            RubberTires game = TiresGame();
+            GlobalDefines.Instance.NAME_OF_MG = "MG RubberTires";
+            Host.Click(game.rubber);
+            Host.Run(4f);
+            Assert.Empty(Host.Levels);
+            foreach (int[] move in new[] { new[] { 0, 5 }, new[] { 6, 87 }, new[] { 8, 49 }, new[] { 17, 46 }, new[] { 9, 33 }, new[] { 10, 35 },
+                                           new[] { 20, 67 }, new[] { 8, 44 }, new[] { 20, 68 }, new[] { 7, 45 }, new[] { 10, 77 }, new[] { 17, 48 },
+                                           new[] { 12, 35 }, new[] { 20, 70 }, new[] { 12, 79 } })
+                DropBlock(game, move[0], move[1]);
+            Assert.Equal("70,71,72,73,81,82,83,84", game.objectSnap[20].Data);
+            Host.Click(game.rubber);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 29" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D5 Padlock
+
+        static Gembok PadlockGame()
+        {
+            Gembok game = Play.Level<Gembok>("MiniGame Gembok", "Scene 52", new[] { "Back", "Skip", "Bottom Location" }, s =>
+            {
+                Rig.Array<UIButtonMelvato>(s, "iron", 6);
+                GameObject panel = Play.Panel(s);
+                foreach (string name in new[] { "Minigame Gembok", "no_hairpin", "paperclip", "hairpin" })
+                    Host.Add<UIButton>(name, panel).gameObject.Add<BoxCollider>();
+            }, p =>
+            {
+                Play.Holds(p, "item_paperclipbended", "item_hairpin");
+                p.itemState.paperclipbended = new state { itemState = ItemState.Obtained, useFor = "Minigame Gembok" };
+                p.itemState.hairpin = new state { itemState = ItemState.Obtained, useFor = "Minigame Gembok" };
+            });
+            UIButton padlock = GameObject.Find("Minigame Gembok").GetComponent<UIButton>();
+            Play.Use("item_paperclipbended", padlock);
+            Play.Use("item_hairpin", padlock);
+            Host.Run(1f);
+            Play.Tap();
+            return game;
+        }
+
+        static void Pins(Gembok game, params int[] pins)
+        {
+            foreach (int pin in pins)
+            {
+                Host.Click(game.iron[pin]);
+                Host.Run(0.6f);
+            }
+        }
+
+        [Fact]
+        public void D5_Gembok_PaperclipHairpinAndTheSixPinsInOrderOpenThePadlock()
+        {
+            Gembok game = PadlockGame();
+            Pins(game, Play.Field<int[]>(game, "randomNum"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.hairpin.itemState);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.paperclipbended.itemState);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal("MG Gembok", GlobalDefines.Instance.NAME_OF_MG);
+            Assert.Equal(new[] { "Scene 52" }, Host.Levels);
+        }
+
+        [Fact]
+        public void D5_Gembok_AWrongPinResetsThePadlock()
+        {
+            Gembok game = PadlockGame();
+            int[] order = Play.Field<int[]>(game, "randomNum");
+            Pins(game, order[0], order[2]);
+            Pins(game, order.Skip(1).ToArray());
+            Host.Run(5f);
+            Assert.Empty(Host.Levels);
+            Pins(game, order);
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(new[] { "Scene 52" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D6 Cable
+
+        [Fact]
+        public void D6_Kabel_AllSixtyTilesTurnedRightLightTheLamp()
+        {
+            Kabel game = Play.Level<Kabel>("MiniGame Kabel", "Scene 47", new[] { "Back", "Skip" },
+                s => Rig.Array<UIButton>(s, "btnKabel", 60, i => "Kabel" + (i + 1).ToString("00")));
+            GlobalDefines.Instance.NAME_OF_MG = "MG Kabel";
+            int[] state = Play.Field<int[]>(game, "stateKabel"), right = Play.Field<int[]>(game, "stateJawab");
+            for (int i = 0; i < 60; i++)
+                for (int turns = 0; state[i] != right[i] && turns < 4; turns++) Host.Click(game.btnKabel[i]);
+            Host.Run(2f);
+            Assert.Equal(1f, game.thisBG.Color.a);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.NotEqual(ItemState.Obtained, _GameSaveLoad.GameData().itemState.bulb2.itemState);
+            Assert.Equal(new[] { "Scene 47" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D8 Bug
+
+        [Fact]
+        public void D8_Bug_TenPairsSelectedWinAndAreSaved()
+        {
+            Bug game = Play.Level<Bug>("MiniGame Bug", "Scene 19", new[] { "Bottom Location", "Back" }, s =>
+            {
+                foreach (UIButton bug in Rig.Array<UIButton>(s, "bug", 20, i => i < 10 ? "B" + (i + 1) : "FB" + (i - 9)))
+                    bug.gameObject.Add<Animation>();
+                Rig.Array<PackedSprite>(s, "bugGlow", 20, i => i < 10 ? "glowB" + (i + 1) : "FglowB" + (i - 9));
+            });
+            GlobalDefines.Instance.NAME_OF_MG = "MG Bug";
+            for (int i = 0; i < 10; i++)
+            {
+                Host.Click(game.bug[i]);
+                Host.Click(game.bug[i + 10]);
+            }
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.bug));
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 19" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D9 Window
+
+        [Fact]
+        public void D9_Window_TheRodSteeredOnTheKeyBringsTheHutKeyBackToScene5()
+        {
+            Window game = Play.Level<Window>("MiniGame Window", "Scene 5", new[] { "Bottom Location", "Back", "Skip" }, s =>
+            {
+                s.checkDropFishingRod.name = "BackgroundWindow";
+                s.itemHutKey.name = "hutkey";
+                s.rod.gameObject.Add<Animation>();
+                s.itemHutKey.gameObject.Add<Animation>();
+            }, p =>
+            {
+                Play.Holds(p, "item_fishingrod");
+                Rig.Items("item_hutkey");
+                p.itemState.fishingRod = new state { itemState = ItemState.Obtained, useFor = "BackgroundWindow" };
+            });
+            Play.Use("item_fishingrod", game.checkDropFishingRod);
+            Host.Run(1f);
+            Play.Tap();
+            Input.mousePosition = new Vector3(Screen.width / 2 + 150, Screen.height / 2 - 120, 0);
+            Play.Tap();
+            Host.Run(1.5f);
+            Play.Tap();
+            Host.Run(10f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingRod.itemState);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hutKey.itemState);
+            Assert.Contains("item_hutkey", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal(new[] { "Scene 5" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- C2 Vegetables
+
+        [Fact]
+        public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothItems()
+        {
+            Vegetables game = Play.Level<Vegetables>("HOG Vegetables", "Scene 28", new[] { "Bottom Location" }, s =>
+            {
+                GameObject item = Play.Panel(s, true);
+                for (int i = 1; i <= 10; i++)
+                {
+                    Host.Add<UIButton>("Carrot_" + i, item).gameObject.Add<BoxCollider>();
+                    Host.Add<UIButton>("Tomato_" + i, item).gameObject.Add<BoxCollider>();
+                }
+            }, p => p.miniGameState.vegetables = "Carrot_1,Tomato_1");
+            GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
+            Assert.True(GameObject.Find("Carrot_1").GetComponent<UIButton>().IsHidden());
+            for (int i = 2; i <= 10; i++)
+            {
+                Host.Click(GameObject.Find("Carrot_" + i).GetComponent<UIButton>());
+                Host.Click(GameObject.Find("Tomato_" + i).GetComponent<UIButton>());
+            }
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.vegetables));
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.carrots.itemState);
+            Assert.Contains("item_carrots", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 28" }, Host.Levels);
+        }
+    }
+}
