@@ -213,6 +213,25 @@ namespace Game.Tests
             Assert.Equal(new[] { "Scene 32" }, Host.Levels);
         }
 
+        [Fact]
+        public void D3_Suitcase_AnIllegalMoveIsRefusedAndResetPutsTheCardsBack()
+        {
+            Suitcase game = SuitcaseGame();
+            MoveCard(game, 240);
+            MoveCard(game, 80);
+            MoveCard(game, 0);
+            Assert.Equal(new float[] { 0, 160, 240, 320, 400 }, game.moon.Select(m => m.transform.localPosition.x).OrderBy(x => x));
+            Host.Click(game.reset);
+            Host.Run(2.5f);
+            Assert.Equal(new float[] { 80, 160, 240, 320, 400 }, game.moon.Select(m => m.transform.localPosition.x).OrderBy(x => x));
+            Host.Click(GameObject.Find("Back").GetComponent<UIButton>());
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("Star,Star,Star,Star,Star,Space,Moon,Moon,Moon,Moon,Moon", _GameSaveLoad.GameData().miniGameState.suitcase);
+            Assert.False(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+        }
+
         // ---------------------------------------------------------------- D4 Rubber tires
 
         static RubberTires TiresGame()
@@ -248,6 +267,24 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.True(GlobalDefines.Instance.FINISH_MG);
             Assert.Equal(new[] { "Scene 29" }, Host.Levels);
+        }
+
+        [Fact]
+        public void D4_RubberTires_ABlockCantGoOnOccupiedCellsOrOffTheGrid()
+        {
+            RubberTires game = TiresGame();
+            DropBlock(game, 0, 37);
+            DropBlock(game, 9, 87);
+            Assert.Equal("36", game.objectSnap[0].Data);
+            Assert.Equal("55,56", game.objectSnap[9].Data);
+            DropBlock(game, 0, 5);
+            Assert.Equal("5", game.objectSnap[0].Data);
+            Assert.Equal(new object[] { true, false, true }, new[] { 5, 36, 37 }.Select(i => game.checkRect[i].Data));
+            Host.Click(game.checkRect[36]);
+            Host.Click(game.rubber);
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Empty(Host.Levels);
         }
 
         // ---------------------------------------------------------------- D5 Padlock
@@ -417,6 +454,58 @@ namespace Game.Tests
             Assert.Contains("item_carrots", _GameSaveLoad.GameData().itemCollected);
             Assert.True(GlobalDefines.Instance.FINISH_MG);
             Assert.Equal(new[] { "Scene 28" }, Host.Levels);
+        }
+    
+        // ---------------------------------------------------------------- D7 Rat
+
+        static Rat RatGame()
+        {
+            Rat game = Play.Level<Rat>("MiniGame Rat", "Scene 4", new[] { "Bottom Location", "Back" },
+                s => Rig.Array<UIButton>(s, "hexagon", 70, i => (i + 1).ToString()));
+            GlobalDefines.Instance.NAME_OF_MG = "MG Rat";
+            return game;
+        }
+
+        static int RatCell() { return int.Parse(Module.GetItemPos(_GameSaveLoad.GameData().miniGameState.rat, 1)); }
+
+        [Fact]
+        public void D7_Rat_BlockedAllRoundTheRatCantMoveAndThePlayerWins()
+        {
+            Rat game = RatGame();
+            // The rat runs on Unity's Random: with its dice fixed, these blocks trap it wherever it started.
+            bool left = RatCell() == 35;
+            UnityEngine.Random.source = new System.Random(left ? 600316 : 35614);
+            foreach (int cell in left ? new[] { 34, 55, 57, 54, 43, 35, 45 } : new[] { 45, 35, 59, 26, 25, 37, 46 })
+            {
+                Assert.Empty(Host.Levels);
+                Host.Click(game.hexagon[cell - 1]);
+                Host.Run(1.5f);
+            }
+            Host.Run(3f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+        }
+
+        [Fact]
+        public void D7_Rat_TheRatAtAnEdgeResetsTheBoard()
+        {
+            Rat game = RatGame();
+            UnityEngine.Random.source = new System.Random(1);
+            int clicks = 0;
+            foreach (int cell in new[] { 12, 19, 52, 59, 13, 18, 53, 58 })
+            {
+                if (cell == RatCell()) continue;
+                Host.Click(game.hexagon[cell - 1]);
+                clicks++;
+                Host.Run(2.5f);
+                if (game.hexagon.All(h => h.controlIsEnabled)) break;
+            }
+            Assert.Empty(Host.Errors);
+            Assert.True(game.hexagon.All(h => h.controlIsEnabled), "the board is cleared after " + clicks + " blocks");
+            Assert.Contains(_GameSaveLoad.GameData().miniGameState.rat, new[] { "35", "36" });
+            Assert.Equal(game.hexagon[RatCell() - 1].transform.localPosition, game.ratAnim.transform.localPosition);
+            Assert.Empty(Host.Levels);
         }
     }
 }

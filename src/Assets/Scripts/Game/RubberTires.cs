@@ -35,9 +35,12 @@ public partial class RubberTires: SceneBase
     }
     
     // moves the dragged item so that its first cell lies on target, if all the cells it would cover
-    // are inside the grid and free (or its own); checkRect occupancy follows. Returns whether it moved.
+    // are inside the grid and free (or its own); checkRect occupancy follows. Returns whether it moved
+    // (nothing moves when a cell is clicked with no item taken).
     private bool CheckDropItemReturn(UIButton target)
     {
+        if(objToDrag == null)
+            return false;
         int targetIdx = System.Array.IndexOf(checkRect, target);
         string cells = objToDrag.Data.ToString();
         int first = int.Parse(Module.GetItemPos(cells, 1));
