@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -47,7 +48,6 @@ namespace Game.Tests
                 Input.mouseDown = false;
             }
 
-
             /// <summary>Unity's physics sends a collision or trigger message to the body's scripts.</summary>
             public static void Physics(Component body, string message, object other)
             {
@@ -85,48 +85,199 @@ namespace Game.Tests
             }
         }
 
-        // ---------------------------------------------------------------- D3 Suitcase
+        // ---------------------------------------------------------------- C1 HOG
 
-        static Suitcase SuitcaseGame(Action<SaveStructure.GameItems> progress = null)
+        // The Hut Aid Box (HOG 3, from Scene 8): seven plain objects, the iodine and the bandage (the first and the second
+        // stage's confirmation items), a letter the key reveals in the letterbox, and three buttons listed as "3 buttons".
+        static HOG AidBox(Action<SaveStructure.GameItems> progress = null)
         {
-            return Play.Level<Suitcase>("MiniGame Suitcase", "Scene 4", new[] { "Bottom Location", "Back" }, s =>
+            return Play.Level<HOG>("HOG Hut Aid Box", "Scene 8", new[] { "Bottom Location" }, s =>
             {
-                foreach (UIButton card in Rig.Array<UIButton>(s, "moon", 5, i => "Moon").Concat(Rig.Array<UIButton>(s, "star", 5, i => "Star")))
-                    card.width = 80;
+                GameObject.Find("InterfaceController").GetComponent<UserInterface>().hint.name = "Hint";
+                s.hogName = "Aid Box";
+                s.whichHOG = 3;
+                s.objectToFind = new List<SpriteText>(new SpriteText[5]);
+                string[] names = { "scissors", "plaster", "cotton", "thermometer", "pills", "mask", "tweezers", "iodine", "bandage", "letter", "button", "buttons", "button3" };
+                UIButtonCheckPixel[] items = Rig.Array<UIButtonCheckPixel>(s, "item", names.Length, i => names[i]);
+                for (int i = 0; i < items.Length; i++) items[i].transform.localPosition = new Vector3(30 * i - 200, 10 * i - 100, 0);
+                Func<string, UIButtonCheckPixel> it = n => items.Single(x => x.name == n);
+                it("letter").Hide(true);
+                s.objectToGet = new List<UIButtonCheckPixel> { it("iodine"), it("bandage") };
+                UIButtonCheckPixel key = Host.Add<UIButtonCheckPixel>("key", s.gameObject), box = Host.Add<UIButtonCheckPixel>("letterbox", s.gameObject);
+                key.gameObject.Add<BoxCollider>();
+                box.gameObject.Add<BoxCollider>();
+                var open = new Requirement { itemRequire = key, objectToShow = new List<UIButtonCheckPixel> { it("letter") }, playAnim = new List<PackedSprite>(), animToShow = new List<PackedSprite>() };
+                Func<PuzzleObject[], StagePuzzleObjects> stage = puzzles => new StagePuzzleObjects { puzzleObjects = puzzles.ToList(), puzzleObjectToCheck = new StagePuzzleObjectsCheck { objectToCheck = new List<UIButtonCheckPixel>() } };
+                s.stagePuzzleObjects = new List<StagePuzzleObjects> { stage(new[] { new PuzzleObject { objectToCheck = box, requirement = new List<Requirement> { open } } }), stage(new PuzzleObject[0]) };
+                s.stageObjectPuzzleToGet = new List<StageObjectPuzzleToGet> { new StageObjectPuzzleToGet { objectPuzzleToGet = new List<UIButtonCheckPixel> { it("letter") } }, new StageObjectPuzzleToGet { objectPuzzleToGet = new List<UIButtonCheckPixel>() } };
+                s.multipleObject = new List<ListObject> { new ListObject { multipleObjectToGet = new List<UIButtonCheckPixel> { it("button"), it("buttons"), it("button3") } } };
             }, progress);
         }
 
-        static void MoveCard(Suitcase game, float x)
+        static SaveStructure.GameItems.HOGList AidBoxState { get { return _GameSaveLoad.GameData().hogState[3]; } }
+
+        static UIButtonCheckPixel Named(HOG hog, string name) { return hog.item.Single(i => i.name == name); }
+
+        /// <summary>The player clicks each object the list names ("N x" ones one by one).</summary>
+        static void FindListed(HOG hog, IEnumerable<string> listed)
         {
-            Host.Click(game.moon.Concat(game.star).Single(c => Mathf.Abs(c.transform.localPosition.x - x) < 1));
-            Host.Click(game.space);
-            Host.Run(0.4f);
+            foreach (string name in listed.ToArray())
+                foreach (string one in name.EndsWith(" buttons") ? new[] { "button", "buttons", "button3" } : new[] { name })
+                {
+                    Host.Click(Named(hog, one));
+                    Host.Run(0.5f);
+                }
+        }
+
+        /// <summary>The key dragged onto the letterbox: EZGUI cancels a drop nobody handles, and the HOG checks its target then.</summary>
+        static void KeyOnLetterbox()
+        {
+            UIButtonCheckPixel key = GameObject.Find("key").GetComponent<UIButtonCheckPixel>();
+            Host.Drop(key, GameObject.Find("letterbox"));
+            foreach (EZDragDropEvent evt in new[] { EZDragDropEvent.Cancelled, EZDragDropEvent.CancelDone })
+                key.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = key });
+            Host.Run(1f);
         }
 
         [Fact]
-        public void D3_Suitcase_MoonsLeftStarsRightWinsAndSavesTheCards()
+        public void C1_HOG_TheSavedListFoundWithHintPuzzleAndMultiplesHandsTheIodineBackToScene8()
         {
-            Suitcase game = SuitcaseGame();
-            GlobalDefines.Instance.NAME_OF_MG = "MG Suitcase";
-            foreach (float x in new float[] { 80, -80, -160, 0, 160, 240, 80, -80, -240, -320, -160, 0, 160, 320, 400, 240, 80, -80,
-                                              -240, -400, -320, -160, 0, 160, 320, 240, 80, -80, -240, -160, 0, 160, 80, -80, 0 })
-                MoveCard(game, x);
-            Host.Run(6f);
+            HOG hog = AidBox();
+            string[] listed = AidBoxState.listItem[0].Split(',');
+            Assert.Equal(AidBoxState.listItem[0], AidBoxState.remaining[0]);
+            Assert.Equal(5, listed.Length);
+            Assert.Contains("letter", listed);
+            Assert.Contains("3 buttons", listed);
+            Assert.Equal(listed.OrderBy(n => n), hog.objectToFind.Select(t => t.name).OrderBy(n => n));
+
+            UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
+            Host.Click(ui.hint);
+            Host.Run(2f);
+            Vector3 hint = ui.parHintParent.transform.localPosition;
+            Assert.Contains(hog.item, i => i.transform.localPosition.x == hint.x && i.transform.localPosition.y == hint.y && (listed.Contains(i.name) || i.name.StartsWith("button")));
+
+            KeyOnLetterbox();
+            Assert.False(Named(hog, "letter").IsHidden());
+            FindListed(hog, listed);
+            Host.Run(5f);
             Assert.Empty(Host.Errors);
-            Assert.True(GlobalDefines.Instance.FINISH_MG);
-            Assert.Equal("Moon,Moon,Moon,Moon,Moon,Space,Star,Star,Star,Star,Star", _GameSaveLoad.GameData().miniGameState.suitcase);
-            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+            Assert.Equal("button,buttons,button3", AidBoxState.multipleObjectDone[0]);
+            Assert.Equal("", AidBoxState.remaining[0]);
+            Assert.Equal(1, AidBoxState.stage);
+            Assert.Equal("iodine", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
         }
-    
+
+        [Fact]
+        public void C1_HOG_ComingBackRestoresTheSavedListAndWhatWasFound()
+        {
+            HOG hog = AidBox(p =>
+            {
+                p.hogState[3].listItem[0] = "scissors,iodine,letter,plaster,2 buttons";
+                p.hogState[3].remaining[0] = "iodine,letter,2 buttons";
+                p.hogState[3].multipleObjectDone[0] = "button";
+                p.hogState[3].puzzleObjectDone[0] = "letter";
+                p.hogState[3].puzzleObjectDraggingDone[0] = "key,letterbox";
+            });
+            Assert.Equal(new[] { "2 buttons", "iodine", "letter", "plaster", "scissors" }, hog.objectToFind.Select(t => t.name).OrderBy(n => n));
+            Assert.Equal("2 BUTTONS", hog.objectToFind.Single(t => t.name == "2 buttons").Text);
+            Assert.True(Named(hog, "scissors").IsHidden());
+            Assert.True(Named(hog, "button").IsHidden());
+            Assert.False(Named(hog, "letter").IsHidden());
+            FindListed(hog, new[] { "iodine", "letter" });
+            Host.Click(Named(hog, "buttons"));
+            Host.Run(0.5f);
+            Host.Click(Named(hog, "button3"));
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal("iodine", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
+        }
+
+        [Fact]
+        public void C1_HOG_TheSecondStageListsNewObjectsAndHandsTheBandageBack()
+        {
+            HOG hog = AidBox(p =>
+            {
+                p.hogState[3].stage = 1;
+                p.hogState[3].listItem[0] = "scissors,iodine,letter,plaster,3 buttons";
+                p.hogState[3].multipleObjectDone[0] = "button,buttons,button3";
+                p.hogState[3].puzzleObjectDone[0] = "letter";
+                p.hogState[3].puzzleObjectDraggingDone[0] = "key,letterbox";
+            });
+            string[] listed = AidBoxState.listItem[1].Split(',');
+            Assert.Equal(AidBoxState.listItem[1], AidBoxState.remaining[1]);
+            Assert.Contains("bandage", listed);
+            Assert.Subset(new HashSet<string> { "cotton", "thermometer", "pills", "mask", "tweezers", "bandage" }, new HashSet<string>(listed));
+            Assert.All(new[] { "iodine", "scissors", "plaster", "button", "buttons", "button3" }, n => Assert.True(Named(hog, n).IsHidden(), n));
+            FindListed(hog, listed);
+            Host.Run(5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(1, AidBoxState.stage);
+            Assert.Equal("bandage", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
+            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
+        }
+
+        [Fact]
+        public void C1_HOG_InAllItemModeAFoundObjectsSlotTakesTheNextObject()
+        {
+            HOG hog = AidBox();
+            GlobalDefines.Instance.HOG_ALL_ITEM_MODE = true;
+            string found = AidBoxState.listItem[0].Split(',').First(n => n != "iodine" && n != "letter" && !n.EndsWith("buttons"));
+            string next = Module.GetItemPos(AidBoxState.allItem, Module.GetItemCount(AidBoxState.allItem));
+            SpriteText slot = hog.objectToFind.Single(t => t.name == found);
+            Host.Click(Named(hog, found));
+            Host.Run(2.5f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(next, slot.name);
+            Assert.Equal(TextManager.GetText(next), slot.Text);
+            Assert.Equal(-1, Module.CheckItem(next, AidBoxState.allItem));
+            Assert.DoesNotContain(found, AidBoxState.listItem[0].Split(','));
+            Assert.Contains(next, AidBoxState.listItem[0].Split(','));
+            Assert.Contains(next, AidBoxState.remaining[0].Split(','));
+            Host.Click(Named(hog, next));
+            Host.Run(0.5f);
+            Assert.DoesNotContain(next, AidBoxState.remaining[0].Split(','));
+        }
+
+        // ---------------------------------------------------------------- C2 Vegetables
+
+        [Fact]
+        public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothItems()
+        {
+            Vegetables game = Play.Level<Vegetables>("HOG Vegetables", "Scene 28", new[] { "Bottom Location" }, s =>
+            {
+                GameObject item = Play.Panel(s, true);
+                for (int i = 1; i <= 10; i++)
+                {
+                    Host.Add<UIButton>("Carrot_" + i, item).gameObject.Add<BoxCollider>();
+                    Host.Add<UIButton>("Tomato_" + i, item).gameObject.Add<BoxCollider>();
+                }
+            }, p => p.miniGameState.vegetables = "Carrot_1,Tomato_1");
+            Assert.True(GameObject.Find("Carrot_1").GetComponent<UIButton>().IsHidden());
+            for (int i = 2; i <= 10; i++)
+            {
+                Host.Click(GameObject.Find("Carrot_" + i).GetComponent<UIButton>());
+                Host.Click(GameObject.Find("Tomato_" + i).GetComponent<UIButton>());
+            }
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.vegetables));
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.carrots.itemState);
+            Assert.Contains("item_carrots", _GameSaveLoad.GameData().itemCollected);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 28" }, Host.Levels);
+        }
+
         // ---------------------------------------------------------------- D1 Throwing crow
 
         [Fact]
         public void D1_ThrowingCrow_APebbleThatHitsTheCrowWinsAndTheWinStands()
         {
-            GameObject item = null;
-            ThrowingCrow game = Play.Level<ThrowingCrow>("MiniGame ThrowingCrow", "Scene 10", new[] { "Bottom Location", "Back" }, s =>
+            Play.Level<ThrowingCrow>("MiniGame ThrowingCrow", "Scene 10", new[] { "Bottom Location", "Back" }, s =>
             {
-                item = Play.Panel(s, true);
+                GameObject item = Play.Panel(s, true);
                 Host.Add<UIButton>("throw", item);
                 for (int i = 0; i < 2; i++)
                 {
@@ -199,6 +350,7 @@ namespace Game.Tests
             Play.Use("item_sliced_tomato", stove);
             Host.Run(1f);
             Play.Tap();
+            // the tomato round fades the tomatoes in, and leaves the sunk carrots faded out
             Assert.All(tomatoes, t => Assert.Equal(1f, t.color.a));
             Assert.All(carrots, c => Assert.Equal(0f, c.color.a));
             Assert.True(Host.RunUntil(() => game.statusGame == "klikSeasoning", 20f));
@@ -213,13 +365,45 @@ namespace Game.Tests
             Assert.Equal(new[] { "Scene 32" }, Host.Levels);
         }
 
+        // ---------------------------------------------------------------- D3 Suitcase
+
+        static Suitcase SuitcaseGame()
+        {
+            return Play.Level<Suitcase>("MiniGame Suitcase", "Scene 4", new[] { "Bottom Location", "Back" }, s =>
+            {
+                foreach (UIButton card in Rig.Array<UIButton>(s, "moon", 5, i => "Moon").Concat(Rig.Array<UIButton>(s, "star", 5, i => "Star")))
+                    card.width = 80;
+            });
+        }
+
+        static void MoveCard(Suitcase game, float x)
+        {
+            Host.Click(game.moon.Concat(game.star).Single(c => Mathf.Abs(c.transform.localPosition.x - x) < 1));
+            Host.Click(game.space);
+            Host.Run(0.4f);
+        }
+
+        [Fact]
+        public void D3_Suitcase_MoonsLeftStarsRightWinsAndSavesTheCards()
+        {
+            Suitcase game = SuitcaseGame();
+            foreach (float x in new float[] { 80, -80, -160, 0, 160, 240, 80, -80, -240, -320, -160, 0, 160, 320, 400, 240, 80, -80,
+                                              -240, -400, -320, -160, 0, 160, 320, 240, 80, -80, -240, -160, 0, 160, 80, -80, 0 })
+                MoveCard(game, x);
+            Host.Run(6f);
+            Assert.Empty(Host.Errors);
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal("Moon,Moon,Moon,Moon,Moon,Space,Star,Star,Star,Star,Star", _GameSaveLoad.GameData().miniGameState.suitcase);
+            Assert.Equal(new[] { "Scene 4" }, Host.Levels);
+        }
+
         [Fact]
         public void D3_Suitcase_AnIllegalMoveIsRefusedAndResetPutsTheCardsBack()
         {
             Suitcase game = SuitcaseGame();
-            MoveCard(game, 240);
-            MoveCard(game, 80);
-            MoveCard(game, 0);
+            MoveCard(game, 240); // three places from the space: refused
+            MoveCard(game, 80);  // one place left: moves
+            MoveCard(game, 0);   // the same moon back to the right: refused
             Assert.Equal(new float[] { 0, 160, 240, 320, 400 }, game.moon.Select(m => m.transform.localPosition.x).OrderBy(x => x));
             Host.Click(game.reset);
             Host.Run(2.5f);
@@ -253,7 +437,6 @@ namespace Game.Tests
         public void D4_RubberTires_BlocksMovedOffTheTyreThenAClickOnItWins()
         {
             RubberTires game = TiresGame();
-            GlobalDefines.Instance.NAME_OF_MG = "MG RubberTires";
             Host.Click(game.rubber);
             Host.Run(4f);
             Assert.Empty(Host.Levels);
@@ -324,7 +507,7 @@ namespace Game.Tests
         public void D5_Gembok_PaperclipHairpinAndTheSixPinsInOrderOpenThePadlock()
         {
             Gembok game = PadlockGame();
-            Pins(game, Play.Field<int[]>(game, "randomNum"));
+            Pins(game, Play.Field<int[]>(game, "randomNum")); // the lock's hidden order
             Host.Run(5f);
             Assert.Empty(Host.Errors);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.hairpin.itemState);
@@ -356,7 +539,7 @@ namespace Game.Tests
         {
             Kabel game = Play.Level<Kabel>("MiniGame Kabel", "Scene 47", new[] { "Back", "Skip" },
                 s => Rig.Array<UIButton>(s, "btnKabel", 60, i => "Kabel" + (i + 1).ToString("00")));
-            GlobalDefines.Instance.NAME_OF_MG = "MG Kabel";
+            // each tile is turned until it lies as the picture wants
             int[] state = Play.Field<int[]>(game, "stateKabel"), right = Play.Field<int[]>(game, "stateJawab");
             for (int i = 0; i < 60; i++)
                 for (int turns = 0; state[i] != right[i] && turns < 4; turns++) Host.Click(game.btnKabel[i]);
@@ -369,101 +552,12 @@ namespace Game.Tests
             Assert.Equal(new[] { "Scene 47" }, Host.Levels);
         }
 
-        // ---------------------------------------------------------------- D8 Bug
-
-        [Fact]
-        public void D8_Bug_TenPairsSelectedWinAndAreSaved()
-        {
-            Bug game = Play.Level<Bug>("MiniGame Bug", "Scene 19", new[] { "Bottom Location", "Back" }, s =>
-            {
-                foreach (UIButton bug in Rig.Array<UIButton>(s, "bug", 20, i => i < 10 ? "B" + (i + 1) : "FB" + (i - 9)))
-                    bug.gameObject.Add<Animation>();
-                Rig.Array<PackedSprite>(s, "bugGlow", 20, i => i < 10 ? "glowB" + (i + 1) : "FglowB" + (i - 9));
-            });
-            GlobalDefines.Instance.NAME_OF_MG = "MG Bug";
-            for (int i = 0; i < 10; i++)
-            {
-                Host.Click(game.bug[i]);
-                Host.Click(game.bug[i + 10]);
-            }
-            Host.Run(4f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.bug));
-            Assert.True(GlobalDefines.Instance.FINISH_MG);
-            Assert.Equal(new[] { "Scene 19" }, Host.Levels);
-        }
-
-        // ---------------------------------------------------------------- D9 Window
-
-        [Fact]
-        public void D9_Window_TheRodSteeredOnTheKeyBringsTheHutKeyBackToScene5()
-        {
-            Window game = Play.Level<Window>("MiniGame Window", "Scene 5", new[] { "Bottom Location", "Back", "Skip" }, s =>
-            {
-                s.checkDropFishingRod.name = "BackgroundWindow";
-                s.itemHutKey.name = "hutkey";
-                s.rod.gameObject.Add<Animation>();
-                s.itemHutKey.gameObject.Add<Animation>();
-            }, p =>
-            {
-                Play.Holds(p, "item_fishingrod");
-                Rig.Items("item_hutkey");
-                p.itemState.fishingRod = new state { itemState = ItemState.Obtained, useFor = "BackgroundWindow" };
-            });
-            Play.Use("item_fishingrod", game.checkDropFishingRod);
-            Host.Run(1f);
-            Play.Tap();
-            Input.mousePosition = new Vector3(Screen.width / 2 + 150, Screen.height / 2 - 120, 0);
-            Play.Tap();
-            Host.Run(1.5f);
-            Play.Tap();
-            Host.Run(10f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingRod.itemState);
-            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hutKey.itemState);
-            Assert.Contains("item_hutkey", _GameSaveLoad.GameData().itemCollected);
-            Assert.Equal(new[] { "Scene 5" }, Host.Levels);
-        }
-
-        // ---------------------------------------------------------------- C2 Vegetables
-
-        [Fact]
-        public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothItems()
-        {
-            Vegetables game = Play.Level<Vegetables>("HOG Vegetables", "Scene 28", new[] { "Bottom Location" }, s =>
-            {
-                GameObject item = Play.Panel(s, true);
-                for (int i = 1; i <= 10; i++)
-                {
-                    Host.Add<UIButton>("Carrot_" + i, item).gameObject.Add<BoxCollider>();
-                    Host.Add<UIButton>("Tomato_" + i, item).gameObject.Add<BoxCollider>();
-                }
-            }, p => p.miniGameState.vegetables = "Carrot_1,Tomato_1");
-            GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
-            Assert.True(GameObject.Find("Carrot_1").GetComponent<UIButton>().IsHidden());
-            for (int i = 2; i <= 10; i++)
-            {
-                Host.Click(GameObject.Find("Carrot_" + i).GetComponent<UIButton>());
-                Host.Click(GameObject.Find("Tomato_" + i).GetComponent<UIButton>());
-            }
-            Host.Run(4f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.vegetables));
-            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
-            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.carrots.itemState);
-            Assert.Contains("item_carrots", _GameSaveLoad.GameData().itemCollected);
-            Assert.True(GlobalDefines.Instance.FINISH_MG);
-            Assert.Equal(new[] { "Scene 28" }, Host.Levels);
-        }
-    
         // ---------------------------------------------------------------- D7 Rat
 
         static Rat RatGame()
         {
-            Rat game = Play.Level<Rat>("MiniGame Rat", "Scene 4", new[] { "Bottom Location", "Back" },
+            return Play.Level<Rat>("MiniGame Rat", "Scene 4", new[] { "Bottom Location", "Back" },
                 s => Rig.Array<UIButton>(s, "hexagon", 70, i => (i + 1).ToString()));
-            GlobalDefines.Instance.NAME_OF_MG = "MG Rat";
-            return game;
         }
 
         static int RatCell() { return int.Parse(Module.GetItemPos(_GameSaveLoad.GameData().miniGameState.rat, 1)); }
@@ -506,6 +600,61 @@ namespace Game.Tests
             Assert.Contains(_GameSaveLoad.GameData().miniGameState.rat, new[] { "35", "36" });
             Assert.Equal(game.hexagon[RatCell() - 1].transform.localPosition, game.ratAnim.transform.localPosition);
             Assert.Empty(Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D8 Bug
+
+        [Fact]
+        public void D8_Bug_TenPairsSelectedWinAndAreSaved()
+        {
+            Bug game = Play.Level<Bug>("MiniGame Bug", "Scene 19", new[] { "Bottom Location", "Back" }, s =>
+            {
+                foreach (UIButton bug in Rig.Array<UIButton>(s, "bug", 20, i => i < 10 ? "B" + (i + 1) : "FB" + (i - 9)))
+                    bug.gameObject.Add<Animation>();
+                Rig.Array<PackedSprite>(s, "bugGlow", 20, i => i < 10 ? "glowB" + (i + 1) : "FglowB" + (i - 9));
+            });
+            for (int i = 0; i < 10; i++)
+            {
+                Host.Click(game.bug[i]);
+                Host.Click(game.bug[i + 10]);
+            }
+            Host.Run(4f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.bug));
+            Assert.True(GlobalDefines.Instance.FINISH_MG);
+            Assert.Equal(new[] { "Scene 19" }, Host.Levels);
+        }
+
+        // ---------------------------------------------------------------- D9 Window
+
+        [Fact]
+        public void D9_Window_TheRodSteeredOnTheKeyBringsTheHutKeyBackToScene5()
+        {
+            Window game = Play.Level<Window>("MiniGame Window", "Scene 5", new[] { "Bottom Location", "Back", "Skip" }, s =>
+            {
+                s.checkDropFishingRod.name = "BackgroundWindow";
+                s.itemHutKey.name = "hutkey";
+                s.rod.gameObject.Add<Animation>();
+                s.itemHutKey.gameObject.Add<Animation>();
+            }, p =>
+            {
+                Play.Holds(p, "item_fishingrod");
+                Rig.Items("item_hutkey");
+                p.itemState.fishingRod = new state { itemState = ItemState.Obtained, useFor = "BackgroundWindow" };
+            });
+            Play.Use("item_fishingrod", game.checkDropFishingRod);
+            Host.Run(1f);
+            Play.Tap();
+            Input.mousePosition = new Vector3(Screen.width / 2 + 150, Screen.height / 2 - 120, 0);
+            Play.Tap();          // the rod's target glides onto the key...
+            Host.Run(1.5f);
+            Play.Tap();          // ...and the rod strikes there
+            Host.Run(10f);
+            Assert.Empty(Host.Errors);
+            Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingRod.itemState);
+            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hutKey.itemState);
+            Assert.Contains("item_hutkey", _GameSaveLoad.GameData().itemCollected);
+            Assert.Equal(new[] { "Scene 5" }, Host.Levels);
         }
     }
 }

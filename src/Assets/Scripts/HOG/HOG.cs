@@ -97,7 +97,7 @@ public class HOG : SceneBase {
 		
 		if (stage < multipleObject.Count) {
 			for (int i=0; i<multipleObject[stage].multipleObjectToGet.Count; ++i) {
-				if (Module.CheckItem(_GameSaveLoad.GameData().hogState[whichHOG].multipleObjectDone[stage], multipleObject[stage].multipleObjectToGet[i].name) == -1) {
+				if (Module.CheckItem(multipleObject[stage].multipleObjectToGet[i].name, _GameSaveLoad.GameData().hogState[whichHOG].multipleObjectDone[stage]) == -1) {
 					multipleObject[stage].multipleObjectToGet[i].SetValueChangedDelegate(CheckItem);
 				}
 			}
@@ -1683,14 +1683,15 @@ public class HOG : SceneBase {
 			needToChange = true;
 		}
 		if (needToChange) {
-			_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].Text);
+			_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].name);
 			_GameSaveLoad.Save();
 			if (Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem) > 0) {
-				string tempNameDeleted = objectToFind[idx].Text;
-				objectToFind[idx].Text = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].allItem, Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem));
-				_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].Text);
-				_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage] = Module.SwapItem(_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage], tempNameDeleted, objectToFind[idx].Text);
-				_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage] = Module.AddItem(_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage], objectToFind[idx].Text);
+				string tempNameDeleted = objectToFind[idx].name;
+				objectToFind[idx].name = Module.GetItemPos(_GameSaveLoad.GameData().hogState[whichHOG].allItem, Module.GetItemCount(_GameSaveLoad.GameData().hogState[whichHOG].allItem));
+				objectToFind[idx].Text = TextManager.GetText(objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].allItem = Module.CutText(_GameSaveLoad.GameData().hogState[whichHOG].allItem, objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage] = Module.SwapItem(_GameSaveLoad.GameData().hogState[whichHOG].listItem[stage], tempNameDeleted, objectToFind[idx].name);
+				_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage] = Module.AddItem(_GameSaveLoad.GameData().hogState[whichHOG].remaining[stage], objectToFind[idx].name);
 				_GameSaveLoad.Save();
 				listofItemToFind = _GameSaveLoad.GameData().hogState[whichHOG].remaining[stage];
 				objectToFind[idx].SetColor(new Color(1, 1, 1, 1));
