@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -7,8 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // C1-C2, D1-D9: the hidden-object scenes and the mini-games, each started on its level root inside the "User Interface".
-    public class HogAndMiniGameTests
+    // D1-D9: the mini-games, each started on its level root inside the "User Interface".
+    public class MiniGameTests
     {
         static class Play
         {
@@ -83,191 +82,6 @@ namespace Game.Tests
                 GameObject panel = Host.Object("Panel Background", scene.transform.parent.gameObject);
                 return item ? Host.Object("Item", panel) : panel;
             }
-        }
-
-        // ---------------------------------------------------------------- C1 HOG
-
-        // The Hut Aid Box (HOG 3, from Scene 8): seven plain objects, the iodine and the bandage (the first and the second
-        // stage's confirmation items), a letter the key reveals in the letterbox, and three buttons listed as "3 buttons".
-        static HOG AidBox(Action<SaveStructure.GameItems> progress = null)
-        {
-            return Play.Level<HOG>("HOG Hut Aid Box", "Scene 8", new[] { "Bottom Location" }, s =>
-            {
-                GameObject.Find("InterfaceController").GetComponent<UserInterface>().hint.name = "Hint";
-                s.hogName = "Aid Box";
-                s.whichHOG = 3;
-                s.objectToFind = new List<SpriteText>(new SpriteText[5]);
-                string[] names = { "scissors", "plaster", "cotton", "thermometer", "pills", "mask", "tweezers", "iodine", "bandage", "letter", "button", "buttons", "button3" };
-                UIButtonCheckPixel[] items = Rig.Array<UIButtonCheckPixel>(s, "item", names.Length, i => names[i]);
-                for (int i = 0; i < items.Length; i++) items[i].transform.localPosition = new Vector3(30 * i - 200, 10 * i - 100, 0);
-                Func<string, UIButtonCheckPixel> it = n => items.Single(x => x.name == n);
-                it("letter").Hide(true);
-                s.objectToGet = new List<UIButtonCheckPixel> { it("iodine"), it("bandage") };
-                UIButtonCheckPixel key = Host.Add<UIButtonCheckPixel>("key", s.gameObject), box = Host.Add<UIButtonCheckPixel>("letterbox", s.gameObject);
-                key.gameObject.Add<BoxCollider>();
-                box.gameObject.Add<BoxCollider>();
-                var open = new Requirement { itemRequire = key, objectToShow = new List<UIButtonCheckPixel> { it("letter") }, playAnim = new List<PackedSprite>(), animToShow = new List<PackedSprite>() };
-                Func<PuzzleObject[], StagePuzzleObjects> stage = puzzles => new StagePuzzleObjects { puzzleObjects = puzzles.ToList(), puzzleObjectToCheck = new StagePuzzleObjectsCheck { objectToCheck = new List<UIButtonCheckPixel>() } };
-                s.stagePuzzleObjects = new List<StagePuzzleObjects> { stage(new[] { new PuzzleObject { objectToCheck = box, requirement = new List<Requirement> { open } } }), stage(new PuzzleObject[0]) };
-                s.stageObjectPuzzleToGet = new List<StageObjectPuzzleToGet> { new StageObjectPuzzleToGet { objectPuzzleToGet = new List<UIButtonCheckPixel> { it("letter") } }, new StageObjectPuzzleToGet { objectPuzzleToGet = new List<UIButtonCheckPixel>() } };
-                s.multipleObject = new List<ListObject> { new ListObject { multipleObjectToGet = new List<UIButtonCheckPixel> { it("button"), it("buttons"), it("button3") } } };
-            }, progress);
-        }
-
-        static SaveStructure.GameItems.HOGList AidBoxState { get { return _GameSaveLoad.GameData().hogState[3]; } }
-
-        static UIButtonCheckPixel Named(HOG hog, string name) { return hog.item.Single(i => i.name == name); }
-
-        /// <summary>The player clicks each object the list names ("N x" ones one by one).</summary>
-        static void FindListed(HOG hog, IEnumerable<string> listed)
-        {
-            foreach (string name in listed.ToArray())
-                foreach (string one in name.EndsWith(" buttons") ? new[] { "button", "buttons", "button3" } : new[] { name })
-                {
-                    Host.Click(Named(hog, one));
-                    Host.Run(0.5f);
-                }
-        }
-
-        /// <summary>The key dragged onto the letterbox: EZGUI cancels a drop nobody handles, and the HOG checks its target then.</summary>
-        static void KeyOnLetterbox()
-        {
-            UIButtonCheckPixel key = GameObject.Find("key").GetComponent<UIButtonCheckPixel>();
-            Host.Drop(key, GameObject.Find("letterbox"));
-            foreach (EZDragDropEvent evt in new[] { EZDragDropEvent.Cancelled, EZDragDropEvent.CancelDone })
-                key.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = key });
-            Host.Run(1f);
-        }
-
-        [Fact]
-        public void C1_HOG_TheSavedListFoundWithHintPuzzleAndMultiplesHandsTheIodineBackToScene8()
-        {
-            HOG hog = AidBox();
-            string[] listed = AidBoxState.listItem[0].Split(',');
-            Assert.Equal(AidBoxState.listItem[0], AidBoxState.remaining[0]);
-            Assert.Equal(5, listed.Length);
-            Assert.Contains("letter", listed);
-            Assert.Contains("3 buttons", listed);
-            Assert.Equal(listed.OrderBy(n => n), hog.objectToFind.Select(t => t.name).OrderBy(n => n));
-
-            UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
-            Host.Click(ui.hint);
-            Host.Run(2f);
-            Vector3 hint = ui.parHintParent.transform.localPosition;
-            Assert.Contains(hog.item, i => i.transform.localPosition.x == hint.x && i.transform.localPosition.y == hint.y && (listed.Contains(i.name) || i.name.StartsWith("button")));
-
-            KeyOnLetterbox();
-            Assert.False(Named(hog, "letter").IsHidden());
-            FindListed(hog, listed);
-            Host.Run(5f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal("button,buttons,button3", AidBoxState.multipleObjectDone[0]);
-            Assert.Equal("", AidBoxState.remaining[0]);
-            Assert.Equal(1, AidBoxState.stage);
-            Assert.Equal("iodine", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
-            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
-        }
-
-        [Fact]
-        public void C1_HOG_ComingBackRestoresTheSavedListAndWhatWasFound()
-        {
-            HOG hog = AidBox(p =>
-            {
-                p.hogState[3].listItem[0] = "scissors,iodine,letter,plaster,2 buttons";
-                p.hogState[3].remaining[0] = "iodine,letter,2 buttons";
-                p.hogState[3].multipleObjectDone[0] = "button";
-                p.hogState[3].puzzleObjectDone[0] = "letter";
-                p.hogState[3].puzzleObjectDraggingDone[0] = "key,letterbox";
-            });
-            Assert.Equal(new[] { "2 buttons", "iodine", "letter", "plaster", "scissors" }, hog.objectToFind.Select(t => t.name).OrderBy(n => n));
-            Assert.Equal("2 BUTTONS", hog.objectToFind.Single(t => t.name == "2 buttons").Text);
-            Assert.True(Named(hog, "scissors").IsHidden());
-            Assert.True(Named(hog, "button").IsHidden());
-            Assert.False(Named(hog, "letter").IsHidden());
-            FindListed(hog, new[] { "iodine", "letter" });
-            Host.Click(Named(hog, "buttons"));
-            Host.Run(0.5f);
-            Host.Click(Named(hog, "button3"));
-            Host.Run(5f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal("iodine", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
-            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
-        }
-
-        [Fact]
-        public void C1_HOG_TheSecondStageListsNewObjectsAndHandsTheBandageBack()
-        {
-            HOG hog = AidBox(p =>
-            {
-                p.hogState[3].stage = 1;
-                p.hogState[3].listItem[0] = "scissors,iodine,letter,plaster,3 buttons";
-                p.hogState[3].multipleObjectDone[0] = "button,buttons,button3";
-                p.hogState[3].puzzleObjectDone[0] = "letter";
-                p.hogState[3].puzzleObjectDraggingDone[0] = "key,letterbox";
-            });
-            string[] listed = AidBoxState.listItem[1].Split(',');
-            Assert.Equal(AidBoxState.listItem[1], AidBoxState.remaining[1]);
-            Assert.Contains("bandage", listed);
-            Assert.Subset(new HashSet<string> { "cotton", "thermometer", "pills", "mask", "tweezers", "bandage" }, new HashSet<string>(listed));
-            Assert.All(new[] { "iodine", "scissors", "plaster", "button", "buttons", "button3" }, n => Assert.True(Named(hog, n).IsHidden(), n));
-            FindListed(hog, listed);
-            Host.Run(5f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(1, AidBoxState.stage);
-            Assert.Equal("bandage", GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
-            Assert.Equal(new[] { "Scene 8" }, Host.Levels);
-        }
-
-        [Fact]
-        public void C1_HOG_InAllItemModeAFoundObjectsSlotTakesTheNextObject()
-        {
-            HOG hog = AidBox();
-            GlobalDefines.Instance.HOG_ALL_ITEM_MODE = true;
-            string found = AidBoxState.listItem[0].Split(',').First(n => n != "iodine" && n != "letter" && !n.EndsWith("buttons"));
-            string next = Module.GetItemPos(AidBoxState.allItem, Module.GetItemCount(AidBoxState.allItem));
-            SpriteText slot = hog.objectToFind.Single(t => t.name == found);
-            Host.Click(Named(hog, found));
-            Host.Run(2.5f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(next, slot.name);
-            Assert.Equal(TextManager.GetText(next), slot.Text);
-            Assert.Equal(-1, Module.CheckItem(next, AidBoxState.allItem));
-            Assert.DoesNotContain(found, AidBoxState.listItem[0].Split(','));
-            Assert.Contains(next, AidBoxState.listItem[0].Split(','));
-            Assert.Contains(next, AidBoxState.remaining[0].Split(','));
-            Host.Click(Named(hog, next));
-            Host.Run(0.5f);
-            Assert.DoesNotContain(next, AidBoxState.remaining[0].Split(','));
-        }
-
-        // ---------------------------------------------------------------- C2 Vegetables
-
-        [Fact]
-        public void C2_Vegetables_TenTomatoesAndTenCarrotsGiveBothItems()
-        {
-            Vegetables game = Play.Level<Vegetables>("HOG Vegetables", "Scene 28", new[] { "Bottom Location" }, s =>
-            {
-                GameObject item = Play.Panel(s, true);
-                for (int i = 1; i <= 10; i++)
-                {
-                    Host.Add<UIButton>("Carrot_" + i, item).gameObject.Add<BoxCollider>();
-                    Host.Add<UIButton>("Tomato_" + i, item).gameObject.Add<BoxCollider>();
-                }
-            }, p => p.miniGameState.vegetables = "Carrot_1,Tomato_1");
-            Assert.True(GameObject.Find("Carrot_1").GetComponent<UIButton>().IsHidden());
-            for (int i = 2; i <= 10; i++)
-            {
-                Host.Click(GameObject.Find("Carrot_" + i).GetComponent<UIButton>());
-                Host.Click(GameObject.Find("Tomato_" + i).GetComponent<UIButton>());
-            }
-            Host.Run(4f);
-            Assert.Empty(Host.Errors);
-            Assert.Equal(20, Module.GetItemCount(_GameSaveLoad.GameData().miniGameState.vegetables));
-            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
-            Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.carrots.itemState);
-            Assert.Contains("item_carrots", _GameSaveLoad.GameData().itemCollected);
-            Assert.True(GlobalDefines.Instance.FINISH_MG);
-            Assert.Equal(new[] { "Scene 28" }, Host.Levels);
         }
 
         // ---------------------------------------------------------------- D1 Throwing crow
