@@ -92,12 +92,13 @@ namespace UnityEngine
 
         internal class InvokeEntry { internal MonoBehaviour owner; internal string method; internal float at, repeat; }
 
-        /// <summary>Runs one frame: Start, Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame, destroys, level load.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate (one physics step a frame), Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame, destroys, level load.</summary>
         public static void Frame()
         {
             frameCount++;
             Time.Advance(FrameTime);
             foreach (MonoBehaviour b in Running()) if (!b.started) { b.started = true; Call(b, "Start"); }
+            foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "FixedUpdate");
             foreach (MonoBehaviour b in Running()) if (b.started) Call(b, "Update");
             foreach (Coroutine c in routines.ToArray())
                 if (!c.done && !c.endOfFrame && c.startedFrame < frameCount && Ready(c)) Step(c);
