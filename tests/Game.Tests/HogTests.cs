@@ -19,7 +19,7 @@ namespace Game.Tests
             string[] list = state.listItem[0].Split(',');
             Assert.Equal(5, list.Length);
             Assert.Equal(state.listItem[0], state.remaining[0]);
-            Assert.Equal(list.OrderBy(n => n), H.UI.hogTextSlot.Take(5).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(list.OrderBy(n => n), Rig.UI.hogTextSlot.Take(5).Select(t => t.name).OrderBy(n => n));
 
             H.Drag(H.Item("knob"), H.Item("drawer").gameObject);
             Host.Run(1f);
@@ -39,7 +39,7 @@ namespace Game.Tests
             Host.Run(2f); // Scene 15 shows what the HOG found
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Scene 15" }, Host.Levels);
-            Assert.Equal("screwdriver", H.UI.itemConfirmation.name);
+            Assert.Equal("screwdriver", Rig.UI.itemConfirmation.name);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.screwdriver.itemState);
             Assert.Contains("item_screwdriver", _GameSaveLoad.GameData().itemCollected);
         }
@@ -88,9 +88,9 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(listed, _GameSaveLoad.GameData().hogState[6].listItem[0]);
             Assert.Equal(remaining, _GameSaveLoad.GameData().hogState[6].remaining[0]);
-            Assert.Equal(listed.Split(',').OrderBy(n => n), H.UI.hogTextSlot.Take(5).Select(t => t.name).OrderBy(n => n));
+            Assert.Equal(listed.Split(',').OrderBy(n => n), Rig.UI.hogTextSlot.Take(5).Select(t => t.name).OrderBy(n => n));
             Assert.True(H.Item(found).IsHidden());
-            Assert.Equal(H.UI.colorHOGTextDone, H.UI.hogTextSlot.Single(t => t.name == found).color);
+            Assert.Equal(Rig.UI.colorHOGTextDone, Rig.UI.hogTextSlot.Single(t => t.name == found).color);
             Assert.False(H.Item(other).IsHidden());
         }
 
@@ -120,7 +120,7 @@ namespace Game.Tests
             var state = _GameSaveLoad.GameData().hogState[6];
             Assert.Equal("shells2,shell,shells", state.multipleObjectDone[0]);
             Assert.DoesNotContain(state.remaining[0].Split(','), n => n.Contains("shell"));
-            Assert.Equal(H.UI.colorHOGTextDone, H.Slot("shell").color);
+            Assert.Equal(Rig.UI.colorHOGTextDone, H.Slot("shell").color);
         }
 
         [Fact]
@@ -218,13 +218,13 @@ namespace Game.Tests
                 Host.Click(H.Item(name));
                 Host.Run(0.5f);
             }
-            Host.Click(H.UI.hint);
+            Host.Click(Rig.UI.hint);
             Host.Run(1.2f);
-            Vector3 at = H.UI.parHintParent.transform.localPosition;
+            Vector3 at = Rig.UI.parHintParent.transform.localPosition;
             Assert.Contains(new Vector2(at.x, at.y), new[] { "ring", "shell" }.Select(n => (Vector2)H.Item(n).transform.localPosition));
-            Assert.True(H.UI.parHintMove[0].emit);
+            Assert.True(Rig.UI.parHintMove[0].emit);
             Host.Run(1.5f);
-            Assert.False(H.UI.parHintMove[0].emit);
+            Assert.False(Rig.UI.parHintMove[0].emit);
             Assert.Empty(Host.Errors);
         }
 
@@ -263,17 +263,17 @@ namespace Game.Tests
             }
             Host.Click(GameObject.Find("Carrot_4").GetComponent<UIButton>());
             Host.Run(1f);
-            Assert.Equal("Find 1 Tomato and 9 Carrots", H.UI.find10.Text);
+            Assert.Equal("Find 1 Tomato and 9 Carrots", Rig.UI.find10.Text);
 
             H.Restart();
             H.Vegetables();
             Host.Run(1.5f);
-            Assert.Equal("Find 1 Tomato and 9 Carrots", H.UI.find10.Text);
+            Assert.Equal("Find 1 Tomato and 9 Carrots", Rig.UI.find10.Text);
             Assert.True(GameObject.Find("Tomato_3").GetComponent<UIButton>().IsHidden());
             Assert.True(GameObject.Find("Carrot_4").GetComponent<UIButton>().IsHidden());
             Host.Click(GameObject.Find("Tomato_10").GetComponent<UIButton>());
             Host.Run(1f);
-            Assert.Equal("Find   9 Carrots", H.UI.find10.Text);
+            Assert.Equal("Find   9 Carrots", Rig.UI.find10.Text);
             Assert.Equal(ItemState.Remained, _GameSaveLoad.GameData().itemState.tomatoes.itemState);
             Assert.Empty(Host.Levels);
             Assert.Empty(Host.Errors);
@@ -316,7 +316,7 @@ namespace Game.Tests
                 {
                     h.hogName = "Storage";
                     h.whichHOG = 6;
-                    Rig.Array<UIButton>(h, "nextLocation", 1, i => "Bottom Location");
+                    Rig.Exits(h, "Bottom Location");
                     string[] names = new[] { "screwdriver", "ducttape", "drawer", "knob", "ring", "shell", "shells", "shells2" }.Concat(Plain).ToArray();
                     UIButtonCheckPixel[] items = Rig.Array<UIButtonCheckPixel>(h, "item", names.Length, i => names[i]);
                     for (int i = 0; i < items.Length; i++) items[i].transform.localPosition = new Vector3(10 * i, -5 * i, 0);
@@ -353,7 +353,7 @@ namespace Game.Tests
                 Scene15 s = Rig.Level<Scene15>(level);
                 s.hogStorage.name = "HOG Storage";
                 s.hogStorage.Hide(true);
-                Rig.Array<UIButton>(s, "nextLocation", 2, i => i == 0 ? "Bottom Location" : "Right Location");
+                Rig.Exits(s, "Bottom Location", "Right Location");
                 UIController.Instance.seqCapture = 200;
             }
 
@@ -366,10 +366,10 @@ namespace Game.Tests
                 Host.Run(0.5f);
                 GlobalDefines.Instance.ENTER_MG = true;
                 GlobalDefines.Instance.NAME_OF_MG = "MG_Vegetables";
-                UI.find10.Text = TextManager.GetText("Find", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Tomatoes", false) + " " +
-                                 TextManager.GetText("and", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Carrots", false);
+                Rig.UI.find10.Text = TextManager.GetText("Find", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Tomatoes", false) + " " +
+                                     TextManager.GetText("and", false) + " " + TextManager.GetText("10", false) + " " + TextManager.GetText("Carrots", false);
                 Vegetables s = Rig.Level<Vegetables>("HOG Vegetables");
-                Rig.Array<UIButton>(s, "nextLocation", 1, i => "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 GameObject items = Host.Object("Item", Host.Object("Panel Background", s.transform.parent.gameObject));
                 for (int i = 1; i <= 10; i++)
                     foreach (string name in new[] { "Carrot_" + i, "Tomato_" + i })
@@ -378,9 +378,7 @@ namespace Game.Tests
                 return s;
             }
 
-            public static SpriteText Slot(string name) { return UI.hogTextSlot.Single(t => t.name == name); }
-
-            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+            public static SpriteText Slot(string name) { return Rig.UI.hogTextSlot.Single(t => t.name == name); }
 
             public static UIButtonCheckPixel Item(string name) { return GameObject.Find("Controller").GetComponent<HOG>().item.Single(b => b.name == name); }
 
@@ -393,7 +391,7 @@ namespace Game.Tests
                 dragged.DropHandled = false;
                 Host.Drop(dragged, target);
                 foreach (EZDragDropEvent evt in new[] { EZDragDropEvent.Cancelled, EZDragDropEvent.CancelDone })
-                    if (!dragged.DropHandled) dragged.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = dragged });
+                    if (!dragged.DropHandled) Host.DragEvent(dragged, evt);
                 Host.Frames(1);
             }
         }

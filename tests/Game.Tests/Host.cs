@@ -101,6 +101,17 @@ namespace Game.Tests
                 if (del != null) del(new EZDragDropParams { evt = evt, dragObj = dragged });
         }
 
+        /// <summary>One drag-and-drop event EZGUI sends to a dragged control's delegate.</summary>
+        public static void DragEvent(AutoSpriteControlBase dragged, EZDragDropEvent evt) { dragged.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = dragged }); }
+
+        /// <summary>The player presses the mouse button for one frame.</summary>
+        public static void Press()
+        {
+            UnityEngine.Input.mouseDown = true;
+            Frames(1);
+            UnityEngine.Input.mouseDown = false;
+        }
+
         /// <summary>The player types a text into a field and presses Return.</summary>
         public static void Type(UITextField field, string text)
         {

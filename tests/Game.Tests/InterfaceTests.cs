@@ -25,12 +25,10 @@ namespace Game.Tests
                 GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
                 return Rig.Scene<Scene3>("Scene 3", s =>
                 {
-                    Rig.Array<UIButton>(s, "nextLocation", 2, i => i == 0 ? "Up Location" : "Bottom Location");
+                    Rig.Exits(s, "Up Location", "Bottom Location");
                     if (build != null) build(s);
                 });
             }
-
-            public static UserInterface UI() { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); }
 
             public static UIController Controller() { return GameObject.Find("User Interface").GetComponent<UIController>(); }
 
@@ -59,13 +57,6 @@ namespace Game.Tests
                 GlobalDefines.Instance.GAME_MODE = GameMode.onMiniGame;
                 return Rig.Scene<Bug>("MiniGame Bug", s => Rig.Array<UIButton>(s, "nextLocation", 2));
             }
-
-            public static void Press()
-            {
-                UnityEngine.Input.mouseDown = true;
-                Host.Frames(1);
-                UnityEngine.Input.mouseDown = false;
-            }
         }
 
         [Fact]
@@ -85,7 +76,7 @@ namespace Game.Tests
             Assert.False(UIManager.locked);
             Assert.False(GlobalDefines.Instance.IS_LOADING);
             Assert.Equal(0f, controller.captureTexture.color.a);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             Assert.False(ui.confirmationBG.IsHidden());
             Assert.Equal("wrench", ui.itemConfirmation.name);
             Assert.Equal(string.Empty, GlobalDefines.Instance.HOG_ITEM_IN_SCENE);
@@ -107,7 +98,7 @@ namespace Game.Tests
                 p.itemCollected = "item_leatherseat";
             }, s => Rig.Array<UIButton>(s, "itemToGet", 1, i => "rag"));
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
 
             Host.Click(scene.itemToGet[0]);
             Host.Run(2f);
@@ -133,7 +124,7 @@ namespace Game.Tests
         {
             string[] items = { "item_hutkey", "item_pliers", "item_hammer", "item_nails", "item_wood", "item_chair", "item_lantern", "item_matches", "item_rope" };
             var scene = Play.Car(p => { Rig.Items(items); p.itemCollected = string.Join(",", items); });
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             for (int i = 0; i < ui.slot.Length; i++) ui.slot[i].transform.position = new Vector3(-280 + 80 * i, -330, 0);
             Host.Run(1f);
             Func<string[]> shown = () => ui.itemCollected.Where(b => !b.IsHidden()).Select(b => b.name).ToArray();
@@ -169,7 +160,7 @@ namespace Game.Tests
             });
             Play.Tutorials();
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
 
             Host.Click(ui.itemCollected[0]);
             Host.Run(0.5f);
@@ -220,7 +211,7 @@ namespace Game.Tests
         {
             var scene = Play.Car(p => p.task = "Task1,InProgress,Task2,InProgress,Task3,InProgress");
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             Assert.Equal(new[] { "TASK1", "TASK2", "TASK3" }, ui.task.Select(t => t.Text));
 
             ui.MarkObjectiveFinished("Task3", "Task4");
@@ -251,7 +242,7 @@ namespace Game.Tests
                 Rig.Array<exSprite>(journal, "info", 4);
             };
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
 
             ui.UpdateJournal(6);
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[6]);
@@ -285,7 +276,7 @@ namespace Game.Tests
                 Rig.Array<UIButton>(s, "itemToGet", 1, i => "rag")[0].transform.position = new Vector3(120, -40, 0);
             });
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             Assert.True(ui.hint.GetComponent<BoxCollider>().enabled);
 
             Host.Click(ui.hint);
@@ -327,7 +318,7 @@ namespace Game.Tests
         {
             var scene = Play.Car(p => { Rig.Items("item_hutkey"); p.itemCollected = "item_hutkey"; });
             Host.Run(1f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
 
             Host.Click(ui.itemCollected[0]);
             ui.showComment.ShowComment("objective_new");
@@ -342,7 +333,7 @@ namespace Game.Tests
             Assert.Equal("Jessica", ui.showText.textShow.Text);
             Assert.False(ui.showText.textShow.hidden);
 
-            Play.Press(); // a click skips the static comment
+            Host.Press(); // a click skips the static comment
             Host.Run(0.5f);
             Assert.True(ui.showLabelItem.label.hidden);
             Assert.True(ui.showStaticComment.textShow.hidden);
@@ -375,7 +366,7 @@ namespace Game.Tests
             });
             GlobalDefines.Instance.SCENE_CHANGE_COUNT = 14;
             Host.Run(6f);
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             GameObject blink = GameObject.Find("Particle_item_PopUp(Clone)"); // casual mode: the next step blinks
             Assert.True(blink != null);
             Assert.Equal(new[] { 120f, -40f, 100f }, new[] { blink.transform.position.x, blink.transform.position.y, blink.transform.position.z });
@@ -419,10 +410,10 @@ namespace Game.Tests
                 Host.Add<UIButton>("Light", s.gameObject);
             });
             Host.Run(1f);
-            Assert.False(Play.UI().menu.controlIsEnabled);
+            Assert.False(Rig.UI.menu.controlIsEnabled);
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[8]);
 
-            Play.Press();
+            Host.Press();
             Host.Run(1.5f);
             Assert.Equal(new[] { "Demo End" }, Host.Levels);
             Assert.True(GameObject.Find("User Interface") == null);
@@ -433,13 +424,13 @@ namespace Game.Tests
         public void B11_MiniGameFrame_HelpSkipBarAndSkipReturnToTheCallingSceneWithTheGameFinished()
         {
             Play.BugHunt();
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             Assert.False(ui.back.IsHidden());
             Assert.False(ui.skip.controlIsEnabled);
             Host.Run(0.5f);
             Assert.False(ui.helpHint.hidden);
             Assert.Equal("HELP_MG_BUG", ui.helpHint.Text);
-            Play.Press();
+            Host.Press();
             Host.Run(0.5f);
             Assert.True(ui.helpHint.hidden);
             Assert.False(UIManager.locked);
@@ -458,9 +449,9 @@ namespace Game.Tests
         public void B11_MiniGameHintAndBack_TheHintShowsTheSolutionAndBackLeavesUnfinished()
         {
             Play.BugHunt();
-            UserInterface ui = Play.UI();
+            UserInterface ui = Rig.UI;
             Host.Run(0.5f);
-            Play.Press(); // past the help
+            Host.Press(); // past the help
             Host.Run(0.5f);
 
             Host.Click(ui.hint);
@@ -468,7 +459,7 @@ namespace Game.Tests
             Assert.Equal("MINIGAME_BUG_HINT", ui.helpHint2.Text);
             Assert.False(ui.helpHint2.hidden);
             Assert.True(GameObject.Find("Help_MG_Bug_Hint(Clone)") != null);
-            Play.Press();
+            Host.Press();
             Host.Run(0.5f);
             Assert.True(ui.helpHint2.hidden);
             Assert.True(GameObject.Find("Help_MG_Bug_Hint(Clone)") == null);

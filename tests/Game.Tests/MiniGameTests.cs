@@ -26,25 +26,16 @@ namespace Game.Tests
                 GlobalDefines.Instance.PREVIOUS_SCENE = from;
                 T scene = Rig.Scene<T>(level, s =>
                 {
-                    UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
-                    ui.back.name = "Back";
-                    ui.skip.name = "Skip";
-                    Rig.Array<UIButton>(ui, "taskToShow", 2);
-                    Rig.Array<UIButton>(s, "nextLocation", exits.Length, i => exits[i]);
+                    Rig.UI.back.name = "Back";
+                    Rig.UI.skip.name = "Skip";
+                    Rig.Array<UIButton>(Rig.UI, "taskToShow", 2);
+                    Rig.Exits(s, exits);
                     build(s);
                 });
                 Host.Run(1f);
-                Tap();
+                Host.Press();
                 Host.Frames(2);
                 return scene;
-            }
-
-            /// <summary>The mouse button goes down for one frame (what closes the mini-game help, fires, steers).</summary>
-            public static void Tap()
-            {
-                Input.mouseDown = true;
-                Host.Frames(1);
-                Input.mouseDown = false;
             }
 
             /// <summary>Unity's physics sends a collision or trigger message to the body's scripts.</summary>
@@ -58,11 +49,7 @@ namespace Game.Tests
             }
 
             /// <summary>The player drags an inventory item onto a target in the scene.</summary>
-            public static void Use(string item, UIButton target)
-            {
-                UserInterface ui = GameObject.Find("InterfaceController").GetComponent<UserInterface>();
-                Host.Drop(ui.itemCollected.Single(i => i.name == item), target.gameObject);
-            }
+            public static void Use(string item, UIButton target) { Host.Drop(Rig.Item(item), target.gameObject); }
 
             /// <summary>Inventory items the player holds (their item states say what each is for).</summary>
             public static void Holds(SaveStructure.GameItems player, params string[] items)
@@ -158,12 +145,12 @@ namespace Game.Tests
             Host.Run(1.5f);
             Play.Use("item_sliced_carrot", stove);
             Host.Run(1f);
-            Play.Tap();
+            Host.Press();
             Assert.All(carrots, c => Assert.Equal(1f, c.color.a));
             Assert.True(Host.RunUntil(() => game.statusGame == "klikTomato", 20f));
             Play.Use("item_sliced_tomato", stove);
             Host.Run(1f);
-            Play.Tap();
+            Host.Press();
             // the tomato round fades the tomatoes in, and leaves the sunk carrots faded out
             Assert.All(tomatoes, t => Assert.Equal(1f, t.color.a));
             Assert.All(carrots, c => Assert.Equal(0f, c.color.a));
@@ -304,7 +291,7 @@ namespace Game.Tests
             Play.Use("item_paperclipbended", padlock);
             Play.Use("item_hairpin", padlock);
             Host.Run(1f);
-            Play.Tap();
+            Host.Press();
             return game;
         }
 
@@ -458,11 +445,11 @@ namespace Game.Tests
             });
             Play.Use("item_fishingrod", game.checkDropFishingRod);
             Host.Run(1f);
-            Play.Tap();
+            Host.Press();
             Input.mousePosition = new Vector3(Screen.width / 2 + 150, Screen.height / 2 - 120, 0);
-            Play.Tap();          // the rod's target glides onto the key...
+            Host.Press();          // the rod's target glides onto the key...
             Host.Run(1.5f);
-            Play.Tap();          // ...and the rod strikes there
+            Host.Press();          // ...and the rod strikes there
             Host.Run(10f);
             Assert.Empty(Host.Errors);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.fishingRod.itemState);

@@ -160,6 +160,15 @@ namespace Game.Tests
             return it;
         }
 
+        /// <summary>The interface's UserInterface, on "InterfaceController".</summary>
+        public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
+
+        /// <summary>The item of that name in the inventory bar.</summary>
+        public static UIButton Item(string name) { return UI.itemCollected.Single(i => i.name == name); }
+
+        /// <summary>The scene's exits: its nextLocation buttons, named as given.</summary>
+        public static UIButton[] Exits(SceneBase scene, params string[] names) { return Array<UIButton>(scene, "nextLocation", names.Length, i => names[i]); }
+
         /// <summary>A level root "Scene NN/Background Manager/Controller" holding the scene's controller, wired.</summary>
         public static T Level<T>(string level) where T : SceneBase
         {

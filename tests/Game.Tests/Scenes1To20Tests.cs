@@ -15,7 +15,7 @@ namespace Game.Tests
             S.Save();
             var scene = Rig.Scene<Scene1>("Scene 1", s =>
             {
-                S.Locations(s, "Left Location");
+                Rig.Exits(s, "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Seatbelt");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
                 S.Buttons(s.gameObject, "Close Hand", "Paper Close", "Paper Open", "Open Hand");
@@ -49,7 +49,7 @@ namespace Game.Tests
                 s.hogDashboard.name = "HOG Dashboard";
                 s.hogDashboardOpen.name = "HOG Dashboard Rect";
                 S.Buttons(s.gameObject, "HOG Dashboard Open");
-                S.Locations(s, "Left Location", "Bottom Location");
+                Rig.Exits(s, "Left Location", "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp CarKey");
             });
             Host.Run(1f);
@@ -80,7 +80,7 @@ namespace Game.Tests
             {
                 s.rearGlass.name = "Rear Glass";
                 s.animWrenchRag.gameObject.Add<Animation>();
-                S.Locations(s, "Up Location", "Bottom Location");
+                Rig.Exits(s, "Up Location", "Bottom Location");
             });
             UIButton up = scene.nextLocation[0];
             Assert.False(up.GetComponent<BoxCollider>().enabled);
@@ -108,7 +108,7 @@ namespace Game.Tests
         {
             S.Player("Scene 3");
             S.Save();
-            var scene = Rig.Scene<Scene3>("Scene 3", s => S.Locations(s, "Up Location", "Bottom Location"));
+            var scene = Rig.Scene<Scene3>("Scene 3", s => Rig.Exits(s, "Up Location", "Bottom Location"));
             Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
             Assert.True(UIManager.locked);
             Assert.False(scene.annie.IsHidden());
@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.Equal(43f, cam.fieldOfView);
             Assert.True(scene.eventObj.activeSelf);
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[2]);
-            Assert.Equal(TextManager.GetText("scene3_annie"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("scene3_annie"), Rig.UI.showStaticComment.textShow.Text);
             Assert.False(UIManager.locked);
         }
 
@@ -176,7 +176,7 @@ namespace Game.Tests
             Host.Run(1.5f);
 
             S.Drop("item_emptyoilcan", GameObject.Find("Refill Oil"));
-            Assert.Equal(TextManager.GetText("oil_with_weasel"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("oil_with_weasel"), Rig.UI.showStaticComment.textShow.Text);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
 
             S.Drop("item_mouse_trap_result", GameObject.Find("Weasel"));
@@ -188,7 +188,7 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.emptyOilCan.itemState);
             Assert.Equal((ItemState.Obtained, "Rusted Item"), S.Saved(g => g.oilcan));
-            Assert.Equal("Rusted Item", S.UI.itemCollected.Single(i => i.name == "item_oilcanfilled").data);
+            Assert.Equal("Rusted Item", Rig.Item("item_oilcanfilled").data);
             Assert.Empty(Host.Levels);
         }
 
@@ -219,7 +219,7 @@ namespace Game.Tests
             Assert.True(scene.popUp[0].IsHidden());
             Host.Input(door, POINTER_INFO.INPUT_EVENT.PRESS);
             Host.Click(door);
-            Assert.Equal(TextManager.GetText("jessica_hut_door_without_key"), S.UI.showComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("jessica_hut_door_without_key"), Rig.UI.showComment.textShow.Text);
             Host.Run(1f);
             Assert.Empty(Host.Levels);
 
@@ -257,7 +257,7 @@ namespace Game.Tests
 
         static void Scene5Objects(Scene5 s)
         {
-            S.Locations(s, "Up1 Location", "Up2 Location", "Up Location", "Bottom Location");
+            Rig.Exits(s, "Up1 Location", "Up2 Location", "Up Location", "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Window");
             Rig.Array<UIButton>(s, "showAnimWindow", 2);
             S.Buttons(s.gameObject, "lantern", "Background Lentera Off", "Background Lentera On", "chair_item");
@@ -272,7 +272,7 @@ namespace Game.Tests
             {
                 s.hogToolbox.name = "HOG Toolbox Rect";
                 s.hogToolbox.Hide(true);
-                S.Locations(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
                 Host.Add<PackedSprite>("AnimPliers", S.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
             });
@@ -316,7 +316,7 @@ namespace Game.Tests
             foreach (string item in new[] { "item_handkerchief", "item_iodine", "item_bucket_hot_water" }) S.Drop(item, GameObject.Find("Table Hut"));
             Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.cauldron.itemState);
             Assert.True(GameObject.Find("Table Hut").GetComponent<UIButton>().IsHidden());
-            Assert.Equal(TextManager.GetText("jessica_7_4"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("jessica_7_4"), Rig.UI.showStaticComment.textShow.Text);
 
             S.Begin(scene.handkerchiefObj);
             S.Leave(scene.handkerchiefObj, "Bucket");
@@ -342,7 +342,7 @@ namespace Game.Tests
             S.Save();
             var scene = Rig.Scene<Scene6>("Scene 6", s =>
             {
-                S.Locations(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
                 S.PopUp(s, "PopUp Switch", "AnimSwitch");
             });
@@ -365,7 +365,7 @@ namespace Game.Tests
             Rig.Scene<Scene7>("Scene 7", s => Scene7Objects(s));
             Assert.True(UIManager.locked);
             Host.Run(1.5f);
-            Assert.Equal(TextManager.GetText("jessica_7_1"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("jessica_7_1"), Rig.UI.showStaticComment.textShow.Text);
             Assert.Empty(Host.Levels);
             Host.Run(6f);
             Assert.Empty(Host.Errors);
@@ -394,7 +394,7 @@ namespace Game.Tests
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
             S.Drop("item_matches", GameObject.Find("firewood"));
-            Assert.Equal(TextManager.GetText("firewood_without_gasoline"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("firewood_without_gasoline"), Rig.UI.showStaticComment.textShow.Text);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.matches.itemState);
 
             S.Drop("item_gasoline", GameObject.Find("firewood"));
@@ -406,7 +406,7 @@ namespace Game.Tests
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches.itemState);
             Assert.False(GameObject.Find("FireOn").GetComponent<UIButton>().IsHidden());
             Assert.False(scene.cauldronHotWater.IsHidden());
-            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches2").data);
+            Assert.Equal("NeedMatches", Rig.Item("item_matches2").data);
             Assert.False(UIManager.locked);
         }
 
@@ -428,7 +428,7 @@ namespace Game.Tests
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
             S.Drop("item_hammer", GameObject.Find("CheckDropWood"));
-            Assert.Equal(TextManager.GetText("chair_without_wood"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("chair_without_wood"), Rig.UI.showStaticComment.textShow.Text);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hammer.itemState);
 
             S.Drop("item_wood", GameObject.Find("CheckDropWood"));
@@ -581,7 +581,7 @@ namespace Game.Tests
             Assert.Equal((ItemState.Obtained, "DropKey"), S.Saved(g => g.mansionMainDoorKey));
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[7]);
             Assert.True(scene.popUp[0].IsHidden());
-            Assert.Equal("DropKey", S.UI.itemCollected.Single().data);
+            Assert.Equal("DropKey", Rig.UI.itemCollected.Single().data);
         }
 
         [Fact]
@@ -610,10 +610,10 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.Equal("Task9,InProgress", _GameSaveLoad.GameData().task);
             Assert.True(_GameSaveLoad.GameData().journalPicAvailable[8]);
-            Assert.False(S.UI.menu.controlIsEnabled);
+            Assert.False(Rig.UI.menu.controlIsEnabled);
             Assert.Empty(Host.Levels);
 
-            S.Press();
+            Host.Press();
             Host.Run(1.5f);
             Assert.Empty(Host.Errors);
             Assert.Equal(new[] { "Demo End" }, Host.Levels);
@@ -628,8 +628,8 @@ namespace Game.Tests
             GlobalDefines.Instance.GAME_STATUS = GameStatus.Full;
             Rig.Scene<Scene13>("Scene 13", Scene13Objects);
             Assert.False(_GameSaveLoad.GameData().firstTimeScene13);
-            Assert.True(S.UI.menu.controlIsEnabled);
-            S.Press();
+            Assert.True(Rig.UI.menu.controlIsEnabled);
+            Host.Press();
             Host.Run(1.5f);
             Assert.Empty(Host.Errors);
             Assert.Empty(Host.Levels);
@@ -642,7 +642,7 @@ namespace Game.Tests
             S.Save("item_bulb", "item_firepoker");
             var scene = Rig.Scene<Scene14>("Scene 14", s =>
             {
-                S.Locations(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Lamp", "PopUp FireplaceMansion" }[i]);
                 S.Buttons(s.gameObject, "LampOff", "LampOn", "BackgroundOn", "AnimFirepokerOn", "AnimFirepokerOff", "Shadow", "Cover");
                 Host.Add<PackedSprite>("AnimFireplace", s.gameObject);
@@ -669,7 +669,7 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.Empty(Host.Errors);
             Assert.Equal((ItemState.Obtained, "HoleWithPocketWatch"), S.Saved(g => g.firepoker));
-            Assert.Equal(new[] { "Light", "HoleWithPocketWatch" }, S.UI.itemCollected.Select(i => i.data));
+            Assert.Equal(new[] { "Light", "HoleWithPocketWatch" }, Rig.UI.itemCollected.Select(i => i.data));
             Assert.True(scene.popUp[1].IsHidden());
             Assert.False(UIManager.locked);
         }
@@ -721,7 +721,7 @@ namespace Game.Tests
             S.Drop("item_kitchenknife", GameObject.Find("Sack"));
             Host.Run(4f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.knife.itemState);
-            Assert.Equal("NeedCuttingBoard", S.UI.itemCollected.Single(i => i.name == "item_kitchenknife2").data);
+            Assert.Equal("NeedCuttingBoard", Rig.Item("item_kitchenknife2").data);
             Assert.False(GameObject.Find("SackOpen").GetComponent<UIButton>().IsHidden());
 
             S.Drop("item_woodbucket", GameObject.Find("SackOpen"));
@@ -729,7 +729,7 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.woodBucket.itemState);
             Assert.Equal((ItemState.Obtained, "NeedSand"), S.Saved(g => g.woodBucketWithSand));
-            Assert.Equal("NeedSand", S.UI.itemCollected.Single(i => i.name == "item_woodbucketwithsand").data);
+            Assert.Equal("NeedSand", Rig.Item("item_woodbucketwithsand").data);
             Assert.False(UIManager.locked);
         }
 
@@ -745,7 +745,7 @@ namespace Game.Tests
             S.Drop("item_matches2", GameObject.Find("NeedMatches"));
             Host.Run(9f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches2.itemState);
-            Assert.Equal("NeedMatches", S.UI.itemCollected.Single(i => i.name == "item_matches3").data);
+            Assert.Equal("NeedMatches", Rig.Item("item_matches3").data);
             Assert.True(scene.popUp[0].IsHidden());
             Assert.False(scene.popUp[1].IsHidden());
             Host.Click(scene.hogBasement);
@@ -761,7 +761,7 @@ namespace Game.Tests
             s.matches.gameObject.Add<Animation>();
             s.animWoodBucket.gameObject.Add<Animation>();
             s.matchesPar = Enumerable.Range(1, 5).Select(i => Host.Object("matchesPar" + i, s.gameObject)).ToArray();
-            S.Locations(s, "Bottom Location");
+            Rig.Exits(s, "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp CandleBasement", "PopUp SackBasement" }[i]);
             S.Buttons(s.gameObject, "BackgroundOff", "AnimSack", "AnimSackOpen", "woodbucket", "item_wallscraper");
             S.PopUp(s, "PopUp CandleBasement", "Light", "Matches Item", "Matches Piece Item", "NeedMatches");
@@ -776,14 +776,14 @@ namespace Game.Tests
             S.Save();
             var scene = Rig.Scene<Scene17>("Scene 17", s =>
             {
-                S.Locations(s, "Bottom Location", "Right Location");
+                Rig.Exits(s, "Bottom Location", "Right Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Carpet");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
                 Rig.Array<UIButton>(s, "clickUnusedEvent", 3, i => new[] { "2nd_floor_window", "girl_photograph", "man_photograph" }[i]);
                 S.PopUp(s, "PopUp Carpet", "Carpet");
             });
             Host.Click(scene.clickUnusedEvent[1]);
-            Assert.Equal(TextManager.GetText("girl_photograph"), S.UI.showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("girl_photograph"), Rig.UI.showStaticComment.textShow.Text);
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
             var panel = GameObject.Find("PopUp Carpet Panel").GetComponent<UIPanel>();
@@ -803,7 +803,7 @@ namespace Game.Tests
             S.Save("item_photograph");
             var scene = Rig.Scene<Scene18>("Scene 18", s =>
             {
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DrawerBedroom");
                 S.PopUp(s, "PopUp DrawerBedroom", "Drawer", "photograph", "OpenDrawer");
                 s.itemToGet = new[] { GameObject.Find("photograph").GetComponent<UIButton>() };
@@ -820,7 +820,7 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.Empty(Host.Errors);
             Assert.Equal((ItemState.Obtained, "NeedPhotograph"), S.Saved(g => g.photograph));
-            Assert.Equal("NeedPhotograph", S.UI.itemCollected.Single().data);
+            Assert.Equal("NeedPhotograph", Rig.UI.itemCollected.Single().data);
             Assert.True(scene.popUp[0].IsHidden());
         }
 
@@ -881,7 +881,7 @@ namespace Game.Tests
             s.hogToiletMansion.name = "HOG Toilet Mansion";
             s.hogToiletMansion.Hide(true);
             s.parInsect.gameObject.Add<MeshRenderer>();
-            S.Locations(s, "Bottom Location");
+            Rig.Exits(s, "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp ToiletLamp");
             S.Buttons(s.gameObject, "BackgroundOff");
             S.PopUp(s, "PopUp ToiletLamp", "Light", "bulb", "LampOn");
@@ -896,7 +896,7 @@ namespace Game.Tests
             S.Save();
             var scene = S.Arrive<Scene20>("Scene 20", s =>
             {
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DoorKnobOffice");
                 S.Buttons(s.gameObject, "DoorOpen");
                 S.PopUp(s, "PopUp DoorKnobOffice", "BackgroundOpen", "DoorKnobOffice", "NeedDoorKnob");
@@ -921,18 +921,18 @@ namespace Game.Tests
         {
             s.hogStorage.name = "HOG Storage";
             s.hogStorage.Hide(true);
-            S.Locations(s, "Bottom Location", "Right Location");
+            Rig.Exits(s, "Bottom Location", "Right Location");
         }
 
         static void Scene13Objects(Scene13 s)
         {
-            S.Locations(s, "Bottom Location", "Up Location", "Left1 Location", "Left2 Location", "Right1 Location", "Right2 Location");
+            Rig.Exits(s, "Bottom Location", "Up Location", "Left1 Location", "Left2 Location", "Right1 Location", "Right2 Location");
             S.Buttons(s.gameObject, "LampLight", "Light");
         }
 
         static void Scene12Objects(Scene12 s)
         {
-            S.Locations(s, "Bottom Location", "Up Location");
+            Rig.Exits(s, "Bottom Location", "Up Location");
             Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Carpet", "PopUp DoorKnob" }[i]);
             S.Buttons(s.gameObject, "Door Open", "Carpet Open1", "Carpet Open2", "boot");
             S.Buttons<UIButtonMelvato>(s.gameObject, "Door Anim");
@@ -945,7 +945,7 @@ namespace Game.Tests
 
         static void Scene11Objects(Scene11 s)
         {
-            S.Locations(s, "Bottom Location");
+            Rig.Exits(s, "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp WaterDrain")[0].Hide(true);
             Rig.Array<UIButton>(s, "animSkeleton", 1);
             S.Buttons(s.gameObject, "Weed", "Weed3", "Water", "Lid", "LidOpen", "FishPond", "Boot1", "Boot2", "Sack_PocketWatch", "Skeleton",
@@ -958,7 +958,7 @@ namespace Game.Tests
         static void Scene7Objects(Scene7 s, params string[] popUps)
         {
             s.background = S.Buttons<UIButtonMelvato>(s.gameObject, "Background")[0];
-            S.Locations(s, "Bottom Location", "Left Location");
+            Rig.Exits(s, "Bottom Location", "Left Location");
             Rig.Array<UIButton>(s, "popUp", popUps.Length, i => popUps[i]);
             Rig.Array<UIButton>(s, "itemToGet", 2, i => new[] { "cauldron", "mitten" }[i]);
             S.Buttons(s.gameObject, "Chair_Broken", "Chair_Wood", "chair", "CauldronAdded", "FireOn", "FirewoodAdded",
@@ -970,7 +970,7 @@ namespace Game.Tests
             Rig.Array<UIButton>(s, "itemToGet", 4, i => "firewood" + (i + 1));
             Rig.Array<UIButton>(s, "popUp", 3, i => new[] { "PopUp CarTrunk", "PopUp UnderCar", "PopUp TreeHole" }[i]);
             Rig.Array<ParticleEmitter>(s, "popUpParticle", 3);
-            S.Locations(s, "Up Location", "Right Location");
+            Rig.Exits(s, "Up Location", "Right Location");
             S.Buttons(s.gameObject, "Annie2Anim", "trunk_open", "suitcase_close", "suitcase_open", "Gasoline Item", "handkerchief Item")[0].gameObject.Add<Animation>();
             S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
             Host.Add<exSprite>("sprite", GameObject.Find("BackgroundClose"));
@@ -1022,20 +1022,10 @@ namespace Game.Tests
                 return (s.itemState, s.useFor);
             }
 
-            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
-
-            /// <summary>The player presses the mouse button for a frame.</summary>
-            public static void Press()
-            {
-                Input.mouseDown = true;
-                Host.Frames(1);
-                Input.mouseDown = false;
-            }
-
             /// <summary>The player drags an inventory item onto an object of the scene and drops it.</summary>
             public static void Drop(string item, GameObject target)
             {
-                Host.Drop(UI.itemCollected.Single(i => i.name == item), target);
+                Host.Drop(Rig.Item(item), target);
                 Host.Frames(1);
             }
 
@@ -1047,22 +1037,15 @@ namespace Game.Tests
             }
 
             /// <summary>The player picks up a control to drag it (EZGUI's Begin to its drag-drop delegate).</summary>
-            public static void Begin(AutoSpriteControlBase dragged) { Tell(dragged, EZDragDropEvent.Begin); }
+            public static void Begin(AutoSpriteControlBase dragged) { Host.DragEvent(dragged, EZDragDropEvent.Begin); Host.Frames(1); }
 
             /// <summary>The dragged control leaves the named object it was over (EZGUI's DragExit, the target still set).</summary>
             public static void Leave(AutoSpriteControlBase dragged, string target)
             {
                 dragged.DropTarget = GameObject.Find(target);
-                Tell(dragged, EZDragDropEvent.DragExit);
-            }
-
-            static void Tell(AutoSpriteControlBase dragged, EZDragDropEvent evt)
-            {
-                dragged.dragDropDelegate(new EZDragDropParams { evt = evt, dragObj = dragged });
+                Host.DragEvent(dragged, EZDragDropEvent.DragExit);
                 Host.Frames(1);
             }
-
-            public static void Locations(SceneBase s, params string[] names) { Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]); }
 
             /// <summary>A pop-up's objects: "name Manager" with its panel holding the named buttons (the panel is returned).</summary>
             public static GameObject PopUp(SceneBase s, string name, params string[] buttons)

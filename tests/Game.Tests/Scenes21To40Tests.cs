@@ -12,7 +12,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene21>("Scene 21", s =>
             {
-                S.Locations(s, "Left Location");
+                Rig.Exits(s, "Left Location");
                 S.Array(s, "popUp", "PopUp PianoOffice");
                 S.Array(s, "closePopUp", "Close PopUp");
                 S.Buttons("Scene 21", "FurnitureLightOn", "HallwayLight", "key_1", "key_3", "key_6", "LampLightOff", "LampLightOn",
@@ -42,7 +42,7 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_pianokey3"), GameObject.Find("emptyTuts3"));
+            Host.Drop(Rig.Item("item_pianokey3"), GameObject.Find("emptyTuts3"));
             Host.Run(1f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.pianokey3.itemState);
             Assert.Equal(string.Empty, _GameSaveLoad.GameData().itemCollected);
@@ -88,13 +88,13 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene22>("Scene 22", s =>
             {
                 s.needMatches.name = "NeedMatches";
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Bg("Scene 22", "HOG Secret Room");
             });
             Host.Run(2f);
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
 
-            Host.Drop(S.Item("item_matches5"), scene.needMatches.gameObject);
+            Host.Drop(Rig.Item("item_matches5"), scene.needMatches.gameObject);
             Host.Run(2f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.matches5.itemState);
             Assert.True(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
@@ -120,7 +120,7 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_casketkey"), GameObject.Find("jewerlybox"));
+            Host.Drop(Rig.Item("item_casketkey"), GameObject.Find("jewerlybox"));
             Host.Run(3f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.casketkey.itemState);
 
@@ -165,7 +165,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene25>("Scene 25", s =>
             {
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorCorridor");
                 S.Button("Scene 25/Door Open").Hide(true);
                 S.PopUp("Scene 25", "PopUp DoorCorridor", "CheckDoor");
@@ -251,7 +251,7 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Drop(Rig.Item("item_tongs"), GameObject.Find("NeedTong"));
             Host.Run(4f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.meat.itemState });
@@ -259,7 +259,7 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[1]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_scoop"), GameObject.Find("NeedScoop"));
+            Host.Drop(Rig.Item("item_scoop"), GameObject.Find("NeedScoop"));
             Host.Run(5f);
             Host.Click(scene.itemToGet[0]);
             Host.Click(scene.itemToGet[1]);
@@ -290,7 +290,7 @@ namespace Game.Tests
             Rig.Items("item_garden_shear_result2");
             var scene = Barn();
             Host.Run(2f);
-            Host.Drop(S.Item("item_garden_shear_result"), scene.hogVegetable.gameObject);
+            Host.Drop(Rig.Item("item_garden_shear_result"), scene.hogVegetable.gameObject);
             Host.Run(2f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(ItemState.Used1, st.gardenShearWithGloves.itemState);
@@ -348,7 +348,7 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_hammer3"), GameObject.Find("AnimBreakGlass"));
+            Host.Drop(Rig.Item("item_hammer3"), GameObject.Find("AnimBreakGlass"));
             Host.Run(3f);
             Host.Click(S.Find("dullaxe"));
             Host.Run(2f);
@@ -360,7 +360,7 @@ namespace Game.Tests
             Host.Run(1f);
             Host.Click(scene.popUp[1]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_padlock_key"), GameObject.Find("NeedPadlockKey"));
+            Host.Drop(Rig.Item("item_padlock_key"), GameObject.Find("NeedPadlockKey"));
             Host.Run(2f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.padlockKey.itemState);
             Assert.False(scene.mgRubberBelt.IsHidden());
@@ -383,15 +383,15 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[2]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
-            Host.Drop(S.Item("item_rubberbelt"), GameObject.Find("NeedRubberBelt"));
+            Host.Drop(Rig.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Drop(Rig.Item("item_rubberbelt"), GameObject.Find("NeedRubberBelt"));
             Host.Run(1f);
-            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Drop(Rig.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
             Host.Run(1f);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.dullaxe.itemState);
-            Host.Drop(S.Item("item_treadle"), GameObject.Find("NeedTreadle"));
+            Host.Drop(Rig.Item("item_treadle"), GameObject.Find("NeedTreadle"));
             Host.Run(1f);
-            Host.Drop(S.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
+            Host.Drop(Rig.Item("item_dullaxe"), GameObject.Find("NeedDullAxe"));
             Host.Run(7f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.rubberbelt.itemState, st.treadle.itemState, st.dullaxe.itemState, st.axe.itemState });
@@ -408,7 +408,7 @@ namespace Game.Tests
             Rig.Items("item_paperclipbended");
             var scene = Rig.Scene<Scene30>("Scene 30", s =>
             {
-                S.Locations(s, "Bottom Location", "Left Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Left Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorKnob Farmhouse", "PopUp Window");
                 S.Button("Scene 30/DoorOpen").Hide(true);
                 S.PopUp("Scene 30", "PopUp DoorKnob Farmhouse", "BackgroundDoor", "DoorFarmhouse", "BackgroundDoorOpen", "paperclip1", "paperclip2", "paperclip3", "paperclip4");
@@ -417,7 +417,7 @@ namespace Game.Tests
             Assert.True(scene.nextLocation[1].IsHidden());
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_paperclip"), GameObject.Find("DoorFarmhouse"));
+            Host.Drop(Rig.Item("item_paperclip"), GameObject.Find("DoorFarmhouse"));
             Host.Run(7f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(ItemState.Used1, st.paperclip.itemState);
@@ -434,7 +434,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene31>("Scene 31", s =>
             {
-                S.Locations(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
+                Rig.Exits(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
                 S.Array(s, "popUp", "PopUp Fireplace Farmhouse", "PopUp Basement");
                 S.Buttons("Scene 31", "BackgroundOn", "*NeedRock", "NeedBasket", "Retain");
                 UIButton[] fire = S.PopUp("Scene 31", "PopUp Fireplace Farmhouse", "+Anim_Tincan", "BackgroundLight", "NeedMatches", "tincan", "NeedTinCan", "+Matches Item", "+Matches Piece Item");
@@ -461,12 +461,12 @@ namespace Game.Tests
             Host.Run(1f);
             Host.Click(S.Find("Wood"));
             Host.Run(1f);
-            Host.Drop(S.Item("item_rope"), GameObject.Find("NeedRope"));
+            Host.Drop(Rig.Item("item_rope"), GameObject.Find("NeedRope"));
             Host.Run(2f);
-            Host.Drop(S.Item("item_basket"), GameObject.Find("NeedBasket"));
+            Host.Drop(Rig.Item("item_basket"), GameObject.Find("NeedBasket"));
             Host.Run(2f);
             Assert.True(scene.nextLocation[2].IsHidden());
-            foreach (string rock in new[] { "item_rock1", "item_rock2", "item_rock3" }) Host.Drop(S.Item(rock), GameObject.Find("NeedRock"));
+            foreach (string rock in new[] { "item_rock1", "item_rock2", "item_rock3" }) Host.Drop(Rig.Item(rock), GameObject.Find("NeedRock"));
             Host.Run(1f);
             var data = _GameSaveLoad.GameData();
             Assert.True(data.triggerOpenWoodRetainingScene31);
@@ -490,17 +490,17 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            S.UI.objToDrag = S.Item("item_merged");
+            Rig.UI.objToDrag = Rig.Item("item_merged");
             Host.Click(scene.itemToGet[0]);
-            S.UI.objToDrag = null;
+            Rig.UI.objToDrag = null;
             Assert.Equal(ItemState.NotObtained, _GameSaveLoad.GameData().itemState.tincan.itemState);
             Host.Click(scene.itemToGet[0]);
             Host.Run(1.5f);
             Assert.Equal("NeedTinCan", _GameSaveLoad.GameData().itemState.tincan.useFor);
 
-            Host.Drop(S.Item("item_tincan"), GameObject.Find("NeedTinCan"));
+            Host.Drop(Rig.Item("item_tincan"), GameObject.Find("NeedTinCan"));
             Host.Run(5f);
-            Host.Drop(S.Item("item_matches3"), GameObject.Find("NeedMatches"));
+            Host.Drop(Rig.Item("item_matches3"), GameObject.Find("NeedMatches"));
             Host.Run(5f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Obtained }, new[] { st.tincan.itemState, st.matches3.itemState, st.matches4.itemState });
@@ -541,7 +541,7 @@ namespace Game.Tests
             Host.Run(1.5f);
             Host.Click(scene.popUp[1]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_emptypot"), GameObject.Find("NeedEmptyPot"));
+            Host.Drop(Rig.Item("item_emptypot"), GameObject.Find("NeedEmptyPot"));
             Host.Run(1.5f);
             Host.Click(S.Find("Tap"));
             Host.Run(5f);
@@ -552,7 +552,7 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_matches4"), GameObject.Find("NeedMatches"));
+            Host.Drop(Rig.Item("item_matches4"), GameObject.Find("NeedMatches"));
             Host.Run(3.5f);
             Host.Click(scene.itemToGet[2]);
             Host.Run(1.5f);
@@ -580,16 +580,16 @@ namespace Game.Tests
             Host.Click(scene.popUp[2]);
             Host.Run(1f);
             GameObject board = GameObject.Find("NeedCuttingBoard");
-            Host.Drop(S.Item("item_tomatoes"), board);
+            Host.Drop(Rig.Item("item_tomatoes"), board);
             Host.Run(1f);
-            Host.Drop(S.Item("item_carrots"), board);
+            Host.Drop(Rig.Item("item_carrots"), board);
             S.Static("cut_tomatoes_first");
-            Host.Drop(S.Item("item_kitchenknife2"), board);
+            Host.Drop(Rig.Item("item_kitchenknife2"), board);
             Host.Run(6f);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.slicedtomato.itemState);
-            Host.Drop(S.Item("item_carrots"), board);
+            Host.Drop(Rig.Item("item_carrots"), board);
             Host.Run(1f);
-            Host.Drop(S.Item("item_kitchenknife3"), board);
+            Host.Drop(Rig.Item("item_kitchenknife3"), board);
             Host.Run(6f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { "NeedSlicedTomato", "NeedSlicedCarrot" }, new[] { st.slicedtomato.useFor, st.slicedcarrot.useFor });
@@ -606,9 +606,9 @@ namespace Game.Tests
             Rig.Items("item_basket");
             var scene = Kitchen();
             Host.Run(2f);
-            S.UI.objToDrag = S.Item("item_merged");
+            Rig.UI.objToDrag = Rig.Item("item_merged");
             Host.Click(scene.itemToGet[0]);
-            S.UI.objToDrag = null;
+            Rig.UI.objToDrag = null;
             Assert.Equal(ItemState.NotAvailable, _GameSaveLoad.GameData().itemState.basket.itemState);
             Host.Click(scene.itemToGet[0]);
             Host.Run(1.5f);
@@ -631,15 +631,15 @@ namespace Game.Tests
                 S.PopUp("Scene 33", "PopUp Feet", "NeedAxe", "cut", "+AnimAxe");
             });
             Host.Run(2f);
-            Host.Drop(S.Item("item_candlelight"), GameObject.Find("NeedCandleLight"));
+            Host.Drop(Rig.Item("item_candlelight"), GameObject.Find("NeedCandleLight"));
             Host.Run(2f);
             Assert.True(_GameSaveLoad.GameData().triggerDialogHans1Scene33);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_axe"), GameObject.Find("NeedAxe"));
+            Host.Drop(Rig.Item("item_axe"), GameObject.Find("NeedAxe"));
             Host.Run(4f);
             Assert.False(S.Find("NeedTomatoSoup").IsHidden());
-            Host.Drop(S.Item("item_tomatosoup"), GameObject.Find("NeedTomatoSoup"));
+            Host.Drop(Rig.Item("item_tomatosoup"), GameObject.Find("NeedTomatoSoup"));
             Host.Run(1f);
             var data = _GameSaveLoad.GameData();
             Assert.Equal(new[] { ItemState.Used1, ItemState.Used1, ItemState.Used1 }, new[] { data.itemState.candleWithHolder.itemState, data.itemState.axe.itemState, data.itemState.tomatoSoup.itemState });
@@ -653,7 +653,7 @@ namespace Game.Tests
         {
             var p = S.Player("Scene 34");
             if (hairpin) S.Have(ref p.itemState.hairpin, "Minigame Gembok");
-            var scene = Rig.Scene<Scene34>("Scene 34", s => S.Locations(s, "Up1 Location", "Up2 Location"));
+            var scene = Rig.Scene<Scene34>("Scene 34", s => Rig.Exits(s, "Up1 Location", "Up2 Location"));
             Host.Run(2f);
             Host.Click(scene.nextLocation[1]);
             Host.Run(1f);
@@ -688,7 +688,7 @@ namespace Game.Tests
             S.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
             var scene = Rig.Scene<Scene35>("Scene 35", s =>
             {
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp Bush");
                 S.Bg("Scene 35", "door_open");
                 S.PopUp("Scene 35", "PopUp Bush", "annie_outside_house", "*anim_bushes", "anim_gardenshears");
@@ -697,7 +697,7 @@ namespace Game.Tests
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_garden_shear_result2"), GameObject.Find("annie_outside_house"));
+            Host.Drop(Rig.Item("item_garden_shear_result2"), GameObject.Find("annie_outside_house"));
             Host.Run(4f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.gardenShearWithGloves2.itemState);
             Assert.True(scene.popUp[0].IsHidden());
@@ -715,7 +715,7 @@ namespace Game.Tests
             Rig.Items("item_tongs", "item_tongs2", "item_chiselhandle");
             var scene = Rig.Scene<Scene36>("Scene 36", s =>
             {
-                S.Locations(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp HoleDoor");
                 S.Array(s, "itemToGet", "tongs")[0].Hide(true);
                 S.Bg("Scene 36", "*DoorOpen", "btDoorOpen");
@@ -732,7 +732,7 @@ namespace Game.Tests
             Host.Run(1.5f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_tongs"), GameObject.Find("NeedTong"));
+            Host.Drop(Rig.Item("item_tongs"), GameObject.Find("NeedTong"));
             Host.Run(2.5f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used1, ItemState.Obtained, ItemState.Obtained }, new[] { st.tongs.itemState, st.tongs2.itemState, st.chiselHandle.itemState });
@@ -762,7 +762,7 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Drop(Rig.Item("item_wallscraper"), GameObject.Find("wall"));
             Host.Run(3f);
         }
 
@@ -774,9 +774,9 @@ namespace Game.Tests
             Rig.Items("item_codepaper");
             var scene = LivingRoom(p);
             Scrape(scene);
-            Host.Drop(S.Item("item_codebox2"), GameObject.Find("wall"));
+            Host.Drop(Rig.Item("item_codebox2"), GameObject.Find("wall"));
             Host.Run(1f);
-            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Drop(Rig.Item("item_pencil"), GameObject.Find("note"));
             Host.Run(7f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used2, ItemState.Used1, ItemState.Obtained }, new[] { st.wallscraper.itemState, st.codeBox2.itemState, st.codePaper.itemState });
@@ -795,13 +795,13 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Host.Drop(Rig.Item("item_codeblank"), GameObject.Find("wall"));
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.codeBlank.itemState);
-            Host.Drop(S.Item("item_wallscraper"), GameObject.Find("wall"));
+            Host.Drop(Rig.Item("item_wallscraper"), GameObject.Find("wall"));
             Host.Run(3f);
-            Host.Drop(S.Item("item_codeblank"), GameObject.Find("wall"));
+            Host.Drop(Rig.Item("item_codeblank"), GameObject.Find("wall"));
             Host.Run(1f);
-            Host.Drop(S.Item("item_pencil"), GameObject.Find("note"));
+            Host.Drop(Rig.Item("item_pencil"), GameObject.Find("note"));
             Host.Run(7f);
             var st = _GameSaveLoad.GameData().itemState;
             Assert.Equal(new[] { ItemState.Used3, ItemState.Obtained }, new[] { st.codeBlank.itemState, st.codeBox1.itemState });
@@ -855,11 +855,11 @@ namespace Game.Tests
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_meat"), GameObject.Find("tableAnnie"));
-            Host.Drop(S.Item("item_sedative_pills"), GameObject.Find("tableAnnie"));
-            Host.Drop(S.Item("item_stamp"), GameObject.Find("sedativepills"));
+            Host.Drop(Rig.Item("item_meat"), GameObject.Find("tableAnnie"));
+            Host.Drop(Rig.Item("item_sedative_pills"), GameObject.Find("tableAnnie"));
+            Host.Drop(Rig.Item("item_stamp"), GameObject.Find("sedativepills"));
             Host.Run(4f);
-            Host.Drop(S.Item("item_sedativepowder"), GameObject.Find("steak"));
+            Host.Drop(Rig.Item("item_sedativepowder"), GameObject.Find("steak"));
             Host.Click(scene.itemToGet[0]);
             Host.Run(1.5f);
             var st = _GameSaveLoad.GameData().itemState;
@@ -916,7 +916,7 @@ namespace Game.Tests
             _GameSaveLoad.Save();
             return Rig.Scene<Scene39>("Scene 39", s =>
             {
-                S.Locations(s, "Right Location", "Up Location", "Left Location");
+                Rig.Exits(s, "Right Location", "Up Location", "Left Location");
                 S.Array(s, "popUp", "PopUp Door", "PopUp MusicStand");
                 S.At<SuperSprite>("Scene 39/dog/dogSuper");
                 S.Button("Scene 39/dog");
@@ -935,12 +935,12 @@ namespace Game.Tests
             S.Have(ref p.itemState.glassCutterWithDiamond, "annie_bedroom_door");
             var scene = Hall(p);
             Host.Run(2f);
-            Host.Drop(S.Item("item_sedativemeat"), GameObject.Find("dog"));
+            Host.Drop(Rig.Item("item_sedativemeat"), GameObject.Find("dog"));
             Host.Run(5f);
             Assert.Equal(ItemState.Used2, _GameSaveLoad.GameData().itemState.sedativemeat.itemState);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_glass_cutter_diamond_result"), GameObject.Find("annie_bedroom_door"));
+            Host.Drop(Rig.Item("item_glass_cutter_diamond_result"), GameObject.Find("annie_bedroom_door"));
             Host.Run(7f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.glassCutterWithDiamond.itemState);
             Assert.True(scene.doorClose.IsHidden());
@@ -1002,16 +1002,16 @@ namespace Game.Tests
             Host.Run(1f);
             Move(3, 4, 5, 2, 1);
             Assert.True(_GameSaveLoad.GameData().udGeserBantalScene40);
-            Host.Drop(S.Item("item_glue"), GameObject.Find("chiselblade"));
+            Host.Drop(Rig.Item("item_glue"), GameObject.Find("chiselblade"));
             Host.Run(2.5f);
-            Host.Drop(S.Item("item_chiselhandle"), GameObject.Find("chiselblade"));
+            Host.Drop(Rig.Item("item_chiselhandle"), GameObject.Find("chiselblade"));
             Host.Run(1.5f);
             Assert.Equal("Cover1", _GameSaveLoad.GameData().itemState.chisel.useFor);
             Host.Click(scene.preventClick);
             Host.Run(1f);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(S.Item("item_chisel_blade_result"), GameObject.Find("Cover1"));
+            Host.Drop(Rig.Item("item_chisel_blade_result"), GameObject.Find("Cover1"));
             Host.Run(3f);
             Host.Click(scene.itemToGet[0]);
             Host.Run(1.5f);
@@ -1114,8 +1114,6 @@ namespace Game.Tests
                 return Rig.Array<UIButton>(scene, field, names.Length, i => names[i]);
             }
 
-            public static UIButton[] Locations(SceneBase scene, params string[] names) { return Array(scene, "nextLocation", names); }
-
             /// <summary>A player in the scene (tutorials done) holding the items named, saved before the level is built.</summary>
             public static SaveStructure.GameItems Player(string scene, params string[] items)
             {
@@ -1130,13 +1128,10 @@ namespace Game.Tests
             }
 
             /// <summary>The comment (or the static comment) shows the text of this key.</summary>
-            public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showComment.textShow.Text); }
+            public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), Rig.UI.showComment.textShow.Text); }
 
-            public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), UI.showStaticComment.textShow.Text); }
+            public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), Rig.UI.showStaticComment.textShow.Text); }
 
-            public static UserInterface UI { get { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); } }
-
-            public static UIButton Item(string name) { return UI.itemCollected.Single(i => i.name == name); }
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Game.Tests
 
             var scene = Rig.Scene<Scene41>("Scene 41", s =>
             {
-                At.Exits(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 At.Make<UIButton>(s, "Background Manager/Panel Background/Click_Gate");
                 foreach (string n in new[] { "Annie Shadow", "Bottom", "Gate Church", "BG_Annie", "CheckGate" })
                     At.Make<UIButton>(s, "PopUp Gate Manager/Panel PopUp/" + n);
@@ -41,7 +41,7 @@ namespace Game.Tests
         public void E42_Scene42_TheUpExitLeadsToScene44()
         {
             At.Player("Scene 42");
-            var scene = Rig.Scene<Scene42>("Scene 42", s => At.Exits(s, "Bottom Location", "Right Location", "Up Location"));
+            var scene = Rig.Scene<Scene42>("Scene 42", s => Rig.Exits(s, "Bottom Location", "Right Location", "Up Location"));
             Host.Run(2f);
 
             Host.Click(scene.nextLocation[2]);
@@ -56,7 +56,7 @@ namespace Game.Tests
             At.Player("Scene 43");
             var scene = Rig.Scene<Scene43>("Scene 43", s =>
             {
-                At.Exits(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 s.hogChurchDorm.name = "HOG Church Dorm";
                 s.hogChurchDorm.Hide(true);
             });
@@ -82,7 +82,7 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(At.Ui().itemCollected[0], scene.btIronGate[1].gameObject);
+            Host.Drop(Rig.UI.itemCollected[0], scene.btIronGate[1].gameObject);
             Host.Run(5f);
 
             Assert.Empty(Host.Errors);
@@ -107,14 +107,14 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[1]);
             Host.Run(1f);
-            Host.Drop(At.Ui().itemCollected[0], GameObject.Find("tree"));
+            Host.Drop(Rig.UI.itemCollected[0], GameObject.Find("tree"));
             Host.Run(4f);
 
             Assert.Empty(Host.Errors);
             var saved = _GameSaveLoad.GameData();
             Assert.Equal(ItemState.Used1, saved.itemState.wirecutter.itemState);
             Assert.Equal(("rake_result", "ladderSyal"), (saved.itemState.wire.useFor, saved.itemState.board1.useFor));
-            Assert.Equal(new[] { "item_wire", "item_cemeterywood" }, At.Ui().itemCollected.Select(i => i.name));
+            Assert.Equal(new[] { "item_wire", "item_cemeterywood" }, Rig.UI.itemCollected.Select(i => i.name));
             Assert.Equal("item_wire,item_cemeterywood", saved.itemCollected);
             Assert.True(scene.popUp[1].IsHidden());
         }
@@ -125,7 +125,7 @@ namespace Game.Tests
             At.Player("Scene 45");
             var scene = Rig.Scene<Scene45>("Scene 45", s =>
             {
-                At.Exits(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 s.hogChurchHall.name = "HOG Church Hall";
                 s.hogChurchHall.Hide(true);
             });
@@ -163,7 +163,7 @@ namespace Game.Tests
             Rig.Items("item_branch");
             var scene = Rig.Scene<Scene46>("Scene 46", s =>
             {
-                At.Exits(s, "Right Location", "Left Location", "Up Location");
+                Rig.Exits(s, "Right Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "itemToGet", 1, i => "branch")[0].Hide(true);
                 At.Make<UIButton>(s, "Background Manager/Panel Background/post_off");
             });
@@ -189,11 +189,11 @@ namespace Game.Tests
             var scene = At.Scene47();
             Host.Run(2f);
 
-            Host.Drop(At.Ui().itemCollected[0], scene.btBackgroundLight.gameObject);
+            Host.Drop(Rig.UI.itemCollected[0], scene.btBackgroundLight.gameObject);
             Host.Run(1.5f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.flashlightWithBatteries.itemState);
             Assert.NotEqual(new Vector3(2000, 2000, 0), scene.objMasking.transform.position);
-            Host.Drop(At.Ui().itemCollected[0], scene.btBoxLight.gameObject);
+            Host.Drop(Rig.UI.itemCollected[0], scene.btBoxLight.gameObject);
             Host.Run(1f);
 
             Assert.Empty(Host.Errors);
@@ -239,7 +239,7 @@ namespace Game.Tests
 
             Host.Click(At.Button("PopUp Syal"));
             Host.Run(1f);
-            Host.Drop(At.Ui().itemCollected[0], GameObject.Find("Syal"));
+            Host.Drop(Rig.UI.itemCollected[0], GameObject.Find("Syal"));
             Host.Run(5f);
 
             Assert.Empty(Host.Errors);
@@ -286,10 +286,10 @@ namespace Game.Tests
             Host.Run(1f);
             GameObject ladder = GameObject.Find("ladderSyal");
 
-            Host.Drop(At.Ui().itemCollected[1], ladder);
+            Host.Drop(Rig.UI.itemCollected[1], ladder);
             Host.Run(0.5f);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.hammer4.itemState);
-            foreach (int i in new[] { 0, 1, 0 }) { Host.Drop(At.Ui().itemCollected[i], ladder); Host.Run(0.5f); }
+            foreach (int i in new[] { 0, 1, 0 }) { Host.Drop(Rig.UI.itemCollected[i], ladder); Host.Run(0.5f); }
             Host.Run(10f);
 
             Assert.Empty(Host.Errors);
@@ -304,7 +304,7 @@ namespace Game.Tests
         public void E49_Scene49_TheBridgeCutSceneGoesOnToScene50()
         {
             At.Player("Scene 49");
-            Rig.Scene<Scene49>("Scene 49", s => At.Exits(s, "Bottom Location", "Up Location"));
+            Rig.Scene<Scene49>("Scene 49", s => Rig.Exits(s, "Bottom Location", "Up Location"));
 
             Host.Run(3f);
             Assert.Empty(Host.Errors);
@@ -329,13 +329,13 @@ namespace Game.Tests
 
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
-            Host.Drop(At.Item("item_hammer5"), GameObject.Find("board4"));
+            Host.Drop(Rig.Item("item_hammer5"), GameObject.Find("board4"));
             Host.Run(4f);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.board4.itemState);
             Assert.True(scene.popUp[0].IsHidden());
             foreach (string item in new[] { "board3", "board4", "board5", "box" })
             {
-                Host.Drop(At.Item("item_" + item), GameObject.Find("rockBridge"));
+                Host.Drop(Rig.Item("item_" + item), GameObject.Find("rockBridge"));
                 Host.Run(0.5f);
             }
 
@@ -360,10 +360,10 @@ namespace Game.Tests
             var scene = At.Scene50();
             Host.Run(2f);
 
-            Host.Drop(At.Item("item_box"), GameObject.Find("rockBridge"));
+            Host.Drop(Rig.Item("item_box"), GameObject.Find("rockBridge"));
             Host.Run(0.5f);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.box.itemState);
-            Assert.Equal(TextManager.GetText("not_enough_board"), At.Ui().showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("not_enough_board"), Rig.UI.showStaticComment.textShow.Text);
             Host.Click(scene.popUp[0]);
             Host.Run(1f);
 
@@ -382,22 +382,22 @@ namespace Game.Tests
             _GameSaveLoad.Save();
             Rig.Scene<Scene51>("Scene 51", s =>
             {
-                At.Exits(s, "Right Location");
+                Rig.Exits(s, "Right Location");
                 At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/rake_result");
                 At.Make<UIButton>(s, "Background Manager/Panel Background/board5").gameObject.Add<Animation>();
             });
             Host.Run(2f);
             GameObject rakeResult = GameObject.Find("rake_result");
 
-            Host.Drop(At.Item("item_wire"), rakeResult);
+            Host.Drop(Rig.Item("item_wire"), rakeResult);
             Assert.Equal(ItemState.Obtained, _GameSaveLoad.GameData().itemState.wire.itemState);
-            Host.Drop(At.Item("item_rake"), rakeResult);
-            Host.Drop(At.Item("item_wire"), rakeResult);
+            Host.Drop(Rig.Item("item_rake"), rakeResult);
+            Host.Drop(Rig.Item("item_wire"), rakeResult);
             Host.Run(0.5f);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.rakeResult.itemState);
             Host.Click(rakeResult.GetComponent<UIButton>());
             Host.Run(1.5f);
-            Host.Drop(At.Item("item_rake_result"), GameObject.Find("board5"));
+            Host.Drop(Rig.Item("item_rake_result"), GameObject.Find("board5"));
             Host.Run(1.5f);
 
             Assert.Empty(Host.Errors);
@@ -448,7 +448,7 @@ namespace Game.Tests
             At.Player("Scene 53");
             Rig.Scene<Scene53>("Scene 53", s =>
             {
-                At.Exits(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 UIButton shadow = At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2");
                 shadow.gameObject.Add<Animation>();
                 At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2/shadow1");
@@ -471,12 +471,12 @@ namespace Game.Tests
             At.Player("Scene 54");
             var scene = Rig.Scene<Scene54>("Scene 54", s =>
             {
-                At.Exits(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 s.annie.Hide(true);
             });
             Host.Run(1.5f);
             Assert.False(scene.annie.IsHidden());
-            Assert.Equal(TextManager.GetText("annie_to_mansion"), At.Ui().showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("annie_to_mansion"), Rig.UI.showStaticComment.textShow.Text);
 
             Host.Run(4f);
             Assert.Empty(Host.Errors);
@@ -497,7 +497,7 @@ namespace Game.Tests
             GlobalDefines.Instance.INSIDE_FOREST_COUNT = 3;
             var scene = Rig.Scene<Scene55>("Scene 55", s =>
             {
-                At.Exits(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 s.background = At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Forest");
                 At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Lantern On").Hide(true);
             });
@@ -505,9 +505,9 @@ namespace Game.Tests
             UIButton up = scene.nextLocation[1];
             Assert.False(up.GetComponent<BoxCollider>().enabled);
             Host.Click(scene.background);   // the dark forest, without the lantern
-            Assert.Equal(TextManager.GetText("forest_without_lantern", true), At.Ui().showComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("forest_without_lantern", true), Rig.UI.showComment.textShow.Text);
 
-            Host.Drop(At.Item("item_lantern"), scene.background.gameObject);
+            Host.Drop(Rig.Item("item_lantern"), scene.background.gameObject);
             Host.Run(2f);
             Assert.Empty(Host.Errors);
             Assert.Equal(ItemState.Used1, _GameSaveLoad.GameData().itemState.lantern.itemState);
@@ -531,7 +531,7 @@ namespace Game.Tests
             Host.Run(1.5f);
             Assert.False(scene.annieAnimRight.IsHidden());
             Assert.True(scene.annieAnimLeft.IsHidden());
-            Assert.Equal(TextManager.GetText("jessica_56_1"), At.Ui().showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("jessica_56_1"), Rig.UI.showStaticComment.textShow.Text);
             Assert.False(_GameSaveLoad.GameData().firstTimeScene56);
 
             Host.Run(3f);
@@ -577,7 +577,7 @@ namespace Game.Tests
             Assert.Equal(-1, GlobalDefines.Instance.INSIDE_FOREST_COUNT);
             Assert.Equal(new[] { "Scene 56" }, Host.Levels);
             Assert.Equal("Lost", GlobalDefines.Instance.TEMP_IN_SCENE);
-            Assert.Equal(TextManager.GetText("forest_lost1"), At.Ui().showStaticComment.textShow.Text);
+            Assert.Equal(TextManager.GetText("forest_lost1"), Rig.UI.showStaticComment.textShow.Text);
         }
 
         [Fact]
@@ -609,7 +609,7 @@ namespace Game.Tests
             _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene61>("Scene 61", s =>
             {
-                At.Exits(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hand");
                 At.Make<UIButton>(s, "Background Manager/Panel Background/hand_open");
                 At.PopUp(s, "PopUp Hand", "klik_hand", "hand_paper", "hand_no_paper");
@@ -670,7 +670,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene44>("Scene 44", s =>
             {
-                Exits(s, "Bottom Location", "Left Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Gate" : "PopUp Wood");
                 Make<UIButton>(s, "Background Manager/Panel Background/pagar_cut");
                 Make<UIButton>(s, "Background Manager/Panel Background/tambalWood");
@@ -688,7 +688,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene47>("Scene 47", s =>
             {
-                Exits(s, "Bottom Location");
+                Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Map" : "PopUp Bulb");
                 s.btBackgroundLight.name = "BG_CemeteryPost";
                 s.btBoxLight.name = "MiniGame Kabel";
@@ -705,7 +705,7 @@ namespace Game.Tests
         {
             return Rig.Scene<Scene48>("Scene 48", s =>
             {
-                Exits(s, "Bottom Location", "Up Location");
+                Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Syal" : "PopUp Tree")[0].Hide(true);
                 Make<PackedSprite>(s, "Background Manager/Panel Background/gate");
                 Make<UIButton>(s, "Background Manager/Panel Background/cemeteryWood");
@@ -718,15 +718,12 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>The item of that name in the inventory bar.</summary>
-        public static UIButton Item(string name) { return Ui().itemCollected.First(i => i.name == name); }
-
         /// <summary>Scene 50: the broken bridge (rockBridge, the boards and box laid on it), the river-side pop-up (board4, the hammer).</summary>
         public static Scene50 Scene50()
         {
             return Rig.Scene<Scene50>("Scene 50", s =>
             {
-                Exits(s, "Left Location");
+                Rig.Exits(s, "Left Location");
                 Make<UIButton>(s, "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp RiverSide");
                 Make<UIButton>(s, "Background Manager/Panel Background/rockBridge");
@@ -744,7 +741,7 @@ namespace Game.Tests
             _GameSaveLoad.Save();
             return Rig.Scene<Scene52>("Scene 52", s =>
             {
-                Exits(s, "Bottom Location", "Up Location", "Left Location");
+                Rig.Exits(s, "Bottom Location", "Up Location", "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hole");
                 foreach (string n in new[] { "Minigame Gembok", "BackgroundCollapse", "DoorLocked", "DoorOpen" }) Make<UIButton>(s, "Background Manager/Panel Background/" + n);
                 Make<UIButtonMelvato>(s, "Background Manager/Panel Background/BackgroundMiddle");
@@ -758,7 +755,7 @@ namespace Game.Tests
         {
             System.Action<T> build = s =>
             {
-                Exits(s, "Bottom Location", "Left Location", "Right Location");
+                Rig.Exits(s, "Bottom Location", "Left Location", "Right Location");
                 foreach (string f in new[] { "annieAnimLeft", "annieAnimRight" }) ((UIButton)typeof(T).GetField(f).GetValue(s)).Hide(true);
             };
             if (withInterface) return Rig.Scene(level, build);
@@ -773,7 +770,7 @@ namespace Game.Tests
         public static void Dizzy<T>(string level, params string[] exits) where T : SceneBase
         {
             Player(level);
-            T scene = Rig.Scene<T>(level, s => Exits(s, exits));
+            T scene = Rig.Scene<T>(level, s => Rig.Exits(s, exits));
             CC_DoubleVision dizzy = GameObject.Find("User Interface/Main Camera").GetComponent<CC_DoubleVision>();
             Assert.True(Host.RunUntil(() => dizzy.displace.x != 0f || dizzy.displace.y != 0f, 10f));
             Assert.True(dizzy.enabled);
@@ -812,14 +809,6 @@ namespace Game.Tests
             return go.Add<T>();
         }
 
-        /// <summary>The scene's exits (its nextLocation array).</summary>
-        public static UIButton[] Exits(SceneBase s, params string[] names)
-        {
-            return Rig.Array<UIButton>(s, "nextLocation", names.Length, i => names[i]);
-        }
-
         public static UIButton Button(string name) { return GameObject.Find(name).GetComponent<UIButton>(); }
-
-        public static UserInterface Ui() { return GameObject.Find("InterfaceController").GetComponent<UserInterface>(); }
     }
 }

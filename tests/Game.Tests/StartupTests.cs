@@ -349,7 +349,7 @@ namespace Game.Tests
             Assert.Equal("Jessica", credits.textLocalisation[0].Text);
             Assert.Empty(Host.Levels);
 
-            Menu.MouseClick();
+            Host.Press();
             Host.Run(2.5f);
             Assert.Equal(new[] { "MainMenu" }, Host.Levels);
             Assert.Empty(Host.Errors);
@@ -528,14 +528,6 @@ namespace Game.Tests
                     flashBack.playMobileMovie.onFinished += m => played.Add(m.Path);
                 };
                 return played;
-            }
-
-            // A click of the mouse anywhere, seen by Input for one frame.
-            internal static void MouseClick()
-            {
-                Input.mouseDown = true;
-                Host.Frames(1);
-                Input.mouseDown = false;
             }
 
             internal static UISlider[] Sliders(Options options)
