@@ -286,11 +286,7 @@ namespace Game.Tests
             /// <summary>A fresh start with a player who has done every tutorial and came from the given level.</summary>
             public static SaveStructure.GameItems Player(string level = "Scene 15")
             {
-                Host.Start();
-                var p = Rig.Player();
-                p.lastScene = level;
-                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-                _GameSaveLoad.Save();
+                var p = Rig.PlayerIn(level);
                 GlobalDefines.Instance.PREVIOUS_SCENE = level;
                 return p;
             }

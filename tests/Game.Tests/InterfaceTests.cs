@@ -15,11 +15,8 @@ namespace Game.Tests
             /// <summary>A player in Scene 3 (the car's back seat) with the tutorials done; progress set before the level starts.</summary>
             public static Scene3 Car(Action<SaveStructure.GameItems> progress = null, Action<Scene3> build = null)
             {
-                Host.Start();
-                var player = Rig.Player();
-                player.lastScene = "Scene 3";
+                var player = Rig.PlayerIn("Scene 3");
                 player.firstTimeScene3 = false;
-                player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
                 if (progress != null) progress(player);
                 _GameSaveLoad.Save();
                 GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;

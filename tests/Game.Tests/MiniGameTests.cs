@@ -17,10 +17,7 @@ namespace Game.Tests
             /// </summary>
             public static T Level<T>(string level, string from, string[] exits, Action<T> build, Action<SaveStructure.GameItems> progress = null) where T : SceneBase
             {
-                Host.Start();
-                var player = Rig.Player();
-                player.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-                player.lastScene = from;
+                var player = Rig.PlayerIn(from);
                 if (progress != null) progress(player);
                 _GameSaveLoad.Save();
                 GlobalDefines.Instance.PREVIOUS_SCENE = from;
@@ -133,11 +130,11 @@ namespace Game.Tests
             {
                 Play.Holds(p, "item_potwithwater", "item_sliced_carrot", "item_sliced_tomato", "item_seasoning", "item_bowl");
                 Rig.Items("item_tomatosoup");
-                p.itemState.potwithwater = new state { itemState = ItemState.Obtained, useFor = "NeedPotWithWater" };
-                p.itemState.slicedcarrot = new state { itemState = ItemState.Obtained, useFor = "NeedSlicedCarrot" };
-                p.itemState.slicedtomato = new state { itemState = ItemState.Obtained, useFor = "NeedSlicedTomato" };
-                p.itemState.seasoning = new state { itemState = ItemState.Obtained, useFor = "NeedSeasoning" };
-                p.itemState.bowl = new state { itemState = ItemState.Obtained, useFor = "NeedBowl" };
+                Rig.Have(ref p.itemState.potwithwater, "NeedPotWithWater");
+                Rig.Have(ref p.itemState.slicedcarrot, "NeedSlicedCarrot");
+                Rig.Have(ref p.itemState.slicedtomato, "NeedSlicedTomato");
+                Rig.Have(ref p.itemState.seasoning, "NeedSeasoning");
+                Rig.Have(ref p.itemState.bowl, "NeedBowl");
             });
             UIButton stove = GameObject.Find("NeedPotWithWater").GetComponent<UIButton>();
 
@@ -284,8 +281,8 @@ namespace Game.Tests
             }, p =>
             {
                 Play.Holds(p, "item_paperclipbended", "item_hairpin");
-                p.itemState.paperclipbended = new state { itemState = ItemState.Obtained, useFor = "Minigame Gembok" };
-                p.itemState.hairpin = new state { itemState = ItemState.Obtained, useFor = "Minigame Gembok" };
+                Rig.Have(ref p.itemState.paperclipbended, "Minigame Gembok");
+                Rig.Have(ref p.itemState.hairpin, "Minigame Gembok");
             });
             UIButton padlock = GameObject.Find("Minigame Gembok").GetComponent<UIButton>();
             Play.Use("item_paperclipbended", padlock);
@@ -441,7 +438,7 @@ namespace Game.Tests
             {
                 Play.Holds(p, "item_fishingrod");
                 Rig.Items("item_hutkey");
-                p.itemState.fishingRod = new state { itemState = ItemState.Obtained, useFor = "BackgroundWindow" };
+                Rig.Have(ref p.itemState.fishingRod, "BackgroundWindow");
             });
             Play.Use("item_fishingrod", game.checkDropFishingRod);
             Host.Run(1f);

@@ -65,6 +65,27 @@ namespace Game.Tests
             return record;
         }
 
+        /// <summary>A fresh start with a player in the scene, the tutorials done, holding the items named (their prefabs registered), saved.</summary>
+        public static SaveStructure.GameItems PlayerIn(string scene, params string[] items)
+        {
+            Host.Start();
+            var record = Player();
+            record.lastScene = scene;
+            record.tutoDone = Enumerable.Repeat(true, 14).ToArray();
+            record.itemCollected = string.Join(",", items);
+            _GameSaveLoad.Save();
+            Items(items);
+            return record;
+        }
+
+        /// <summary>An item obtained for a target, saved.</summary>
+        public static void Have(ref state item, string useFor)
+        {
+            item.itemState = ItemState.Obtained;
+            item.useFor = useFor;
+            _GameSaveLoad.Save();
+        }
+
         /// <summary>Registers the inventory-item prefabs "Inventory Item/name": a blank button with its collider.</summary>
         public static void Items(params string[] names)
         {

@@ -11,8 +11,8 @@ namespace Game.Tests
         [Fact]
         public void E1_Scene1_CutterOnTheSeatbeltLeadsToScene2()
         {
-            S.Player("Scene 1", "item_cutter").itemState.cutter = S.Got("Seatbelt");
-            S.Save();
+            var p = Rig.PlayerIn("Scene 1", "item_cutter");
+            Rig.Have(ref p.itemState.cutter, "Seatbelt");
             var scene = Rig.Scene<Scene1>("Scene 1", s =>
             {
                 Rig.Exits(s, "Left Location");
@@ -41,9 +41,9 @@ namespace Game.Tests
         [Fact]
         public void E2_Scene2_CarKeyOnTheDashboardGivesCarKey2ThenHOGDashboard()
         {
-            var p = S.Player("Scene 2", "item_carkey");
-            p.itemState.carKey = S.Got("HOG Dashboard");
-            S.Save("item_carkey2");
+            var p = Rig.PlayerIn("Scene 2", "item_carkey");
+            Rig.Have(ref p.itemState.carKey, "HOG Dashboard");
+            Rig.Items("item_carkey2");
             var scene = Rig.Scene<Scene2>("Scene 2", s =>
             {
                 s.hogDashboard.name = "HOG Dashboard";
@@ -71,11 +71,10 @@ namespace Game.Tests
         [Fact]
         public void E3_Scene3_WrenchRagBreaksTheRearGlassAndTheLeatherSeatOnItOpensTheWayUp()
         {
-            var p = S.Player("Scene 3", "item_wrench_rag_result", "item_leatherseat");
+            var p = Rig.PlayerIn("Scene 3", "item_wrench_rag_result", "item_leatherseat");
             p.firstTimeScene3 = false;
-            p.itemState.wrenchRag = S.Got("Rear Glass");
-            p.itemState.leatherSeat = S.Got("brokenRearGlass");
-            S.Save();
+            Rig.Have(ref p.itemState.wrenchRag, "Rear Glass");
+            Rig.Have(ref p.itemState.leatherSeat, "brokenRearGlass");
             var scene = Rig.Scene<Scene3>("Scene 3", s =>
             {
                 s.rearGlass.name = "Rear Glass";
@@ -106,8 +105,7 @@ namespace Game.Tests
         [Fact]
         public void E3_Scene3_FirstVisitAnnieAppearsWhileTheCameraZoomsInThenBackOut()
         {
-            S.Player("Scene 3");
-            S.Save();
+            Rig.PlayerIn("Scene 3");
             var scene = Rig.Scene<Scene3>("Scene 3", s => Rig.Exits(s, "Up Location", "Bottom Location"));
             Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
             Assert.True(UIManager.locked);
@@ -131,11 +129,10 @@ namespace Game.Tests
         [Fact]
         public void E4_Scene4_CarKeyOpensTheTrunkAndTheOilCanOnTheRustedSuitcaseStartsItsMiniGame()
         {
-            var p = S.Player("Scene 4", "item_carkey2", "item_oilcanfilled");
+            var p = Rig.PlayerIn("Scene 4", "item_carkey2", "item_oilcanfilled");
             p.firstTimeScene4 = false;
-            p.itemState.carKey2 = S.Got("trunk");
-            p.itemState.oilcan = S.Got("Rusted Item");
-            S.Save();
+            Rig.Have(ref p.itemState.carKey2, "trunk");
+            Rig.Have(ref p.itemState.oilcan, "Rusted Item");
             var scene = Rig.Scene<Scene4>("Scene 4", Scene4Objects);
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
@@ -159,11 +156,11 @@ namespace Game.Tests
         [Fact]
         public void E4_Scene4_TheRatWonInItsMiniGameChasesTheWeaselBeforeTheOilCanFills()
         {
-            var p = S.Player("Scene 4", "item_mousetrapandcheese", "item_emptyoilcan");
+            var p = Rig.PlayerIn("Scene 4", "item_mousetrapandcheese", "item_emptyoilcan");
             p.firstTimeScene4 = false;
-            p.itemState.mouseTrapWithCheese = S.Got("minigame_rat");
-            p.itemState.emptyOilCan = S.Got("Refill Oil");
-            S.Save("item_mouse_trap_result", "item_oilcanfilled");
+            Rig.Have(ref p.itemState.mouseTrapWithCheese, "minigame_rat");
+            Rig.Have(ref p.itemState.emptyOilCan, "Refill Oil");
+            Rig.Items("item_mouse_trap_result", "item_oilcanfilled");
             GlobalDefines.Instance.ENTER_MG = true;
             GlobalDefines.Instance.NAME_OF_MG = "MG Rat";
             GlobalDefines.Instance.FINISH_MG = true;
@@ -195,9 +192,9 @@ namespace Game.Tests
         [Fact]
         public void E4_Scene4_FirstArrivalMarksTask1Done()
         {
-            var p = S.Player("Scene 4");
+            var p = Rig.PlayerIn("Scene 4");
             p.task = "Task1,InProgress,Task2,InProgress";
-            S.Save();
+            _GameSaveLoad.Save();
             S.Arrive<Scene4>("Scene 4", Scene4Objects);
             Host.Run(4f);
             Assert.Empty(Host.Errors);
@@ -209,10 +206,9 @@ namespace Game.Tests
         [Fact]
         public void E5_Scene5_HutKeyOnTheDoorOpensTheWayToScene7()
         {
-            var p = S.Player("Scene 5", "item_hutkey");
+            var p = Rig.PlayerIn("Scene 5", "item_hutkey");
             p.firstTimeScene5 = false;
-            p.itemState.hutKey = S.Got("Up1 Location");
-            S.Save();
+            Rig.Have(ref p.itemState.hutKey, "Up1 Location");
             var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
             UIButton door = scene.nextLocation[0];
             Assert.True(scene.hutDoor.IsHidden());
@@ -236,8 +232,8 @@ namespace Game.Tests
         [Fact]
         public void E5_Scene5_TheWindowPlaysItsAnimationOnceThenLeadsToItsMiniGame()
         {
-            S.Player("Scene 5").firstTimeScene5 = false;
-            S.Save();
+            Rig.PlayerIn("Scene 5").firstTimeScene5 = false;
+            _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene5>("Scene 5", Scene5Objects);
             Host.Click(scene.popUp[0]);
             Assert.True(UIManager.locked);
@@ -266,8 +262,8 @@ namespace Game.Tests
         [Fact]
         public void E6_Scene6_PliersOnThePadlockOpenTheToolboxForItsHOG()
         {
-            S.Player("Scene 6", "item_pliers").itemState.pliers = S.Got("Padlock");
-            S.Save();
+            var p = Rig.PlayerIn("Scene 6", "item_pliers");
+            Rig.Have(ref p.itemState.pliers, "Padlock");
             var scene = Rig.Scene<Scene6>("Scene 6", s =>
             {
                 s.hogToolbox.name = "HOG Toolbox Rect";
@@ -295,13 +291,13 @@ namespace Game.Tests
         [Fact]
         public void E7_Scene7_TheWoundIsTendedWithTheHotWaterTheHandkerchiefAndTheIodine()
         {
-            var p = S.Player("Scene 7", "item_handkerchief", "item_iodine", "item_bucket_hot_water");
+            var p = Rig.PlayerIn("Scene 7", "item_handkerchief", "item_iodine", "item_bucket_hot_water");
             p.task = "Task4,InProgress";
             p.itemState.switchHut.itemState = ItemState.Used1;
-            p.itemState.handkerchief = S.Got("Table Hut");
-            p.itemState.iodine = S.Got("Table Hut");
+            Rig.Have(ref p.itemState.handkerchief, "Table Hut");
+            Rig.Have(ref p.itemState.iodine, "Table Hut");
             p.itemState.cauldron = new state { itemState = ItemState.Used1, useFor = "Table Hut" };
-            S.Save();
+            _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Table");
@@ -338,8 +334,7 @@ namespace Game.Tests
         [Fact]
         public void E7_Scene6_TheSwitchInTheStorageTurnsTheHutsLightOn()
         {
-            S.Player("Scene 6");
-            S.Save();
+            Rig.PlayerIn("Scene 6");
             var scene = Rig.Scene<Scene6>("Scene 6", s =>
             {
                 Rig.Exits(s, "Bottom Location");
@@ -360,8 +355,7 @@ namespace Game.Tests
         [Fact]
         public void E7_Scene7_UntilTheSwitchIsOnJessicaSaysItIsDarkAndGoesBackOut()
         {
-            S.Player("Scene 7");
-            S.Save();
+            Rig.PlayerIn("Scene 7");
             Rig.Scene<Scene7>("Scene 7", s => Scene7Objects(s));
             Assert.True(UIManager.locked);
             Host.Run(1.5f);
@@ -375,14 +369,15 @@ namespace Game.Tests
         [Fact]
         public void E7_Scene7_TheMatchesLightTheFireOnlyOnGasolineSoakedWood()
         {
-            var p = S.Player("Scene 7", "item_matches", "item_gasoline");
+            var p = Rig.PlayerIn("Scene 7", "item_matches", "item_gasoline");
             p.isTask2Finished = true;
             p.itemState.switchHut.itemState = ItemState.Used1;
-            p.itemState.matches = S.Got("firewood");
-            p.itemState.gasoline = S.Got("firewood");
+            Rig.Have(ref p.itemState.matches, "firewood");
+            Rig.Have(ref p.itemState.gasoline, "firewood");
             p.itemState.firewood1.itemState = p.itemState.firewood2.itemState = p.itemState.firewood3.itemState = p.itemState.firewood4.itemState = ItemState.Used1;
             p.itemState.cauldron.itemState = p.itemState.waterBucket.itemState = ItemState.Used1;
-            S.Save("item_matches2");
+            _GameSaveLoad.Save();
+            Rig.Items("item_matches2");
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Fireplace");
@@ -413,12 +408,12 @@ namespace Game.Tests
         [Fact]
         public void E7_Scene7_TheChairIsMendedWithWoodThenNailsThenTheHammer()
         {
-            var p = S.Player("Scene 7", "item_wood", "item_nails", "item_hammer");
+            var p = Rig.PlayerIn("Scene 7", "item_wood", "item_nails", "item_hammer");
             p.itemState.switchHut.itemState = ItemState.Used1;
-            p.itemState.wood = S.Got("CheckDropWood");
-            p.itemState.nails = S.Got("CheckDropNails");
-            p.itemState.hammer = S.Got("CheckDropHammer");
-            S.Save("item_nails2", "item_hammer2");
+            Rig.Have(ref p.itemState.wood, "CheckDropWood");
+            Rig.Have(ref p.itemState.nails, "CheckDropNails");
+            Rig.Have(ref p.itemState.hammer, "CheckDropHammer");
+            Rig.Items("item_nails2", "item_hammer2");
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Chair");
@@ -448,9 +443,9 @@ namespace Game.Tests
         [Fact]
         public void E11_Scene11_TheSackByThePondRevealsTheButlerAndPlaysHisFlashback()
         {
-            var p = S.Player("Scene 11");
+            var p = Rig.PlayerIn("Scene 11");
             p.isTask10Finished = p.finishMGThrowingCrow = true;
-            S.Save();
+            _GameSaveLoad.Save();
             Rig.Scene<Scene11>("Scene 11", Scene11Objects);
             Host.Click(GameObject.Find("Sack_PocketWatch").GetComponent<UIButton>());
             Assert.True(UIManager.locked);
@@ -467,13 +462,12 @@ namespace Game.Tests
         [Fact]
         public void E11_Scene11_TheNetClearsTheWeedTheBootsReachTheDrainAndTheScrewdriverEmptiesIt()
         {
-            var p = S.Player("Scene 11", "item_fishing_net", "item_boot", "item_screwdriver_gloves_result");
+            var p = Rig.PlayerIn("Scene 11", "item_fishing_net", "item_boot", "item_screwdriver_gloves_result");
             p.isTask10Finished = true;
             p.task = "Task11,InProgress";
-            p.itemState.fishingNet = S.Got("Weed");
-            p.itemState.boot = S.Got("FishPond");
-            p.itemState.screwdriverWithGlove = S.Got("BautCover");
-            S.Save();
+            Rig.Have(ref p.itemState.fishingNet, "Weed");
+            Rig.Have(ref p.itemState.boot, "FishPond");
+            Rig.Have(ref p.itemState.screwdriverWithGlove, "BautCover");
             var scene = Rig.Scene<Scene11>("Scene 11", s =>
             {
                 Scene11Objects(s);
@@ -510,11 +504,11 @@ namespace Game.Tests
         [Fact]
         public void E11_Scene11_TheFirepokerInTheDrainedHoleGetsThePocketWatchThenTheButlerCalls()
         {
-            var p = S.Player("Scene 11", "item_firepoker");
+            var p = Rig.PlayerIn("Scene 11", "item_firepoker");
             p.isTask10Finished = p.triggerWaterDrainScene11 = p.triggerOpenPondHoleScene11 = true;
             p.itemState.fishingNet.itemState = p.itemState.boot.itemState = p.itemState.screwdriverWithGlove.itemState = ItemState.Used1;
-            p.itemState.firepoker = S.Got("HoleWithPocketWatch");
-            S.Save("item_pocketwatch");
+            Rig.Have(ref p.itemState.firepoker, "HoleWithPocketWatch");
+            Rig.Items("item_pocketwatch");
             var scene = Rig.Scene<Scene11>("Scene 11", Scene11Objects);
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
@@ -533,11 +527,10 @@ namespace Game.Tests
         [Fact]
         public void E12_Scene12_TheKeyInTheDoorOpensTheMansionToScene13()
         {
-            var p = S.Player("Scene 12", "item_mansion_maindoor_key");
+            var p = Rig.PlayerIn("Scene 12", "item_mansion_maindoor_key");
             p.isTask7Finished = p.triggerCarpetScene12 = true;
             p.itemState.crowbar.itemState = ItemState.Used1;
-            p.itemState.mansionMainDoorKey = S.Got("DropKey");
-            S.Save();
+            Rig.Have(ref p.itemState.mansionMainDoorKey, "DropKey");
             var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
             Host.Click(scene.popUp[1]);
             Host.Run(0.5f);
@@ -557,8 +550,9 @@ namespace Game.Tests
         [Fact]
         public void E12_Scene12_UnderTheCarpetTheCrowbarLiftsTheStoneOffTheKey()
         {
-            S.Player("Scene 12", "item_crowbar").itemState.crowbar = S.Got("Stone Trace");
-            S.Save("item_mansion_maindoor_key");
+            var p = Rig.PlayerIn("Scene 12", "item_crowbar");
+            Rig.Have(ref p.itemState.crowbar, "Stone Trace");
+            Rig.Items("item_mansion_maindoor_key");
             var scene = Rig.Scene<Scene12>("Scene 12", s =>
             {
                 Scene12Objects(s);
@@ -587,8 +581,8 @@ namespace Game.Tests
         [Fact]
         public void E12_Scene12_FirstLookAtTheDoorKnobFinishesTask7AndTheKeyHoleBlinksInCasualMode()
         {
-            S.Player("Scene 12").task = "Task7,InProgress";
-            S.Save();
+            Rig.PlayerIn("Scene 12").task = "Task7,InProgress";
+            _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene12>("Scene 12", Scene12Objects);
             Host.Click(scene.popUp[1]);
             Host.Run(0.5f);
@@ -604,8 +598,8 @@ namespace Game.Tests
         [Fact]
         public void E13_Scene13_TheButlersDialogEndsTheDemoOnTheNextClick()
         {
-            S.Player("Scene 13").task = "Task8,InProgress";
-            S.Save();
+            Rig.PlayerIn("Scene 13").task = "Task8,InProgress";
+            _GameSaveLoad.Save();
             S.Arrive<Scene13>("Scene 13", Scene13Objects);
             Host.Run(1f);
             Assert.Equal("Task9,InProgress", _GameSaveLoad.GameData().task);
@@ -623,8 +617,7 @@ namespace Game.Tests
         [Fact]
         public void E13_Scene13_InTheFullGameTheButlersDialogIsHeardOnce()
         {
-            S.Player("Scene 13");
-            S.Save();
+            Rig.PlayerIn("Scene 13");
             GlobalDefines.Instance.GAME_STATUS = GameStatus.Full;
             Rig.Scene<Scene13>("Scene 13", Scene13Objects);
             Assert.False(_GameSaveLoad.GameData().firstTimeScene13);
@@ -638,8 +631,9 @@ namespace Game.Tests
         [Fact]
         public void E14_Scene14_TheLampGivesItsBulbAndTheSandPutsOutTheFireOverTheFirepoker()
         {
-            S.Player("Scene 14", "item_woodbucketwithsand").itemState.woodBucketWithSand = S.Got("NeedSand");
-            S.Save("item_bulb", "item_firepoker");
+            var p = Rig.PlayerIn("Scene 14", "item_woodbucketwithsand");
+            Rig.Have(ref p.itemState.woodBucketWithSand, "NeedSand");
+            Rig.Items("item_bulb", "item_firepoker");
             var scene = Rig.Scene<Scene14>("Scene 14", s =>
             {
                 Rig.Exits(s, "Bottom Location");
@@ -677,8 +671,7 @@ namespace Game.Tests
         [Fact]
         public void E15_Scene15_TheStorageOpensToItsHOG()
         {
-            S.Player("Scene 15");
-            S.Save();
+            Rig.PlayerIn("Scene 15");
             var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
             Assert.False(scene.hogStorage.IsHidden());
             Host.Click(scene.hogStorage);
@@ -693,10 +686,10 @@ namespace Game.Tests
         {
             foreach (bool doorKnobIn in new[] { false, true })
             {
-                var p = S.Player("Scene 15");
+                var p = Rig.PlayerIn("Scene 15");
                 p.itemState.screwdriver.itemState = ItemState.Obtained;
                 if (doorKnobIn) p.itemState.doorKnob.itemState = ItemState.Used1;
-                S.Save();
+                _GameSaveLoad.Save();
                 var scene = Rig.Scene<Scene15>("Scene 15", Scene15Objects);
                 Assert.Equal(!doorKnobIn, scene.hogStorage.IsHidden());
                 Host.Click(scene.hogStorage);
@@ -709,11 +702,11 @@ namespace Game.Tests
         [Fact]
         public void E16_Scene16_TheKnifeOpensTheSackAndTheWoodBucketTakesItsSand()
         {
-            var p = S.Player("Scene 16", "item_kitchenknife", "item_woodbucket");
+            var p = Rig.PlayerIn("Scene 16", "item_kitchenknife", "item_woodbucket");
             p.itemState.matches2.itemState = ItemState.Used1;
-            p.itemState.knife = S.Got("Sack");
-            p.itemState.woodBucket = S.Got("SackOpen");
-            S.Save("item_kitchenknife2", "item_woodbucketwithsand");
+            Rig.Have(ref p.itemState.knife, "Sack");
+            Rig.Have(ref p.itemState.woodBucket, "SackOpen");
+            Rig.Items("item_kitchenknife2", "item_woodbucketwithsand");
             var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
             Assert.False(scene.popUp[1].IsHidden());
             Host.Click(scene.popUp[1]);
@@ -736,8 +729,9 @@ namespace Game.Tests
         [Fact]
         public void E16_Scene16_TheCandleLightsTheBasementAndItsHOG()
         {
-            S.Player("Scene 16", "item_matches2").itemState.matches2 = S.Got("NeedMatches");
-            S.Save("item_matches3");
+            var p = Rig.PlayerIn("Scene 16", "item_matches2");
+            Rig.Have(ref p.itemState.matches2, "NeedMatches");
+            Rig.Items("item_matches3");
             var scene = Rig.Scene<Scene16>("Scene 16", Scene16Objects);
             Assert.True(scene.hogBasement.IsHidden());
             Host.Click(scene.popUp[0]);
@@ -772,8 +766,7 @@ namespace Game.Tests
         [Fact]
         public void E17_Scene17_ThePhotographsAreCommentedAndTheCarpetZooms()
         {
-            S.Player("Scene 17");
-            S.Save();
+            Rig.PlayerIn("Scene 17");
             var scene = Rig.Scene<Scene17>("Scene 17", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Right Location");
@@ -799,8 +792,8 @@ namespace Game.Tests
         [Fact]
         public void E18_Scene18_TheDrawerOpensOnThePhotograph()
         {
-            S.Player("Scene 18");
-            S.Save("item_photograph");
+            Rig.PlayerIn("Scene 18");
+            Rig.Items("item_photograph");
             var scene = Rig.Scene<Scene18>("Scene 18", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
@@ -827,10 +820,9 @@ namespace Game.Tests
         [Fact]
         public void E19_Scene19_TheBulbLightsTheToiletAndTheBugsprayStartsTheBugMiniGame()
         {
-            var p = S.Player("Scene 19", "item_bulb", "item_bugspray");
-            p.itemState.bulb = S.Got("Light");
-            p.itemState.bugspray = S.Got("MiniGame Bug");
-            S.Save();
+            var p = Rig.PlayerIn("Scene 19", "item_bulb", "item_bugspray");
+            Rig.Have(ref p.itemState.bulb, "Light");
+            Rig.Have(ref p.itemState.bugspray, "MiniGame Bug");
             var scene = Rig.Scene<Scene19>("Scene 19", Scene19Objects);
             Assert.False(scene.mgBug.GetComponent<BoxCollider>().enabled);
             Host.Click(scene.popUp[0]);
@@ -853,11 +845,10 @@ namespace Game.Tests
         [Fact]
         public void E19_Scene19_TheBugMiniGameWonFinishesTask12AndOpensTheToiletHOG()
         {
-            var p = S.Player("Scene 19", "item_bugspray");
+            var p = Rig.PlayerIn("Scene 19", "item_bugspray");
             p.task = "Task12,InProgress";
             p.itemState.bulb.itemState = ItemState.Used1;
-            p.itemState.bugspray = S.Got("MiniGame Bug");
-            S.Save();
+            Rig.Have(ref p.itemState.bugspray, "MiniGame Bug");
             GlobalDefines.Instance.ENTER_MG = GlobalDefines.Instance.FINISH_MG = true;
             GlobalDefines.Instance.NAME_OF_MG = "MG Bug";
             var scene = S.Arrive<Scene19>("Scene 19", Scene19Objects);
@@ -890,10 +881,9 @@ namespace Game.Tests
         [Fact]
         public void E20_Scene20_TheDoorKnobOpensTheOfficeDoorToScene21()
         {
-            var p = S.Player("Scene 20", "item_doorknob");
+            var p = Rig.PlayerIn("Scene 20", "item_doorknob");
             p.task = "Task16,InProgress";
-            p.itemState.doorKnob = S.Got("NeedDoorKnob");
-            S.Save();
+            Rig.Have(ref p.itemState.doorKnob, "NeedDoorKnob");
             var scene = S.Arrive<Scene20>("Scene 20", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
@@ -983,17 +973,6 @@ namespace Game.Tests
         // The scene rig: a player's progress saved before the level starts, the objects a step names, the player's drops.
         static class S
         {
-            /// <summary>A fresh start with a player who has done every tutorial, is in the level and holds the items.</summary>
-            public static SaveStructure.GameItems Player(string level, params string[] items)
-            {
-                Host.Start();
-                var p = Rig.Player();
-                p.lastScene = level;
-                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-                p.itemCollected = string.Join(",", items);
-                return p;
-            }
-
             /// <summary>The level starts in the interface the earlier levels left up, with its objectives shown.</summary>
             public static T Arrive<T>(string level, Action<T> build) where T : SceneBase
             {
@@ -1005,15 +984,6 @@ namespace Game.Tests
                 build(scene);
                 Host.Frames(2);
                 return scene;
-            }
-
-            public static state Got(string useFor) { return new state { itemState = ItemState.Obtained, useFor = useFor }; }
-
-            /// <summary>Saves the progress and registers the inventory items the level holds or hands out.</summary>
-            public static void Save(params string[] more)
-            {
-                _GameSaveLoad.Save();
-                Rig.Items(_GameSaveLoad.GameData().itemCollected.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Concat(more).ToArray());
             }
 
             public static (ItemState, string) Saved(Func<SaveStructure.GameItems.Item, state> item)

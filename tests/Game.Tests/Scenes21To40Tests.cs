@@ -33,10 +33,10 @@ namespace Game.Tests
         [Fact]
         public void E21_Scene21_PianoKeyAndTheTuneOpenTheWayToScene22()
         {
-            var p = S.Player("Scene 21", "item_pianokey3");
+            var p = Rig.PlayerIn("Scene 21", "item_pianokey3");
             ref var st = ref p.itemState;
             st.musicsheet1.itemState = st.musicsheet2.itemState = st.pianokey1.itemState = st.pianokey2.itemState = ItemState.Used1;
-            S.Have(ref st.pianokey3, "emptyTuts3");
+            Rig.Have(ref st.pianokey3, "emptyTuts3");
             var scene = Piano();
             Host.Run(2f);
 
@@ -60,7 +60,7 @@ namespace Game.Tests
         [Fact]
         public void E21_Scene21_AWrongNoteEndsTheTuneAndItStartsAgain()
         {
-            var p = S.Player("Scene 21");
+            var p = Rig.PlayerIn("Scene 21");
             ref var st = ref p.itemState;
             st.musicsheet1.itemState = st.musicsheet2.itemState = st.pianokey1.itemState = st.pianokey2.itemState = st.pianokey3.itemState = ItemState.Used1;
             _GameSaveLoad.Save();
@@ -83,8 +83,8 @@ namespace Game.Tests
         [Fact]
         public void E22_Scene22_MatchesLightTheCandlesAndOpenTheHOG()
         {
-            var p = S.Player("Scene 22", "item_matches5");
-            S.Have(ref p.itemState.matches5, "NeedMatches");
+            var p = Rig.PlayerIn("Scene 22", "item_matches5");
+            Rig.Have(ref p.itemState.matches5, "NeedMatches");
             var scene = Rig.Scene<Scene22>("Scene 22", s =>
             {
                 s.needMatches.name = "NeedMatches";
@@ -108,8 +108,8 @@ namespace Game.Tests
         [Fact]
         public void E23_Scene23_CasketKeyOpensTheCasketForTheLettersAndTheHairpin()
         {
-            var p = S.Player("Scene 23", "item_casketkey");
-            S.Have(ref p.itemState.casketkey, "jewerlybox");
+            var p = Rig.PlayerIn("Scene 23", "item_casketkey");
+            Rig.Have(ref p.itemState.casketkey, "jewerlybox");
             Rig.Items("item_hairpin");
             var scene = Rig.Scene<Scene23>("Scene 23", s =>
             {
@@ -141,7 +141,7 @@ namespace Game.Tests
         [Fact]
         public void E24_Scene24_AnnieCrossesOnceAndTheHOGDinnerTableOpens()
         {
-            var p = S.Player("Scene 24");
+            var p = Rig.PlayerIn("Scene 24");
             p.itemState.glove.itemState = p.itemState.pocketWatchClean2.itemState = ItemState.Obtained;
             _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene24>("Scene 24", s =>
@@ -175,7 +175,7 @@ namespace Game.Tests
         [Fact]
         public void E25_Scene25_TheCleanPocketWatchOpensTheDoorToScene26()
         {
-            var p = S.Player("Scene 25");
+            var p = Rig.PlayerIn("Scene 25");
             p.itemState.pocketWatchClean2.itemState = ItemState.Obtained;
             _GameSaveLoad.Save();
             var scene = Corridor();
@@ -192,7 +192,7 @@ namespace Game.Tests
         [Fact]
         public void E25_Scene25_WithoutTheWatchTheDoorStaysLocked()
         {
-            S.Player("Scene 25");
+            Rig.PlayerIn("Scene 25");
             var scene = Corridor();
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
@@ -207,7 +207,7 @@ namespace Game.Tests
         [Fact]
         public void E26_Scene26_TheThreeRocksAreTaken()
         {
-            S.Player("Scene 26");
+            Rig.PlayerIn("Scene 26");
             string[] rocks = { "rock1", "rock2", "rock3" };
             Rig.Items("item_rock1", "item_rock2", "item_rock3");
             var scene = Rig.Scene<Scene26>("Scene 26", s =>
@@ -234,10 +234,10 @@ namespace Game.Tests
         [Fact]
         public void E27_Scene27_TongsTakeTheMeatAndTheScoopDigsUpTheTreadleAndThePadlockKey()
         {
-            var p = S.Player("Scene 27", "item_tongs", "item_scoop");
+            var p = Rig.PlayerIn("Scene 27", "item_tongs", "item_scoop");
             p.isTask22Triggered = true;
-            S.Have(ref p.itemState.tongs, "NeedTong");
-            S.Have(ref p.itemState.scoop, "NeedScoop");
+            Rig.Have(ref p.itemState.tongs, "NeedTong");
+            Rig.Have(ref p.itemState.scoop, "NeedScoop");
             Rig.Items("item_tongs2", "item_meat", "item_treadle", "item_padlock_key");
             var scene = Rig.Scene<Scene27>("Scene 27", s =>
             {
@@ -284,9 +284,9 @@ namespace Game.Tests
         [Fact]
         public void E28_Scene28_TheGardenShearOpensTheHOGVegetables()
         {
-            var p = S.Player("Scene 28", "item_garden_shear_result");
+            var p = Rig.PlayerIn("Scene 28", "item_garden_shear_result");
             p.itemState.axe.itemState = ItemState.Used1;
-            S.Have(ref p.itemState.gardenShearWithGloves, "HOG Vegetables");
+            Rig.Have(ref p.itemState.gardenShearWithGloves, "HOG Vegetables");
             Rig.Items("item_garden_shear_result2");
             var scene = Barn();
             Host.Run(2f);
@@ -303,7 +303,7 @@ namespace Game.Tests
         [Fact]
         public void E28_Scene28_BackFromTheHOGTheTomatoesAndCarrotsAreTaken()
         {
-            var p = S.Player("Scene 28");
+            var p = Rig.PlayerIn("Scene 28");
             p.itemState.axe.itemState = ItemState.Used1;
             p.itemState.gardenShearWithGloves.itemState = ItemState.Used1;
             _GameSaveLoad.Save();
@@ -340,9 +340,9 @@ namespace Game.Tests
         [Fact]
         public void E29_Scene29_HammerFreesTheDullAxeAndThePadlockKeyOpensTheRubberTires()
         {
-            var p = S.Player("Scene 29", "item_hammer3", "item_padlock_key");
-            S.Have(ref p.itemState.hammer3, "AnimBreakGlass");
-            S.Have(ref p.itemState.padlockKey, "NeedPadlockKey");
+            var p = Rig.PlayerIn("Scene 29", "item_hammer3", "item_padlock_key");
+            Rig.Have(ref p.itemState.hammer3, "AnimBreakGlass");
+            Rig.Have(ref p.itemState.padlockKey, "NeedPadlockKey");
             Rig.Items("item_hammer4", "item_dullaxe");
             var scene = Shed();
             Host.Run(2f);
@@ -374,10 +374,10 @@ namespace Game.Tests
         [Fact]
         public void E29_Scene29_TheDullAxeIsSharpenedOnlyWithTheBeltAndTheTreadleOn()
         {
-            var p = S.Player("Scene 29", "item_dullaxe", "item_rubberbelt", "item_treadle");
-            S.Have(ref p.itemState.dullaxe, "NeedDullAxe");
-            S.Have(ref p.itemState.rubberbelt, "NeedRubberBelt");
-            S.Have(ref p.itemState.treadle, "NeedTreadle");
+            var p = Rig.PlayerIn("Scene 29", "item_dullaxe", "item_rubberbelt", "item_treadle");
+            Rig.Have(ref p.itemState.dullaxe, "NeedDullAxe");
+            Rig.Have(ref p.itemState.rubberbelt, "NeedRubberBelt");
+            Rig.Have(ref p.itemState.treadle, "NeedTreadle");
             Rig.Items("item_axe");
             var scene = Shed();
             Host.Run(2f);
@@ -403,8 +403,8 @@ namespace Game.Tests
         [Fact]
         public void E30_Scene30_ThePaperclipPicksTheLockToScene31()
         {
-            var p = S.Player("Scene 30", "item_paperclip");
-            S.Have(ref p.itemState.paperclip, "DoorFarmhouse");
+            var p = Rig.PlayerIn("Scene 30", "item_paperclip");
+            Rig.Have(ref p.itemState.paperclip, "DoorFarmhouse");
             Rig.Items("item_paperclipbended");
             var scene = Rig.Scene<Scene30>("Scene 30", s =>
             {
@@ -447,14 +447,14 @@ namespace Game.Tests
         [Fact]
         public void E31_Scene31_RopeBasketAndRocksOpenTheWayDownToScene33()
         {
-            var p = S.Player("Scene 31", "item_rope", "item_basket", "item_rock1", "item_rock2", "item_rock3");
+            var p = Rig.PlayerIn("Scene 31", "item_rope", "item_basket", "item_rock1", "item_rock2", "item_rock3");
             p.isTask23Triggered = p.triggerCarpetScene31 = true;
             p.itemState.matches3.itemState = ItemState.Used1;
-            S.Have(ref p.itemState.rope, "NeedRope");
-            S.Have(ref p.itemState.basket, "NeedBasket");
-            S.Have(ref p.itemState.rock1, "NeedRock");
-            S.Have(ref p.itemState.rock2, "NeedRock");
-            S.Have(ref p.itemState.rock3, "NeedRock");
+            Rig.Have(ref p.itemState.rope, "NeedRope");
+            Rig.Have(ref p.itemState.basket, "NeedBasket");
+            Rig.Have(ref p.itemState.rock1, "NeedRock");
+            Rig.Have(ref p.itemState.rock2, "NeedRock");
+            Rig.Have(ref p.itemState.rock3, "NeedRock");
             var scene = Farmhouse();
             Host.Run(2f);
             Host.Click(scene.popUp[1]);
@@ -482,9 +482,9 @@ namespace Game.Tests
         [Fact]
         public void E31_Scene31_TinCanAndMatchesLightTheFireAndOpenTheWayToScene32()
         {
-            var p = S.Player("Scene 31", "item_matches3", "item_merged");
+            var p = Rig.PlayerIn("Scene 31", "item_matches3", "item_merged");
             p.isTask23Triggered = true;
-            S.Have(ref p.itemState.matches3, "NeedMatches");
+            Rig.Have(ref p.itemState.matches3, "NeedMatches");
             Rig.Items("item_tincan", "item_matches4");
             var scene = Farmhouse();
             Host.Run(2f);
@@ -532,8 +532,8 @@ namespace Game.Tests
         [Fact]
         public void E32_Scene32_CandleAndPotOfWaterThenTheMiniGameSoup()
         {
-            var p = S.Player("Scene 32", "item_matches4");
-            S.Have(ref p.itemState.matches4, "NeedMatches");
+            var p = Rig.PlayerIn("Scene 32", "item_matches4");
+            Rig.Have(ref p.itemState.matches4, "NeedMatches");
             Rig.Items("item_emptypot", "item_potwithwater", "item_matches5", "item_candlelight");
             var scene = Kitchen();
             Host.Run(2f);
@@ -570,10 +570,10 @@ namespace Game.Tests
         [Fact]
         public void E32_Scene32_VegetablesAreCutOneAtATime()
         {
-            var p = S.Player("Scene 32", "item_tomatoes", "item_carrots", "item_kitchenknife2");
-            S.Have(ref p.itemState.tomatoes, "NeedCuttingBoard");
-            S.Have(ref p.itemState.carrots, "NeedCuttingBoard");
-            S.Have(ref p.itemState.knife2, "NeedCuttingBoard");
+            var p = Rig.PlayerIn("Scene 32", "item_tomatoes", "item_carrots", "item_kitchenknife2");
+            Rig.Have(ref p.itemState.tomatoes, "NeedCuttingBoard");
+            Rig.Have(ref p.itemState.carrots, "NeedCuttingBoard");
+            Rig.Have(ref p.itemState.knife2, "NeedCuttingBoard");
             Rig.Items("item_sliced_tomato", "item_sliced_carrot", "item_kitchenknife3");
             var scene = Kitchen();
             Host.Run(2f);
@@ -602,7 +602,7 @@ namespace Game.Tests
         [Fact]
         public void E32_Scene32_AClickWhileDraggingLeavesTheItemToTake()
         {
-            S.Player("Scene 32", "item_merged");
+            Rig.PlayerIn("Scene 32", "item_merged");
             Rig.Items("item_basket");
             var scene = Kitchen();
             Host.Run(2f);
@@ -619,11 +619,11 @@ namespace Game.Tests
         [Fact]
         public void E33_Scene33_CandleAxeAndSoupLeadThroughTheDialogsToHansFlashback()
         {
-            var p = S.Player("Scene 33", "item_candlelight", "item_axe", "item_tomatosoup");
+            var p = Rig.PlayerIn("Scene 33", "item_candlelight", "item_axe", "item_tomatosoup");
             p.isTask24Triggered = true;
-            S.Have(ref p.itemState.candleWithHolder, "NeedCandleLight");
-            S.Have(ref p.itemState.axe, "NeedAxe");
-            S.Have(ref p.itemState.tomatoSoup, "NeedTomatoSoup");
+            Rig.Have(ref p.itemState.candleWithHolder, "NeedCandleLight");
+            Rig.Have(ref p.itemState.axe, "NeedAxe");
+            Rig.Have(ref p.itemState.tomatoSoup, "NeedTomatoSoup");
             var scene = Rig.Scene<Scene33>("Scene 33", s =>
             {
                 S.Array(s, "popUp", "PopUp Feet");
@@ -651,8 +651,8 @@ namespace Game.Tests
 
         static Scene34 Crossroads(bool hairpin)
         {
-            var p = S.Player("Scene 34");
-            if (hairpin) S.Have(ref p.itemState.hairpin, "Minigame Gembok");
+            var p = Rig.PlayerIn("Scene 34");
+            if (hairpin) Rig.Have(ref p.itemState.hairpin, "Minigame Gembok");
             var scene = Rig.Scene<Scene34>("Scene 34", s => Rig.Exits(s, "Up1 Location", "Up2 Location"));
             Host.Run(2f);
             Host.Click(scene.nextLocation[1]);
@@ -683,9 +683,9 @@ namespace Game.Tests
         [Fact]
         public void E35_Scene35_TheGardenShearCutsTheBushOnToScene36()
         {
-            var p = S.Player("Scene 35", "item_garden_shear_result2");
+            var p = Rig.PlayerIn("Scene 35", "item_garden_shear_result2");
             p.isTask29Triggered = true;
-            S.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
+            Rig.Have(ref p.itemState.gardenShearWithGloves2, "annie_outside_house");
             var scene = Rig.Scene<Scene35>("Scene 35", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
@@ -711,7 +711,7 @@ namespace Game.Tests
         [Fact]
         public void E36_Scene36_TheDoorOpensAndTheTongsPullOutTheChiselHandle()
         {
-            S.Player("Scene 36");
+            Rig.PlayerIn("Scene 36");
             Rig.Items("item_tongs", "item_tongs2", "item_chiselhandle");
             var scene = Rig.Scene<Scene36>("Scene 36", s =>
             {
@@ -747,8 +747,8 @@ namespace Game.Tests
 
         static Scene37 LivingRoom(SaveStructure.GameItems p)
         {
-            S.Have(ref p.itemState.wallscraper, "wall");
-            S.Have(ref p.itemState.pencil, "note");
+            Rig.Have(ref p.itemState.wallscraper, "wall");
+            Rig.Have(ref p.itemState.pencil, "note");
             return Rig.Scene<Scene37>("Scene 37", s =>
             {
                 S.Array(s, "popUp", "PopUp Vase");
@@ -769,8 +769,8 @@ namespace Game.Tests
         [Fact]
         public void E37_Scene37_WallScraperCodeBoxAndPencilGiveTheCodePaper()
         {
-            var p = S.Player("Scene 37", "item_wallscraper", "item_codebox2", "item_pencil");
-            S.Have(ref p.itemState.codeBox2, "wall");
+            var p = Rig.PlayerIn("Scene 37", "item_wallscraper", "item_codebox2", "item_pencil");
+            Rig.Have(ref p.itemState.codeBox2, "wall");
             Rig.Items("item_codepaper");
             var scene = LivingRoom(p);
             Scrape(scene);
@@ -788,8 +788,8 @@ namespace Game.Tests
         [Fact]
         public void E37_Scene37_TheCodeBlankGoesOnTheWallOnlyOnceItIsScraped()
         {
-            var p = S.Player("Scene 37", "item_codeblank", "item_wallscraper", "item_pencil");
-            S.Have(ref p.itemState.codeBlank, "wall");
+            var p = Rig.PlayerIn("Scene 37", "item_codeblank", "item_wallscraper", "item_pencil");
+            Rig.Have(ref p.itemState.codeBlank, "wall");
             Rig.Items("item_codebox1");
             var scene = LivingRoom(p);
             Host.Run(2f);
@@ -846,10 +846,10 @@ namespace Game.Tests
         [Fact]
         public void E38_Scene38_MeatPillsAndStampMakeTheSedativeMeat()
         {
-            var p = S.Player("Scene 38", "item_meat", "item_sedative_pills", "item_stamp");
-            S.Have(ref p.itemState.meat, "tableAnnie");
-            S.Have(ref p.itemState.sedativepills, "tableAnnie");
-            S.Have(ref p.itemState.stamp, "sedativepills");
+            var p = Rig.PlayerIn("Scene 38", "item_meat", "item_sedative_pills", "item_stamp");
+            Rig.Have(ref p.itemState.meat, "tableAnnie");
+            Rig.Have(ref p.itemState.sedativepills, "tableAnnie");
+            Rig.Have(ref p.itemState.stamp, "sedativepills");
             Rig.Items("item_sedativepowder", "item_sedativemeat");
             var scene = Office();
             Host.Run(2f);
@@ -872,7 +872,7 @@ namespace Game.Tests
         [Fact]
         public void E38_Scene38_TheSafeDialOpensOnTheDiamondAndThePianoKey()
         {
-            S.Player("Scene 38");
+            Rig.PlayerIn("Scene 38");
             Rig.Items("item_diamond", "item_pianokey3");
             var scene = Office();
             Host.Run(2f);
@@ -894,7 +894,7 @@ namespace Game.Tests
         [Fact]
         public void E38_Scene38_AWrongDigitSetsTheDialBack()
         {
-            S.Player("Scene 38");
+            Rig.PlayerIn("Scene 38");
             var scene = Office();
             Host.Run(2f);
             Host.Click(scene.popUp[1]);
@@ -930,9 +930,9 @@ namespace Game.Tests
         [Fact]
         public void E39_Scene39_TheMeatKnocksOutTheDogAndTheGlassCutterOpensTheWayToScene40()
         {
-            var p = S.Player("Scene 39", "item_sedativemeat", "item_glass_cutter_diamond_result");
-            S.Have(ref p.itemState.sedativemeat, "dog");
-            S.Have(ref p.itemState.glassCutterWithDiamond, "annie_bedroom_door");
+            var p = Rig.PlayerIn("Scene 39", "item_sedativemeat", "item_glass_cutter_diamond_result");
+            Rig.Have(ref p.itemState.sedativemeat, "dog");
+            Rig.Have(ref p.itemState.glassCutterWithDiamond, "annie_bedroom_door");
             var scene = Hall(p);
             Host.Run(2f);
             Host.Drop(Rig.Item("item_sedativemeat"), GameObject.Find("dog"));
@@ -954,7 +954,7 @@ namespace Game.Tests
         [Fact]
         public void E39_Scene39_TheDogAndHansLetterAnswerAClick()
         {
-            var scene = Hall(S.Player("Scene 39"));
+            var scene = Hall(Rig.PlayerIn("Scene 39"));
             Host.Run(2f);
             Host.Click(S.Find("dog"));
             S.Comment("need_sedative_meat");
@@ -992,9 +992,9 @@ namespace Game.Tests
         [Fact]
         public void E40_Scene40_BedItemsGlueAndHandleMakeTheChiselThatOpensTheFloorOnTheCasketKey()
         {
-            var p = S.Player("Scene 40", "item_glue", "item_chiselhandle");
-            S.Have(ref p.itemState.superGlue, "chiselblade");
-            S.Have(ref p.itemState.chiselHandle, "chiselblade");
+            var p = Rig.PlayerIn("Scene 40", "item_glue", "item_chiselhandle");
+            Rig.Have(ref p.itemState.superGlue, "chiselblade");
+            Rig.Have(ref p.itemState.chiselHandle, "chiselblade");
             Rig.Items("item_chisel_blade_result", "item_casketkey");
             var scene = Bedroom(p);
             Host.Run(2f);
@@ -1025,7 +1025,7 @@ namespace Game.Tests
         [Fact]
         public void E40_Scene40_TheBedItemsMoveOnlyTopFirst()
         {
-            var scene = Bedroom(S.Player("Scene 40"));
+            var scene = Bedroom(Rig.PlayerIn("Scene 40"));
             Host.Run(2f);
             Host.Click(scene.popUp[1]);
             Host.Run(1f);
@@ -1083,14 +1083,6 @@ namespace Game.Tests
                 return button;
             }
 
-            /// <summary>An item obtained for a target, saved.</summary>
-            public static void Have(ref state item, string useFor)
-            {
-                item.itemState = ItemState.Obtained;
-                item.useFor = useFor;
-                _GameSaveLoad.Save();
-            }
-
             public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
 
             /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
@@ -1112,19 +1104,6 @@ namespace Game.Tests
             public static UIButton[] Array(SceneBase scene, string field, params string[] names)
             {
                 return Rig.Array<UIButton>(scene, field, names.Length, i => names[i]);
-            }
-
-            /// <summary>A player in the scene (tutorials done) holding the items named, saved before the level is built.</summary>
-            public static SaveStructure.GameItems Player(string scene, params string[] items)
-            {
-                Host.Start();
-                var p = Rig.Player();
-                p.lastScene = scene;
-                p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-                p.itemCollected = string.Join(",", items);
-                _GameSaveLoad.Save();
-                Rig.Items(items);
-                return p;
             }
 
             /// <summary>The comment (or the static comment) shows the text of this key.</summary>

@@ -10,7 +10,7 @@ namespace Game.Tests
         [Fact]
         public void E41_Scene41_TheGateShowsAnnieShadowAndFinishesTask37()
         {
-            var p = At.Player("Scene 41");
+            var p = Rig.PlayerIn("Scene 41");
             p.task = "Task37,InProgress";
             _GameSaveLoad.Save();
 
@@ -40,7 +40,7 @@ namespace Game.Tests
         [Fact]
         public void E42_Scene42_TheUpExitLeadsToScene44()
         {
-            At.Player("Scene 42");
+            Rig.PlayerIn("Scene 42");
             var scene = Rig.Scene<Scene42>("Scene 42", s => Rig.Exits(s, "Bottom Location", "Right Location", "Up Location"));
             Host.Run(2f);
 
@@ -53,7 +53,7 @@ namespace Game.Tests
         [Fact]
         public void E43_Scene43_TheDormLeadsToItsHiddenObjectScene()
         {
-            At.Player("Scene 43");
+            Rig.PlayerIn("Scene 43");
             var scene = Rig.Scene<Scene43>("Scene 43", s =>
             {
                 Rig.Exits(s, "Bottom Location");
@@ -73,9 +73,8 @@ namespace Game.Tests
         [Fact]
         public void E44_Scene44_FilesCutTheIronGateOpenTowardsTheCemetery()
         {
-            var p = At.Player("Scene 44");
-            At.Give(p, "item_files", ref p.itemState.files, "ironGate");
-            _GameSaveLoad.Save();
+            var p = Rig.PlayerIn("Scene 44", "item_files");
+            Rig.Have(ref p.itemState.files, "ironGate");
             var scene = At.Scene44();
             UIButton up = scene.nextLocation[2];
             Assert.True(up.IsHidden());
@@ -99,10 +98,9 @@ namespace Game.Tests
         [Fact]
         public void E44_Scene44_TheWireCutterOnTheTreeGivesTheWireAndTheCemeteryWood()
         {
-            var p = At.Player("Scene 44");
-            At.Give(p, "item_wirecutter", ref p.itemState.wirecutter, "tree");
+            var p = Rig.PlayerIn("Scene 44", "item_wirecutter");
+            Rig.Have(ref p.itemState.wirecutter, "tree");
             Rig.Items("item_wire", "item_cemeterywood");
-            _GameSaveLoad.Save();
             var scene = At.Scene44();
 
             Host.Click(scene.popUp[1]);
@@ -122,7 +120,7 @@ namespace Game.Tests
         [Fact]
         public void E45_Scene45_TheHallLeadsToItsHiddenObjectScene()
         {
-            At.Player("Scene 45");
+            Rig.PlayerIn("Scene 45");
             var scene = Rig.Scene<Scene45>("Scene 45", s =>
             {
                 Rig.Exits(s, "Bottom Location");
@@ -145,7 +143,7 @@ namespace Game.Tests
                 (ItemState.Obtained, ItemState.Used1, ItemState.Remained, true),
                 (ItemState.Obtained, ItemState.Used1, ItemState.Obtained, false) })
             {
-                var p = At.Player("Scene 45");
+                var p = Rig.PlayerIn("Scene 45");
                 (p.itemState.batteries.itemState, p.itemState.bulb2.itemState, p.itemState.wirecutter.itemState) = (batteries, bulb2, wirecutter);
                 _GameSaveLoad.Save();
                 var scene = Rig.Scene<Scene45>("Scene 45", s => s.hogChurchHall.Hide(true));
@@ -157,7 +155,7 @@ namespace Game.Tests
         [Fact]
         public void E46_Scene46_TheBranchIsTakenForTheScarfAndThePostLightIsOn()
         {
-            var p = At.Player("Scene 46");
+            var p = Rig.PlayerIn("Scene 46");
             p.itemState.bulb2.itemState = ItemState.Used1;
             _GameSaveLoad.Save();
             Rig.Items("item_branch");
@@ -182,10 +180,9 @@ namespace Game.Tests
         [Fact]
         public void E47_Scene47_TheFlashlightLightsThePostAndTheBulbLeadsToMiniGameKabel()
         {
-            var p = At.Player("Scene 47");
-            At.Give(p, "item_flashlight_batteries_result", ref p.itemState.flashlightWithBatteries, "BG_CemeteryPost");
-            At.Give(p, "item_bulb2", ref p.itemState.bulb2, "MiniGame Kabel");
-            _GameSaveLoad.Save();
+            var p = Rig.PlayerIn("Scene 47", "item_flashlight_batteries_result", "item_bulb2");
+            Rig.Have(ref p.itemState.flashlightWithBatteries, "BG_CemeteryPost");
+            Rig.Have(ref p.itemState.bulb2, "MiniGame Kabel");
             var scene = At.Scene47();
             Host.Run(2f);
 
@@ -207,10 +204,9 @@ namespace Game.Tests
         [Fact]
         public void E47_Scene47_BackFromKabelTheLampIsLitAndTheMapOpens()
         {
-            var p = At.Player("Scene 47");
+            var p = Rig.PlayerIn("Scene 47", "item_bulb2");
             p.itemState.flashlightWithBatteries.itemState = ItemState.Used1;
-            At.Give(p, "item_bulb2", ref p.itemState.bulb2, "MiniGame Kabel");
-            _GameSaveLoad.Save();
+            Rig.Have(ref p.itemState.bulb2, "MiniGame Kabel");
             GlobalDefines.Instance.ENTER_MG = true;
             GlobalDefines.Instance.FINISH_MG = true;
             GlobalDefines.Instance.NAME_OF_MG = "MG Kabel";
@@ -230,10 +226,9 @@ namespace Game.Tests
         [Fact]
         public void E48_Scene48_TheBranchOnTheScarfPlaysAnniesFlashback()
         {
-            var p = At.Player("Scene 48");
+            var p = Rig.PlayerIn("Scene 48", "item_branch");
             p.itemState.board1.itemState = p.itemState.nails3.itemState = p.itemState.hammer4.itemState = ItemState.Used1;
-            At.Give(p, "item_branch", ref p.itemState.branch, "Syal");
-            _GameSaveLoad.Save();
+            Rig.Have(ref p.itemState.branch, "Syal");
             At.Scene48();
             Host.Run(2f);
 
@@ -252,7 +247,7 @@ namespace Game.Tests
         [Fact]
         public void E48_Scene48_AfterTheFlashbackTheGateOpensToScene49()
         {
-            var p = At.Player("Scene 48");
+            var p = Rig.PlayerIn("Scene 48");
             p.itemState.board1.itemState = p.itemState.nails3.itemState = p.itemState.hammer4.itemState = ItemState.Used1;
             p.itemState.branch.itemState = ItemState.Used1;
             p.udPlayMovieScene48 = "Movie";
@@ -274,12 +269,11 @@ namespace Game.Tests
         [Fact]
         public void E48_Scene48_BoardNailsAndHammerMakeTheLadder()
         {
-            var p = At.Player("Scene 48");
-            At.Give(p, "item_cemeterywood", ref p.itemState.board1, "ladderSyal");
-            At.Give(p, "item_hammer4", ref p.itemState.hammer4, "ladderSyal");
-            At.Give(p, "item_nails3", ref p.itemState.nails3, "ladderSyal");
+            var p = Rig.PlayerIn("Scene 48", "item_cemeterywood", "item_hammer4", "item_nails3");
+            Rig.Have(ref p.itemState.board1, "ladderSyal");
+            Rig.Have(ref p.itemState.hammer4, "ladderSyal");
+            Rig.Have(ref p.itemState.nails3, "ladderSyal");
             Rig.Items("item_hammer5");
-            _GameSaveLoad.Save();
             At.Scene48();
             Host.Run(2f);
             Host.Click(At.Button("PopUp Tree"));
@@ -303,7 +297,7 @@ namespace Game.Tests
         [Fact]
         public void E49_Scene49_TheBridgeCutSceneGoesOnToScene50()
         {
-            At.Player("Scene 49");
+            Rig.PlayerIn("Scene 49");
             Rig.Scene<Scene49>("Scene 49", s => Rig.Exits(s, "Bottom Location", "Up Location"));
 
             Host.Run(3f);
@@ -314,14 +308,13 @@ namespace Game.Tests
         [Fact]
         public void E50_Scene50_TheHammerFreesBoard4AndTheBoardsAndBoxRebuildTheCrossingToScene52()
         {
-            var p = At.Player("Scene 50");
+            var p = Rig.PlayerIn("Scene 50", "item_board3", "item_board5", "item_box", "item_hammer5");
             p.firstTimeScene50 = false;
-            At.Give(p, "item_board3", ref p.itemState.board3, "rockBridge");
-            At.Give(p, "item_board5", ref p.itemState.board5, "rockBridge");
-            At.Give(p, "item_box", ref p.itemState.box, "rockBridge");
-            At.Give(p, "item_hammer5", ref p.itemState.hammer5, "board4");
+            Rig.Have(ref p.itemState.board3, "rockBridge");
+            Rig.Have(ref p.itemState.board5, "rockBridge");
+            Rig.Have(ref p.itemState.box, "rockBridge");
+            Rig.Have(ref p.itemState.hammer5, "board4");
             Rig.Items("item_board4");
-            _GameSaveLoad.Save();
             var scene = At.Scene50();
             Host.Run(2f);
             UIButton up = At.Button("Up Location");
@@ -352,9 +345,9 @@ namespace Game.Tests
         [Fact]
         public void E50_Scene50_TheBoxWaitsForTheThreeBoardsAndTheTakenBoard4LeavesThePopUp()
         {
-            var p = At.Player("Scene 50");
+            var p = Rig.PlayerIn("Scene 50", "item_box");
             p.firstTimeScene50 = false;
-            At.Give(p, "item_box", ref p.itemState.box, "rockBridge");
+            Rig.Have(ref p.itemState.box, "rockBridge");
             p.itemState.board4.itemState = ItemState.Obtained;
             _GameSaveLoad.Save();
             var scene = At.Scene50();
@@ -375,11 +368,10 @@ namespace Game.Tests
         [Fact]
         public void E51_Scene51_RakeAndWireMakeTheToolThatReachesBoard5()
         {
-            var p = At.Player("Scene 51");
-            At.Give(p, "item_rake", ref p.itemState.rake, "rake_result");
-            At.Give(p, "item_wire", ref p.itemState.wire, "rake_result");
+            var p = Rig.PlayerIn("Scene 51", "item_rake", "item_wire");
+            Rig.Have(ref p.itemState.rake, "rake_result");
+            Rig.Have(ref p.itemState.wire, "rake_result");
             Rig.Items("item_rake_result", "item_board5");
-            _GameSaveLoad.Save();
             Rig.Scene<Scene51>("Scene 51", s =>
             {
                 Rig.Exits(s, "Right Location");
@@ -410,7 +402,7 @@ namespace Game.Tests
         [Fact]
         public void E52_Scene52_ThePadlockLeadsToMiniGameGembok()
         {
-            At.Player("Scene 52");
+            Rig.PlayerIn("Scene 52");
             At.Scene52();
             Host.Run(2f);
 
@@ -425,7 +417,7 @@ namespace Game.Tests
         [Fact]
         public void E52_Scene52_BackFromGembokTheDoorIsOpenToScene53()
         {
-            At.Player("Scene 52");
+            Rig.PlayerIn("Scene 52");
             GlobalDefines.Instance.ENTER_MG = true;
             GlobalDefines.Instance.FINISH_MG = true;
             GlobalDefines.Instance.NAME_OF_MG = "MG Gembok";
@@ -445,7 +437,7 @@ namespace Game.Tests
         [Fact]
         public void E53_Scene53_TheFloorCollapsesBackToScene52()
         {
-            At.Player("Scene 53");
+            Rig.PlayerIn("Scene 53");
             Rig.Scene<Scene53>("Scene 53", s =>
             {
                 Rig.Exits(s, "Bottom Location");
@@ -468,7 +460,7 @@ namespace Game.Tests
         [Fact]
         public void E54_Scene54_AnnieWalksToTheMansion()
         {
-            At.Player("Scene 54");
+            Rig.PlayerIn("Scene 54");
             var scene = Rig.Scene<Scene54>("Scene 54", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
@@ -490,10 +482,9 @@ namespace Game.Tests
         [Fact]
         public void E55_Scene55_TheLanternLightsTheForestAndOpensTheWayIn()
         {
-            var p = At.Player("Scene 55");
+            var p = Rig.PlayerIn("Scene 55", "item_lantern");
             p.task = "Task5,InProgress";
-            At.Give(p, "item_lantern", ref p.itemState.lantern, "Background Forest");
-            _GameSaveLoad.Save();
+            Rig.Have(ref p.itemState.lantern, "Background Forest");
             GlobalDefines.Instance.INSIDE_FOREST_COUNT = 3;
             var scene = Rig.Scene<Scene55>("Scene 55", s =>
             {
@@ -524,7 +515,7 @@ namespace Game.Tests
         [Fact]
         public void E56_Scene56_AnnieTurnsRightAndTheRightTurnLeadsOn()
         {
-            var p = At.Player("Scene 56");
+            var p = Rig.PlayerIn("Scene 56");
             p.anniePathInForest = "1,0";
             _GameSaveLoad.Save();
             var scene = At.Forest<Scene56>("Scene 56");
@@ -545,7 +536,7 @@ namespace Game.Tests
         [Fact]
         public void E57_Scene57_TheSecondRightTurnReachesScene54()
         {
-            var p = At.Player("Scene 57");
+            var p = Rig.PlayerIn("Scene 57");
             p.anniePathInForest = "0,1";
             _GameSaveLoad.Save();
             GlobalDefines.Instance.INSIDE_FOREST_COUNT = 1;
@@ -563,7 +554,7 @@ namespace Game.Tests
         [Fact]
         public void E57_Scene57_AWrongTurnLosesJessicaInTheForest()
         {
-            var p = At.Player("Scene 57");
+            var p = Rig.PlayerIn("Scene 57");
             p.anniePathInForest = "0,1";
             _GameSaveLoad.Save();
             GlobalDefines.Instance.INSIDE_FOREST_COUNT = 1;
@@ -604,7 +595,7 @@ namespace Game.Tests
         [Fact]
         public void E61_Scene61_ThePaperInTheHandPlaysTheFact()
         {
-            var p = At.Player("Scene 61");
+            var p = Rig.PlayerIn("Scene 61");
             p.isTriggerTask44 = true;
             _GameSaveLoad.Save();
             var scene = Rig.Scene<Scene61>("Scene 61", s =>
@@ -637,26 +628,6 @@ namespace Game.Tests
     // Builds what a scene's level holds for one step: the player's record, objects at their paths, pop-ups, exits.
     static class At
     {
-        /// <summary>A fresh start with a player standing in the scene, tutorials done.</summary>
-        public static SaveStructure.GameItems Player(string scene)
-        {
-            Host.Start();
-            var p = Rig.Player();
-            p.lastScene = scene;
-            p.tutoDone = Enumerable.Repeat(true, 14).ToArray();
-            _GameSaveLoad.Save();
-            return p;
-        }
-
-        /// <summary>Puts an item in the player's bar (its prefab registered), its state Obtained and its target.</summary>
-        public static void Give(SaveStructure.GameItems p, string item, ref state s, string useFor)
-        {
-            s.itemState = ItemState.Obtained;
-            s.useFor = useFor;
-            p.itemCollected = Module.AddItem(p.itemCollected, item);
-            Rig.Items(item);
-        }
-
         /// <summary>Anim codes of a frame-code button, as the editor sets them: one frame each.</summary>
         public static T Codes<T>(T b, params string[] names) where T : UIButtonMelvato
         {
@@ -769,7 +740,7 @@ namespace Game.Tests
         /// </summary>
         public static void Dizzy<T>(string level, params string[] exits) where T : SceneBase
         {
-            Player(level);
+            Rig.PlayerIn(level);
             T scene = Rig.Scene<T>(level, s => Rig.Exits(s, exits));
             CC_DoubleVision dizzy = GameObject.Find("User Interface/Main Camera").GetComponent<CC_DoubleVision>();
             Assert.True(Host.RunUntil(() => dizzy.displace.x != 0f || dizzy.displace.y != 0f, 10f));
