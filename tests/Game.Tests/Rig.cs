@@ -201,6 +201,28 @@ namespace Game.Tests
             return scene;
         }
 
+        /// <summary>The object at a path under the scene's level root ("A/B/C", the missing ones made), holding a T (a control gets its collider).</summary>
+        public static T At<T>(SceneBase scene, string path) where T : Component
+        {
+            GameObject go = scene.transform.root.gameObject;
+            foreach (string part in path.Split('/'))
+            {
+                Transform child = go.transform.children.FirstOrDefault(c => c.name == part);
+                go = child != null ? child.gameObject : Host.Object(part, go);
+            }
+            if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
+            return go.GetComponent<T>() ?? go.Add<T>();
+        }
+
+        /// <summary>A pop-up under the scene's level root: "name Manager" and its "Panel PopUp" holding the buttons named (the panel is returned).</summary>
+        public static GameObject PopUp(SceneBase scene, string name, params string[] buttons)
+        {
+            At<UIPanelManager>(scene, name + " Manager");
+            GameObject panel = At<UIPanel>(scene, name + " Manager/Panel PopUp").gameObject;
+            foreach (string b in buttons) At<UIButton>(scene, name + " Manager/Panel PopUp/" + b);
+            return panel;
+        }
+
         /// <summary>A started game level: a player, the sound objects, the interface and the scene, run past their Start.</summary>
         public static T Scene<T>(string level, Action<T> build = null) where T : SceneBase
         {

@@ -19,7 +19,7 @@ namespace Game.Tests
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Seatbelt");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
                 S.Buttons(s.gameObject, "Close Hand", "Paper Close", "Paper Open", "Open Hand");
-                GameObject panel = S.PopUp(s, "PopUp Seatbelt", "AnimCutter", "Seatbelt Open");
+                GameObject panel = Rig.PopUp(s, "PopUp Seatbelt", "AnimCutter", "Seatbelt Open");
                 S.Buttons<UIButtonMelvato>(panel, "Seatbelt");
                 GameObject.Find("AnimCutter").Add<Animation>();
             });
@@ -270,7 +270,7 @@ namespace Game.Tests
                 s.hogToolbox.Hide(true);
                 Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
-                Host.Add<PackedSprite>("AnimPliers", S.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
+                Host.Add<PackedSprite>("AnimPliers", Rig.PopUp(s, "PopUp Toolbox", "Padlock", "ToolboxOpen", "ToolboxClose"));
             });
             Host.Click(scene.popUp[1]);
             Host.Run(0.5f);
@@ -301,7 +301,7 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Table");
-                GameObject table = S.PopUp(s, "PopUp Table", "Table Hut", "Check Wound");
+                GameObject table = Rig.PopUp(s, "PopUp Table", "Table Hut", "Check Wound");
                 S.Buttons<UIButtonMelvato>(table, "Handkerchief", "Iodine", "Iodine_Pipe", "Bucket", "Wound1", "Wound2");
                 Host.Add<ParticleEmitter>("steam", GameObject.Find("Bucket"));
                 s.handkerchiefObj = GameObject.Find("Handkerchief").GetComponent<UIButtonMelvato>();
@@ -339,7 +339,7 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Switch", "PopUp Toolbox" }[i]);
-                S.PopUp(s, "PopUp Switch", "AnimSwitch");
+                Rig.PopUp(s, "PopUp Switch", "AnimSwitch");
             });
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
@@ -349,7 +349,7 @@ namespace Game.Tests
             Host.Run(2f);
             Assert.Empty(Host.Errors);
             Assert.False(UIManager.locked);
-            Assert.False(GameObject.Find("PopUp Switch Panel").GetComponent<UIPanel>().shown);
+            Assert.False(GameObject.Find("PopUp Switch Manager/Panel PopUp").GetComponent<UIPanel>().shown);
         }
 
         [Fact]
@@ -381,7 +381,7 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Fireplace");
-                GameObject panel = S.PopUp(s, "PopUp Fireplace", "Fireplace", "Cauldron Item", "BucketWater Item", "firewoodFront",
+                GameObject panel = Rig.PopUp(s, "PopUp Fireplace", "Fireplace", "Cauldron Item", "BucketWater Item", "firewoodFront",
                                            "Gasoline Item", "Matches Item", "Matches Piece Item");
                 foreach (UIButton b in panel.GetComponentsInChildren<UIButton>().Skip(4)) b.gameObject.Add<Animation>();
                 S.Buttons<UIButtonMelvato>(panel, "firewood", "Background Fireplace", "Background Fireplace On");
@@ -417,7 +417,7 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene7>("Scene 7", s =>
             {
                 Scene7Objects(s, "PopUp Chair");
-                S.PopUp(s, "PopUp Chair", "CheckDropWood", "CheckDropNails", "CheckDropHammer", "broken_chair", "repair_chair", "hammerAnim")
+                Rig.PopUp(s, "PopUp Chair", "CheckDropWood", "CheckDropNails", "CheckDropHammer", "broken_chair", "repair_chair", "hammerAnim")
                     .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
             });
             Host.Click(scene.popUp[0]);
@@ -640,8 +640,8 @@ namespace Game.Tests
                 Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Lamp", "PopUp FireplaceMansion" }[i]);
                 S.Buttons(s.gameObject, "LampOff", "LampOn", "BackgroundOn", "AnimFirepokerOn", "AnimFirepokerOff", "Shadow", "Cover");
                 Host.Add<PackedSprite>("AnimFireplace", s.gameObject);
-                S.PopUp(s, "PopUp Lamp", "Lamp", "bulb", "LampEmpty");
-                Host.Add<PackedSprite>("AnimFireplaceMansion", S.PopUp(s, "PopUp FireplaceMansion", "BackgroundFireplace", "AnimWoodBucket",
+                Rig.PopUp(s, "PopUp Lamp", "Lamp", "bulb", "LampEmpty");
+                Host.Add<PackedSprite>("AnimFireplaceMansion", Rig.PopUp(s, "PopUp FireplaceMansion", "BackgroundFireplace", "AnimWoodBucket",
                     "BackgroundOnFireplace", "firepokerWithFire", "firepoker", "CoverFireplace", "NeedSand"));
                 s.itemToGet = new[] { GameObject.Find("firepoker").GetComponent<UIButton>() };
                 s.animBucket.gameObject.Add<Animation>();
@@ -758,8 +758,8 @@ namespace Game.Tests
             Rig.Exits(s, "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp CandleBasement", "PopUp SackBasement" }[i]);
             S.Buttons(s.gameObject, "BackgroundOff", "AnimSack", "AnimSackOpen", "woodbucket", "item_wallscraper");
-            S.PopUp(s, "PopUp CandleBasement", "Light", "Matches Item", "Matches Piece Item", "NeedMatches");
-            S.PopUp(s, "PopUp SackBasement", "AnimWoodBucket", "AnimKnife", "woodbucketwithsand", "Sack", "SackOpen", "wallscraper");
+            Rig.PopUp(s, "PopUp CandleBasement", "Light", "Matches Item", "Matches Piece Item", "NeedMatches");
+            Rig.PopUp(s, "PopUp SackBasement", "AnimWoodBucket", "AnimKnife", "woodbucketwithsand", "Sack", "SackOpen", "wallscraper");
             GameObject.Find("AnimKnife").Add<Animation>();
         }
 
@@ -773,13 +773,13 @@ namespace Game.Tests
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Carpet");
                 Rig.Array<UIButton>(s, "closePopUp", 1, i => "Close PopUp");
                 Rig.Array<UIButton>(s, "clickUnusedEvent", 3, i => new[] { "2nd_floor_window", "girl_photograph", "man_photograph" }[i]);
-                S.PopUp(s, "PopUp Carpet", "Carpet");
+                Rig.PopUp(s, "PopUp Carpet", "Carpet");
             });
             Host.Click(scene.clickUnusedEvent[1]);
             Assert.Equal(TextManager.GetText("girl_photograph"), Rig.UI.showStaticComment.textShow.Text);
             Host.Click(scene.popUp[0]);
             Host.Run(0.5f);
-            var panel = GameObject.Find("PopUp Carpet Panel").GetComponent<UIPanel>();
+            var panel = GameObject.Find("PopUp Carpet Manager/Panel PopUp").GetComponent<UIPanel>();
             Assert.True(panel.shown);
             Assert.False(GameObject.Find("Carpet").GetComponent<UIButton>().IsHidden());
             Host.Click(scene.closePopUp[0]);
@@ -798,7 +798,7 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DrawerBedroom");
-                S.PopUp(s, "PopUp DrawerBedroom", "Drawer", "photograph", "OpenDrawer");
+                Rig.PopUp(s, "PopUp DrawerBedroom", "Drawer", "photograph", "OpenDrawer");
                 s.itemToGet = new[] { GameObject.Find("photograph").GetComponent<UIButton>() };
             });
             Host.Click(scene.popUp[0]);
@@ -875,7 +875,7 @@ namespace Game.Tests
             Rig.Exits(s, "Bottom Location");
             Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp ToiletLamp");
             S.Buttons(s.gameObject, "BackgroundOff");
-            S.PopUp(s, "PopUp ToiletLamp", "Light", "bulb", "LampOn");
+            Rig.PopUp(s, "PopUp ToiletLamp", "Light", "bulb", "LampOn");
         }
 
         [Fact]
@@ -889,7 +889,7 @@ namespace Game.Tests
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp DoorKnobOffice");
                 S.Buttons(s.gameObject, "DoorOpen");
-                S.PopUp(s, "PopUp DoorKnobOffice", "BackgroundOpen", "DoorKnobOffice", "NeedDoorKnob");
+                Rig.PopUp(s, "PopUp DoorKnobOffice", "BackgroundOpen", "DoorKnobOffice", "NeedDoorKnob");
             });
             UIButton door = scene.nextLocation[1];
             Assert.True(door.IsHidden());
@@ -926,9 +926,9 @@ namespace Game.Tests
             Rig.Array<UIButton>(s, "popUp", 2, i => new[] { "PopUp Carpet", "PopUp DoorKnob" }[i]);
             S.Buttons(s.gameObject, "Door Open", "Carpet Open1", "Carpet Open2", "boot");
             S.Buttons<UIButtonMelvato>(s.gameObject, "Door Anim");
-            S.PopUp(s, "PopUp Carpet", "Carpet", "Stone Trace", "Carpet Open", "Stone Discover", "mansion_maindoor_key", "paper", "Crowbar Anim")
+            Rig.PopUp(s, "PopUp Carpet", "Carpet", "Stone Trace", "Carpet Open", "Stone Discover", "mansion_maindoor_key", "paper", "Crowbar Anim")
                 .GetComponentsInChildren<UIButton>().Last().gameObject.Add<Animation>();
-            GameObject knob = S.PopUp(s, "PopUp DoorKnob", "DropKey");
+            GameObject knob = Rig.PopUp(s, "PopUp DoorKnob", "DropKey");
             S.Buttons<UIButtonMelvato>(knob, "mansion_doorknob", "mansion_key");
             GameObject.Find("DropKey").transform.position = new Vector3(40, -30, 0);
         }
@@ -940,7 +940,7 @@ namespace Game.Tests
             Rig.Array<UIButton>(s, "animSkeleton", 1);
             S.Buttons(s.gameObject, "Weed", "Weed3", "Water", "Lid", "LidOpen", "FishPond", "Boot1", "Boot2", "Sack_PocketWatch", "Skeleton",
                       "BrokenFishNet", "NailsFishNet", "fishing_net")[5].Hide(true);
-            GameObject drain = S.PopUp(s, "PopUp WaterDrain", "WaterBG", "baut1", "baut2", "BautCover", "HoleCover", "Hole", "HoleWithPocketWatch", "pocketwatch");
+            GameObject drain = Rig.PopUp(s, "PopUp WaterDrain", "WaterBG", "baut1", "baut2", "BautCover", "HoleCover", "Hole", "HoleWithPocketWatch", "pocketwatch");
             Host.Add<PackedSprite>("AnimScrewdriver", drain);
             Host.Add<PackedSprite>("AnimFirepoker", drain).gameObject.Add<Animation>();
         }
@@ -962,11 +962,11 @@ namespace Game.Tests
             Rig.Array<ParticleEmitter>(s, "popUpParticle", 3);
             Rig.Exits(s, "Up Location", "Right Location");
             S.Buttons(s.gameObject, "Annie2Anim", "trunk_open", "suitcase_close", "suitcase_open", "Gasoline Item", "handkerchief Item")[0].gameObject.Add<Animation>();
-            S.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
+            Rig.PopUp(s, "PopUp CarTrunk", "BackgroundClose", "trunk", "gasoline", "Rusted Item", "handkerchief");
             Host.Add<exSprite>("sprite", GameObject.Find("BackgroundClose"));
-            foreach (UIButton b in S.PopUp(s, "PopUp UnderCar", "Refill Oil", "Weasel", "oilcanfilled", "item_oilcan_empty").GetComponentsInChildren<UIButton>().Skip(2))
+            foreach (UIButton b in Rig.PopUp(s, "PopUp UnderCar", "Refill Oil", "Weasel", "oilcanfilled", "item_oilcan_empty").GetComponentsInChildren<UIButton>().Skip(2))
                 b.gameObject.Add<Animation>();
-            S.PopUp(s, "PopUp TreeHole", "minigame_rat");
+            Rig.PopUp(s, "PopUp TreeHole", "minigame_rat");
             s.animWeaselLeaving.name = "Anim Weasel Leaving";
         }
 
@@ -1015,17 +1015,6 @@ namespace Game.Tests
                 dragged.DropTarget = GameObject.Find(target);
                 Host.DragEvent(dragged, EZDragDropEvent.DragExit);
                 Host.Frames(1);
-            }
-
-            /// <summary>A pop-up's objects: "name Manager" with its panel holding the named buttons (the panel is returned).</summary>
-            public static GameObject PopUp(SceneBase s, string name, params string[] buttons)
-            {
-                GameObject manager = Host.Object(name + " Manager", s.gameObject);
-                manager.Add<UIPanelManager>();
-                GameObject panel = Host.Object(name + " Panel", manager);
-                panel.Add<UIPanel>();
-                Buttons(panel, buttons);
-                return panel;
             }
         }
     }

@@ -15,10 +15,10 @@ namespace Game.Tests
                 Rig.Exits(s, "Left Location");
                 S.Array(s, "popUp", "PopUp PianoOffice");
                 S.Array(s, "closePopUp", "Close PopUp");
-                S.Buttons("Scene 21", "FurnitureLightOn", "HallwayLight", "key_1", "key_3", "key_6", "LampLightOff", "LampLightOn",
+                S.Buttons(s, "FurnitureLightOn", "HallwayLight", "key_1", "key_3", "key_6", "LampLightOff", "LampLightOn",
                           "Music_Sheet_1", "Music_Sheet_2", "SlidedBookcase");
-                foreach (string n in new[] { "asep1", "asep2", "asep3", "Star1", "Star2" }) S.At<ParticleEmitter>("Scene 21/Particle/Particle_Solve/" + n);
-                S.PopUp("Scene 21", "PopUp PianoOffice", Enumerable.Range(0, 11).Select(i => "*sign" + i)
+                foreach (string n in new[] { "asep1", "asep2", "asep3", "Star1", "Star2" }) Rig.At<ParticleEmitter>(s, "Particle/Particle_Solve/" + n);
+                S.PopUp(s, "PopUp PianoOffice", Enumerable.Range(0, 11).Select(i => "*sign" + i)
                     .Concat(Enumerable.Range(0, 7).Select(i => "tuts" + i)).Concat(new[] { "emptyTuts3" }).ToArray());
             });
         }
@@ -89,7 +89,7 @@ namespace Game.Tests
             {
                 s.needMatches.name = "NeedMatches";
                 Rig.Exits(s, "Bottom Location", "Up Location");
-                S.Bg("Scene 22", "HOG Secret Room");
+                S.Bg(s, "HOG Secret Room");
             });
             Host.Run(2f);
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
@@ -114,8 +114,8 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene23>("Scene 23", s =>
             {
                 S.Array(s, "popUp", "PopUp Casket");
-                S.Bg("Scene 23", "bg_casket_open");
-                S.PopUp("Scene 23", "PopUp Casket", "*key", "casketopen", "letter", "piecepaper", "hairpin", "letter_notes", "letter_owner", "jewerlybox");
+                S.Bg(s, "bg_casket_open");
+                S.PopUp(s, "PopUp Casket", "*key", "casketopen", "letter", "piecepaper", "hairpin", "letter_notes", "letter_owner", "jewerlybox");
             });
             Host.Run(2f);
             Host.Click(scene.popUp[0]);
@@ -167,8 +167,8 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorCorridor");
-                S.Button("Scene 25/Door Open").Hide(true);
-                S.PopUp("Scene 25", "PopUp DoorCorridor", "CheckDoor");
+                S.Button(s, "Door Open").Hide(true);
+                S.PopUp(s, "PopUp DoorCorridor", "CheckDoor");
             });
         }
 
@@ -243,9 +243,9 @@ namespace Game.Tests
             {
                 S.Array(s, "popUp", "PopUp BBQ", "PopUp Dirt");
                 Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
-                S.Buttons("Scene 27", "*Dirt", "Meat_item");
-                S.PopUp("Scene 27", "PopUp BBQ", "NeedTong", "*+AnimTongs", "meat", "tongs");
-                UIButton[] dirt = S.PopUp("Scene 27", "PopUp Dirt", "*NeedScoop", "+AnimScoop", "treadle", "padlock_key");
+                S.Buttons(s, "*Dirt", "Meat_item");
+                S.PopUp(s, "PopUp BBQ", "NeedTong", "*+AnimTongs", "meat", "tongs");
+                UIButton[] dirt = S.PopUp(s, "PopUp Dirt", "*NeedScoop", "+AnimScoop", "treadle", "padlock_key");
                 S.Set(s, "itemToGet", dirt[2], dirt[3]);
             });
             Host.Run(2f);
@@ -277,7 +277,7 @@ namespace Game.Tests
             return Rig.Scene<Scene28>("Scene 28", s =>
             {
                 s.hogVegetable.name = "HOG Vegetables";
-                S.Button("Scene 28/garden_shear_result2").Hide(true);
+                S.Button(s, "garden_shear_result2").Hide(true);
             });
         }
 
@@ -327,11 +327,11 @@ namespace Game.Tests
                 s.mgRubberBelt.name = "MiniGame RubberTires";
                 S.Array(s, "popUp", "PopUp Axe", "PopUp WoodenBox", "PopUp Sharpening Stone");
                 S.Array(s, "closePopUp", "Close PopUp");
-                S.Buttons("Scene 29", "Box_With_Axe", "Box_Without_Axe");
-                UIButton[] axe = S.PopUp("Scene 29", "PopUp Axe", "*AnimBreakGlass", "+AnimHammer", "glass_cutter", "dullaxe");
-                S.PopUp("Scene 29", "PopUp WoodenBox", "NeedPadlockKey", "AnimPadlockKey");
-                S.PopUp("Scene 29", "PopUp Sharpening Stone", "+axe", "item_dullaxe", "item_rubberbelt", "item_treadle", "NeedTreadle", "NeedRubberBelt", "NeedDullAxe");
-                S.At<PackedSprite>("Scene 29/PopUp Sharpening Stone Manager/Panel PopUp/AnimRotate");
+                S.Buttons(s, "Box_With_Axe", "Box_Without_Axe");
+                UIButton[] axe = S.PopUp(s, "PopUp Axe", "*AnimBreakGlass", "+AnimHammer", "glass_cutter", "dullaxe");
+                S.PopUp(s, "PopUp WoodenBox", "NeedPadlockKey", "AnimPadlockKey");
+                S.PopUp(s, "PopUp Sharpening Stone", "+axe", "item_dullaxe", "item_rubberbelt", "item_treadle", "NeedTreadle", "NeedRubberBelt", "NeedDullAxe");
+                Rig.At<PackedSprite>(s, "PopUp Sharpening Stone Manager/Panel PopUp/AnimRotate");
                 S.Set(s, "itemToGet", axe[2], axe[3]);
                 if (more != null) more(s);
             });
@@ -410,8 +410,8 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Left Location", "Up Location");
                 S.Array(s, "popUp", "PopUp DoorKnob Farmhouse", "PopUp Window");
-                S.Button("Scene 30/DoorOpen").Hide(true);
-                S.PopUp("Scene 30", "PopUp DoorKnob Farmhouse", "BackgroundDoor", "DoorFarmhouse", "BackgroundDoorOpen", "paperclip1", "paperclip2", "paperclip3", "paperclip4");
+                S.Button(s, "DoorOpen").Hide(true);
+                S.PopUp(s, "PopUp DoorKnob Farmhouse", "BackgroundDoor", "DoorFarmhouse", "BackgroundDoorOpen", "paperclip1", "paperclip2", "paperclip3", "paperclip4");
             });
             Host.Run(2f);
             Assert.True(scene.nextLocation[1].IsHidden());
@@ -436,10 +436,10 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Left Location", "Down Location")[1].GetComponent<BoxCollider>().enabled = false;
                 S.Array(s, "popUp", "PopUp Fireplace Farmhouse", "PopUp Basement");
-                S.Buttons("Scene 31", "BackgroundOn", "*NeedRock", "NeedBasket", "Retain");
-                UIButton[] fire = S.PopUp("Scene 31", "PopUp Fireplace Farmhouse", "+Anim_Tincan", "BackgroundLight", "NeedMatches", "tincan", "NeedTinCan", "+Matches Item", "+Matches Piece Item");
-                S.At<PackedSprite>("Scene 31/PopUp Fireplace Farmhouse Manager/Panel PopUp/FirePopUp");
-                S.PopUp("Scene 31", "PopUp Basement", "Wood", "NeedRope", "BasementOpen", "Rope");
+                S.Buttons(s, "BackgroundOn", "*NeedRock", "NeedBasket", "Retain");
+                UIButton[] fire = S.PopUp(s, "PopUp Fireplace Farmhouse", "+Anim_Tincan", "BackgroundLight", "NeedMatches", "tincan", "NeedTinCan", "+Matches Item", "+Matches Piece Item");
+                Rig.At<PackedSprite>(s, "PopUp Fireplace Farmhouse Manager/Panel PopUp/FirePopUp");
+                S.PopUp(s, "PopUp Basement", "Wood", "NeedRope", "BasementOpen", "Rope");
                 S.Set(s, "itemToGet", fire[3]);
             });
         }
@@ -520,10 +520,10 @@ namespace Game.Tests
                 S.Array(s, "popUp", "PopUp DiningTable", "PopUp Sink", "PopUp CuttingBoard");
                 Rig.Array<ParticleEmitter>(s, "popUpParticle", 1);
                 S.Set(s, "candlePar", Enumerable.Range(0, 3).Select(i => Host.Object("candle" + i, s.gameObject)).ToArray());
-                UIButton[] scene = { S.Button("Scene 32/basket"), S.Button("Scene 32/emptypot"), S.Button("Scene 32/item_bowl") };
-                UIButton[] table = S.PopUp("Scene 32", "PopUp DiningTable", "bowl", "+Matches Piece Item", "+Matches Item", "candlelight", "NeedMatches");
-                UIButton[] sink = S.PopUp("Scene 32", "PopUp Sink", "EmptyPot", "potwithwater", "TapOpen", "NeedEmptyPot", "Tap");
-                S.PopUp("Scene 32", "PopUp CuttingBoard", "*Anim_Carrots", "*Anim_Tomatoes", "+Anim_Knife", "NeedCuttingBoard");
+                UIButton[] scene = { S.Button(s, "basket"), S.Button(s, "emptypot"), S.Button(s, "item_bowl") };
+                UIButton[] table = S.PopUp(s, "PopUp DiningTable", "bowl", "+Matches Piece Item", "+Matches Item", "candlelight", "NeedMatches");
+                UIButton[] sink = S.PopUp(s, "PopUp Sink", "EmptyPot", "potwithwater", "TapOpen", "NeedEmptyPot", "Tap");
+                S.PopUp(s, "PopUp CuttingBoard", "*Anim_Carrots", "*Anim_Tomatoes", "+Anim_Knife", "NeedCuttingBoard");
                 S.Set(s, "itemToGet", scene[0], scene[1], table[3], sink[1]);
                 if (more != null) more(s);
             });
@@ -627,8 +627,8 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene33>("Scene 33", s =>
             {
                 S.Array(s, "popUp", "PopUp Feet");
-                S.Buttons("Scene 33", "NeedCandleLight", "NeedTomatoSoup", "HansCorpse");
-                S.PopUp("Scene 33", "PopUp Feet", "NeedAxe", "cut", "+AnimAxe");
+                S.Buttons(s, "NeedCandleLight", "NeedTomatoSoup", "HansCorpse");
+                S.PopUp(s, "PopUp Feet", "NeedAxe", "cut", "+AnimAxe");
             });
             Host.Run(2f);
             Host.Drop(Rig.Item("item_candlelight"), GameObject.Find("NeedCandleLight"));
@@ -690,8 +690,8 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp Bush");
-                S.Bg("Scene 35", "door_open");
-                S.PopUp("Scene 35", "PopUp Bush", "annie_outside_house", "*anim_bushes", "anim_gardenshears");
+                S.Bg(s, "door_open");
+                S.PopUp(s, "PopUp Bush", "annie_outside_house", "*anim_bushes", "anim_gardenshears");
             });
             Host.Run(2f);
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
@@ -718,8 +718,8 @@ namespace Game.Tests
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 S.Array(s, "popUp", "PopUp HoleDoor");
                 S.Array(s, "itemToGet", "tongs")[0].Hide(true);
-                S.Bg("Scene 36", "*DoorOpen", "btDoorOpen");
-                S.PopUp("Scene 36", "PopUp HoleDoor", "NeedTong", "+AnimTongs", "chiselhandle");
+                S.Bg(s, "*DoorOpen", "btDoorOpen");
+                S.PopUp(s, "PopUp HoleDoor", "NeedTong", "+AnimTongs", "chiselhandle");
             });
             Host.Run(2f);
             Assert.False(scene.nextLocation[1].GetComponent<BoxCollider>().enabled);
@@ -752,8 +752,8 @@ namespace Game.Tests
             return Rig.Scene<Scene37>("Scene 37", s =>
             {
                 S.Array(s, "popUp", "PopUp Vase");
-                S.Bg("Scene 37", "HOG Annie Living Room");
-                S.PopUp("Scene 37", "PopUp Vase", "wall", "*animWall", "+anim_wallscraper", "*note", "+pencil", "codeBlank", "pianokey2");
+                S.Bg(s, "HOG Annie Living Room");
+                S.PopUp(s, "PopUp Vase", "wall", "*animWall", "+anim_wallscraper", "*note", "+pencil", "codeBlank", "pianokey2");
             });
         }
 
@@ -814,10 +814,10 @@ namespace Game.Tests
             return Rig.Scene<Scene38>("Scene 38", s =>
             {
                 S.Array(s, "popUp", "PopUp AnnieTable", "PopUp Brankas");
-                S.Bg("Scene 38", "bgPencil", "bgStamp", "bgSteak", "bgDiamond", "bgPianokey", "BrankasOpen", "bgCodePaper");
-                S.At<Animation>("Scene 38/Background Manager/Panel Background/AnimKursi");
-                UIButton[] table = S.PopUp("Scene 38", "PopUp AnnieTable", "tableAnnie", "*note", "steak", "sedativepills", "+stamp", "sedativepowder", "sedativemeat", "animPencil");
-                UIButton[] safe = S.PopUp("Scene 38", "PopUp Brankas", new[] { "rotate", "safetybox_open", "diamond", "pianokey3" }.Concat(Enumerable.Range(0, 6).Select(i => "*sign" + i)).ToArray());
+                S.Bg(s, "bgPencil", "bgStamp", "bgSteak", "bgDiamond", "bgPianokey", "BrankasOpen", "bgCodePaper");
+                Rig.At<Animation>(s, "Background Manager/Panel Background/AnimKursi");
+                UIButton[] table = S.PopUp(s, "PopUp AnnieTable", "tableAnnie", "*note", "steak", "sedativepills", "+stamp", "sedativepowder", "sedativemeat", "animPencil");
+                UIButton[] safe = S.PopUp(s, "PopUp Brankas", new[] { "rotate", "safetybox_open", "diamond", "pianokey3" }.Concat(Enumerable.Range(0, 6).Select(i => "*sign" + i)).ToArray());
                 S.Set(s, "itemToGet", table[6], safe[2], safe[3]);
             });
         }
@@ -918,12 +918,12 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Right Location", "Up Location", "Left Location");
                 S.Array(s, "popUp", "PopUp Door", "PopUp MusicStand");
-                S.At<SuperSprite>("Scene 39/dog/dogSuper");
-                S.Button("Scene 39/dog");
-                S.Bg("Scene 39", "hansLetter", "musicsheet2");
-                S.PopUp("Scene 39", "PopUp Door", "annie_bedroom_door", "+glasscutter", "doorknot");
-                S.PopUp("Scene 39", "PopUp MusicStand", "PopUp HansLetter");
-                S.PopUp("Scene 39", "PopUp HansLetter", "hansLetter");
+                Rig.At<SuperSprite>(s, "dog/dogSuper");
+                S.Button(s, "dog");
+                S.Bg(s, "hansLetter", "musicsheet2");
+                S.PopUp(s, "PopUp Door", "annie_bedroom_door", "+glasscutter", "doorknot");
+                S.PopUp(s, "PopUp MusicStand", "PopUp HansLetter");
+                S.PopUp(s, "PopUp HansLetter", "hansLetter");
             });
         }
 
@@ -976,9 +976,9 @@ namespace Game.Tests
             return Rig.Scene<Scene40>("Scene 40", s =>
             {
                 S.Array(s, "popUp", "PopUp FloorBedroom", "PopUp BedAnnie", "PopUp Canvas");
-                S.Bg("Scene 40", "floorOpen", "pianoKey", "casketKey", "ripped", "musicsheet", "HOG Dressing Table");
-                S.PopUp("Scene 40", "PopUp BedAnnie", "item1", "item2", "item3", "item4", "item5", "*chiselblade", "+glue", "chisel_blade_result");
-                UIButton[] floor = S.PopUp("Scene 40", "PopUp FloorBedroom", "Cover1", "Cover2", "casketkey", "pianokey1", "+anim_chisel_blade");
+                S.Bg(s, "floorOpen", "pianoKey", "casketKey", "ripped", "musicsheet", "HOG Dressing Table");
+                S.PopUp(s, "PopUp BedAnnie", "item1", "item2", "item3", "item4", "item5", "*chiselblade", "+glue", "chisel_blade_result");
+                UIButton[] floor = S.PopUp(s, "PopUp FloorBedroom", "Cover1", "Cover2", "casketkey", "pianokey1", "+anim_chisel_blade");
                 S.Set(s, "itemToGet", floor[2], floor[3]);
             });
         }
@@ -1047,32 +1047,18 @@ namespace Game.Tests
         // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
         private static class S
         {
-            /// <summary>The object at "A/B/C" (the missing parts made), holding a T (a control gets its collider).</summary>
-            public static T At<T>(string path) where T : Component
-            {
-                GameObject go = null;
-                string sofar = "";
-                foreach (string part in path.Split('/'))
-                {
-                    sofar += "/" + part;
-                    go = GameObject.Find(sofar) ?? Host.Object(part, go);
-                }
-                if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T)) && go.GetComponent<BoxCollider>() == null) go.Add<BoxCollider>();
-                return go.GetComponent<T>() ?? go.Add<T>();
-            }
-
-            /// <summary>A button at the path; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
-            public static UIButton Button(string path)
+            /// <summary>A button at the path under the level root; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
+            public static UIButton Button(SceneBase s, string path)
             {
                 int cut = path.LastIndexOf('/') + 1;
                 string marks = new string(path.Substring(cut).TakeWhile(c => c == '*' || c == '+').ToArray());
                 path = path.Remove(cut, marks.Length);
-                if (marks.Contains('+')) At<Animation>(path);
-                return marks.Contains('*') ? At<UIButtonMelvato>(path) : At<UIButton>(path);
+                if (marks.Contains('+')) Rig.At<Animation>(s, path);
+                return marks.Contains('*') ? Rig.At<UIButtonMelvato>(s, path) : Rig.At<UIButton>(s, path);
             }
 
-            /// <summary>Buttons on the level's background panel "Scene NN/Background Manager/Panel Background".</summary>
-            public static void Bg(string root, params string[] names) { Buttons(root + "/Background Manager/Panel Background", names); }
+            /// <summary>Buttons on the level's background panel "Background Manager/Panel Background".</summary>
+            public static void Bg(SceneBase s, params string[] names) { foreach (string n in names) Button(s, "Background Manager/Panel Background/" + n); }
 
             public static UIButton Find(string path) { return GameObject.Find(path).GetComponent<UIButton>(); }
 
@@ -1083,15 +1069,13 @@ namespace Game.Tests
                 return button;
             }
 
-            public static void Buttons(string root, params string[] names) { foreach (string n in names) Button(root + "/" + n); }
+            public static void Buttons(SceneBase s, params string[] names) { foreach (string n in names) Button(s, n); }
 
             /// <summary>A pop-up "name Manager/Panel PopUp" under the level root, holding the buttons named (see Button).</summary>
-            public static UIButton[] PopUp(string root, string name, params string[] buttons)
+            public static UIButton[] PopUp(SceneBase s, string name, params string[] buttons)
             {
-                string manager = root + "/" + name + " Manager";
-                At<UIPanelManager>(manager);
-                At<UIPanel>(manager + "/Panel PopUp");
-                return buttons.Select(b => Button(manager + "/Panel PopUp/" + b)).ToArray();
+                Rig.PopUp(s, name);
+                return buttons.Select(b => Button(s, name + " Manager/Panel PopUp/" + b)).ToArray();
             }
 
             /// <summary>Points one of the controller's array fields at objects the level holds.</summary>

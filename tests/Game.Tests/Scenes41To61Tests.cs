@@ -17,9 +17,9 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene41>("Scene 41", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
-                At.Make<UIButton>(s, "Background Manager/Panel Background/Click_Gate");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/Click_Gate");
                 foreach (string n in new[] { "Annie Shadow", "Bottom", "Gate Church", "BG_Annie", "CheckGate" })
-                    At.Make<UIButton>(s, "PopUp Gate Manager/Panel PopUp/" + n);
+                    Rig.At<UIButton>(s, "PopUp Gate Manager/Panel PopUp/" + n);
                 GameObject.Find("Panel PopUp").Add<UIPanel>();
                 At.Button("Annie Shadow").Hide(true);
             });
@@ -163,7 +163,7 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Right Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "itemToGet", 1, i => "branch")[0].Hide(true);
-                At.Make<UIButton>(s, "Background Manager/Panel Background/post_off");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/post_off");
             });
             Host.Run(2f);
             Assert.True(At.Button("post_off").IsHidden());
@@ -375,8 +375,8 @@ namespace Game.Tests
             Rig.Scene<Scene51>("Scene 51", s =>
             {
                 Rig.Exits(s, "Right Location");
-                At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/rake_result");
-                At.Make<UIButton>(s, "Background Manager/Panel Background/board5").gameObject.Add<Animation>();
+                Rig.At<UIButtonMelvato>(s, "Background Manager/Panel Background/rake_result");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/board5").gameObject.Add<Animation>();
             });
             Host.Run(2f);
             GameObject rakeResult = GameObject.Find("rake_result");
@@ -441,12 +441,12 @@ namespace Game.Tests
             Rig.Scene<Scene53>("Scene 53", s =>
             {
                 Rig.Exits(s, "Bottom Location");
-                UIButton shadow = At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2");
+                UIButton shadow = Rig.At<UIButton>(s, "Background Manager/Panel Background/shadow2");
                 shadow.gameObject.Add<Animation>();
-                At.Make<UIButton>(s, "Background Manager/Panel Background/shadow2/shadow1");
-                At.Make<Animation>(s, "Background Manager/Panel Background/collapse timpa");
-                At.Make<ParticleEmitter>(s, "Background Manager/Panel Background/Particle_debu_tanah");
-                for (int i = 0; i < 12; i++) At.Make<UIButton>(s, "Background Manager/Panel Background/collapse/collapse" + i).gameObject.Add<Animation>();
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/shadow2/shadow1");
+                Rig.At<Animation>(s, "Background Manager/Panel Background/collapse timpa");
+                Rig.At<ParticleEmitter>(s, "Background Manager/Panel Background/Particle_debu_tanah");
+                for (int i = 0; i < 12; i++) Rig.At<UIButton>(s, "Background Manager/Panel Background/collapse/collapse" + i).gameObject.Add<Animation>();
                 s.effectHitam.SetActive(false);
             });
 
@@ -489,8 +489,8 @@ namespace Game.Tests
             var scene = Rig.Scene<Scene55>("Scene 55", s =>
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
-                s.background = At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Forest");
-                At.Make<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Lantern On").Hide(true);
+                s.background = Rig.At<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Forest");
+                Rig.At<UIButtonMelvato>(s, "Background Manager/Panel Background/Background Lantern On").Hide(true);
             });
             Host.Run(2f);
             UIButton up = scene.nextLocation[1];
@@ -602,8 +602,8 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hand");
-                At.Make<UIButton>(s, "Background Manager/Panel Background/hand_open");
-                At.PopUp(s, "PopUp Hand", "klik_hand", "hand_paper", "hand_no_paper");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/hand_open");
+                Rig.PopUp(s, "PopUp Hand", "klik_hand", "hand_paper", "hand_no_paper");
             });
             Host.Run(2f);
             Assert.True(At.Button("hand_open").IsHidden());
@@ -643,14 +643,14 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Left Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Gate" : "PopUp Wood");
-                Make<UIButton>(s, "Background Manager/Panel Background/pagar_cut");
-                Make<UIButton>(s, "Background Manager/Panel Background/tambalWood");
-                PopUp(s, "PopUp Gate", "tiang_jatuh");
-                s.btIronGate = Enumerable.Range(0, 3).Select(i => Make<UIButton>(s, "PopUp Gate Manager/Panel PopUp/ironGate")).ToArray();
-                Make<PackedSprite>(s, "PopUp Gate Manager/Panel PopUp/files_animation/files").gameObject.Add<Animation>();
-                PopUp(s, "PopUp Wood");
-                Codes(Make<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/tree"));
-                Codes(Make<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/wirecutter"), "cut");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/pagar_cut");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/tambalWood");
+                GameObject gate = Rig.PopUp(s, "PopUp Gate", "tiang_jatuh");
+                s.btIronGate = Enumerable.Range(0, 3).Select(i => { GameObject bar = Host.Object("ironGate", gate); bar.Add<BoxCollider>(); return bar.Add<UIButton>(); }).ToArray();
+                Rig.At<PackedSprite>(s, "PopUp Gate Manager/Panel PopUp/files_animation/files").gameObject.Add<Animation>();
+                Rig.PopUp(s, "PopUp Wood");
+                Codes(Rig.At<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/tree"));
+                Codes(Rig.At<UIButtonMelvato>(s, "PopUp Wood Manager/Panel PopUp/wirecutter"), "cut");
             });
         }
 
@@ -665,9 +665,9 @@ namespace Game.Tests
                 s.btBoxLight.name = "MiniGame Kabel";
                 s.btBoxLight.Hide(true);
                 s.hogCemeteryPost.Hide(true);
-                Make<PackedSprite>(s, "Background Manager/Panel Background/lamp");
-                Make<ParticleEmitter>(s, "Background Manager/Panel Background/BlinkPiecePaper");
-                PopUp(s, "PopUp Map", "Background", "piecepaper");
+                Rig.At<PackedSprite>(s, "Background Manager/Panel Background/lamp");
+                Rig.At<ParticleEmitter>(s, "Background Manager/Panel Background/BlinkPiecePaper");
+                Rig.PopUp(s, "PopUp Map", "Background", "piecepaper");
             });
         }
 
@@ -678,14 +678,14 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 2, i => i == 0 ? "PopUp Syal" : "PopUp Tree")[0].Hide(true);
-                Make<PackedSprite>(s, "Background Manager/Panel Background/gate");
-                Make<UIButton>(s, "Background Manager/Panel Background/cemeteryWood");
-                Codes(Make<UIButtonMelvato>(s, "Background Manager/Panel Background/AnimSyal"), "wave");
-                PopUp(s, "PopUp Syal");
-                Codes(Make<UIButtonMelvato>(s, "PopUp Syal Manager/Panel PopUp/Syal"), "wave");
-                Make<UIButton>(s, "PopUp Syal Manager/Panel PopUp/branch").gameObject.Add<Animation>();
-                PopUp(s, "PopUp Tree", "ladderSyal", "wood", "nails1", "nails2", "nails3", "nails4", "nails5");
-                Make<UIButton>(s, "PopUp Tree Manager/Panel PopUp/hammer").gameObject.Add<Animation>();
+                Rig.At<PackedSprite>(s, "Background Manager/Panel Background/gate");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/cemeteryWood");
+                Codes(Rig.At<UIButtonMelvato>(s, "Background Manager/Panel Background/AnimSyal"), "wave");
+                Rig.PopUp(s, "PopUp Syal");
+                Codes(Rig.At<UIButtonMelvato>(s, "PopUp Syal Manager/Panel PopUp/Syal"), "wave");
+                Rig.At<UIButton>(s, "PopUp Syal Manager/Panel PopUp/branch").gameObject.Add<Animation>();
+                Rig.PopUp(s, "PopUp Tree", "ladderSyal", "wood", "nails1", "nails2", "nails3", "nails4", "nails5");
+                Rig.At<UIButton>(s, "PopUp Tree Manager/Panel PopUp/hammer").gameObject.Add<Animation>();
             });
         }
 
@@ -695,12 +695,12 @@ namespace Game.Tests
             return Rig.Scene<Scene50>("Scene 50", s =>
             {
                 Rig.Exits(s, "Left Location");
-                Make<UIButton>(s, "Up Location");
+                Rig.At<UIButton>(s, "Up Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp RiverSide");
-                Make<UIButton>(s, "Background Manager/Panel Background/rockBridge");
-                foreach (string n in new[] { "board1", "board2", "board3", "box" }) Make<PackedSprite>(s, "Background Manager/Panel Background/" + n);
-                PopUp(s, "PopUp RiverSide", "board4");
-                Codes(Make<UIButtonMelvato>(s, "PopUp RiverSide Manager/Panel PopUp/anim_hammer"), "anim1", "anim2");
+                Rig.At<UIButton>(s, "Background Manager/Panel Background/rockBridge");
+                foreach (string n in new[] { "board1", "board2", "board3", "box" }) Rig.At<PackedSprite>(s, "Background Manager/Panel Background/" + n);
+                Rig.PopUp(s, "PopUp RiverSide", "board4");
+                Codes(Rig.At<UIButtonMelvato>(s, "PopUp RiverSide Manager/Panel PopUp/anim_hammer"), "anim1", "anim2");
             });
         }
 
@@ -714,9 +714,9 @@ namespace Game.Tests
             {
                 Rig.Exits(s, "Bottom Location", "Up Location", "Left Location");
                 Rig.Array<UIButton>(s, "popUp", 1, i => "PopUp Hole");
-                foreach (string n in new[] { "Minigame Gembok", "BackgroundCollapse", "DoorLocked", "DoorOpen" }) Make<UIButton>(s, "Background Manager/Panel Background/" + n);
-                Make<UIButtonMelvato>(s, "Background Manager/Panel Background/BackgroundMiddle");
-                PopUp(s, "PopUp Hole", "hole");
+                foreach (string n in new[] { "Minigame Gembok", "BackgroundCollapse", "DoorLocked", "DoorOpen" }) Rig.At<UIButton>(s, "Background Manager/Panel Background/" + n);
+                Rig.At<UIButtonMelvato>(s, "Background Manager/Panel Background/BackgroundMiddle");
+                Rig.PopUp(s, "PopUp Hole", "hole");
                 GameObject.Find("hole").Add<Animation>();
             });
         }
@@ -750,34 +750,6 @@ namespace Game.Tests
             Host.Run(1f);
             Assert.Empty(Host.Errors);
             Assert.False(dizzy.enabled);
-        }
-
-        /// <summary>A pop-up's panel "name Manager/Panel PopUp" under the level root, with its buttons.</summary>
-        public static GameObject PopUp(SceneBase s, string name, params string[] buttons)
-        {
-            GameObject manager = Host.Object(name + " Manager", Root(s));
-            manager.Add<UIPanelManager>();
-            GameObject panel = Host.Object("Panel PopUp", manager);
-            panel.Add<UIPanel>();
-            foreach (string b in buttons) Make<UIButton>(s, name + " Manager/Panel PopUp/" + b);
-            return panel;
-        }
-
-        public static GameObject Root(SceneBase s) { return s.transform.parent.parent.gameObject; }
-
-        /// <summary>An object holding T at a path under the level root; the missing parents are made on the way.</summary>
-        public static T Make<T>(SceneBase s, string path) where T : Component
-        {
-            GameObject parent = Root(s);
-            string[] parts = path.Split('/');
-            for (int i = 0; i < parts.Length - 1; i++)
-            {
-                Transform child = parent.transform.children.FirstOrDefault(c => c.name == parts[i]);
-                parent = child != null ? child.gameObject : Host.Object(parts[i], parent);
-            }
-            GameObject go = Host.Object(parts[parts.Length - 1], parent);
-            if (typeof(AutoSpriteControlBase).IsAssignableFrom(typeof(T))) go.Add<BoxCollider>();
-            return go.Add<T>();
         }
 
         public static UIButton Button(string name) { return GameObject.Find(name).GetComponent<UIButton>(); }
