@@ -1,5 +1,6 @@
 // Builds what Unity's levels and prefabs hold for the tests: the "User Interface" every game level shares, the sound
-// objects, a player's save record and a level root "Scene NN/Background Manager/Controller" for a scene's controller.
+// objects, a player's save record and a level root "Scene NN/Background Manager/Controller" for a scene's controller,
+// with the objects and pop-ups at their paths under it.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1044,7 +1044,7 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
 
-        // Builds what a scene's level holds: objects at a path, buttons, pop-ups, the controller's arrays, a player's record.
+        // Builds what a scene's level holds: marked buttons at a path, pop-ups holding them, the controller's arrays; and checks the comments.
         private static class S
         {
             /// <summary>A button at the path under the level root; a name marked '*' is a UIButtonMelvato, '+' a button with an Animation ("*+x": both).</summary>
@@ -1094,7 +1094,6 @@ namespace Game.Tests
             public static void Comment(string key) { Assert.Equal(TextManager.GetText(key, true), Rig.UI.showComment.textShow.Text); }
 
             public static void Static(string key) { Assert.Equal(TextManager.GetText(key, true), Rig.UI.showStaticComment.textShow.Text); }
-
         }
     }
 }

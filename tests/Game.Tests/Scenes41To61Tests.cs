@@ -625,7 +625,7 @@ namespace Game.Tests
         }
     }
 
-    // Builds what a scene's level holds for one step: the player's record, objects at their paths, pop-ups, exits.
+    // Builds what a scene's level holds for one step: frame-code buttons, the levels several steps share (44-52, the forest, the clinic).
     static class At
     {
         /// <summary>Anim codes of a frame-code button, as the editor sets them: one frame each.</summary>
