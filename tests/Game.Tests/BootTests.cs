@@ -7,17 +7,11 @@ namespace Game.Tests
     // A1: the first level's ACheckMultiExe boots the game.
     public class BootTests
     {
-        static void Boot()
-        {
-            new GameObject("Check Multi Exe").Add<ACheckMultiExe>();
-            Host.RunUntil(() => Host.Levels.Count > 0, 1f);
-        }
-
         [Fact]
         public void A1_Boot_FreshStartIsTheDemoAndAsksForTheSplashScreen()
         {
             Host.Start();
-            Boot();
+            Host.Boot();
 
             Assert.Equal(GameStatus.Demo, GlobalDefines.Instance.GAME_STATUS);
             Assert.Empty(_GameSaveLoad._GameData);
@@ -35,7 +29,7 @@ namespace Game.Tests
         {
             string dir = Host.Start();
             File.WriteAllText(Path.Combine(dir, "SaveGame.xml"), "<SaveFile><players><GameItems>");
-            Boot();
+            Host.Boot();
             Host.Run(0.5f);
 
             Assert.True(GlobalDefines.Instance.FILE_CORRUPTED);
@@ -47,8 +41,7 @@ namespace Game.Tests
         public void A1_Boot_PremiumKeyMakesTheFullGame()
         {
             Host.Start();
-            PlayerPrefs.SetInt("SSIITB_UnlockPremium", 1);
-            Boot();
+            Host.BootBought();
 
             Assert.Equal(GameStatus.Full, GlobalDefines.Instance.GAME_STATUS);
         }

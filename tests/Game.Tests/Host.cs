@@ -49,6 +49,21 @@ namespace Game.Tests
             return dir;
         }
 
+        /// <summary>Unity's first level: ACheckMultiExe boots the game (the purchase check, the saves, the language) and asks for the next level.</summary>
+        public static void Boot()
+        {
+            new GameObject("Check Multi Exe").Add<ACheckMultiExe>();
+            RunUntil(() => Levels.Count > 0, 1f);
+        }
+
+        /// <summary>The test's own purchase of the full game, then the boot that reads it; the splash screen asked for is forgotten.</summary>
+        public static void BootBought()
+        {
+            PlayerPrefs.SetInt("SSIITB_UnlockPremium", 1);
+            Boot();
+            Levels.Clear();
+        }
+
         public static void Frames(int count) { for (int i = 0; i < count; i++) Player.Frame(); }
 
         public static void Run(float seconds) { Player.Run(seconds); }

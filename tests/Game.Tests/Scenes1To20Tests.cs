@@ -618,7 +618,7 @@ namespace Game.Tests
         public void E13_Scene13_InTheFullGameTheButlersDialogIsHeardOnce()
         {
             Rig.PlayerIn("Scene 13");
-            GlobalDefines.Instance.GAME_STATUS = GameStatus.Full;
+            Host.BootBought();
             Rig.Scene<Scene13>("Scene 13", Scene13Objects);
             Assert.False(_GameSaveLoad.GameData().firstTimeScene13);
             Assert.True(Rig.UI.menu.controlIsEnabled);

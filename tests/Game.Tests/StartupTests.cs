@@ -394,7 +394,7 @@ namespace Game.Tests
             foreach (bool full in new[] { true, false })
             {
                 Host.Start();
-                    if (full) GlobalDefines.Instance.GAME_STATUS = GameStatus.Full; else MelvatoAds.lockAds = true;
+                if (full) Host.BootBought(); else MelvatoAds.lockAds = true;
                 ExitGame exit = Rig.Wire(Host.Add<ExitGame>("Exit Game"), 0);
                 Host.Frames(1);
 
