@@ -85,7 +85,6 @@ namespace UnityEngine
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         internal static readonly List<Exception> errors = new List<Exception>();
-        internal static readonly List<string> levelsLoaded = new List<string>();
         internal static string pendingLevel;
         internal static int frameCount;
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -130,7 +129,6 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray()) g.destroyed = true;
             objects.Clear(); behaviours.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
-            levelsLoaded.Clear();
             pendingLevel = null; frameCount = 0; LevelLoader = null;
             Application.levelName = "";
             Application.quit = false;
@@ -228,13 +226,12 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) DestroyNow(g);
             Application.levelName = level;
-            levelsLoaded.Add(level);
             if (LevelLoader != null) LevelLoader(level);
         }
 
         internal static void LoadLevel(string name, bool additive)
         {
-            if (additive) { levelsLoaded.Add(name); if (LevelLoader != null) LevelLoader(name); }
+            if (additive) { if (LevelLoader != null) LevelLoader(name); }
             else pendingLevel = name;
         }
 
