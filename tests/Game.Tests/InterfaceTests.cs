@@ -19,7 +19,6 @@ namespace Game.Tests
                 player.firstTimeScene3 = false;
                 if (progress != null) progress(player);
                 _GameSaveLoad.Save();
-                GlobalDefines.Instance.GAME_MODE = GameMode.onGame1;
                 return Rig.Scene<Scene3>("Scene 3", s =>
                 {
                     Rig.Exits(s, "Up Location", "Bottom Location");
@@ -400,7 +399,6 @@ namespace Game.Tests
             Host.Start();
             Rig.Player().tutoDone = Enumerable.Repeat(true, 14).ToArray();
             _GameSaveLoad.Save();
-            GlobalDefines.Instance.GAME_MODE = GameMode.onGame2;
             var scene = Rig.Scene<Scene13>("Scene 13", s =>
             {
                 Host.Add<UIButton>("LampLight", s.gameObject);

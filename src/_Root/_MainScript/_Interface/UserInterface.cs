@@ -232,7 +232,7 @@ public class UserInterface : MonoBehaviour {
 
         this.inventory.controlIsEnabled = true;
         this.objective.controlIsEnabled = false;
-        SwitchGameMode();
+        QueueToSwitchGameMode(null, null);
 
         this.rightButton.SetInputDelegate(DismissCoroutine);
         this.leftButton.SetInputDelegate(DismissCoroutine);
