@@ -311,6 +311,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void A9_FlashBack_AClickSkipsTheMovieThatPlays()
+        {
+            Host.Start();
+            Rig.Player().lastScene = "Scene 22";
+            List<string> played = Menu.Movies();
+            MobileMovieTexture.frames = int.MaxValue; // the movie plays on until it is skipped
+            GlobalDefines.Instance.MOVIE_NAME_TO_PLAY = "hans_flashback";
+            Application.LoadLevel("FlashBack");
+            Host.Run(5f);
+            MobileMovieTexture movie = GameObject.Find("FlashBack").GetComponent<FlashBack>().playMobileMovie;
+            Assert.True(movie.isPlaying);
+            Assert.Equal(new[] { "FlashBack" }, Host.Levels);
+
+            Host.Press();
+            Host.RunUntil(() => Host.Levels.Count == 3);
+
+            Assert.False(movie.isPlaying);
+            Assert.Equal(new[] { "hans_flashback.ogv" }, played);
+            Assert.Equal(new[] { "FlashBack", "Decoy", "Scene 22" }, Host.Levels);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
         public void A9_FlashBack_TheFactChainsBothEndingsThenTheCredits()
         {
             Host.Start();
