@@ -242,7 +242,16 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static void Box(Rect position, string text, GUIStyle style) { }
         public static void Label(Rect position, GUIContent content, GUIStyle style) { }
-        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style) { return selected; }
+
+        /// <summary>A grid of texts, xCount a row: a mouse-up inside it chooses the cell under the mouse, else the selection stays.</summary>
+        public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
+        {
+            Event e = Event.current;
+            if (e.type != EventType.mouseUp || !position.Contains(e.mousePosition) || texts.Length == 0) return selected;
+            int rows = (texts.Length + xCount - 1) / xCount;
+            int cell = (int)((e.mousePosition.y - position.y) * rows / position.height) * xCount + (int)((e.mousePosition.x - position.x) * xCount / position.width);
+            return cell < texts.Length ? cell : selected;
+        }
     }
 
     public static class GUIUtility

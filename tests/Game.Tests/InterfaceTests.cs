@@ -566,7 +566,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void B15_DropDownList_MouseDownOpensMouseUpClosesAndCallsBack()
+        public void B15_DropDownList_MouseDownOpensMouseUpChoosesTheRowClosesAndCallsBack()
         {
             Host.Start();
             bool shown = false;
@@ -583,10 +583,10 @@ namespace Game.Tests
             Assert.False(shown);
             Assert.False(list(EventType.mouseDown, new Vector2(20, 15)));
             Assert.True(shown);
-            Assert.True(list(EventType.mouseUp, new Vector2(20, 35)));
+            Assert.True(list(EventType.mouseUp, new Vector2(20, 55))); // released on the third row
             Assert.False(shown);
             Assert.Equal(1, calls);
-            Assert.Equal(1, entry);
+            Assert.Equal(2, entry);
         }
     }
 }
