@@ -247,7 +247,7 @@ namespace UnityEngine
         public static int SelectionGrid(Rect position, int selected, string[] texts, int xCount, GUIStyle style)
         {
             Event e = Event.current;
-            if (e.type != EventType.mouseUp || !position.Contains(e.mousePosition) || texts.Length == 0) return selected;
+            if (e.type != EventType.mouseUp || !position.Contains(e.mousePosition)) return selected;
             int rows = (texts.Length + xCount - 1) / xCount;
             int cell = (int)((e.mousePosition.y - position.y) * rows / position.height) * xCount + (int)((e.mousePosition.x - position.x) * xCount / position.width);
             return cell < texts.Length ? cell : selected;
