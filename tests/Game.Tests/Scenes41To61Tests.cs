@@ -366,6 +366,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void E50_Scene50_TheFirstVisitCommentsUnlockOnceAndLeaveALaterLockAlone()
+        {
+            Rig.PlayerIn("Scene 50").firstTimeScene50 = true;
+            At.Scene50();
+            Host.Run(30f);
+            Assert.False(UIManager.locked);
+
+            UIManager.instance.LockInput();
+            Host.Run(2f);
+            Assert.Empty(Host.Errors);
+            Assert.True(UIManager.locked);
+        }
+
+        [Fact]
         public void E51_Scene51_RakeAndWireMakeTheToolThatReachesBoard5()
         {
             var p = Rig.PlayerIn("Scene 51", "item_rake", "item_wire");

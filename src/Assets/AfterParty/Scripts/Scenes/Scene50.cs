@@ -453,6 +453,7 @@ public class Scene50 : SceneBase {
 				CancelInvoke("WaitForStaticComment");
 				InvokeRepeating("WaitForStaticComment", .5f, 1);
 			}else if(staticCommentCount == 2){
+				CancelInvoke("WaitForStaticComment");
 				CustomCursor.HideCursor(false);
 				UIManager.instance.UnlockInput();
 				dizzyEffect.displace = Vector2.zero;
