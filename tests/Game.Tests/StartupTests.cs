@@ -162,6 +162,15 @@ namespace Game.Tests
             Host.Frames(1);
             Assert.Equal(0, GlobalDefines.Instance.LAST_USER_INDEX);
             Assert.Equal("P1", players.welcomeText.Text);
+
+            // a player above the chosen one is deleted: the chosen player stays chosen
+            players.list.SetSelectedItem(2);
+            Host.Click(ok);
+            Host.Click(players.deleteButton[0]);
+            Host.Click(yes);
+            Host.Frames(1);
+            Assert.Equal(1, GlobalDefines.Instance.LAST_USER_INDEX);
+            Assert.Equal("P3", players.welcomeText.Text);
             Assert.Empty(Host.Errors);
         }
 

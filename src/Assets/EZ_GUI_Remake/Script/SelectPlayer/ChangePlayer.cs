@@ -84,7 +84,7 @@ public class ChangePlayer : MonoBehaviour {
 		this.deleteButton[GlobalDefines.Instance.USER_NAME.Count() -1].Hide(true);
 		GlobalDefines.Instance.USER_NAME.RemoveAt(this.indexToDeleted);
 		
-        if(GlobalDefines.Instance.USER_NAME._selected == GlobalDefines.Instance.USER_NAME.Count())
+        if(this.indexToDeleted < GlobalDefines.Instance.USER_NAME._selected || GlobalDefines.Instance.USER_NAME._selected == GlobalDefines.Instance.USER_NAME.Count())
 			GlobalDefines.Instance.USER_NAME._selected--;
 	
 		if(GlobalDefines.Instance.USER_NAME._selected < 0 && GlobalDefines.Instance.USER_NAME.Count() > 0)
