@@ -747,6 +747,7 @@ public class Scene11 : SceneBase
                 dizzyEffect.displace = new Vector2(0.0f, 0.0f);
                 dizzyEffect.enabled = false;
                 urutDizzy = 0;
+                CancelInvoke("WaitForStaticComment");
             }
         }
     }
