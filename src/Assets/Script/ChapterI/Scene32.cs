@@ -670,12 +670,12 @@ public class Scene32 : SceneBase
                         popUpButton[index2].RemoveInputDelegate(new EZInputDelegate(this.CheckOverDropItem));
                         popUpButton[index2].RemoveValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
                     }
-                    else if (popUpButton[index2].name == "Tap")
-                    {
-                        popUpButton[index2].GetComponent<BoxCollider>().enabled = false;
-                        popUpButton[index2].RemoveInputDelegate(new EZInputDelegate(this.CheckOverDropItem));
-                        popUpButton[index2].RemoveValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
-                    }
+                }
+                else if (popUpButton[index2].name == "Tap")
+                {
+                    popUpButton[index2].GetComponent<BoxCollider>().enabled = false;
+                    popUpButton[index2].RemoveInputDelegate(new EZInputDelegate(this.ChangeCursor));
+                    popUpButton[index2].RemoveValueChangedDelegate(new EZValueChangedDelegate(this.CheckDropItem));
                 }
                 index2++;
             }
