@@ -120,6 +120,9 @@ public class UIButtonMelvato : UIButton, IFrameAnimatable, IObjMelvato {
 				this.PlayAnimCodeFrame(this.Index_Anim_Code);
 			}
 		}else{
+			if (this.AnimationDefault.delay ==0){//kalo zero(tidak di set)
+				this.AnimationDefault.delay = 0.1f;
+			}
 			this.AdvFrameTime = this.Timing_Anim_Code/this.AnimationDefault.delay;
 			while (this.AdvFrameTime >= 1) {
 				this.AdvFrameTime--;
@@ -319,22 +322,24 @@ public class UIButtonMelvato : UIButton, IFrameAnimatable, IObjMelvato {
 	}
 
 	public void gotoAndPlay(int CurFrame){
+		this.isGotoAndPlayThenStop = false;
+		this.isGotoAndPlayThenLoop = false;
 		this.PlayAnim(0,CurFrame);
 	}
 
 	public void gotoAndPlayThenStop(int startFrame, int endFrame){
-		this.isGotoAndPlayThenLoop = false;
-		this.isGotoAndPlayThenStop = true;
 		this.endOfFrame = endFrame;
 		this.gotoAndPlay(startFrame);
+		this.isGotoAndPlayThenLoop = false;
+		this.isGotoAndPlayThenStop = true;
 	}
 
 	public void gotoAndPlayThenLoop(int startFrame, int endFrame){
-		this.isGotoAndPlayThenStop = false;
-		this.isGotoAndPlayThenLoop = true;
 		this.startOfFrame = startFrame;
 		this.endOfFrame = endFrame;
 		this.gotoAndPlay(startFrame);
+		this.isGotoAndPlayThenStop = false;
+		this.isGotoAndPlayThenLoop = true;
 	}
 
 	public void gotoAndStop(int CurFrame){
@@ -441,6 +446,8 @@ public class UIButtonMelvato : UIButton, IFrameAnimatable, IObjMelvato {
 
 	public void PlayAnim ()
 	{
+		this.isGotoAndPlayThenStop = false;
+		this.isGotoAndPlayThenLoop = false;
 		this.currentLabel = "DefaultAnim";
 		this.Timing_Anim_Code = 0;
 		this.removeFromAnimCodeList();
