@@ -505,7 +505,7 @@ public class HOG : SceneBase {
 			for (int i=0; i<stagePuzzleObjects[stage].puzzleObjects.Count; ++i) {
 				for (int j=0; j<stagePuzzleObjects[stage].puzzleObjects[i].requirement.Count; ++j) {
 					if (!stagePuzzleObjects[stage].puzzleObjects[i].objectToCheck.IsHidden()) {
-						if (stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire.name == parms.dragObj.name) {
+						if (stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire != null && stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire.name == parms.dragObj.name) {
 							stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire.data = stagePuzzleObjects[stage].puzzleObjects[i];
 							break;
 						}
@@ -797,7 +797,7 @@ public class HOG : SceneBase {
 			for (int i=0; i<stagePuzzleObjects[stage].puzzleObjects.Count; ++i) {
 				if (obj.name == stagePuzzleObjects[stage].puzzleObjects[i].objectToCheck.name) {
 					for (int j=0; j<stagePuzzleObjects[stage].puzzleObjects[i].requirement.Count; ++j) {
-						if (objToDrag.name == stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire.name) {
+						if (stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire != null && objToDrag.name == stagePuzzleObjects[stage].puzzleObjects[i].requirement[j].itemRequire.name) {
 							objToDrag.Hide(true);
 							_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[stage] = Module.AddItem(_GameSaveLoad.GameData().hogState[whichHOG].puzzleObjectDraggingDone[stage], objToDrag.gameObject.name);
 							SetObjectVisible(stagePuzzleObjects[stage].puzzleObjects[i], objToDrag);
