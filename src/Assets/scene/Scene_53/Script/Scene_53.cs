@@ -333,6 +333,7 @@ public class Scene53 : SceneBase
 				{
 					fadingAnnie.Stop();
 					StartCoroutine(WaitAWhileToChangeScene());
+					urutShow = 175;
 				}
 			break;
 		}
