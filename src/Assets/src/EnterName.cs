@@ -72,6 +72,12 @@ public class EnterName : MonoBehaviour
 				optionsProp.SetVolumeSound();
 				optionsProp.SetVolumeVoiceOver();
 			}
+			else
+			{
+				_GameSaveLoad._GameData[GlobalDefines.Instance.LAST_USER_INDEX].userName = userNameInput;
+				listUser[GlobalDefines.Instance.LAST_USER_INDEX] = userNameInput;
+				GlobalDefines.Instance.USER_NAME.list()[GlobalDefines.Instance.LAST_USER_INDEX].name = userNameInput;
+			}
 			_GameSaveLoad.Save();
 			welcomeText.Text = userNameInput;
 			panelManager.MoveBack();
