@@ -108,6 +108,10 @@ public class Credits : MonoBehaviour {
 		{
 			AudioListener.pause = true;
 		}
+		else
+		{
+			AudioListener.pause = false;
+		}
 
 		if(Screen.fullScreen == true)
 		{

@@ -380,6 +380,13 @@ namespace Game.Tests
             Assert.Equal(0.6f, credits.bgm.volume);
             Assert.Equal("Jessica", credits.textLocalisation[0].Text);
             Assert.Empty(Host.Levels);
+            // focus lost and back: the time scale drops to 0 and returns, and so does the sound
+            Time.timeScale = 0;
+            Host.Frames(1);
+            Assert.True(AudioListener.pause);
+            Time.timeScale = 1;
+            Host.Frames(1);
+            Assert.False(AudioListener.pause);
 
             Host.Press();
             Host.Run(2.5f);
