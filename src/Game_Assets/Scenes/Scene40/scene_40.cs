@@ -1000,6 +1000,7 @@ public class Scene40 : SceneBase {
 			}
 			else if (staticCommentCount == 2)
 			{
+				this.CancelInvoke("WaitForStaticComment");
 				CustomCursor.HideCursor(false);
 				UIManager.instance.UnlockInput();
 				
