@@ -43,6 +43,9 @@ public class ChangeLanguage : MonoBehaviour {
             item.SetValueChangedDelegate(ChangeToThisLanguage);
             if (item.name.Contains(GlobalDefines.Instance.GAME_LANGUAGE)) {
                 item.SetControlState(UIButton.CONTROL_STATE.DISABLED);
+                selectedBtn = item;
+            } else {
+                item.SetControlState(UIButton.CONTROL_STATE.NORMAL);
             }
         }
         GameObject.Find("Controller").GetComponent<MainMenu>().changeLanguagePanel.Dismiss();

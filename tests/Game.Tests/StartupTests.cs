@@ -252,6 +252,8 @@ namespace Game.Tests
             Host.Click(change.allLanguage[2]);
             Host.Click(change.cancelButton);
             Host.Run(0.5f);
+            Host.Click(change.okButton);
+            Host.Run(0.2f);
             Assert.Equal("EN", GlobalDefines.Instance.GAME_LANGUAGE);
             Assert.False(menu.changeLanguagePanel.shown);
             Assert.Empty(Host.Levels);
