@@ -363,11 +363,12 @@ namespace Game.Tests
         [Fact]
         public void D7_Rat_BlockedAllRoundTheRatCantMoveAndThePlayerWins()
         {
+            // The rat runs on Unity's Random: with its dice fixed, it starts on 36 and these blocks trap it.
+            UnityEngine.Random.source = new System.Random(0);
             Rat game = RatGame();
-            // The rat runs on Unity's Random: with its dice fixed, these blocks trap it wherever it started.
-            bool left = RatCell() == 35;
-            UnityEngine.Random.source = new System.Random(left ? 600316 : 35614);
-            foreach (int cell in left ? new[] { 34, 55, 57, 54, 43, 35, 45 } : new[] { 45, 35, 59, 26, 25, 37, 46 })
+            Assert.Equal(36, RatCell());
+            UnityEngine.Random.source = new System.Random(78332);
+            foreach (int cell in new[] { 15, 58, 45, 40, 30, 50, 20, 18, 27, 49, 51, 19, 39, 29, 47, 38 })
             {
                 Assert.Empty(Host.Levels);
                 Host.Click(game.hexagon[cell - 1]);

@@ -167,6 +167,8 @@ public class Rat : SceneBase {
 			userChooseDownCount = 0;
 			userChooseLeftCount = 0;
 			userChooseRightCount = 0;
+			ratCalculateUserPath = string.Empty;
+			ratChoosenPath = string.Empty;
 			tempIdx = ratIdx % 10;
 			
 			for (int i = 0; i < userPath.GetItemCount(); i++){ //search userPath for multple values
