@@ -412,7 +412,15 @@ namespace Game.Tests
                     bug.gameObject.Add<Animation>();
                 Rig.Array<PackedSprite>(s, "bugGlow", 20, i => i < 10 ? "glowB" + (i + 1) : "FglowB" + (i - 9));
             });
-            for (int i = 0; i < 10; i++)
+            Host.Click(game.bug[0]);
+            Host.Click(game.bug[10]);
+            Host.Run(3f);
+            Host.Click(game.bug[1]);
+            Host.Run(3f);
+            // the first pair's release timer has run out, and the bug chosen since stays chosen
+            Assert.False(game.bug[1].controlIsEnabled);
+            Host.Click(game.bug[11]);
+            for (int i = 2; i < 10; i++)
             {
                 Host.Click(game.bug[i]);
                 Host.Click(game.bug[i + 10]);

@@ -92,7 +92,7 @@ public class Bug :  SceneBase {
 			foreach(AnimationState state in ((Component) activeBug).animation) {
 				state.speed = 0;
 			} 
-			StartCoroutine(CheckTimer());
+			StartCoroutine("CheckTimer");
 			isCheck = true;
 		}
 		else if(activeBug.name.Substring(0,1) == "F")
@@ -154,6 +154,7 @@ public class Bug :  SceneBase {
 		
 		FadeSprite.Do(firstBug, EZAnimation.ANIM_MODE.To, new Color(firstBug.color.r, firstBug.color.g,firstBug.color.b,0f), EZAnimation.linear, 0.5f, 0, null, null);
 		SetGlowDisable(firstBug.name);
+		StopCoroutine("CheckTimer");
 		activeBug = null;
 		CheckWin();
 	}
