@@ -183,6 +183,7 @@ public class ButtonMelvatoSupport : MonoBehaviour {
                 if (i == pos)
                 {
                     temp = ButtonMelvatoSupport.AddItem(temp, addString);
+                    temp = ButtonMelvatoSupport.AddItem(temp, tempItem);
                 }
                 else
                 {
@@ -270,6 +271,10 @@ public class ButtonMelvatoSupport : MonoBehaviour {
                 {
                     tempString = ButtonMelvatoSupport.AddItem(tempString, newString);
                     stringSwaped = true;
+                }
+                else
+                {
+                    tempString = ButtonMelvatoSupport.AddItem(tempString, oldString);
                 }
             }
             else
@@ -439,7 +444,7 @@ public class ButtonMelvatoSupport : MonoBehaviour {
     public static int FindSmallest(string sourceString)
     {
         int count = ButtonMelvatoSupport.GetItemCount(sourceString);
-        int smallest = 0;
+        int smallest = int.MaxValue;
         int compare = 0;
 
         for (int i = 1; i <= count; i++)
@@ -456,7 +461,7 @@ public class ButtonMelvatoSupport : MonoBehaviour {
     public static int FindSmallest(string sourceString, ref int idx)
     {
         int count = ButtonMelvatoSupport.GetItemCount(sourceString);
-        int smallest = 0;
+        int smallest = int.MaxValue;
         int compare = 0;
 
         for (int i = 1; i <= count; i++)
