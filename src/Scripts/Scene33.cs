@@ -468,6 +468,7 @@ public class Scene33 : SceneBase
 			
 			else if(staticCommentCount == 4)
 			{
+				CancelInvoke("WaitForStaticComment");
 				CustomCursor.HideCursor(false);
 				UIManager.instance.UnlockInput();
 				
