@@ -232,6 +232,7 @@ public class Module : MonoBehaviour
 				if(i == pos)
 				{
 					newString = AddItem(newString, addString);
+					newString = AddItem(newString, tempString);
 				}
 				else
 				{
