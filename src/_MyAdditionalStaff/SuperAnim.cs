@@ -41,7 +41,7 @@ public class SuperAnim : MonoBehaviour, IFrameAnimatable, IObjMelvato {
             if (AnimasiAnimCode[Index_Anim_Code].DelayAnimCode == 0) AnimasiAnimCode[Index_Anim_Code].DelayAnimCode = 0.1f;
             AdvFrameTime = Timing_Anim_Code / AnimasiAnimCode[Index_Anim_Code].DelayAnimCode;
 
-            while (AdvFrameTime >= 1.0f)
+            while (animating && AdvFrameTime >= 1.0f)
             {
                 AdvFrameTime -= 1.0f;
                 Timing_Anim_Code -= AnimasiAnimCode[Index_Anim_Code].DelayAnimCode;
@@ -58,7 +58,8 @@ public class SuperAnim : MonoBehaviour, IFrameAnimatable, IObjMelvato {
         if (lastFrame <= animCodeMaxIdx) {
             GetComponent<exSpriteAnimation>().SetFrame(curAnimName, AnimasiAnimCode[indexAnimasi].AnimCodeList[AnimasiAnimCode[indexAnimasi].curFrameIndex] - 1);
         } else {
-            lastFrame = AnimasiAnimCode[indexAnimasi].AnimCodeList[AnimasiAnimCode[indexAnimasi].curFrameIndex - 1] - 1;
+            if (AnimasiAnimCode[indexAnimasi].curFrameIndex > 0)
+                lastFrame = AnimasiAnimCode[indexAnimasi].AnimCodeList[AnimasiAnimCode[indexAnimasi].curFrameIndex - 1] - 1;
             stopAnimCode();
             return;
         }
