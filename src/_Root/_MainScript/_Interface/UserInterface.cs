@@ -2196,7 +2196,7 @@ public class UserInterface : MonoBehaviour {
                 GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
                 tempString1 = Module.GetItemPos(this.mergeItem.listFinal, mergeItem.final1.GetCurrentFrame() + 1);
                 mergeItem.final1.name = tempString1;
-                GetItem(mergeItem.final1, mergeItem.middleDataItem);
+                GetItem(mergeItem.final1, mergeItem.leftDataItem);
             }
             if (!mergeItem.middleSideItem.IsHidden()) {
                 GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
@@ -2208,7 +2208,7 @@ public class UserInterface : MonoBehaviour {
                 GlobalDefines.Instance.MERGE_ITEM_RETURN = true;
                 tempString1 = Module.GetItemPos(this.mergeItem.listFinal, mergeItem.final2.GetCurrentFrame() + 1);
                 mergeItem.final2.name = tempString1;
-                GetItem(mergeItem.final2, mergeItem.leftDataItem);
+                GetItem(mergeItem.final2, mergeItem.middleDataItem);
             }
             this.mergeItem.HideMergeItem();
         }
