@@ -166,7 +166,7 @@ public class BGM : MonoBehaviour
 	
 	public string GetBGMName()
 	{
-		return (audioSource.name);
+		return (bgmName);
 	}
 	
 	public void WaitFadeAudio(EZAnimation anim)
