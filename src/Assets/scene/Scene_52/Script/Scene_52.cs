@@ -381,6 +381,7 @@ public class Scene52 : SceneBase
 			}
 			else if(staticCommentCount == 1)
 			{
+				CancelInvoke("WaitForStaticComment");
 				CustomCursor.HideCursor(false);
 				UIManager.instance.UnlockInput();
 			}
