@@ -311,6 +311,9 @@ public class Module : MonoBehaviour
 					result = AddItem(result, newString);
 					isFound = true;
 				}
+				else {
+					result = AddItem(result, oldString);
+				}
 			}
 			else {
 				result = AddItem(result, GetItemPos(sourceString, i));
