@@ -310,6 +310,8 @@ public class LoadingScreen : MonoBehaviour {
 	{
 		if (Time.timeScale <= 0.0f)
 			AudioListener.pause = true;
+		else
+			AudioListener.pause = false;
 		
 		if (Input.GetMouseButtonDown(0) && playMobileMovie.isPlaying)
 		{
