@@ -160,7 +160,7 @@ public class Scene32 : SceneBase
         if (popUpButton[0].transform.parent.parent.name == "PopUp DiningTable Manager")
         {
             int index = 0;
-            while (index < (int)popUpButton.Length)
+            while (index < popUpButton.Length)
             {
                 if (((popUpButton[index].name == "candlelight") && (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
                 {
@@ -184,7 +184,7 @@ public class Scene32 : SceneBase
                 this.interfaceController.PlaySFX("UseMatches");
                 HintSystem.RemoveThisHint("Scene 32,NeedMatches,PopUp DiningTable");
                 UIManager.instance.LockInput();
-                for (int index = 0; index < (int)this.popUpButton.Length; index++)
+                for (int index = 0; index < this.popUpButton.Length; index++)
                 {
                     if (popUpButton[index].name == "Matches Item")
                     {
@@ -517,7 +517,7 @@ public class Scene32 : SceneBase
     {
         yield return new WaitForSeconds(0.5f);
         int index = 0;
-        while (index < (int)this.popUpButton.Length)
+        while (index < this.popUpButton.Length)
         {
             if (popUpButton[index].name == "Matches Piece Item")
             {
@@ -537,7 +537,7 @@ public class Scene32 : SceneBase
         this.candlePar[2].gameObject.SetActive(true);
         GameObject.Find("NeedMatches").GetComponent<UIButton>().Hide(true);
         int index = 0;
-        while (index < (int)this.popUpButton.Length)
+        while (index < this.popUpButton.Length)
         {
             if (popUpButton[index].name == "Matches Item")
             {
@@ -625,7 +625,7 @@ public class Scene32 : SceneBase
         if (popUpButton[0].transform.parent.parent.name == "PopUp DiningTable Manager")
         {
             int index = 0;
-            while (index < (int)popUpButton.Length)
+            while (index < popUpButton.Length)
             {
                 if (((popUpButton[index].name == "candlelight") && (_GameSaveLoad.GameData().itemState.candleWithHolder.itemState == ItemState.NotAvailable)) && (_GameSaveLoad.GameData().itemState.matches4.itemState == ItemState.Used1))
                 {
@@ -647,7 +647,7 @@ public class Scene32 : SceneBase
         if (popUpButton[0].transform.parent.parent.name == "PopUp DiningTable Manager")
         {
             int index = 0;
-            while (index < (int)popUpButton.Length)
+            while (index < popUpButton.Length)
             {
                 if ((popUpButton[index].name == "NeedMatches") && (_GameSaveLoad.GameData().itemState.matches4.itemState != ItemState.Used1))
                 {
@@ -660,7 +660,7 @@ public class Scene32 : SceneBase
         else if (popUpButton[0].transform.parent.parent.name == "PopUp Sink Manager")
         {
             int index2 = 0;
-            while (index2 < (int)popUpButton.Length)
+            while (index2 < popUpButton.Length)
             {
                 if (popUpButton[index2].name == "NeedEmptyPot")
                 {
@@ -683,7 +683,7 @@ public class Scene32 : SceneBase
         else if (popUpButton[0].transform.parent.parent.name == "PopUp CuttingBoard Manager")
         {
             int index3 = 0;
-            while (index3 < (int)popUpButton.Length)
+            while (index3 < popUpButton.Length)
             {
                 if (popUpButton[index3].name == "NeedCuttingBoard")
                 {
@@ -737,7 +737,7 @@ public class Scene32 : SceneBase
         if (popUpButton[0].transform.parent.parent.name == "PopUp DiningTable Manager")
         {
             int index = 0;
-            while (index < (int)this.popUpButton.Length)
+            while (index < this.popUpButton.Length)
             {
                 if (popUpButton[index].name == "bowl")
                 {
@@ -779,7 +779,7 @@ public class Scene32 : SceneBase
         else if (popUpButton[0].transform.parent.parent.name == "PopUp Sink Manager")
         {
             int index2 = 0;
-            while (index2 < (int)this.popUpButton.Length)
+            while (index2 < this.popUpButton.Length)
             {
                 if (popUpButton[index2].name == "EmptyPot")
                 {
@@ -827,7 +827,7 @@ public class Scene32 : SceneBase
         else if (popUpButton[0].transform.parent.parent.name == "PopUp CuttingBoard Manager")
         {
             int index3 = 0;
-            while (index3 < (int)this.popUpButton.Length)
+            while (index3 < this.popUpButton.Length)
             {
                 if (popUpButton[index3].name == "Anim_Carrots")
                 {
