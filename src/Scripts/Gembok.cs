@@ -70,27 +70,27 @@ public class Gembok : SceneBase {
 	{
 		CustomCursor.HideCursor(false);
 		
-		((AutoSpriteControlBase)nextLocation[0]).SetValueChangedDelegate(LoadLevel);
-        ((AutoSpriteControlBase)nextLocation[1]).SetValueChangedDelegate(CheckSkip);
+		nextLocation[0].SetValueChangedDelegate(LoadLevel);
+        nextLocation[1].SetValueChangedDelegate(CheckSkip);
 		
-		((AutoSpriteControlBase)nextLocation[2]).SetInputDelegate(ChangeCursor);
-		((AutoSpriteControlBase)nextLocation[2]).SetValueChangedDelegate(LoadLevel);
+		nextLocation[2].SetInputDelegate(ChangeCursor);
+		nextLocation[2].SetValueChangedDelegate(LoadLevel);
 		
 		GlobalDefines.Instance.FINISH_MG = false;
 		
 		if(_GameSaveLoad.GameData().itemState.paperclipbended.itemState != ItemState.Used1 
 		|| _GameSaveLoad.GameData().itemState.hairpin.itemState != ItemState.Used1 )
 		{
-			((AutoSpriteControlBase)MGGembok).SetInputDelegate(CheckOverDropItem);
-			((AutoSpriteControlBase)MGGembok).SetValueChangedDelegate(CheckDropItem);
+			MGGembok.SetInputDelegate(CheckOverDropItem);
+			MGGembok.SetValueChangedDelegate(CheckDropItem);
 		}
 	}
 	
 	public override void RemoveDelegate()
 	{
 		base.RemoveDelegate();
-		((AutoSpriteControlBase)MGGembok).RemoveInputDelegate(CheckOverDropItem);
-		((AutoSpriteControlBase)MGGembok).RemoveValueChangedDelegate(CheckDropItem);
+		MGGembok.RemoveInputDelegate(CheckOverDropItem);
+		MGGembok.RemoveValueChangedDelegate(CheckDropItem);
 	}
 	
 	public override void CheckDropItem(IUIObject obj)
@@ -121,7 +121,7 @@ public class Gembok : SceneBase {
 		string buttonName = string.Empty;
 		UIButton objName = null;
 		buttonName = obj.name;
-		objName = ((AutoSpriteControlBase)obj).Data as UIButton;
+		objName = obj.Data as UIButton;
 		
 		if(buttonName == obj.name)
 		{
@@ -137,9 +137,9 @@ public class Gembok : SceneBase {
 				{
 					HintSystem.RemoveThisHint("MiniGame Gembok,Minigame Gembok,");
 					SiapkanObjectUntukMinigame();
-					((AutoSpriteControlBase)MGGembok).RemoveInputDelegate(CheckOverDropItem);
-					((AutoSpriteControlBase)MGGembok).RemoveValueChangedDelegate(CheckDropItem);
-					((AutoSpriteControlBase)MGGembok).Hide(true);
+					MGGembok.RemoveInputDelegate(CheckOverDropItem);
+					MGGembok.RemoveValueChangedDelegate(CheckDropItem);
+					MGGembok.Hide(true);
 					RefreshBlink();
 				}
 			}
@@ -157,9 +157,9 @@ public class Gembok : SceneBase {
 				{
 					HintSystem.RemoveThisHint("MiniGame Gembok,Minigame Gembok,");
 					SiapkanObjectUntukMinigame();
-					((AutoSpriteControlBase)MGGembok).RemoveInputDelegate(CheckOverDropItem);
-					((AutoSpriteControlBase)MGGembok).RemoveValueChangedDelegate(CheckDropItem);
-					((AutoSpriteControlBase)MGGembok).Hide(true);
+					MGGembok.RemoveInputDelegate(CheckOverDropItem);
+					MGGembok.RemoveValueChangedDelegate(CheckDropItem);
+					MGGembok.Hide(true);
 					RefreshBlink();
 				}
 			}
@@ -192,7 +192,7 @@ public class Gembok : SceneBase {
 		}
 		for(int i = 0; i < 6; i++)
 		{
-			((AutoSpriteControlBase)iron[i]).SetValueChangedDelegate(clicked);
+			iron[i].SetValueChangedDelegate(clicked);
 			iron[i].name = "iron_" + i.ToString();
 		}
 		count = 0;

@@ -31,13 +31,13 @@ public class Bug :  SceneBase {
 	{
 		CustomCursor.HideCursor(false);
 		GlobalDefines.Instance.FINISH_MG = false;
-		((AutoSpriteControlBase)nextLocation[0]).SetValueChangedDelegate(LoadLevel);
-		((AutoSpriteControlBase)nextLocation[1]).SetValueChangedDelegate(CheckSkip);
+		nextLocation[0].SetValueChangedDelegate(LoadLevel);
+		nextLocation[1].SetValueChangedDelegate(CheckSkip);
 		for(int i = 0; i < bug.Count; i++)
 		{
-			((Component)bug[i]).GetComponent<Animation>().wrapMode = WrapMode.Loop;
-			((AutoSpriteControlBase)bug[i]).SetValueChangedDelegate(CheckBug);
-			((AutoSpriteControlBase)bug[i]).SetInputDelegate(CheckClick);
+			bug[i].GetComponent<Animation>().wrapMode = WrapMode.Loop;
+			bug[i].SetValueChangedDelegate(CheckBug);
+			bug[i].SetInputDelegate(CheckClick);
 		}
 		
 		saveData = _GameSaveLoad.GameData().miniGameState.bug;
@@ -50,7 +50,7 @@ public class Bug :  SceneBase {
 				{
 					if(bug[j].name == Module.GetItemPos(saveData,i+1))
 					{
-						((AutoSpriteControlBase)bug[j]).Hide(true);
+						bug[j].Hide(true);
 						SetGlowDisable(bug[j].name);
 					}
 				}
@@ -87,9 +87,9 @@ public class Bug :  SceneBase {
 			activeBug = bugs;
 			activeBug.controlIsEnabled = false;
 			SetGlowVisible(activeBug.name, true);
-			((SpriteRoot)activeBug).SetDrawLayer(3);
+			activeBug.SetDrawLayer(3);
 			
-			foreach(AnimationState state in ((Component) activeBug).animation) {
+			foreach(AnimationState state in activeBug.animation) {
 				state.speed = 0;
 			} 
 			StartCoroutine("CheckTimer");
@@ -100,7 +100,7 @@ public class Bug :  SceneBase {
 			string bugsName = activeBug.name.Substring(1,  (activeBug.name.Length-1)); 
 			if(bugsName == bugs.name && bugs.controlState != UIButton.CONTROL_STATE.DISABLED)
 			{
-				foreach(AnimationState state in ((Component) bugs).animation) 
+				foreach(AnimationState state in bugs.animation) 
 		        {
 		            state.speed = 0;
 		        }
@@ -110,7 +110,7 @@ public class Bug :  SceneBase {
 		}
 		else if("F"+activeBug.name == obj.name && bugs.controlState != UIButton.CONTROL_STATE.DISABLED)
 		{
-			foreach(AnimationState state in ((Component) bugs).animation) 
+			foreach(AnimationState state in bugs.animation) 
 	        {
 	            state.speed = 0;
 	        }
@@ -121,11 +121,11 @@ public class Bug :  SceneBase {
 		if(!isCheck && activeBug != null)
 		{
 			StopAllCoroutines();
-			foreach(AnimationState state in ((Component) activeBug).animation) 
+			foreach(AnimationState state in activeBug.animation) 
 	        {
 	            state.speed = 1;
 	        }
-			((SpriteRoot)activeBug).SetDrawLayer(0);
+			activeBug.SetDrawLayer(0);
 			SetGlowVisible(activeBug.name, false);
 			activeBug.controlIsEnabled = true;
 			activeBug = null;
@@ -185,8 +185,8 @@ public class Bug :  SceneBase {
 		{
 			if(glowName == bugGlow[i].name)
 			{
-				if(visible)	((SpriteRoot)bugGlow[i]).SetDrawLayer(4);
-				else		((SpriteRoot)bugGlow[i]).SetDrawLayer(1);
+				if(visible)	bugGlow[i].SetDrawLayer(4);
+				else		bugGlow[i].SetDrawLayer(1);
 				break;
 			}
 		}
@@ -205,7 +205,7 @@ public class Bug :  SceneBase {
 		{
 			if(glowName == bugGlow[i].name)
 			{
-				((SpriteBase)bugGlow[i]).Hide(true);
+				bugGlow[i].Hide(true);
 				break;
 			}
 		}
@@ -222,12 +222,12 @@ public class Bug :  SceneBase {
 		yield return new WaitForSeconds(waitForReleasedBug);
 		if(activeBug != null)
 		{
-			foreach(AnimationState state in ((Component) activeBug).animation) 
+			foreach(AnimationState state in activeBug.animation) 
 	        {
 	            state.speed = 1;
 	        }
 			SetGlowVisible(activeBug.name, false);
-			((SpriteRoot)activeBug).SetDrawLayer(0);
+			activeBug.SetDrawLayer(0);
 			activeBug.controlIsEnabled = true;
 			activeBug = null;
 		}

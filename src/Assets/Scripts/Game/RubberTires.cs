@@ -23,7 +23,7 @@ public partial class RubberTires: SceneBase
             isFree = true;
             // Detects if any TIRE is attached on checkRect
             for(int j = 0; j < Module.GetItemCount(rubberLoc); j++){
-                if((bool)((AutoSpriteControlBase)checkRect[int.Parse(Module.GetItemPos(rubberLoc,j+1))]).Data){
+                if((bool)checkRect[int.Parse(Module.GetItemPos(rubberLoc,j+1))].Data){
                     isFree=false;    
                     break;
                 }

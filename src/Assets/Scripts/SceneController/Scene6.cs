@@ -111,7 +111,7 @@ public class Scene6 : SceneBase {
 			GlobalDefines.Instance.CURSOR_STATUS = CursorStatus.normal;
 			_GameSaveLoad.GameData().itemState.switchHut.itemState = ItemState.Used1;
 			_GameSaveLoad.Save();
-			FadeSprite.Do((SpriteRoot)(object)obj,EZAnimation.ANIM_MODE.To,new Color(1f,1f,1f,1f),EZAnimation.linear,0.5f,0f,null,WaitForASecond);
+			FadeSprite.Do((SpriteRoot)obj,EZAnimation.ANIM_MODE.To,new Color(1f,1f,1f,1f),EZAnimation.linear,0.5f,0f,null,WaitForASecond);
 			UIManager.instance.LockInput();
 			RefreshPopUpBlink(obj.transform.parent.parent.name);
 		} else if(obj.name == "Padlock") {

@@ -106,7 +106,7 @@ public class Suitcase : SceneBase {
 				//message, ini kalo pas mau ngedrag.. ngedrop
 				showComment.ShowComment("suitcase_without_oilcan");
 			} else {
-				DropEvent((UIButton)(object)obj);
+				DropEvent((UIButton)obj);
 			}
 		}
 	}
