@@ -124,13 +124,13 @@ public class Scene28 : SceneBase
 
     public override void DropEvent(UIButton obj)
     {
-        string objToDrag = string.Empty;
+        string objName = string.Empty;
         UIButton itemData = null;
 
-        objToDrag = obj.name;
+        objName = obj.name;
         itemData = obj.Data as UIButton;
 
-        if (objToDrag == obj.name)
+        if (objName == obj.name)
         {
             if (itemData.name.ToLower() == "item_garden_shear_result")
             {
@@ -154,7 +154,7 @@ public class Scene28 : SceneBase
                 base.DropEvent(obj);
             }
         }
-        else if (objToDrag == "annie_outside_house")
+        else if (objName == "annie_outside_house")
         {
             if (itemData.name.ToLower() == "item_garden_shear_result2")
             {

@@ -119,16 +119,16 @@ public class Gembok : SceneBase {
 	public override void DropEvent(UIButton obj)
 	{
 		string buttonName = string.Empty;
-		UIButton objName = null;
+		UIButton droppedItem = null;
 		buttonName = obj.name;
-		objName = obj.Data as UIButton;
+		droppedItem = obj.Data as UIButton;
 		
 		if(buttonName == obj.name)
 		{
-			if(objName.name.ToLower() == "item_paperclipbended")
+			if(droppedItem.name.ToLower() == "item_paperclipbended")
 			{
 				_GameSaveLoad.GameData().itemState.paperclipbended.itemState = ItemState.Used1;
-				interfaceController.UsedItem(objName, _GameSaveLoad.GameData().itemState.paperclipbended.useFor);
+				interfaceController.UsedItem(droppedItem, _GameSaveLoad.GameData().itemState.paperclipbended.useFor);
 				sfPaperclip.Hide(false);
 				sfPaperclip.SetColor(new Color(1f,1f,1f,0));
 				FadeSprite.Do(sfPaperclip, EZAnimation.ANIM_MODE.FromTo, new Color(1f,1f,1f,0f), new Color(1,1,1,1), EZAnimation.linear, 0.5f, 0, null, null);
@@ -143,11 +143,11 @@ public class Gembok : SceneBase {
 					RefreshBlink();
 				}
 			}
-			else if(objName.name.ToLower() == "item_hairpin")
+			else if(droppedItem.name.ToLower() == "item_hairpin")
 			{
 				interfaceController.PlaySFX("MG_Gembok_PlaceHairpin");
 				_GameSaveLoad.GameData().itemState.hairpin.itemState = ItemState.Used1;
-				interfaceController.UsedItem(objName, _GameSaveLoad.GameData().itemState.hairpin.useFor);
+				interfaceController.UsedItem(droppedItem, _GameSaveLoad.GameData().itemState.hairpin.useFor);
 				sfHairpin.Hide(false);
 				sfHairpin.SetColor(new Color(1f,1f,1f,0));
 				FadeSprite.Do(sfHairpin, EZAnimation.ANIM_MODE.FromTo, new Color(1f,1f,1f,0f), new Color(1,1,1,1), EZAnimation.linear, 0.5f, 0, null, null);

@@ -161,14 +161,14 @@ public class Scene1 : SceneBase {
 	}
 	
 	public override void DropEvent(UIButton obj){
-		string itemName=string.Empty;
+		string objName=string.Empty;
 		UIButton itemReff=null;
 		
-		itemName=obj.name;
+		objName=obj.name;
 		itemReff=obj.Data as UIButton;
 		
 		//check transfer inventory item to objective item
-		if(itemName==obj.name && itemReff.name.ToLower()=="item_cutter"){
+		if(objName==obj.name && itemReff.name.ToLower()=="item_cutter"){
 			
 			
 			StopCoroutine("BlinkNextLocation");

@@ -351,14 +351,14 @@ public class Soup : SceneBase
 	public override void DropEvent(UIButton obj)
 	{
 		string dropName = string.Empty;
-		UIButton dropMeTo = null;
+		UIButton droppedItem = null;
 		
 		dropName = obj.name;
-		dropMeTo = obj.Data as UIButton;
+		droppedItem = obj.Data as UIButton;
 		
 		if(dropName == obj.name)
 		{
-			switch(dropMeTo.name.ToLower())
+			switch(droppedItem.name.ToLower())
 			{
 				case "item_potwithwater":
 					if(statusGame == "start")
@@ -374,7 +374,7 @@ public class Soup : SceneBase
 						baseButton.name = "NeedSlicedCarrot";
 						_GameSaveLoad.GameData().itemState.potwithwater.itemState = ItemState.Used1;
 						
-						interfaceController.UsedItem(dropMeTo,_GameSaveLoad.GameData().itemState.potwithwater.useFor);
+						interfaceController.UsedItem(droppedItem,_GameSaveLoad.GameData().itemState.potwithwater.useFor);
                         UIManager.instance.LockInput();
                         CustomCursor.HideCursor(true);
 						
@@ -388,7 +388,7 @@ public class Soup : SceneBase
 					if(statusGame == "klikCarrot")
 					{
 						statusGame = "carrot";
-						interfaceController.UsedItem(dropMeTo,_GameSaveLoad.GameData().itemState.slicedcarrot.useFor);
+						interfaceController.UsedItem(droppedItem,_GameSaveLoad.GameData().itemState.slicedcarrot.useFor);
 						_GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected,"item_sliced_carrot");
 						nextLocation[1] = GameObject.Find("Skip").GetComponent<UIButton>();
 						nextLocation[1].SetValueChangedDelegate(CheckSkip);
@@ -407,7 +407,7 @@ public class Soup : SceneBase
 					if (statusGame == "klikTomato")
 					{
 						statusGame = "tomato";
-						interfaceController.UsedItem(dropMeTo,_GameSaveLoad.GameData().itemState.slicedtomato.useFor);
+						interfaceController.UsedItem(droppedItem,_GameSaveLoad.GameData().itemState.slicedtomato.useFor);
 						_GameSaveLoad.GameData().itemCollected = Module.AddItem(_GameSaveLoad.GameData().itemCollected,"item_sliced_tomato");
 						nextLocation[1] = GameObject.Find("Skip").GetComponent<UIButton>();
 						nextLocation[1].SetValueChangedDelegate(CheckSkip);
@@ -436,7 +436,7 @@ public class Soup : SceneBase
 						_GameSaveLoad.GameData().itemState.potwithwater.itemState = ItemState.Used4;
 						_GameSaveLoad.GameData().itemState.seasoning.itemState = ItemState.Used1;
 						
-						interfaceController.UsedItem(dropMeTo,_GameSaveLoad.GameData().itemState.seasoning.useFor);
+						interfaceController.UsedItem(droppedItem,_GameSaveLoad.GameData().itemState.seasoning.useFor);
 						
 						animSeasoning.Hide(false);
 						animSeasoning.GetComponent<Animation>().Play();
@@ -476,7 +476,7 @@ public class Soup : SceneBase
 						
 						interfaceController.PlaySFX("MG_Soup_GetSoup");
 						
-						interfaceController.UsedItem(dropMeTo,_GameSaveLoad.GameData().itemState.bowl.useFor);
+						interfaceController.UsedItem(droppedItem,_GameSaveLoad.GameData().itemState.bowl.useFor);
 						
 						CustomCursor.HideCursor(true);
 						StartCoroutine(WaitForSFXSoup());
@@ -511,22 +511,22 @@ public class Soup : SceneBase
 		}
 		else
 		{
-			if(obj.name == "NeedPotWithWater" && dropMeTo.name == "item_emptypot")
+			if(obj.name == "NeedPotWithWater" && droppedItem.name == "item_emptypot")
 			{
 				showStaticComment.ShowStaticComment("pot_no_water");
 				interfaceController.PlaySFX("WrongItem");
 			}
-			else if(obj.name == "NeedSlicedCarrot" && dropMeTo.name == "item_sliced_tomato")
+			else if(obj.name == "NeedSlicedCarrot" && droppedItem.name == "item_sliced_tomato")
 			{
 				showStaticComment.ShowStaticComment("pot_without_carrot_first");
 				interfaceController.PlaySFX("WrongItem");
 			}
-			else if((obj.name == "NeedSlicedCarrot" || obj.name == "NeedSlicedTomato") && dropMeTo.name == "item_carrots")
+			else if((obj.name == "NeedSlicedCarrot" || obj.name == "NeedSlicedTomato") && droppedItem.name == "item_carrots")
 			{
 				showStaticComment.ShowStaticComment("carrot_should_be_cut");
 				interfaceController.PlaySFX("WrongItem");
 			}
-			else if((obj.name == "NeedSlicedCarrot" || obj.name == "NeedSlicedTomato") && dropMeTo.name == "item_tomatoes")
+			else if((obj.name == "NeedSlicedCarrot" || obj.name == "NeedSlicedTomato") && droppedItem.name == "item_tomatoes")
 			{
 				showStaticComment.ShowStaticComment("tomato_should_be_cut");
 				interfaceController.PlaySFX("WrongItem");

@@ -72,12 +72,12 @@ public class Scene22 : SceneBase {
     }
 
     public override void DropEvent(UIButton obj){
-        string hintText = string.Empty;
+        string objName = string.Empty;
         UIButton tempButton = null;
-        hintText = obj.name;
+        objName = obj.name;
         tempButton = obj.Data as UIButton;
 
-        if(hintText == obj.name && tempButton.name.ToLower() == "item_matches5") {
+        if(objName == obj.name && tempButton.name.ToLower() == "item_matches5") {
             HintSystem.RemoveThisHint("Scene 22,NeedMatches,");
             _GameSaveLoad.GameData().itemState.matches5.itemState = ItemState.Used1;
             _GameSaveLoad.Save();
